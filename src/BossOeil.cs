@@ -94,7 +94,7 @@ public class BossOeil : MonoBehaviour
 			Death();
 	}
 	
-	IEnumerator TeleportPlayer()
+	public IEnumerator TeleportPlayer()
 	{
 		magicRays.transform.position = transform.position;
 		magicTP.transform.position = playerTr.position;
@@ -170,7 +170,7 @@ public class BossOeil : MonoBehaviour
 		Invoke("PlayPhase", retourRapide);
 	}
 	
-	void OpenEye(bool state, bool damageReceived)
+	public void OpenEye(bool state, bool damageReceived)
 	{
 		if (damageReceived) {
 			reducPrepTime += 0.2f;
@@ -190,7 +190,7 @@ public class BossOeil : MonoBehaviour
 		sons[0].Play();
 	}
 	
-	void Death()
+	public void Death()
 	{
 		if (onPriest)
 			return;

@@ -96,7 +96,7 @@ public class BossSecuriteTemple : MonoBehaviour
 			Invoke("PlayPhase", timeBeforeNextPhase);
 	}
 	
-	void TurretDestroyed(GameObject tur)
+	public void TurretDestroyed(GameObject tur)
 	{
 		for (int i = 0; i < turrets.Length; i++) {
 			if (tur == turrets[i]) {

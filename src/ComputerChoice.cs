@@ -7,8 +7,8 @@ public class ComputerChoice : MonoBehaviour {
 	le programme nécéssite un object Text sur lui-même et un autre enfant de son parent pour les dialogues de l'ordinateur
 	*/
 	Inventory Inventaire;
-	public Text computerText;
-	public Text choiceText;
+	public UnityEngine.UI.Text computerText;
+	public UnityEngine.UI.Text choiceText;
 	public int cost = -1;
 	public ComputerChoice[] load;
 	public ComputerChoice[] unload;
@@ -25,8 +25,8 @@ public class ComputerChoice : MonoBehaviour {
 
 	public IEnumerator Start () {
 		// Requires a sibling named TextBase that holds a Text component.
-		computerText = transform.parent.Find("TextBase").GetComponent<Text>();
-		choiceText = GetComponent<Text>();
+		computerText = transform.parent.Find("TextBase").GetComponent<UnityEngine.UI.Text>();
+		choiceText = GetComponent<UnityEngine.UI.Text>();
 		// Literal \n typed in the inspector is converted into real line breaks.
 		computerText.text = computerText.text.Replace("\\n", "\n");
 		choiceText.text = choiceText.text.Replace("\\n", "\n");

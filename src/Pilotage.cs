@@ -22,7 +22,7 @@ public class Pilotage : MonoBehaviour
 
 	private Light[] tpLum;
 
-	private Text[] tpText;
+	private UnityEngine.UI.Text[] tpText;
 
 	private bool canWarp;
 
@@ -38,11 +38,11 @@ public class Pilotage : MonoBehaviour
 		sAudioPlayer = (AudioPlayer)player.GetComponent(typeof(AudioPlayer));
 		spaceEffect = (ParticleSystem)GameObject.Find("SpaceWarp").GetComponent(typeof(ParticleSystem));
 		tpLum = new Light[tpScreens.Length];
-		tpText = new Text[tpScreens.Length];
+		tpText = new UnityEngine.UI.Text[tpScreens.Length];
 		for (int i = 0; i < tpScreens.Length; i++)
 		{
 			tpLum[i] = (Light)tpScreens[i].Find("LumEcranTP").GetComponent(typeof(Light));
-			tpText[i] = (Text)tpScreens[i].Find("Ecran_UI TP").GetChild(0).GetComponent(typeof(Text));
+			tpText[i] = (UnityEngine.UI.Text)tpScreens[i].Find("Ecran_UI TP").GetChild(0).GetComponent(typeof(UnityEngine.UI.Text));
 		}
 	}
 
@@ -104,7 +104,7 @@ public class Pilotage : MonoBehaviour
 				tpText[j].enabled = true;
 			}
 			canWarp = true;
-			Text text = (Text)GameObject.Find("Ecran_UI FinDemo").transform.GetChild(0).GetComponent(typeof(Text));
+			UnityEngine.UI.Text text = (UnityEngine.UI.Text)GameObject.Find("Ecran_UI FinDemo").transform.GetChild(0).GetComponent(typeof(UnityEngine.UI.Text));
 			text.enabled = true;
 		}
 	}

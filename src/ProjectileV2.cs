@@ -125,7 +125,7 @@ public class ProjectileV2 : MonoBehaviour {
 			foreach (Stats _targetStats in targetsStats)
 				if (_targetStats)
 					if (!dontKillNPC || _targetStats.gameObject.tag == "Player") {
-						_targetStats.TakeDamage ((int)(damages * multiplicateurDegats), typeDamages, "", sLanceurStats, damageArmor, armorPenetration);
+						_targetStats.TakeDamage ((int)(damages * multiplicateurDegats), typeDamages, "", lanceur, damageArmor, armorPenetration);
 						if (sAudioPlayer) sAudioPlayer.PlaySound (sAudioPlayer.attaqueSon[0]);
 					}
 		}

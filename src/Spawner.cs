@@ -40,7 +40,7 @@ public class Spawner : MonoBehaviour
 		if(!eventuelMenu){
 			// The platform connection is created only alongside a new menu, and only if no manager
 			// is registered yet.
-			if(!StaticVariables.steamManager){
+			if(!Boo.Lang.Runtime.RuntimeServices.ToBool(StaticVariables.steamManager)){
 				GameObject sAPI = Instantiate(steamAPI);
 				sAPI.name = "STEAM API";
 			}

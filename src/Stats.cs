@@ -22,8 +22,8 @@ public class Stats : MonoBehaviour
   private List<GameObject> bloodPool;
   private List<GameObject> xpPool;
   private Color32 colorMesh = new Color32(255, 255, 255, 255);
-  private Vector3 initPos;
-  private int respawnRotY = -1;
+  public Vector3 initPos;
+  public int respawnRotY = -1;
   [HideInInspector]
   public string mapRespawn;
   [HideInInspector]

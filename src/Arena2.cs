@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public partial class Arena {
+
+	[Header("=== Vagues ===")]
+	[SerializeField]
+	private ArenaWave[] waves = new ArenaWave[0];
+}

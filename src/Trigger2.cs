@@ -1,0 +1,464 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public partial class Trigger
+{
+    [SerializeField]
+    private Fog fog = new Fog();
+
+    [SerializeField]
+    private MoveToElement[] moveTo = new MoveToElement[0];
+
+    [SerializeField]
+    private AttributeTest[] attributeTests = new AttributeTest[0];
+
+    [SerializeField]
+    private Damage[] damages = new Damage[0];
+
+    [SerializeField]
+    private SendNPCTo[] sendNPCTo = new SendNPCTo[0];
+
+    [SerializeField]
+    private GoToElement[] goTo = new GoToElement[0];
+
+    [SerializeField]
+    private OpenCloseDoor[] openCloseDoors = new OpenCloseDoor[0];
+
+    [Tooltip("Allume ou éteint les lumières \"lum\"")]
+    [SerializeField]
+    private OnOffSwitch lumOnOff;
+
+    public virtual void Use(bool byNpc, bool atStart)
+    {
+        // An NPC uses only what is meant for it; it gets no message or sound when it fails.
+        if (byNpc && !canBeUsedByNpc)
+        {
+            return;
+        }
+        if (!byNpc && !Inventaire)
+        {
+            Init();
+        }
+        bool wasLocked = locked;
+        if (!bypassConditions && !CheckConditions(byNpc))
+        {
+            if (byNpc)
+            {
+                return;
+            }
+            // The key was in the inventory: CheckConditions has unlocked the trigger (and used it
+            // already with useWhenUnlocked), so there is nothing to refuse.
+            if (wasLocked && !locked)
+            {
+                return;
+            }
+            int language = PlayerPrefs.GetInt("Language", 0);
+            if (endDemo && StaticVariables.demo)
+            {
+                if (language == 1)
+                {
+                    OSMessage.DisplayTips("Fin de la démo");
+                }
+                else
+                {
+                    OSMessage.DisplayTips("End of the demo");
+                }
+                return;
+            }
+            bool showText = !(atStart && noTextIfAtStart);
+            if (locked)
+            {
+                PlaySound(1);
+                // A lock that can be picked starts the lockpicking game; it shows its own texts
+                // when the player has no lockpick.
+                Crochetage crochetage = (Crochetage)((Component)this).GetComponent(typeof(Crochetage));
+                if ((bool)crochetage)
+                {
+                    if (!atStart)
+                    {
+                        crochetage.SendInfosToPlayer();
+                    }
+                }
+                else if (showText)
+                {
+                    DisplayTextIfLocked(language);
+                }
+            }
+            else
+            {
+                if (playSoundIfSwitchesNotMet)
+                {
+                    PlaySound(1);
+                }
+                if (textEvenIfNotLocked && showText)
+                {
+                    DisplayTextIfLocked(language);
+                }
+            }
+            if (addQuestOnlyIfLocked)
+            {
+                Quests("Add");
+            }
+            if (addSwitchesEvenIfLocked)
+            {
+                AddSwitches();
+            }
+            return;
+        }
+        // A shop stand sells its item here: the price is taken in gold, then the stand's
+        // InstantiateItem (in instantiateItem through triggerAll) gives the item.
+        if ((bool)sShop && !byNpc)
+        {
+            if (!Inventaire.HasGold(sShop.price))
+            {
+                PlaySound(1);
+                if (PlayerPrefs.GetInt("Language", 0) == 1)
+                {
+                    OSMessage.DisplayTips("Pas assez d'or");
+                }
+                else
+                {
+                    OSMessage.DisplayTips("Not enough gold");
+                }
+                return;
+            }
+            Inventaire.LoseGold(sShop.price);
+        }
+        PlaySound(0);
+        Animate();
+        // The button is pushed in and the handle turned; Update eases them back.
+        if ((bool)butTrans)
+        {
+            butTrans.localPosition = new Vector3(butPos.x, butPos.y, butPos.z - 0.05f);
+        }
+        else if ((bool)handleTrans)
+        {
+            handleTrans.localRotation = handleRot * Quaternion.AngleAxis(45f, Vector3.right);
+        }
+        if (lumOnOff != OnOffSwitch.DontChange)
+        {
+            for (int i = 0; i < lum.Length; i++)
+            {
+                lum[i].enabled = lumOnOff == OnOffSwitch.On;
+            }
+        }
+        if (doors != null)
+        {
+            for (int j = 0; j < doors.Length; j++)
+            {
+                if ((bool)doors[j])
+                {
+                    // Started on the door, so it goes on if this trigger is destroyed after use.
+                    doors[j].StartCoroutine(doors[j].Open(true));
+                }
+            }
+        }
+        for (int k = 0; k < openCloseDoors.Length; k++)
+        {
+            Door door = openCloseDoors[k].door;
+            if (openCloseDoors[k].openClose == OpenClose.Open)
+            {
+                door.StrictlyOpen(true);
+            }
+            else if (openCloseDoors[k].openClose == OpenClose.Close)
+            {
+                door.Close(true);
+            }
+            else
+            {
+                door.StartCoroutine(door.Open(true));
+            }
+        }
+        if (triggers != null)
+        {
+            for (int l = 0; l < triggers.Length; l++)
+            {
+                if ((bool)triggers[l])
+                {
+                    triggers[l].Use();
+                }
+            }
+        }
+        if (triggersToUnlock != null)
+        {
+            for (int m = 0; m < triggersToUnlock.Length; m++)
+            {
+                if ((bool)triggersToUnlock[m])
+                {
+                    triggersToUnlock[m].Unlock(false);
+                }
+            }
+        }
+        if (instantiateItem != null)
+        {
+            for (int n = 0; n < instantiateItem.Length; n++)
+            {
+                if ((bool)instantiateItem[n])
+                {
+                    instantiateItem[n].DoThemAll();
+                }
+            }
+        }
+        if (breakModel != null)
+        {
+            for (int num = 0; num < breakModel.Length; num++)
+            {
+                if ((bool)breakModel[num])
+                {
+                    breakModel[num].Break();
+                }
+            }
+        }
+        if ((bool)sExplosif)
+        {
+            sExplosif.StartCoroutine(sExplosif.Explode(true));
+        }
+        // health and mana are recovery ranges (x to y) for the player.
+        if (health != Vector2.zero)
+        {
+            pStats.vie.Recup((int)health.x, (int)health.y);
+        }
+        if (mana != Vector2.zero)
+        {
+            pStats.mana.Recup((int)mana.x, (int)mana.y);
+        }
+        for (int num2 = 0; num2 < damages.Length; num2++)
+        {
+            StartCoroutine(WaitAndDamage(damages[num2]));
+        }
+        if (questToAdd != null && questToAdd.Length > 0 && !addQuestOnlyIfLocked)
+        {
+            Quests("Add");
+        }
+        if (questToSucceed != null && questToSucceed.Length > 0)
+        {
+            Quests("Succeed");
+        }
+        if (switchToAdd != null && switchToAdd.Length > 0)
+        {
+            if (waitBeforeAddingSwitches > 0f)
+            {
+                StartCoroutine(WaitAndAddSwitches());
+            }
+            else
+            {
+                AddSwitches();
+            }
+        }
+        if (achievementToProgress != -1)
+        {
+            StaticVariables.mainMenu.ProgressHF(achievementToProgress);
+        }
+        if (npcNeedingAttention != null)
+        {
+            for (int num3 = 0; num3 < npcNeedingAttention.Length; num3++)
+            {
+                if ((bool)npcNeedingAttention[num3])
+                {
+                    npcNeedingAttention[num3].NeedAttention(true);
+                }
+            }
+        }
+        if ((bool)openDialog)
+        {
+            openDialog.Display(true);
+        }
+        for (int num4 = 0; num4 < sendNPCTo.Length; num4++)
+        {
+            sendNPCTo[num4].Send();
+        }
+        for (int num5 = 0; num5 < goTo.Length; num5++)
+        {
+            // The GoTo component eases its object to the new position from its next Update.
+            goTo[num5].sGoTo.targetPos = goTo[num5].targetPos;
+            goTo[num5].sGoTo.enabled = true;
+        }
+        for (int num6 = 0; num6 < moveTo.Length; num6++)
+        {
+            if ((bool)moveTo[num6].trans)
+            {
+                moveTo[num6].trans.position += moveTo[num6].addPosition;
+            }
+        }
+        if (setActive != null)
+        {
+            for (int num7 = 0; num7 < setActive.Length; num7++)
+            {
+                if ((bool)setActive[num7])
+                {
+                    setActive[num7].SetActive(true);
+                }
+            }
+        }
+        if (setInactive != null)
+        {
+            for (int num8 = 0; num8 < setInactive.Length; num8++)
+            {
+                if ((bool)setInactive[num8])
+                {
+                    setInactive[num8].SetActive(false);
+                }
+            }
+        }
+        if (blink)
+        {
+            pStats.Blink();
+        }
+        // SetAmbient leaves the ambient alone at -1 and the fog alone when it is not enabled.
+        SetAmbient();
+        if (sequenceurs != null)
+        {
+            for (int num9 = 0; num9 < sequenceurs.Length; num9++)
+            {
+                sequenceurs[num9].TriggerActivated(base.gameObject, true);
+            }
+        }
+        // Remove gives false and changes nothing when the key is no longer in the inventory.
+        if (destroyKey && !byNpc && keySystemName != string.Empty)
+        {
+            Inventaire.Remove(keySystemName, true, false);
+        }
+        if (lockAfterUse)
+        {
+            Lock(true);
+        }
+        if (destroyAfterUse)
+        {
+            UnityEngine.Object.Destroy(base.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// withKey is true when the key was found in the inventory; the padlock then falls off. A
+    /// picked lock (Crochetage) throws its padlock itself. Only a locked trigger unlocks, so
+    /// triggers that unlock each other stop there.
+    /// </summary>
+    public virtual void Unlock(bool withKey)
+    {
+        if (!locked)
+        {
+            return;
+        }
+        Lock(false);
+        PlaySound(2);
+        Transform transform = base.transform.Find("Cadenas");
+        if (withKey && (bool)transform)
+        {
+            transform.parent = null;
+            ((Collider)transform.GetComponent(typeof(Collider))).enabled = true;
+            transform.gameObject.AddComponent(typeof(Rigidbody));
+        }
+        if (setActiveWhenUnlocked)
+        {
+            base.gameObject.SetActive(true);
+        }
+        if (triggersToUnlock != null)
+        {
+            for (int i = 0; i < triggersToUnlock.Length; i++)
+            {
+                if ((bool)triggersToUnlock[i])
+                {
+                    triggersToUnlock[i].Unlock(false);
+                }
+            }
+        }
+        if (useWhenUnlocked)
+        {
+            Use();
+        }
+    }
+
+    /// <summary>
+    /// id 0 is the open sound, 1 the locked one and 2 the unlocked one. A missing clip plays
+    /// nothing.
+    /// </summary>
+    public virtual void PlaySound(int id)
+    {
+        if ((bool)audioS && sons != null && id < sons.Length && (bool)sons[id])
+        {
+            // Volume setting is stored as 0..10 (default 7 gives 0.7), as Door plays it.
+            audioS.volume = PlayerPrefs.GetInt("VolumeSound", 7) / 10f;
+            audioS.PlayOneShot(sons[id]);
+        }
+    }
+
+    /// <summary>
+    /// Plays animTriggerIfNotOpen while not opened (when set), otherwise animTrigger, on this
+    /// object's animators or the root's with applyOnRoot. Furniture opens and closes in turn;
+    /// anything else stays opened after its first use.
+    /// </summary>
+    public virtual void Animate()
+    {
+        Animator animator = anim;
+        AnimatorManager animatorManager = animManager;
+        if (applyOnRoot)
+        {
+            animator = (Animator)((Component)base.transform.root).GetComponent(typeof(Animator));
+            animatorManager = (AnimatorManager)((Component)base.transform.root).GetComponent(typeof(AnimatorManager));
+        }
+        string text = animTrigger;
+        if (!opened && animTriggerIfNotOpen != string.Empty)
+        {
+            text = animTriggerIfNotOpen;
+        }
+        if (openCloseFurniture)
+        {
+            opened = !opened;
+        }
+        else
+        {
+            opened = true;
+        }
+        if (text == string.Empty)
+        {
+            return;
+        }
+        if ((bool)animatorManager)
+        {
+            animatorManager.SetTrigger(text);
+        }
+        else if ((bool)animator)
+        {
+            animator.SetTrigger(text);
+        }
+    }
+
+    /// <summary>
+    /// textOSPosition -1 shows the lines as tips; 0 to 2 puts them on the quest lines from that
+    /// one down.
+    /// </summary>
+    public virtual void DisplayTextIfLocked(int language)
+    {
+        string[] array = textIfLockedEn;
+        if (language == 1)
+        {
+            array = textIfLockedFr;
+        }
+        if (array == null || array.Length == 0)
+        {
+            return;
+        }
+        if (textOSPosition == -1)
+        {
+            OSMessage.DisplayTips(array);
+        }
+        else
+        {
+            for (int i = 0; i < array.Length; i++)
+            {
+                OSMessage.StartCoroutine(OSMessage.DisplayText(array[i], textOSPosition + i));
+            }
+        }
+    }
+
+    private IEnumerator WaitAndDamage(Damage damage)
+    {
+        if (damage.delay > 0f)
+        {
+            yield return new WaitForSeconds(damage.delay);
+        }
+        // The float Range includes both ends; the cast truncates, as InstantiateItem's loot does.
+        pStats.TakeDamage((int)UnityEngine.Random.Range(damage.amount.x, damage.amount.y), damage.type, string.Empty, base.transform, Vector2.zero, Vector2.zero);
+    }
+}
