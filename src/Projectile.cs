@@ -176,7 +176,7 @@ public class Projectile : MonoBehaviour
                 Stats target = (Stats) targetsStats[index];
                 if ((bool) target && (!dontKillNPC || target.gameObject.tag == "Player"))
                 {
-                    UnityRuntimeServices.Invoke(target, "TakeDamage", new object[] { amountDamagesIfWorld * multiplicateurDegats, typeDamages, "", sLanceur, damageArmor, armorPenetration }, typeof (MonoBehaviour));
+                    UnityRuntimeServices.Invoke(target, "TakeDamage", new object[] { amountDamagesIfWorld * multiplicateurDegats, typeDamages, "", lanceur, damageArmor, armorPenetration }, typeof (MonoBehaviour));
                     if ((bool) sAudioPlayer)
                     {
                         sAudioPlayer.PlaySound(sAudioPlayer.attaqueSon[0]);
