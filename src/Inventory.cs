@@ -2219,7 +2219,7 @@ public partial class Inventory : MonoBehaviour
                     GameObject original = (GameObject)Resources.Load("Stuff/" + array[num3].Replace("PREFAB: ", string.Empty), typeof(GameObject));
                     GameObject gameObject = (GameObject)Instantiate(original);
                     gameObject.transform.position = ((Component)this).transform.position;
-                    PickItem(gameObject.transform, (Objet)gameObject.GetComponent(typeof(Objet)));
+                    PickItem(gameObject.transform, (Objet)gameObject.GetComponent(typeof(Objet)), true, num2);
                 }
                 int num5 = UnityBuiltins.parseInt(array[num3 - 2]);
                 // Items land through PickItem, then get swapped to their saved slot.

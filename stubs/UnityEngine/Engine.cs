@@ -139,9 +139,10 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Start for the scripts that have not started yet: those of the scene first, then those kept from the scene before.</summary>
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour mb in LiveBehaviours())
+			foreach (MonoBehaviour mb in LiveBehaviours().OrderBy(m => m.transform.root.gameObject.keptOnLoad))
 			{
 				if (mb.started) continue;
 				mb.started = true;
