@@ -14,7 +14,7 @@ public static class Art
 		for (Type t = script.GetType(); t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+				if (f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), true)) continue;
 				if (IsArt(f.FieldType))
 				{
 					if (f.GetValue(script) == null) f.SetValue(script, Blank(f.FieldType, f.Name));

@@ -72,7 +72,7 @@ namespace UnityEngine
 			ForEachBehaviour("LateUpdate");
 			GUI.BeginFrame();
 			foreach (MonoBehaviour mb in LiveBehaviours().OrderBy(m => GUI.DepthOf(m)))
-				if (FindMethod(mb.GetType(), "OnGUI", 0) != null) { GUI.current = mb; GUI.tooltip = ""; CallByName(mb, "OnGUI", null); }
+				if (mb.started && FindMethod(mb.GetType(), "OnGUI", 0) != null) { GUI.current = mb; GUI.tooltip = ""; CallByName(mb, "OnGUI", null); }
 			GUI.EndFrame();
 			ResumeCoroutines(Wait.EndOfFrame);
 			RunDestroys();
