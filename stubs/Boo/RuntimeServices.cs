@@ -372,33 +372,7 @@ namespace Boo.Lang.Runtime
 			}
 		}
 
-		static decimal Arithmetic(string name, decimal a, decimal b)
-		{
-			switch (name)
-			{
-				case "op_Addition": return a + b;
-				case "op_Subtraction": return a - b;
-				case "op_Multiply": return a * b;
-				case "op_Division": return a / b;
-				case "op_Modulus": return a % b;
-			}
-			throw new InvalidOperationException(name + " is not applicable to numbers.");
-		}
-
-		static double Arithmetic(string name, double a, double b)
-		{
-			switch (name)
-			{
-				case "op_Addition": return a + b;
-				case "op_Subtraction": return a - b;
-				case "op_Multiply": return a * b;
-				case "op_Division": return a / b;
-				case "op_Modulus": return a % b;
-			}
-			throw new InvalidOperationException(name + " is not applicable to numbers.");
-		}
-
-		static long Arithmetic(string name, long a, long b)
+		static T Arithmetic<T>(string name, T a, T b) where T : System.Numerics.INumber<T>
 		{
 			switch (name)
 			{
