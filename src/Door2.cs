@@ -78,23 +78,29 @@ public partial class Door
                 case 2:
                 {
                     // A linked door puts the player one unit out of it, the way newLookDir faces;
-                    // otherwise newPos is the place, in this level or in newMap.
+                    // otherwise newPos is the place, in this level or in newMap. A door to another
+                    // level with neither leaves the player to that level's Spawner.
                     Vector3 position = self_.newPos;
+                    bool placed = self_.newPos != Vector3.zero;
                     if (self_.linkedDoor)
                     {
                         position = self_.linkedDoor.position + Quaternion.AngleAxis(self_.newLookDir, Vector3.up) * Vector3.forward;
+                        placed = true;
                     }
-                    ((Rigidbody)self_.player.GetComponent(typeof(Rigidbody))).velocity = Vector3.zero;
-                    self_.player.position = position;
-                    Vector3 eulerAngles = self_.player.eulerAngles;
-                    eulerAngles.y = self_.newLookDir;
-                    self_.player.eulerAngles = eulerAngles;
-                    // The fall height starts again here, so the move is no fall.
-                    ((Deplacement)self_.player.GetComponent(typeof(Deplacement))).derniereHauteur = position.y;
+                    if (placed)
+                    {
+                        ((Rigidbody)self_.player.GetComponent(typeof(Rigidbody))).velocity = Vector3.zero;
+                        self_.player.position = position;
+                        Vector3 eulerAngles = self_.player.eulerAngles;
+                        eulerAngles.y = self_.newLookDir;
+                        self_.player.eulerAngles = eulerAngles;
+                        // The fall height starts again here, so the move is no fall.
+                        ((Deplacement)self_.player.GetComponent(typeof(Deplacement))).derniereHauteur = position.y;
+                    }
                     if (self_.newMap != string.Empty && self_.newMap != SceneManager.GetActiveScene().name)
                     {
-                        // As a respawn in another map (Stats.Respawn): the player is already placed.
-                        self_.sSaveLoad.LoadLevel(self_.newMap, true, false);
+                        // As a respawn in another map (Stats.Respawn): a placed player stays there.
+                        self_.sSaveLoad.LoadLevel(self_.newMap, placed, false);
                     }
                     base.YieldDefault(1);
                     goto case 1;

@@ -2206,7 +2206,8 @@ public partial class Inventory : MonoBehaviour
         array = File.ReadAllLines(path);
         length = array.Length;
         num3 = 0;
-        while (num3 < length)
+        // PickItem sets the length field to the slot count, so the lines bound the loop themselves.
+        while (num3 < array.Length)
         {
             if (array[num3].Contains("PREFAB: "))
             {

@@ -14,8 +14,11 @@ public static class Prefabs
 	{
 		poisonEffect = Asset(Root("PoisonEffect"));
 		stunEffect = Asset(Root("StunEffect"));
-		bloodCube = Asset(Shown(Root("BloodCube")));
-		xpCube = Asset(Shown(Root("XPCube")));
+		bloodCube = Asset(Cube("BloodCube"));
+		// The experience cubes fly to the player and give it their point (XP).
+		xpCube = Cube("XPCube");
+		xpCube.AddComponent<XP>();
+		xpCube = Asset(xpCube);
 		hairShort = Asset(Shown(Root("Coiffure_longue")));
 		hairCut = Asset(Shown(Root("Coiffure_coupee")));
 		Hat = Item("StartingHat", ObjetType.Helmet, "Hat", "Chapeau", 0.5f);
@@ -60,6 +63,18 @@ public static class Prefabs
 	{
 		go.AddComponent<MeshFilter>().sharedMesh = (Mesh)Art.Blank(typeof(Mesh), go.name);
 		go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
+	/// <summary>A small cube that a creature throws out (blood, experience): shown, with a body that
+	/// the code pushes and a collider that it keeps from hitting the creature.</summary>
+	static GameObject Cube(string name)
+	{
+		GameObject go = Shown(Root(name));
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<BoxCollider>();
+		// On the "Ignore Raycast" layer: the cubes never stop the player's aim or blows.
+		go.layer = 2;
 		return go;
 	}
 
@@ -214,6 +229,8 @@ public static class Prefabs
 		// Equipement's art (face, body and arm textures) is optional: the code keeps the meshes'
 		// own textures when it is not set.
 		go.AddComponent<Equipement>();
+		// What the inventory crafts is made here and goes straight into the inventory.
+		go.AddComponent<InstantiateItem>().pickedUpByPlayer = true;
 		Art.Fill(go.AddComponent<Deplacement>()).enabled = false;
 		Art.Fill(go.AddComponent<cb>(), ("viseurs", 5), ("viseursSpec", 4)).enabled = false;
 		go.AddComponent<SaveLoad>();
@@ -224,8 +241,14 @@ public static class Prefabs
 		// makes an object that plays that sound and destroys itself.
 		AudioPlayer audioPlayer = Art.Fill(go.AddComponent<AudioPlayer>(), 1, ("attaqueSon", 3), ("crochetage", 3), ("computer", 2), ("space", 2), ("speech", 20), ("UI", 9), ("steps", 21));
 		audioPlayer.playThenDestroy = null;
+		// soundGo: the object that a voice or a sound is spawned on; its Son plays as it starts
+		// and goes when the clip is over.
+		GameObject soundGo = Root("AudioSon");
+		soundGo.AddComponent<AudioSource>();
+		Art.Fill(soundGo.AddComponent<Son>()).rightAway = true;
+		audioPlayer.soundGo = Asset(soundGo);
 		go.AddComponent<Console>();
-		Art.Fill(go.AddComponent<Crochetage>(), ("squares", 3));
+		Art.Fill(go.AddComponent<Crochetage>(), ("squares", 3), ("tAirPistonPiques", 3));
 		go.AddComponent<AnimatorManager>();
 		return go;
 	}

@@ -435,7 +435,8 @@ namespace UnityEngine
 			{
 				float d;
 				Bounds b = c.bounds;
-				if (b.IntersectRay(ray, out d) && d <= maxDistance)
+				// As in Unity, a ray that starts inside a collider does not hit it.
+				if (b.IntersectRay(ray, out d) && d <= maxDistance && !Inside(b, ray.origin))
 				{
 					Vector3 p = ray.GetPoint(d);
 					hits.Add(new RaycastHit { collider = c, point = p, distance = d, normal = Normal(b, p) });
@@ -447,6 +448,12 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
 		{
 			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
+		}
+
+		static bool Inside(Bounds b, Vector3 p)
+		{
+			Vector3 lo = b.min, hi = b.max;
+			return p.x > lo.x && p.x < hi.x && p.y > lo.y && p.y < hi.y && p.z > lo.z && p.z < hi.z;
 		}
 
 		static Vector3 Normal(Bounds b, Vector3 p)

@@ -202,7 +202,14 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly || f.IsNotSerialized || !f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), true)) continue;
 					Type ft = f.FieldType;
-					if (f.GetValue(target) != null || typeof(Object).IsAssignableFrom(ft)) continue;
+					if (typeof(Object).IsAssignableFrom(ft)) continue;
+					object current = f.GetValue(target);
+					if (current != null)
+					{
+						// An instance the script made itself is serialized too: its null fields get filled.
+						if (ft.IsClass && !ft.IsArray && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(object).Assembly) SerializedDefaults(current, depth + 1);
+						continue;
+					}
 					if (ft == typeof(string)) f.SetValue(target, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType())) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));

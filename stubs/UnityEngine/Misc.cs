@@ -139,7 +139,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Set("", null); }
 		public static void Save() { }
 	}
 

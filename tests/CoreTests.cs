@@ -1,0 +1,172 @@
+// The core that the rest rests on (issue 2): Timer cooldowns as Stats and MainMenu use them,
+// Switches and quests, and StaticVariables' creature registry.
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class CoreTests
+{
+	static bool NoErrors() { return !Debug.TakeLog().Any(l => l.StartsWith("Error")); }
+
+	static int XPCubes() { return Object.FindObjectsOfType<GameObject>().Count(g => g.name == "xp_cube" && g.activeSelf); }
+
+	// Stats: a "PoisonDamage" cooldown of 1 s, reset at each tick and at each new dose.
+	[Fact]
+	public void PoisonHurtsOncePerSecond()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats stats = w.Of<Stats>();
+			int life = stats.vie.cur;
+			stats.GetPoisoned(3);
+			w.Do("wait 0.9");
+			Assert.Equal(life, stats.vie.cur);
+			w.Do("wait 0.2");
+			Assert.Equal(life - 1, stats.vie.cur);
+			w.Do("wait 2");
+			Assert.Equal(life - 3, stats.vie.cur);
+			Assert.Equal(0, stats.poison);
+			w.Do("wait 2");
+			Assert.Equal(life - 3, stats.vie.cur);
+			Assert.True(NoErrors());
+		}
+	}
+
+	// MainMenu: holding Delete adds 2 per "Hold" cooldown of 0.05 s, and deletes at 100.
+	[Fact]
+	public void DeletingAProfileTakesALongPress()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "program-test-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Saves", "Alice"));
+		using (World w = new World(dir))
+		{
+			w.Do("click Load game");
+			w.Do("click Alice");
+			GUIEntry delete = Host.Find("Delete this save");
+			w.Do("clickat " + (delete.rect.x + 10) + " " + (delete.rect.y + 10));
+			w.Do("hold Mouse0 1");
+			Assert.True(Directory.Exists("Saves/Alice"));
+			w.Do("hold Mouse0 3");
+			Assert.False(Directory.Exists("Saves/Alice"));
+			Assert.False(w.Shows("Alice"));
+			Assert.True(NoErrors());
+		}
+	}
+
+	[Fact]
+	public void AddSwitchKeepsOneOfEach()
+	{
+		using (World w = World.NewGame())
+		{
+			Switches sw = w.Of<Switches>();
+			Assert.False(sw.HasSwitch("porteOuverte"));
+			Assert.True(sw.AddSwitch("porteOuverte"));
+			Assert.False(sw.AddSwitch("porteOuverte"));
+			Assert.True(sw.HasSwitch("porteOuverte"));
+			Assert.Equal(1, sw.switches.Cast<string>().Count(s => s == "porteOuverte"));
+		}
+	}
+
+	[Fact]
+	public void QuestIsAddedToTheLogThenSucceedsWithItsReward()
+	{
+		using (World w = World.NewGame())
+		{
+			Switches sw = w.Of<Switches>();
+			sw.Quest("Add", "[Quest]RoueMarchand");
+			w.Do("wait 0.5");
+			Assert.True(sw.HasSwitch("[Quest]RoueMarchand"));
+			Assert.True(w.Shows("New quest"));
+			Assert.Equal(1, StaticVariables.nombreQuetes);
+			Assert.StartsWith("[Title] Let's roll", w.Of<InfoQuest>().questLog.textEn[0]);
+
+			int cubes = XPCubes();
+			sw.Quest("Succeed", "[Quest]RoueMarchand");
+			w.Do("wait 0.5");
+			Assert.True(sw.HasSwitch("[Quest]RoueMarchand_ended"));
+			Assert.True(w.Shows("Quest succeeded"));
+			Assert.Equal(0, StaticVariables.nombreQuetes);
+			Assert.Equal(cubes + 5, XPCubes());
+
+			// Added again, an ended quest stays out of the log.
+			sw.Quest("Add", "[Quest]RoueMarchand");
+			Assert.Equal(0, StaticVariables.nombreQuetes);
+			Assert.True(NoErrors());
+		}
+	}
+
+	// A quest ends only once, and only if it was added.
+	[Fact]
+	public void QuestEndsOnlyOnce()
+	{
+		using (World w = World.NewGame())
+		{
+			Switches sw = w.Of<Switches>();
+			sw.Quest("Fail", "[Quest]MaisonHantee");
+			Assert.False(sw.HasSwitch("[Quest]MaisonHantee_ended"));
+
+			sw.Quest("Add", "[Quest]MaisonHantee");
+			sw.Quest("Fail", "[Quest]MaisonHantee");
+			w.Do("wait 0.5");
+			Assert.True(sw.HasSwitch("[Quest]MaisonHantee_ended"));
+			Assert.True(w.Shows("Quest failed"));
+			Assert.Equal(0, StaticVariables.nombreQuetes);
+
+			int cubes = XPCubes();
+			sw.Quest("Succeed", "[Quest]MaisonHantee");
+			w.Do("wait 0.5");
+			Assert.False(w.Shows("Quest succeeded"));
+			Assert.Equal(cubes, XPCubes());
+			Assert.True(NoErrors());
+		}
+	}
+
+	// Stats.Awake registers a creature, its death takes it out; a second add keeps one entry.
+	[Fact]
+	public void CreaturesAreRegisteredOnceAndLeaveOnDeath()
+	{
+		using (World w = World.NewGame())
+		{
+			Transform player = w.Player.transform;
+			StaticVariables.AddCreature(player);
+			Assert.Equal(new object[] { player }, StaticVariables.GetCreatures().Cast<object>());
+
+			var rat = new GameObject("Rat");
+			rat.AddComponent<BoxCollider>();
+			rat.AddComponent<Rigidbody>();
+			rat.AddComponent<AudioSource>();
+			rat.AddComponent<Timer>();
+			Stats stats = rat.AddComponent<Stats>();
+			stats.bloodCube = w.Of<Stats>().bloodCube;
+			stats.xpCube = w.Of<Stats>().xpCube;
+			w.Do("wait 0.5");
+			Assert.Equal(new object[] { player, rat.transform }, StaticVariables.GetCreatures().Cast<object>());
+
+			stats.TakeDamage(9999, "", "", player, Vector2.zero, Vector2.zero);
+			w.Do("wait 0.5");
+			Assert.Equal(new object[] { player }, StaticVariables.GetCreatures().Cast<object>());
+			Assert.True(NoErrors());
+		}
+	}
+
+	// MainMenu.PrepareToStartGame wipes the registry: the next game holds only its own player.
+	[Fact]
+	public void ANewGameFromTheMenuStartsWithOnlyItsPlayer()
+	{
+		using (World w = World.NewGame("Bob"))
+		{
+			w.Do("key Escape");
+			w.Do("wait 1");
+			w.Do("click Main menu");
+			w.Do("wait 2");
+			w.Do("click New game");
+			w.Do("type Ann");
+			foreach (int q in new[] { 0, 1, 2 }) { w.Do("click q" + q); w.Do("click >"); }
+			w.Do("click Hell yeah");
+			w.Do("wait 2");
+			Assert.Equal("Ann", w.Of<Stats>().profileName);
+			Assert.Equal(new object[] { w.Player.transform }, StaticVariables.GetCreatures().Cast<object>());
+		}
+	}
+}

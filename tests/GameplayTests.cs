@@ -1,0 +1,400 @@
+// The jobs of play as the player does them: talking to an NPC (cb's Use key, NPCDialog and a dialogue
+// script, the arrows and Return), the debug console (F6, keypad Enter, a command and Return), crafting in
+// the inventory, blows that kill a creature whose XP cubes fly to the player, and wearing or dropping items.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameplayTests
+{
+	static void NoErrors() { Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error")); }
+
+	/// <summary>A new object in front of the player's camera, at that distance, with a collider.</summary>
+	static GameObject Ahead(World w, string name, string tag, float distance = 1f)
+	{
+		Transform cam = w.Player.transform.Find("CameraPlayer");
+		GameObject go = Prefabs.Root(name);
+		go.tag = tag;
+		go.transform.position = cam.position + cam.forward * (distance + 0.5f);
+		go.AddComponent<BoxCollider>();
+		return go;
+	}
+
+	/// <summary>The woman of the camp: an NPC whose dialogue is SORCERER_femmeCampement.</summary>
+	static NPCDialog Woman(World w, float distance = 1f)
+	{
+		GameObject npc = Ahead(w, "FemmeCampement", "Dialogue", distance);
+		NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
+		dialog.namesIfNoStats = new[] { "Woman", "Femme" };
+		npc.AddComponent<Emotions>();
+		npc.AddComponent<SORCERER_femmeCampement>();
+		npc.SetActive(true);
+		w.Do("wait 1");
+		return dialog;
+	}
+
+	/// <summary>An item prefab (out of the scene, as the recipes hold them).</summary>
+	static GameObject Item(string nameSystem, ObjetType type, float weight = 1f, int stackSize = 0)
+	{
+		GameObject go = Prefabs.Root(nameSystem);
+		go.tag = "PickUp";
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Wood" };
+		Objet objet = go.AddComponent<Objet>();
+		objet.nameSystem = objet.fileName = nameSystem;
+		objet.objetType = type;
+		objet.names = new[] { nameSystem, nameSystem };
+		objet.description = new[] { "", "" };
+		objet.poids = weight;
+		objet.stackSize = stackSize;
+		objet.image = new Texture2D(1, 1) { name = nameSystem };
+		Resources.MarkAsset(go);
+		go.SetActive(true);
+		return go;
+	}
+
+	static Objet Give(World w, GameObject prefab)
+	{
+		Objet objet = Object.Instantiate(prefab).GetComponent<Objet>();
+		w.Of<Inventory>().PickItem(objet.transform, objet);
+		return objet;
+	}
+
+	/// <summary>The rectangle of the nth slot drawn with that number (inventory slots come first, then equipment).</summary>
+	static Rect Slot(int i, int nth = 0) { return GUI.Drawn.Where(e => e.tooltip == "sv" + i).ElementAt(nth).rect; }
+
+	static void MouseTo(Rect r) { Input.mousePosition = new Vector3(r.x + r.width / 2f, Screen.height - r.y - r.height / 2f, 0f); Engine.Step(); }
+
+	static void Drag(Rect from, Rect to)
+	{
+		MouseTo(from);
+		Input.SetKey(KeyCode.Mouse0, true);
+		Engine.Step();
+		MouseTo(to);
+		Input.SetKey(KeyCode.Mouse0, false);
+		Engine.Step();
+	}
+
+	// ---- dialogue ----
+
+	[Fact]
+	public void TalkingToAnNpcShowsItsLinesAndAChoiceSetsTheSwitch()
+	{
+		using (World w = World.NewGame())
+		{
+			NPCDialog dialog = Woman(w);
+			w.Do("key E");
+			w.Do("wait 2");
+			Assert.True(dialog.displayed);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.True(w.Shows("Woman") && w.Shows("I wonder where's Timmy.") && w.Shows("Who?"));
+			w.Do("key Return");
+			w.Do("wait 2");
+			Assert.True(w.Of<Switches>().HasSwitch("timmyEnquete"));
+			Assert.True(w.Shows("Timmy, he went missing last time he went fetching wood."));
+			NoErrors();
+		}
+	}
+
+	// The arrows skip the hidden (" ") choices; a choice marked as ending closes the dialogue and time runs again.
+	[Fact]
+	public void DownArrowSkipsHiddenChoicesAndTheLeavingChoiceEndsTheTalk()
+	{
+		using (World w = World.NewGame())
+		{
+			NPCDialog dialog = Woman(w);
+			w.Do("key E");
+			w.Do("wait 2");
+			w.Do("key DownArrow");
+			w.Do("key Return");
+			Assert.False(dialog.displayed);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.False(w.Of<Switches>().HasSwitch("timmyEnquete"));
+			Assert.Equal(0, dialog.blocDisplayed);
+		}
+	}
+
+	// The dialogue script builds its choices from the player's switches.
+	[Fact]
+	public void ASwitchChangesTheChoicesOffered()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Of<Switches>().AddSwitch("timmyEnquete");
+			NPCDialog dialog = Woman(w);
+			w.Do("key E");
+			w.Do("wait 2");
+			Assert.False(w.Shows("Who?"));
+			Assert.True(w.Shows("Ah, that boy who disappeared, am I right?"));
+			w.Do("key Return");
+			Assert.Equal(2, dialog.blocDisplayed);
+		}
+	}
+
+	// cb only uses what is within 1.5 units (creatures apart).
+	[Fact]
+	public void AnNpcOutOfReachIsNotTalkedTo()
+	{
+		using (World w = World.NewGame())
+		{
+			NPCDialog dialog = Woman(w, 2.5f);
+			w.Do("key E");
+			Assert.False(dialog.displayed);
+			Assert.Equal(1f, Time.timeScale);
+		}
+	}
+
+	// ---- console ----
+
+	static void Console(World w, string command)
+	{
+		w.Do("type " + command);
+		w.Do("key Return");
+	}
+
+	[Fact]
+	public void TheConsoleAddsASwitch()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Do("key KeypadEnter");
+			Assert.False(w.Shows("add switch"));
+			w.Do("key F6");
+			w.Do("key KeypadEnter");
+			Console(w, "add switch porteOuverte");
+			Assert.True(w.Of<Switches>().HasSwitch("porteOuverte"));
+			Assert.True(w.Shows("porteOuverte"));
+			NoErrors();
+		}
+	}
+
+	// "heal N": above the maximum N becomes the new base and life is full; below, N is added up to the maximum.
+	[Theory]
+	[InlineData("heal 5", 15, 30)]
+	[InlineData("heal 25", 30, 30)]
+	[InlineData("heal 50", 50, 50)]
+	public void ConsoleHeal(string command, int life, int max)
+	{
+		using (World w = World.NewGame())
+		{
+			Stats stats = w.Of<Stats>();
+			stats.vie.cur = 10;
+			w.Do("key F6");
+			w.Do("key KeypadEnter");
+			Console(w, command);
+			Assert.Equal(life, stats.vie.cur);
+			Assert.Equal(max, stats.vie.max);
+		}
+	}
+
+	// An unknown command is answered; an empty one closes the command line, and the log 3 s later.
+	[Fact]
+	public void ConsoleRefusesUnknownCommandsAndClosesOnAnEmptyOne()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Do("key F6");
+			w.Do("key KeypadEnter");
+			Console(w, "fly");
+			Assert.True(w.Shows("Command unrecognized"));
+			w.Do("key Return");
+			Assert.DoesNotContain(GUI.Drawn, e => e.kind == "TextField");
+			w.Do("wait 3.5");
+			Assert.False(w.Shows("Command unrecognized"));
+		}
+	}
+
+	// ---- crafting ----
+
+	static Inventory WithRecipe(World w, GameObject wood, GameObject stick)
+	{
+		var recipe = new Inventory.CraftingReceipe();
+		recipe.needed = new[] { new Inventory.CraftingReceipe.CraftingIngredient { prefab = wood, quantity = 2 } };
+		recipe.gained = new[] { new Inventory.CraftingReceipe.CraftingIngredient { prefab = stick } };
+		// As Inventory.Start does for the recipes that it holds.
+		recipe.Init();
+		Inventory inv = w.Of<Inventory>();
+		inv.craftReceipes = new[] { recipe };
+		return inv;
+	}
+
+	[Fact]
+	public void CraftingTurnsTheIngredientsIntoTheProduct()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject wood = Item("bois", ObjetType.Misc), stick = Item("baton", ObjetType.Weapon);
+			Inventory inv = WithRecipe(w, wood, stick);
+			Give(w, wood);
+			Give(w, wood);
+			w.Do("key Tab");
+			w.Do("click diversesIcones1");
+			w.Do("click sv0");
+			w.Do("click Craft!");
+			Assert.Equal(0, inv.CountItems("bois"));
+			Assert.Equal(1, inv.CountItems("baton"));
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void WithoutEnoughIngredientsNothingCanBeCrafted()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject wood = Item("bois", ObjetType.Misc), stick = Item("baton", ObjetType.Weapon);
+			Inventory inv = WithRecipe(w, wood, stick);
+			Give(w, wood);
+			w.Do("key Tab");
+			w.Do("click diversesIcones1");
+			w.Do("click sv0");
+			Assert.True(w.Shows("Cost :"));
+			Assert.False(w.Shows("Craft!"));
+			Assert.Equal(1, inv.CountItems("bois"));
+		}
+	}
+
+	// ---- combat ----
+
+	static Stats Creature(World w, float distance = 0.5f)
+	{
+		GameObject go = Ahead(w, "Gobelin", "Creature", distance);
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<Timer>();
+		Stats stats = Art.Fill(go.AddComponent<Stats>());
+		stats.enemyName = new[] { "Goblin", "Gobelin" };
+		stats.vie.bBase = 3;
+		go.SetActive(true);
+		w.Do("wait 0.5");
+		return stats;
+	}
+
+	static void Hit(World w)
+	{
+		w.Do("key Mouse0");
+		w.Do("wait 1");
+	}
+
+	// Bare hands hit for 2: the goblin's 4 life is gone in two blows; its two XP cubes fly to the player.
+	[Fact]
+	public void BlowsKillACreatureAndItsXPGoesToThePlayer()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats goblin = Creature(w);
+			Hit(w);
+			Assert.Equal(goblin.vie.max - 2, goblin.vie.cur);
+			Hit(w);
+			Assert.Equal(0, goblin.vie.cur);
+			Assert.False(goblin.GetComponent<Collider>().enabled);
+			w.Do("wait 4");
+			Assert.Equal(2f, w.Of<Stats>().xp.x);
+			NoErrors();
+		}
+	}
+
+	// The XP that reaches the threshold gives a level and an attribute point; the rest carries over.
+	[Fact]
+	public void XPReachingTheThresholdGivesALevel()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats player = w.Of<Stats>();
+			player.xp.x = 39;
+			Creature(w);
+			Hit(w);
+			Hit(w);
+			w.Do("wait 4");
+			Assert.Equal(2, player.level);
+			Assert.Equal(new Vector2(1, 50), player.xp);
+			Assert.Equal(1, player.ptsStats);
+		}
+	}
+
+	[Fact]
+	public void ACreatureOutOfReachIsNotHit()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats goblin = Creature(w, 2.5f);
+			Hit(w);
+			Assert.Equal(goblin.vie.max, goblin.vie.cur);
+		}
+	}
+
+	// ---- equipment ----
+
+	[Fact]
+	public void DraggingAHatOnTheHeadWearsItWithItsBonusAndWeight()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			Stats stats = w.Of<Stats>();
+			GameObject helmet = Item("casque", ObjetType.Helmet, 3f);
+			helmet.GetComponent<Objet>().statImproved = new[] { new Objet.StatImproved { nameStat = "FOR", bonus = 2 } };
+			Give(w, helmet);
+			int force = stats.force.max;
+			float weight = inv.poidsEquipement;
+			w.Do("key Tab");
+			Drag(Slot(1), Slot(0, 1));
+			Assert.Equal("casque", inv.equipement[0].objet.nameSystem);
+			Assert.Equal(force + 2, stats.force.max);
+			// The starting hat (0.5) comes off, the helmet (3) goes on.
+			Assert.Equal(weight + 2.5f, inv.poidsEquipement);
+			Assert.Equal(1, inv.CountItems("StartingHat"));
+			NoErrors();
+		}
+	}
+
+	// Equipement.CanEquip: the weight after the swap must stay within the maximum, and the type must fit the slot.
+	[Theory]
+	[InlineData(ObjetType.Helmet, 30f)]
+	[InlineData(ObjetType.Torso, 1f)]
+	public void AnItemThatDoesNotFitIsNotWorn(ObjetType type, float weight)
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			Give(w, Item("armure", type, weight));
+			w.Do("key Tab");
+			Drag(Slot(1), Slot(0, 1));
+			Assert.Equal("StartingHat", inv.equipement[0].objet.nameSystem);
+			Assert.Equal("armure", inv.inventaire[1].objet.nameSystem);
+			Assert.Equal(2.5f, inv.poidsEquipement);
+		}
+	}
+
+	[Fact]
+	public void GDropsTheHeldItem()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			Objet stick = Give(w, Item("baton", ObjetType.Weapon));
+			w.Do("key Alpha2");
+			w.Do("key G");
+			Assert.Null(inv.inventaire[1].objet);
+			Assert.Null(stick.transform.parent);
+			Assert.Equal("PickUp", stick.tag);
+			NoErrors();
+		}
+	}
+
+	// A stack drops one unit: a copy goes to the world, the rest stays.
+	[Fact]
+	public void GDropsOneOfAStack()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			GameObject wood = Item("bois", ObjetType.Misc, 1f, 5);
+			Give(w, wood);
+			Give(w, wood);
+			w.Do("key Alpha2");
+			w.Do("key G");
+			Assert.Equal(1, inv.inventaire[1].quantity);
+			Assert.Equal(1, Object.FindObjectsOfType<Objet>().Count(o => o.nameSystem == "bois" && o.transform.parent == null && o.gameObject.activeInHierarchy));
+		}
+	}
+}

@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class SaveLoadTests
+{
+	/// <summary>A bed where the player looks, as a level holds one: tag Bed, a collider, PierreResu.</summary>
+	static GameObject BedInFront(World w)
+	{
+		Transform cam = w.Player.transform.Find("CameraPlayer");
+		var bed = new GameObject("Bed");
+		bed.tag = "Bed";
+		bed.AddComponent<BoxCollider>();
+		PierreResu resu = bed.AddComponent<PierreResu>();
+		resu.bed = true;
+		resu.respawnRotY = 45;
+		bed.transform.position = cam.position + cam.forward * 1f;
+		return bed;
+	}
+
+	/// <summary>The item put in that slot, as Spawner gives its starting items.</summary>
+	static Objet Give(World w, GameObject prefab, int slot)
+	{
+		Objet objet = UnityEngine.Object.Instantiate(prefab).GetComponent<Objet>();
+		w.Of<Inventory>().PickItem(objet.transform, objet, false, slot);
+		return objet;
+	}
+
+	static string[] Errors()
+	{
+		return Debug.TakeLog().Where(l => l.StartsWith("Error")).ToArray();
+	}
+
+	/// <summary>What a save keeps of the player, one text to compare.</summary>
+	static string State(World w)
+	{
+		Stats s = w.Of<Stats>();
+		Inventory inv = w.Of<Inventory>();
+		string skills = string.Join(",", Enum.GetValues(typeof(SkillEnum)).Cast<SkillEnum>().Where(k => k != SkillEnum.Transmutation)
+			.Select(k => s.GetSkillFromEnum(k).@base + "/" + s.GetSkillFromEnum(k).progress));
+		string slots = string.Join(",", Enumerable.Range(0, inv.inventaire.Length).Where(i => inv.inventaire[i].objet)
+			.Select(i => i + ":" + inv.inventaire[i].objet.fileName + "x" + inv.inventaire[i].quantity + " " + inv.inventaire[i].objet.durability));
+		return string.Join("\n", Application.loadedLevelName, w.Player.transform.position, w.Player.transform.eulerAngles.y,
+			s.initPos, s.respawnRotY, s.mapRespawn, s.respawnAmbient, s.level, s.xp, s.ptsStats, s.vie.cur + "/" + s.vie.bBase, s.mana.cur,
+			s.vitality.bBase, s.force.bBase, s.dex.bBase, s.agi.bBase, s.magie.bBase, s.resPoison.bBase, skills,
+			string.Join(",", w.Of<Switches>().switches.ToBuiltin(typeof(string)).Cast<string>()), slots);
+	}
+
+	[Fact]
+	public void BedSavesAndLoadGameOfALaterStartBringsTheGameBack()
+	{
+		using (World w = World.NewGame("Bob"))
+		{
+			Stats s = w.Of<Stats>();
+			s.level = 3;
+			s.xp = new Vector2(50f, 120f);
+			s.ptsStats = 2;
+			s.force.bBase = 9;
+			s.GetSkillFromEnum(SkillEnum.Lame).@base = 4;
+			s.GetSkillFromEnum(SkillEnum.Lame).progress = 7;
+			s.vie.cur = 12;
+			s.mana.cur = 5;
+			w.Of<Switches>().AddSwitch("DoorOpened");
+			Give(w, Prefabs.Hat, 0).durability = new Vector2(20f, 40f);
+			Give(w, Prefabs.Outfit, 5);
+			w.Player.transform.position = new Vector3(2f, 1f, 3f);
+			w.Player.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+			GameObject bed = BedInFront(w);
+			w.Do("wait 0.5");
+			w.Do("key E");
+			w.Do("wait 3");
+			Assert.Equal(bed.transform.position + new Vector3(0f, 0.6f, 0f), s.initPos);
+			Assert.False(StaticVariables.saving);
+			string saved = State(w);
+			Assert.Empty(Errors());
+
+			// A later start in the same folder.
+			Scenes.Boot();
+			w.Do("wait 1");
+			w.Do("click Load game");
+			w.Do("click Bob");
+			w.Do("click Load this save");
+			w.Do("wait 3");
+			Assert.Equal(saved, State(w));
+			Assert.False(StaticVariables.isInLoadingScreen);
+			Assert.True(w.Of<Deplacement>().enabled);
+			Assert.Empty(Errors());
+		}
+	}
+
+	[Fact]
+	public void HoldingDeleteRemovesTheProfileFolderAndItsRow()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "Saves", "Ann"));
+		Directory.CreateDirectory(Path.Combine(dir, "Saves", "Bob"));
+		using (World w = new World(dir))
+		{
+			w.Do("click Load game");
+			w.Do("click Ann");
+			GUIEntry delete = Host.Find("Delete this save");
+			w.Do("clickat " + (delete.rect.x + 5) + " " + (delete.rect.y + 5));
+			// A short press is not enough.
+			w.Do("hold Mouse0 1");
+			Assert.True(Directory.Exists("Saves/Ann"));
+			w.Do("hold Mouse0 3");
+			Assert.False(Directory.Exists("Saves/Ann"));
+			Assert.True(Directory.Exists("Saves/Bob"));
+			Assert.False(w.Shows("Ann"));
+			Assert.True(w.Shows("Bob"));
+			Assert.Empty(Errors());
+		}
+	}
+
+	[Fact]
+	public void DeleteSaveOfAProfileWithoutFolderIsNoError()
+	{
+		using (World w = new World())
+		{
+			Directory.CreateDirectory("Saves/Bob");
+			UnityEngine.Object.FindObjectOfType<MainMenu>().GetComponent<SaveLoad>().DeleteSave("Nobody");
+			Assert.True(Directory.Exists("Saves/Bob"));
+		}
+	}
+
+	[Fact]
+	public void SaveLevelWritesTheProfileAndClearsSaving()
+	{
+		using (World w = World.NewGame("Bob"))
+		{
+			StaticVariables.saving = true;
+			w.Of<SaveLoad>().SaveLevel();
+			Assert.False(StaticVariables.saving);
+			Assert.True(File.Exists("Saves/Bob/player.sotm"));
+			Assert.True(File.Exists("Saves/Bob/switches.sotm"));
+			Assert.True(File.Exists("Saves/Bob/inv.byd"));
+		}
+	}
+
+	[Theory]
+	[InlineData(0, 5)]
+	[InlineData(1, 2)]
+	[InlineData(0, 1)]
+	[InlineData(3, 69)]
+	public void LoadInventoryPutsItemsBackInTheSlotsSaveObjetWrote(int hatSlot, int outfitSlot)
+	{
+		using (World w = World.NewGame("Bob"))
+		{
+			Inventory inv = w.Of<Inventory>();
+			Give(w, Prefabs.Hat, hatSlot);
+			Give(w, Prefabs.Outfit, outfitSlot);
+			inv.SaveInventory();
+			inv.LoadInventory();
+			Assert.Equal(new[] { hatSlot + ":StartingHat", outfitSlot + ":StartingOutfit" },
+				Enumerable.Range(0, inv.inventaire.Length).Where(i => inv.inventaire[i].objet).Select(i => i + ":" + inv.inventaire[i].objet.fileName));
+			Assert.Empty(Errors());
+		}
+	}
+
+	[Fact]
+	public void AnUnlockedTriggerStaysUnlockedWhenThePlayerComesBackAndInTheSave()
+	{
+		// A level as the start program builds one, with a locked gate and its padlock; the gate keeps
+		// its state (isSaved, as every Trigger by default).
+		var level = (Action)Delegate.CreateDelegate(typeof(Action), typeof(Scenes).GetMethod("Level", BindingFlags.NonPublic | BindingFlags.Static));
+		Action vault = () =>
+		{
+			level();
+			var room = new GameObject("Room");
+			var gate = new GameObject("Gate");
+			gate.transform.SetParent(room.transform);
+			new GameObject("Cadenas").transform.SetParent(gate.transform);
+			gate.AddComponent<Trigger>().locked = true;
+		};
+		Func<Trigger> Gate = () => UnityEngine.Object.FindObjectsOfType<Trigger>().Single();
+		using (World w = World.NewGame("Bob"))
+		{
+			Engine.RegisterScene("Vault", vault);
+			// The level changes as a door to another map or a respawn makes them.
+			w.Of<SaveLoad>().LoadLevel("Vault", true, false);
+			w.Do("wait 1");
+			Gate().Lock(false);
+			w.Of<SaveLoad>().LoadLevel("Sorcerer_SalleBossWLB", true, false);
+			w.Do("wait 1");
+			w.Of<SaveLoad>().LoadLevel("Vault", true, false);
+			w.Do("wait 1");
+			Assert.False(Gate().locked);
+			Assert.Null(Gate().transform.Find("Cadenas"));
+			w.Of<SaveLoad>().SaveLevel();
+
+			Scenes.Boot();
+			Engine.RegisterScene("Vault", vault);
+			w.Do("wait 1");
+			w.Do("click Load game");
+			w.Do("click Bob");
+			w.Do("click Load this save");
+			w.Do("wait 3");
+			Assert.Equal("Vault", Application.loadedLevelName);
+			Assert.False(Gate().locked);
+			Assert.Null(Gate().transform.Find("Cadenas"));
+			Assert.Empty(Errors());
+		}
+	}
+}

@@ -1,0 +1,279 @@
+// Doors, levers and locks as a level holds them, used by the player's Use key (cb: the object
+// tagged Door or Trigger that the camera looks at, within 1.5 units).
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TriggerTests
+{
+	/// <summary>An object with a collider right in front of the player's camera, as a scene holds it.</summary>
+	static GameObject Ahead(World w, string name, string tag)
+	{
+		Transform cam = w.Player.transform.Find("CameraPlayer");
+		var go = new GameObject(name);
+		go.tag = tag;
+		go.transform.position = cam.position + cam.forward;
+		go.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 0.1f);
+		return go;
+	}
+
+	/// <summary>An item (a key, a lockpick) lying in the level, as Objet needs it.</summary>
+	static GameObject Item(string nameSystem)
+	{
+		var go = new GameObject(nameSystem);
+		go.tag = "PickUp";
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
+		Objet objet = go.AddComponent<Objet>();
+		objet.nameSystem = objet.fileName = nameSystem;
+		objet.names = new[] { nameSystem, nameSystem };
+		objet.description = new[] { "", "" };
+		objet.image = new Texture2D(1, 1) { name = nameSystem };
+		return go;
+	}
+
+	static void Give(World w, string nameSystem, int count = 1)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			GameObject item = Item(nameSystem);
+			w.Of<Inventory>().PickItem(item.transform, item.GetComponent<Objet>());
+		}
+	}
+
+	static Trigger AddTrigger(GameObject go)
+	{
+		go.AddComponent<AudioSource>();
+		Trigger t = go.AddComponent<Trigger>();
+		t.sons = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+		return t;
+	}
+
+	/// <summary>Lets the objects start (Trigger.Start waits 0.3 s before Init), then forgets the log so far.</summary>
+	static void Settle(World w)
+	{
+		w.Do("wait 0.5");
+		Debug.TakeLog();
+	}
+
+	static void NoErrors()
+	{
+		Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error"));
+	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void LockedDoorWithItsKeyUnlocksThenOpens(bool destroyKey)
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "LockedDoor", "Door");
+			Door door = go.AddComponent<Door>();
+			Trigger t = AddTrigger(go);
+			t.locked = true;
+			t.keySystemName = "cellKey";
+			t.destroyKey = destroyKey;
+			GameObject cadenas = new GameObject("Cadenas");
+			cadenas.transform.SetParent(go.transform, false);
+			cadenas.transform.localPosition = new Vector3(0f, -0.8f, 0f);
+			BoxCollider shackle = cadenas.AddComponent<BoxCollider>();
+			shackle.size = new Vector3(0.1f, 0.1f, 0.1f);
+			shackle.enabled = false;
+			Give(w, "cellKey");
+			Settle(w);
+
+			w.Do("key E");
+			Assert.False(t.locked);
+			Assert.False(door.open);
+			Assert.Null(cadenas.transform.parent);
+			w.Do("key E");
+			Assert.True(door.open);
+			Assert.Equal(destroyKey ? 0 : 1, w.Of<Inventory>().CountItems("cellKey"));
+			w.Do("wait 1");
+			Assert.Equal(90f, go.transform.eulerAngles.y, 1);
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void LockedDoorWithoutTheKeyShowsTheLockedText()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "LockedDoor", "Door");
+			Door door = go.AddComponent<Door>();
+			Trigger t = AddTrigger(go);
+			t.locked = true;
+			t.keySystemName = "cellKey";
+			t.textIfLockedEn = new[] { "The door is locked" };
+			Settle(w);
+
+			w.Do("key E");
+			w.Do("wait 1");
+			Assert.True(w.Shows("The door is locked"));
+			Assert.True(t.locked);
+			Assert.False(door.open);
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void LeverAddsItsSwitchesAndQuest()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "Lever", "Trigger");
+			GameObject handle = new GameObject("Trigger_handle");
+			handle.transform.SetParent(go.transform, false);
+			Trigger t = AddTrigger(go);
+			t.switchToAdd = new[] { "LeverPulled" };
+			t.questToAdd = new[] { "[Quest]levierEgouts" };
+			Settle(w);
+
+			w.Do("key E");
+			Switches sw = w.Of<Switches>();
+			Assert.True(sw.HasSwitch("LeverPulled"));
+			Assert.True(sw.HasSwitch("[Quest]levierEgouts"));
+			Assert.NotEqual(Quaternion.identity, handle.transform.localRotation);
+			w.Do("wait 1.5");
+			Assert.True(w.Shows("New quest"));
+			float back = handle.transform.localEulerAngles.x;
+			Assert.True(back < 0.5f || back > 359.5f);
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void ChainedTriggerAndInstantiateItemAreUsedToo()
+	{
+		using (World w = World.NewGame())
+		{
+			Trigger first = AddTrigger(Ahead(w, "Button", "Trigger"));
+			Trigger second = AddTrigger(new GameObject("Far"));
+			second.switchToAdd = new[] { "SecondUsed" };
+			GameObject gem = Item("gem");
+			Resources.MarkAsset(gem);
+			InstantiateItem giver = new GameObject("Giver").AddComponent<InstantiateItem>();
+			giver.itemToInstAll = new[] { gem };
+			giver.pickedUpByPlayer = true;
+			first.triggers = new[] { second };
+			first.instantiateItem = new[] { giver };
+			Settle(w);
+
+			w.Do("key E");
+			Assert.True(w.Of<Switches>().HasSwitch("SecondUsed"));
+			Assert.Equal(1, w.Of<Inventory>().CountItems("gem"));
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void PickedLockUnlocks()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "Chest", "Trigger");
+			Trigger t = AddTrigger(go);
+			t.locked = true;
+			Crochetage lockOf = go.AddComponent<Crochetage>();
+			// Every one of the five slots holds a pin, so each lowering of the pick over a slot sets one.
+			lockOf.nombreLocks = 5;
+			lockOf.nombreSpikes = 0;
+			GameObject cadenas = new GameObject("Cadenas");
+			cadenas.transform.SetParent(go.transform, false);
+			cadenas.transform.localPosition = new Vector3(0f, -0.8f, 0f);
+			BoxCollider shackle = cadenas.AddComponent<BoxCollider>();
+			shackle.size = new Vector3(0.1f, 0.1f, 0.1f);
+			shackle.enabled = false;
+			Give(w, "lockpick", 3);
+			Settle(w);
+
+			w.Do("key E");
+			Crochetage game = w.Of<Crochetage>();
+			Assert.True(game.enabled);
+			Assert.False(w.Of<cb>().enabled);
+			Assert.True(game.enabled);
+			// The pick slides over the five slots; it is lowered once over each, read from where
+			// the game draws it.
+			var done = new bool[5];
+			for (int frame = 0; frame < 2000 && game.enabled; frame++)
+			{
+				Engine.Step();
+				GUIEntry pick = GUI.Drawn.LastOrDefault(e => e.image == "tPick");
+				if (pick == null) continue;
+				int x = (int)(pick.rect.x - (Screen.width / 2 - 160f) - 8f);
+				int slot = x / 56;
+				if (slot < 5 && !done[slot] && x > 8 + slot * 56 + 4 && x < (slot + 1) * 56 - 4)
+				{
+					done[slot] = true;
+					Input.Press(KeyCode.Mouse0);
+				}
+			}
+			Assert.False(game.enabled);
+			Assert.False(t.locked);
+			Assert.Null(cadenas.transform.parent);
+			Assert.True(w.Of<cb>().enabled);
+			Assert.Equal(3, w.Of<Inventory>().CountItems("lockpick"));
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void SwingDoorOpensAndClosesByUse()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "Door", "Door");
+			Door door = go.AddComponent<Door>();
+			Settle(w);
+
+			w.Do("key E");
+			Assert.True(door.open);
+			w.Do("wait 1");
+			Assert.Equal(90f, go.transform.eulerAngles.y, 1);
+			w.Do("key E");
+			Assert.False(door.open);
+			w.Do("wait 1");
+			Assert.Equal(0f, go.transform.eulerAngles.y, 1);
+			NoErrors();
+		}
+	}
+
+	[Theory]
+	[InlineData(false, "")]
+	[InlineData(true, "")]
+	[InlineData(false, "arena_base")]
+	public void TeleportDoorMovesThePlayerThroughABlink(bool linked, string map)
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject go = Ahead(w, "Portal", "Door");
+			Door door = go.AddComponent<Door>();
+			AddTrigger(go);
+			door.blink = true;
+			door.newLookDir = 90;
+			door.newMap = map;
+			Vector3 target = new Vector3(20f, 1f, 5f);
+			if (linked)
+			{
+				door.linkedDoor = new GameObject("Other side").transform;
+				door.linkedDoor.position = new Vector3(19f, 1f, 5f);
+			}
+			else
+			{
+				door.newPos = target;
+			}
+			Settle(w);
+
+			w.Do("key E");
+			Assert.True(Vector3.Distance(target, w.Player.transform.position) > 1f);
+			w.Do("wait 1");
+			Assert.True(Vector3.Distance(target, w.Player.transform.position) < 0.01f);
+			Assert.Equal(90f, w.Player.transform.eulerAngles.y, 1);
+			Assert.Equal(map == "" ? "Sorcerer_SalleBossWLB" : map, Application.loadedLevelName);
+			Assert.False(door.open);
+			NoErrors();
+		}
+	}
+}
