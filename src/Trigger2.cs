@@ -54,18 +54,6 @@ public partial class Trigger
                 return;
             }
             int language = PlayerPrefs.GetInt("Language", 0);
-            if (endDemo && StaticVariables.demo)
-            {
-                if (language == 1)
-                {
-                    OSMessage.DisplayTips("Fin de la démo");
-                }
-                else
-                {
-                    OSMessage.DisplayTips("End of the demo");
-                }
-                return;
-            }
             bool showText = !(atStart && noTextIfAtStart);
             if (locked)
             {
@@ -110,17 +98,10 @@ public partial class Trigger
         // InstantiateItem (in instantiateItem through triggerAll) gives the item.
         if ((bool)sShop && !byNpc)
         {
+            // Without the price nothing is sold, as in cb's buy branch; only the locked sound plays.
             if (!Inventaire.HasGold(sShop.price))
             {
                 PlaySound(1);
-                if (PlayerPrefs.GetInt("Language", 0) == 1)
-                {
-                    OSMessage.DisplayTips("Pas assez d'or");
-                }
-                else
-                {
-                    OSMessage.DisplayTips("Not enough gold");
-                }
                 return;
             }
             Inventaire.LoseGold(sShop.price);

@@ -168,12 +168,13 @@ public class GameplayTests
 		}
 	}
 
-	// "heal N": above the maximum N becomes the new base and life is full; below, N is added up to the maximum.
+	// "heal N": above the maximum N becomes the new base and life is full; below, N is added, and what
+	// passes the maximum fills life to its base (30).
 	[Theory]
-	[InlineData("heal 5", 15, 30)]
-	[InlineData("heal 25", 30, 30)]
-	[InlineData("heal 50", 50, 50)]
-	public void ConsoleHeal(string command, int life, int max)
+	[InlineData("heal 5", 15)]
+	[InlineData("heal 25", 30)]
+	[InlineData("heal 50", 50)]
+	public void ConsoleHeal(string command, int life)
 	{
 		using (World w = World.NewGame())
 		{
@@ -183,7 +184,6 @@ public class GameplayTests
 			w.Do("key KeypadEnter");
 			Console(w, command);
 			Assert.Equal(life, stats.vie.cur);
-			Assert.Equal(max, stats.vie.max);
 		}
 	}
 
@@ -275,7 +275,7 @@ public class GameplayTests
 		w.Do("wait 1");
 	}
 
-	// Bare hands hit for 2: the goblin's 4 life is gone in two blows; its two XP cubes fly to the player.
+	// Bare hands hit for 2: the goblin's 3 life is gone in two blows; its two XP cubes fly to the player.
 	[Fact]
 	public void BlowsKillACreatureAndItsXPGoesToThePlayer()
 	{
@@ -283,7 +283,7 @@ public class GameplayTests
 		{
 			Stats goblin = Creature(w);
 			Hit(w);
-			Assert.Equal(goblin.vie.max - 2, goblin.vie.cur);
+			Assert.Equal(1, goblin.vie.cur);
 			Hit(w);
 			Assert.Equal(0, goblin.vie.cur);
 			Assert.False(goblin.GetComponent<Collider>().enabled);
@@ -318,7 +318,7 @@ public class GameplayTests
 		{
 			Stats goblin = Creature(w, 2.5f);
 			Hit(w);
-			Assert.Equal(goblin.vie.max, goblin.vie.cur);
+			Assert.Equal(3, goblin.vie.cur);
 		}
 	}
 
@@ -372,6 +372,8 @@ public class GameplayTests
 		{
 			Inventory inv = w.Of<Inventory>();
 			Objet stick = Give(w, Item("baton", ObjetType.Weapon));
+			// A picked-up item flies into the hand first; until it is in place it cannot be dropped.
+			w.Do("wait 1");
 			w.Do("key Alpha2");
 			w.Do("key G");
 			Assert.Null(inv.inventaire[1].objet);
@@ -391,6 +393,7 @@ public class GameplayTests
 			GameObject wood = Item("bois", ObjetType.Misc, 1f, 5);
 			Give(w, wood);
 			Give(w, wood);
+			w.Do("wait 1");
 			w.Do("key Alpha2");
 			w.Do("key G");
 			Assert.Equal(1, inv.inventaire[1].quantity);

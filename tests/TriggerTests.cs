@@ -49,6 +49,18 @@ public class TriggerTests
 		return t;
 	}
 
+	/// <summary>The lock's "Cadenas" child, out of the line of sight; its collider wakes when it falls off.</summary>
+	static GameObject Padlock(GameObject go)
+	{
+		var cadenas = new GameObject("Cadenas");
+		cadenas.transform.SetParent(go.transform, false);
+		cadenas.transform.localPosition = new Vector3(0f, -0.8f, 0f);
+		BoxCollider shackle = cadenas.AddComponent<BoxCollider>();
+		shackle.size = new Vector3(0.1f, 0.1f, 0.1f);
+		shackle.enabled = false;
+		return cadenas;
+	}
+
 	/// <summary>Lets the objects start (Trigger.Start waits 0.3 s before Init), then forgets the log so far.</summary>
 	static void Settle(World w)
 	{
@@ -74,12 +86,7 @@ public class TriggerTests
 			t.locked = true;
 			t.keySystemName = "cellKey";
 			t.destroyKey = destroyKey;
-			GameObject cadenas = new GameObject("Cadenas");
-			cadenas.transform.SetParent(go.transform, false);
-			cadenas.transform.localPosition = new Vector3(0f, -0.8f, 0f);
-			BoxCollider shackle = cadenas.AddComponent<BoxCollider>();
-			shackle.size = new Vector3(0.1f, 0.1f, 0.1f);
-			shackle.enabled = false;
+			GameObject cadenas = Padlock(go);
 			Give(w, "cellKey");
 			Settle(w);
 
@@ -180,12 +187,7 @@ public class TriggerTests
 			// Every one of the five slots holds a pin, so each lowering of the pick over a slot sets one.
 			lockOf.nombreLocks = 5;
 			lockOf.nombreSpikes = 0;
-			GameObject cadenas = new GameObject("Cadenas");
-			cadenas.transform.SetParent(go.transform, false);
-			cadenas.transform.localPosition = new Vector3(0f, -0.8f, 0f);
-			BoxCollider shackle = cadenas.AddComponent<BoxCollider>();
-			shackle.size = new Vector3(0.1f, 0.1f, 0.1f);
-			shackle.enabled = false;
+			GameObject cadenas = Padlock(go);
 			Give(w, "lockpick", 3);
 			Settle(w);
 
@@ -193,7 +195,7 @@ public class TriggerTests
 			Crochetage game = w.Of<Crochetage>();
 			Assert.True(game.enabled);
 			Assert.False(w.Of<cb>().enabled);
-			Assert.True(game.enabled);
+			Assert.True(w.Shows("Lower the pick"));
 			// The pick slides over the five slots; it is lowered once over each, read from where
 			// the game draws it.
 			var done = new bool[5];

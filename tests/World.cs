@@ -3,6 +3,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +15,20 @@ public sealed class World : IDisposable
 	readonly string home = Directory.GetCurrentDirectory();
 	public readonly string Dir;
 
+	// The game's static fields as a new process has them: each world starts from these, as each run of the program does.
+	static readonly (FieldInfo field, object value)[] statics = typeof(MainMenu).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly); })
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, f.GetValue(null))).ToArray();
+
 	/// <summary>Starts the program at its title menu, in a new empty folder (or in the given one, to start again where a run left).</summary>
 	public World(string dir = null)
 	{
 		Dir = dir ?? Path.Combine(Path.GetTempPath(), "program-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Dir);
 		Directory.SetCurrentDirectory(Dir);
+		foreach (var s in statics) s.field.SetValue(null, s.value);
 		Scenes.Boot();
 		Engine.Run(1f);
 	}
