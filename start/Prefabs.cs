@@ -74,7 +74,7 @@ public static class Prefabs
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<BoxCollider>();
 		// On the "Ignore Raycast" layer: the cubes never stop the player's aim or blows.
-//TMP		go.layer = 2;
+		go.layer = 2;
 		return go;
 	}
 

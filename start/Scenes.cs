@@ -1,9 +1,6 @@
 // The scenes that the game loads by name, as the start program builds them: the title scene
 // ("MainMenu") and the two levels where a game starts ("Sorcerer_SalleBossWLB" for a new game,
 // "arena_base" for the arena). Each holds only the objects that the code needs to start there.
-using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Scenes
@@ -13,27 +10,12 @@ public static class Scenes
 	public static void Boot()
 	{
 		Engine.Reset();
-		StaticsAtLaunch();
 		PlayerPrefs.Reload();
 		Prefabs.Build();
 		Engine.RegisterScene("MainMenu", MainMenu);
 		Engine.RegisterScene("Sorcerer_SalleBossWLB", Level);
 		Engine.RegisterScene("arena_base", Level);
 		Engine.LoadSceneNow("MainMenu");
-	}
-
-	static Dictionary<FieldInfo, object> atLaunch;
-
-	/// <summary>The game's static fields (StaticVariables, Inventory.displayed...) as a new run of the
-	/// program has them: kept at the first start, put back at each later one.</summary>
-	static void StaticsAtLaunch()
-	{
-		if (atLaunch == null)
-			atLaunch = typeof(Stats).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
-				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
-		else
-			foreach (var field in atLaunch) field.Key.SetValue(null, field.Value);
 	}
 
 	/// <summary>The title: the menu (its opening animation plays once its Start has waited) and the

@@ -24,6 +24,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<KeyCode> pressedThisFrame = new List<KeyCode>();
+		static readonly List<KeyCode> releaseNext = new List<KeyCode>();
 
 		public static Vector3 mousePosition { get; set; }
 		internal static string inputString = "";
@@ -48,7 +49,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			held.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); axes.Clear(); pressedThisFrame.Clear();
+			held.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); axes.Clear(); pressedThisFrame.Clear(); releaseNext.Clear();
 			inputString = typedNext = ""; mousePosition = Vector3.zero;
 		}
 
@@ -58,13 +59,14 @@ namespace UnityEngine
 			foreach (KeyCode k in held) if (!wasHeld.Contains(k)) down.Add(k);
 			foreach (KeyCode k in wasHeld) if (!held.Contains(k)) up.Add(k);
 			foreach (KeyCode k in pressedThisFrame) down.Add(k);
+			up.UnionWith(releaseNext); releaseNext.Clear();
 			wasHeld.Clear(); wasHeld.UnionWith(held);
 			inputString = typedNext; typedNext = "";
 		}
 
 		internal static void EndFrame()
 		{
-			foreach (KeyCode k in pressedThisFrame) if (!held.Contains(k)) up.Add(k);
+			foreach (KeyCode k in pressedThisFrame) if (!held.Contains(k)) releaseNext.Add(k);
 			pressedThisFrame.Clear();
 			axes.Remove("Mouse X"); axes.Remove("Mouse Y"); axes.Remove("Mouse ScrollWheel");
 		}
