@@ -99,12 +99,11 @@ public partial class Trigger
         if ((bool)sShop && !byNpc)
         {
             // Without the price nothing is sold, as in cb's buy branch; only the locked sound plays.
-            if (!Inventaire.HasGold(sShop.price))
+            if (!Inventaire.Pay(sShop.price))
             {
                 PlaySound(1);
                 return;
             }
-            Inventaire.LoseGold(sShop.price);
         }
         PlaySound(0);
         Animate();

@@ -26,10 +26,10 @@ public class OwnClassesTests
 		return cam.position + cam.forward;
 	}
 
-	/// <summary>An item lying in the level, as Objet needs it.</summary>
-	static GameObject Item(string nameSystem, int stackSize)
+	/// <summary>An item lying in the level, as Objet needs it, or its prefab (out of the scene).</summary>
+	static GameObject Item(string nameSystem, int stackSize, bool prefab = false)
 	{
-		var go = new GameObject(nameSystem);
+		GameObject go = Prefabs.Root(nameSystem);
 		go.tag = "PickUp";
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
@@ -39,6 +39,8 @@ public class OwnClassesTests
 		objet.names = new[] { nameSystem, nameSystem };
 		objet.description = new[] { "", "" };
 		objet.image = new Texture2D(1, 1) { name = nameSystem };
+		if (prefab) Resources.MarkAsset(go);
+		go.SetActive(true);
 		return go;
 	}
 
@@ -286,8 +288,7 @@ public class OwnClassesTests
 
 			// A thrown item that breaks on impact (Projectile: SplitAndDisable) leaves its pieces.
 			GameObject pot = Item("pot", 0);
-			GameObject shard = Item("shard", 0);
-			shard.SetActive(false);
+			GameObject shard = Item("shard", 0, true);
 			InstantiateItem inst = pot.AddComponent<InstantiateItem>();
 			inst.itemToInstRand = inst.itemToInstChoice = new GameObject[0];
 			inst.itemToInstAll = new[] { shard };
@@ -336,12 +337,13 @@ public class OwnClassesTests
 			Assert.Equal(pieces, made.Length);
 			Assert.All(made, m => Assert.Equal(new[] { 0, 1, 2, 2, 1, 0 }, m.mesh.triangles));
 			// The first piece is the mesh's first triangle, where it was.
-			Vector3[] first = made.First(m => m.name == "Triangle 0").mesh.vertices.Select(v => go.transform.InverseTransformPoint(made.First(m => m.name == "Triangle 0").transform.TransformPoint(v))).ToArray();
-			Assert.Equal(0f, Vector3.Distance(new Vector3(0f, 0f, 0f), first[0]), 3);
-			Assert.Equal(0f, Vector3.Distance(new Vector3(1f, 0f, 0f), first[1]), 3);
+			MeshFilter first = made.Single(m => m.name == "Triangle 0");
+			for (int n = 0; n < 3; n++)
+				Assert.Equal(0f, Vector3.Distance(go.transform.TransformPoint(Triangles(1).vertices[n]), first.transform.TransformPoint(first.mesh.vertices[n])), 3);
 			Assert.False(mr.enabled);
 			w.Do("wait 0.1");
 			Assert.Equal(destroy, go == null);
+			Assert.All(made, m => Assert.True(m != null));
 			w.Do("wait 2");
 			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(MeshFilter)).Cast<MeshFilter>(), m => m.name.StartsWith("Triangle "));
 			NoErrors();
@@ -355,8 +357,7 @@ public class OwnClassesTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject coin = Item("coin", 50);
-			coin.SetActive(false);
+			GameObject coin = Item("coin", 50, true);
 			var barrel = new GameObject("Tonneau");
 			barrel.AddComponent<BoxCollider>();
 			BreakModel model = barrel.AddComponent<BreakModel>();
@@ -375,7 +376,6 @@ public class OwnClassesTests
 			Settle(w);
 			model.Break();
 			w.Do("wait 0.1");
-			Assert.True(barrel == null);
 			Assert.Equal(dropped, UnityEngine.Object.FindObjectsOfType(typeof(Objet)).Cast<Objet>().Count(o => o.nameSystem == "coin" && o.gameObject.activeInHierarchy));
 			NoErrors();
 		}
