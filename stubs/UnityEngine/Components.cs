@@ -8,13 +8,8 @@ using System.Linq;
 namespace UnityEngine
 {
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
-	public enum CollisionDetectionMode { Discrete, Continuous }
-	public enum RigidbodyInterpolation { None, Interpolate }
 	public enum LightType { Spot, Directional, Point }
 	public enum LightShadows { None, Hard, Soft }
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum FogMode { Linear = 1, Exponential, ExponentialSquared }
 	public enum SystemLanguage { French = 14, English = 10 }
 
 	public class ScriptableObject : Object { }
@@ -69,7 +64,6 @@ namespace UnityEngine
 		public Material(Shader shader) { this.shader = shader; }
 		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; name = source.name; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { properties[propertyName + "_ST"] = offset; if (propertyName == "_MainTex") mainTextureOffset = offset; }
-		public void SetColor(string propertyName, Color value) { properties[propertyName] = value; if (propertyName == "_Color") color = value; }
 		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { properties[propertyName + "_Scale"] = scale; if (propertyName == "_MainTex") mainTextureScale = scale; }
 		public bool HasProperty(string propertyName) { return propertyName == "_Color" || propertyName == "_MainTex" || properties.ContainsKey(propertyName); }
@@ -82,16 +76,7 @@ namespace UnityEngine
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Color[] colors { get; set; } = new Color[0];
-		public int vertexCount { get { return vertices.Length; } }
-		public Bounds bounds { get; private set; }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; normals = new Vector3[0]; colors = new Color[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			var b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
 		public void RecalculateNormals()
 		{
 			var n = new Vector3[vertices.Length];
@@ -117,8 +102,6 @@ namespace UnityEngine
 		public Material material { get { return mats.Length > 0 ? mats[0] : null; } set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; } }
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 		public Material[] materials { get { return mats; } set { mats = value; } }
-		public Material[] sharedMaterials { get { return mats; } set { mats = value; } }
-		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -160,13 +143,8 @@ namespace UnityEngine
 	{
 		public static Camera main { get { GameObject go = GameObject.FindWithTag("MainCamera"); return go == null ? null : go.GetComponent<Camera>(); } }
 		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; }
 		public float fieldOfView { get; set; } = 60f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
-		public RenderTexture targetTexture { get; set; }
 
 		/// <summary>A ray from the camera through a screen point (pinhole camera with the field of view).</summary>
 		public Ray ScreenPointToRay(Vector3 pos)
@@ -177,14 +155,6 @@ namespace UnityEngine
 			return new Ray(transform.position, transform.TransformDirection(local).normalized);
 		}
 		public Ray ViewportPointToRay(Vector3 pos) { return ScreenPointToRay(new Vector3(pos.x * Screen.width, pos.y * Screen.height, pos.z)); }
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 local = transform.InverseTransformPoint(position);
-			float h = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			float aspect = (float)Screen.width / Screen.height;
-			if (local.z == 0f) local.z = 0.0001f;
-			return new Vector3((local.x / (local.z * h * aspect) + 1f) * 0.5f * Screen.width, (local.y / (local.z * h) + 1f) * 0.5f * Screen.height, local.z);
-		}
 	}
 
 	public class AudioListener : Behaviour
@@ -199,7 +169,6 @@ namespace UnityEngine
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public bool mute { get; set; }
 		public float spatialBlend { get; set; }
 		public float time { get; set; }
 		public float minDistance { get; set; } = 1f;
@@ -210,7 +179,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = clip != null; time = 0f; }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
@@ -221,11 +189,8 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public bool loop { get; set; }
-		public float startSize { get; set; } = 1f;
 		public float startSpeed { get; set; } = 5f;
-		public Color startColor { get; set; } = Color.white;
 		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
 		public void Emit(int count) { }
@@ -311,7 +276,6 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
 			return CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return false; }
 	}
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
@@ -321,7 +285,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public Vector3 centerOfMass { get; set; }
 		public float drag { get; set; }
@@ -329,9 +292,6 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public bool freezeRotation { get; set; }
-		public RigidbodyConstraints constraints { get; set; }
-		public CollisionDetectionMode collisionDetectionMode { get; set; }
-		public RigidbodyInterpolation interpolation { get; set; }
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
 		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
 		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
@@ -347,7 +307,6 @@ namespace UnityEngine
 		}
 		public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-		public void AddTorque(Vector3 torque) { angularVelocity += torque / mass * Time.fixedDeltaTime; }
 		public void AddExplosionForce(float force, Vector3 position, float radius) { AddExplosionForce(force, position, radius, 0f); }
 		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier)
 		{
@@ -356,10 +315,6 @@ namespace UnityEngine
 			float d = dir.magnitude;
 			if (d <= radius) AddForce(dir.normalized * force * (1f - d / radius), ForceMode.Impulse);
 		}
-		public void MovePosition(Vector3 p) { transform.position = p; }
-		public void MoveRotation(Quaternion r) { transform.rotation = r; }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public class Joint : Component

@@ -28,7 +28,6 @@ namespace UnityEngine
 
 		/// <summary>Registers a scene: the builder makes the objects the scene starts with.</summary>
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-		public static IEnumerable<string> SceneNames { get { return scenes.Keys; } }
 
 		/// <summary>Forgets every object, coroutine and setting of the running game (a fresh start).</summary>
 		public static void Reset()
@@ -500,11 +499,9 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float unscaledTime { get { return realtimeSinceStartup; } }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float fixedDeltaTime { get; set; } = Engine.FrameLength;
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedTime { get { return time; } }
 		static float levelLoadTime;
 
 		internal static void Reset() { frameCount = 0; time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = levelLoadTime = 0f; timeScale = 1f; }

@@ -142,7 +142,6 @@ namespace UnityEngine
 
 		public static void SetNextControlName(string name) { nextName = name; }
 		public static void FocusControl(string name) { focusName = name; }
-		public static string GetNameOfFocusedControl() { string n; return names.TryGetValue(focusedId, out n) ? n : ""; }
 
 		public static string TextField(Rect position, string text)
 		{
@@ -198,12 +197,11 @@ namespace UnityEngine
 		public RectOffset padding = new RectOffset(), margin = new RectOffset();
 		public TextAnchor alignment;
 		public int fontSize;
-		public bool wordWrap, richText = true;
 		public GUIStyle() { }
 		public GUIStyle(string styleName) { name = styleName; }
 		public GUIStyle(GUIStyle other)
 		{
-			name = other.name; alignment = other.alignment; fontSize = other.fontSize; wordWrap = other.wordWrap;
+			name = other.name; alignment = other.alignment; fontSize = other.fontSize;
 			normal = other.normal; hover = other.hover; onHover = other.onHover; padding = other.padding;
 		}
 		public static implicit operator GUIStyle(string str) { return new GUIStyle(str); }
@@ -222,7 +220,6 @@ namespace UnityEngine
 		public Vector2 mousePosition { get; set; }
 		public int button { get; set; }
 		public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-		public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
 		public void Use() { type = EventType.Used; }
 	}
 

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input and KeyCode: the host sets which keys and mouse buttons are held,
-// the mouse position and axes; GetKeyDown/GetKeyUp answer true only in the frame of the change.
+// Stand-in for UnityEngine.Input and KeyCode: the host sets which keys and mouse buttons are held and
+// where the mouse is; GetKeyDown/GetKeyUp answer true only in the frame of the change.
 using System;
 using System.Collections.Generic;
 
@@ -22,7 +22,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> wasHeld = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly List<KeyCode> pressedThisFrame = new List<KeyCode>();
 		static readonly List<KeyCode> releaseNext = new List<KeyCode>();
 
@@ -38,9 +37,6 @@ namespace UnityEngine
 		/// <summary>A press and release that the next frame sees as a press.</summary>
 		public static void Press(KeyCode key) { pressedThisFrame.Add(key); }
 
-		/// <summary>Sets an axis ("Mouse X", "Mouse ScrollWheel"...) for the next frame.</summary>
-		public static void SetAxis(string name, float value) { axes[name] = value; }
-
 		/// <summary>Text typed in the next frame.</summary>
 		public static void Type(string text) { typedNext += text; }
 
@@ -49,7 +45,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			held.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); axes.Clear(); pressedThisFrame.Clear(); releaseNext.Clear();
+			held.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); pressedThisFrame.Clear(); releaseNext.Clear();
 			inputString = typedNext = ""; mousePosition = Vector3.zero;
 		}
 
@@ -68,7 +64,6 @@ namespace UnityEngine
 		{
 			foreach (KeyCode k in pressedThisFrame) if (!held.Contains(k)) releaseNext.Add(k);
 			pressedThisFrame.Clear();
-			axes.Remove("Mouse X"); axes.Remove("Mouse Y"); axes.Remove("Mouse ScrollWheel");
 		}
 
 		// ---- the game's side ----
@@ -80,10 +75,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		public static float GetAxis(string axisName)
-		{
-			float v;
-			return axes.TryGetValue(axisName, out v) ? v : 0f;
-		}
+		/// <summary>The host moves no mouse and turns no wheel: every axis stays at rest.</summary>
+		public static float GetAxis(string axisName) { return 0f; }
 	}
 }

@@ -15,9 +15,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
 		public static string loadedLevelName { get { return Engine.activeScene; } }
-		public static int loadedLevel { get { return Engine.activeSceneIndex; } }
-		public static string dataPath { get { return Directory.GetCurrentDirectory(); } }
-		public static string persistentDataPath { get { return Directory.GetCurrentDirectory(); } }
 		public static SystemLanguage systemLanguage
 		{
 			get { return (Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("fr") ? SystemLanguage.French : SystemLanguage.English; }
@@ -48,7 +45,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; private set; }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 		public TextAsset(string text) { this.text = text; }
 	}
 
@@ -142,13 +138,11 @@ namespace UnityEngine
 		public static void Save() { }
 	}
 
-	public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 	public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 
 	public class AnimatorControllerParameter
 	{
 		public string name { get; set; }
-		public AnimatorControllerParameterType type { get; set; }
 	}
 
 	/// <summary>An animation clip as the host gives it: while it plays it sets a float field of a component over time.</summary>
@@ -181,7 +175,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
-		readonly List<AnimatorControllerParameter> parameterList = new List<AnimatorControllerParameter>();
 		public AnimatorUpdateMode updateMode { get; set; }
 		public float speed { get; set; } = 1f;
 
@@ -190,25 +183,17 @@ namespace UnityEngine
 		AnimationClip playing;
 		float playTime;
 
-		public AnimatorControllerParameter[] parameters { get { return parameterList.ToArray(); } }
+		/// <summary>The controller's parameters: no controller asset is loaded here, so it has none.</summary>
+		public AnimatorControllerParameter[] parameters { get { return new AnimatorControllerParameter[0]; } }
 
-		/// <summary>Declares a parameter of the controller, as the asset would.</summary>
-		public void AddParameter(string name, AnimatorControllerParameterType type)
-		{
-			parameterList.Add(new AnimatorControllerParameter { name = name, type = type });
-		}
 
 		public void SetBool(string name, bool value) { values[name] = value; }
-		public bool GetBool(string name) { object v; return values.TryGetValue(name, out v) && v is bool b && b; }
 		public void SetInteger(string name, int value) { values[name] = value; }
-		public int GetInteger(string name) { object v; return values.TryGetValue(name, out v) && v is int i ? i : 0; }
 		public void SetFloat(string name, float value) { values[name] = value; }
 		public float GetFloat(string name) { object v; return values.TryGetValue(name, out v) && v is float f ? f : 0f; }
 		public void SetTrigger(string name) { values[name] = true; AnimationClip c; if (clips.TryGetValue(name, out c)) Start(c); }
-		public void ResetTrigger(string name) { values.Remove(name); }
 		public void Play(string stateName) { AnimationClip c; if (clips.TryGetValue(stateName, out c)) Start(c); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(stateName); }
-		public void Rebind() { values.Clear(); }
 
 		void Start(AnimationClip c) { playing = c; playTime = 0f; Sample(); }
 
@@ -248,7 +233,6 @@ namespace UnityEngine
 		public static float fogDensity { get; set; } = 0.01f;
 		public static float fogStartDistance { get; set; }
 		public static float fogEndDistance { get; set; } = 300f;
-		public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
 		public static Material skybox { get; set; }
 	}
 
@@ -264,7 +248,6 @@ namespace UnityEngine
 	public class Terrain : Component
 	{
 		public TerrainData terrainData { get; set; }
-		public static Terrain activeTerrain { get { return Object.FindObjectOfType<Terrain>(); } }
 	}
 }
 
