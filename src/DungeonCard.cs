@@ -6,7 +6,6 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class DungeonCard : MonoBehaviour {
-	public TypeCard typeCard;
 	public Texture2D texture;
 	public bool canBeInteracted = true;
 

@@ -1,14 +1,11 @@
-// The core that the rest rests on (issue 2): Timer cooldowns as Stats and MainMenu use them,
-// Switches and quests, and StaticVariables' creature registry.
-using System.IO;
+// The core that the rest rests on (issue 2): Timer cooldowns as Stats uses them (MainMenu's, holding
+// Delete, in SaveLoadTests), Switches and quests, and StaticVariables' creature registry.
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class CoreTests
 {
-	static bool NoErrors() { return !Debug.TakeLog().Any(l => l.StartsWith("Error")); }
-
 	static int XPCubes() { return Object.FindObjectsOfType<GameObject>().Count(g => g.name == "xp_cube" && g.activeSelf); }
 
 	// Stats: a "PoisonDamage" cooldown of 1 s, reset at each tick and at each new dose.
@@ -29,28 +26,7 @@ public class CoreTests
 			Assert.Equal(0, stats.poison);
 			w.Do("wait 2");
 			Assert.Equal(life - 3, stats.vie.cur);
-			Assert.True(NoErrors());
-		}
-	}
-
-	// MainMenu: holding Delete adds 2 per "Hold" cooldown of 0.05 s, and deletes at 100.
-	[Fact]
-	public void DeletingAProfileTakesALongPress()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "program-test-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(dir, "Saves", "Alice"));
-		using (World w = new World(dir))
-		{
-			w.Do("click Load game");
-			w.Do("click Alice");
-			GUIEntry delete = Host.Find("Delete this save");
-			w.Do("clickat " + (delete.rect.x + 10) + " " + (delete.rect.y + 10));
-			w.Do("hold Mouse0 1");
-			Assert.True(Directory.Exists("Saves/Alice"));
-			w.Do("hold Mouse0 3");
-			Assert.False(Directory.Exists("Saves/Alice"));
-			Assert.False(w.Shows("Alice"));
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -92,7 +68,7 @@ public class CoreTests
 			// Added again, an ended quest stays out of the log.
 			sw.Quest("Add", "[Quest]RoueMarchand");
 			Assert.Equal(0, StaticVariables.nombreQuetes);
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -118,7 +94,7 @@ public class CoreTests
 			w.Do("wait 0.5");
 			Assert.False(w.Shows("Quest succeeded"));
 			Assert.Equal(cubes, XPCubes());
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -146,7 +122,7 @@ public class CoreTests
 			stats.TakeDamage(9999, "", "", player, Vector2.zero, Vector2.zero);
 			w.Do("wait 0.5");
 			Assert.Equal(new object[] { player }, StaticVariables.GetCreatures().Cast<object>());
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 

@@ -7,57 +7,19 @@ using Xunit;
 
 public class GameplayTests
 {
-	static void NoErrors() { Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error")); }
-
-	/// <summary>A new object in front of the player's camera, at that distance, with a collider.</summary>
-	static GameObject Ahead(World w, string name, string tag, float distance = 1f)
+	/// <summary>Use (E) on the woman of the camp, in front at that distance: an NPC whose dialogue is SORCERER_femmeCampement.</summary>
+	static NPCDialog Talk(World w, float distance = 1.5f)
 	{
-		Transform cam = w.Player.transform.Find("CameraPlayer");
-		GameObject go = Prefabs.Root(name);
-		go.tag = tag;
-		go.transform.position = cam.position + cam.forward * (distance + 0.5f);
-		go.AddComponent<BoxCollider>();
-		return go;
-	}
-
-	/// <summary>The woman of the camp: an NPC whose dialogue is SORCERER_femmeCampement.</summary>
-	static NPCDialog Woman(World w, float distance = 1f)
-	{
-		GameObject npc = Ahead(w, "FemmeCampement", "Dialogue", distance);
+		GameObject npc = w.Ahead("FemmeCampement", "Dialogue", distance, false);
 		NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
 		dialog.namesIfNoStats = new[] { "Woman", "Femme" };
 		npc.AddComponent<Emotions>();
 		npc.AddComponent<SORCERER_femmeCampement>();
 		npc.SetActive(true);
 		w.Do("wait 1");
+		w.Do("key E");
+		w.Do("wait 2");
 		return dialog;
-	}
-
-	/// <summary>An item prefab (out of the scene, as the recipes hold them).</summary>
-	static GameObject Item(string nameSystem, ObjetType type, float weight = 1f, int stackSize = 0)
-	{
-		GameObject go = Prefabs.Root(nameSystem);
-		go.tag = "PickUp";
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Wood" };
-		Objet objet = go.AddComponent<Objet>();
-		objet.nameSystem = objet.fileName = nameSystem;
-		objet.objetType = type;
-		objet.names = new[] { nameSystem, nameSystem };
-		objet.description = new[] { "", "" };
-		objet.poids = weight;
-		objet.stackSize = stackSize;
-		objet.image = new Texture2D(1, 1) { name = nameSystem };
-		Resources.MarkAsset(go);
-		go.SetActive(true);
-		return go;
-	}
-
-	static Objet Give(World w, GameObject prefab)
-	{
-		Objet objet = Object.Instantiate(prefab).GetComponent<Objet>();
-		w.Of<Inventory>().PickItem(objet.transform, objet);
-		return objet;
 	}
 
 	/// <summary>The rectangle of the nth slot drawn with that number (inventory slots come first, then equipment).</summary>
@@ -82,9 +44,7 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			NPCDialog dialog = Woman(w);
-			w.Do("key E");
-			w.Do("wait 2");
+			NPCDialog dialog = Talk(w);
 			Assert.True(dialog.displayed);
 			Assert.Equal(0f, Time.timeScale);
 			Assert.True(w.Shows("Woman") && w.Shows("I wonder where's Timmy.") && w.Shows("Who?"));
@@ -92,7 +52,7 @@ public class GameplayTests
 			w.Do("wait 2");
 			Assert.True(w.Of<Switches>().HasSwitch("timmyEnquete"));
 			Assert.True(w.Shows("Timmy, he went missing last time he went fetching wood."));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -102,9 +62,7 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			NPCDialog dialog = Woman(w);
-			w.Do("key E");
-			w.Do("wait 2");
+			NPCDialog dialog = Talk(w);
 			w.Do("key DownArrow");
 			w.Do("key Return");
 			Assert.False(dialog.displayed);
@@ -121,9 +79,7 @@ public class GameplayTests
 		using (World w = World.NewGame())
 		{
 			w.Of<Switches>().AddSwitch("timmyEnquete");
-			NPCDialog dialog = Woman(w);
-			w.Do("key E");
-			w.Do("wait 2");
+			NPCDialog dialog = Talk(w);
 			Assert.False(w.Shows("Who?"));
 			Assert.True(w.Shows("Ah, that boy who disappeared, am I right?"));
 			w.Do("key Return");
@@ -137,8 +93,7 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			NPCDialog dialog = Woman(w, 2.5f);
-			w.Do("key E");
+			NPCDialog dialog = Talk(w, 3f);
 			Assert.False(dialog.displayed);
 			Assert.Equal(1f, Time.timeScale);
 		}
@@ -164,7 +119,7 @@ public class GameplayTests
 			Console(w, "add switch porteOuverte");
 			Assert.True(w.Of<Switches>().HasSwitch("porteOuverte"));
 			Assert.True(w.Shows("porteOuverte"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -223,17 +178,16 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject wood = Item("bois", ObjetType.Misc), stick = Item("baton", ObjetType.Weapon);
+			GameObject wood = World.Item("bois"), stick = World.Item("baton", ObjetType.Weapon);
 			Inventory inv = WithRecipe(w, wood, stick);
-			Give(w, wood);
-			Give(w, wood);
+			w.Give(wood, 2);
 			w.Do("key Tab");
 			w.Do("click diversesIcones1");
 			w.Do("click sv0");
 			w.Do("click Craft!");
 			Assert.Equal(0, inv.CountItems("bois"));
 			Assert.Equal(1, inv.CountItems("baton"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -242,9 +196,9 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject wood = Item("bois", ObjetType.Misc), stick = Item("baton", ObjetType.Weapon);
+			GameObject wood = World.Item("bois"), stick = World.Item("baton", ObjetType.Weapon);
 			Inventory inv = WithRecipe(w, wood, stick);
-			Give(w, wood);
+			w.Give(wood);
 			w.Do("key Tab");
 			w.Do("click diversesIcones1");
 			w.Do("click sv0");
@@ -256,9 +210,9 @@ public class GameplayTests
 
 	// ---- combat ----
 
-	static Stats Creature(World w, float distance = 0.5f)
+	static Stats Creature(World w, float distance = 1f)
 	{
-		GameObject go = Ahead(w, "Gobelin", "Creature", distance);
+		GameObject go = w.Ahead("Gobelin", "Creature", distance, false);
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<Timer>();
 		Stats stats = Art.Fill(go.AddComponent<Stats>());
@@ -289,7 +243,7 @@ public class GameplayTests
 			Assert.False(goblin.GetComponent<Collider>().enabled);
 			w.Do("wait 4");
 			Assert.Equal(2f, w.Of<Stats>().xp.x);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -316,7 +270,7 @@ public class GameplayTests
 	{
 		using (World w = World.NewGame())
 		{
-			Stats goblin = Creature(w, 2.5f);
+			Stats goblin = Creature(w, 3f);
 			Hit(w);
 			Assert.Equal(3, goblin.vie.cur);
 		}
@@ -331,9 +285,9 @@ public class GameplayTests
 		{
 			Inventory inv = w.Of<Inventory>();
 			Stats stats = w.Of<Stats>();
-			GameObject helmet = Item("casque", ObjetType.Helmet, 3f);
+			GameObject helmet = World.Item("casque", ObjetType.Helmet, 3f);
 			helmet.GetComponent<Objet>().statImproved = new[] { new Objet.StatImproved { nameStat = "FOR", bonus = 2 } };
-			Give(w, helmet);
+			w.Give(helmet);
 			int force = stats.force.max;
 			float weight = inv.poidsEquipement;
 			w.Do("key Tab");
@@ -343,7 +297,7 @@ public class GameplayTests
 			// The starting hat (0.5) comes off, the helmet (3) goes on.
 			Assert.Equal(weight + 2.5f, inv.poidsEquipement);
 			Assert.Equal(1, inv.CountItems("StartingHat"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -356,7 +310,7 @@ public class GameplayTests
 		using (World w = World.NewGame())
 		{
 			Inventory inv = w.Of<Inventory>();
-			Give(w, Item("armure", type, weight));
+			w.Give(World.Item("armure", type, weight));
 			w.Do("key Tab");
 			Drag(Slot(1), Slot(0, 1));
 			Assert.Equal("StartingHat", inv.equipement[0].objet.nameSystem);
@@ -371,7 +325,7 @@ public class GameplayTests
 		using (World w = World.NewGame())
 		{
 			Inventory inv = w.Of<Inventory>();
-			Objet stick = Give(w, Item("baton", ObjetType.Weapon));
+			Objet stick = w.Give(World.Item("baton", ObjetType.Weapon));
 			// A picked-up item flies into the hand first; until it is in place it cannot be dropped.
 			w.Do("wait 1");
 			w.Do("key Alpha2");
@@ -379,7 +333,7 @@ public class GameplayTests
 			Assert.Null(inv.inventaire[1].objet);
 			Assert.Null(stick.transform.parent);
 			Assert.Equal("PickUp", stick.tag);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -390,9 +344,8 @@ public class GameplayTests
 		using (World w = World.NewGame())
 		{
 			Inventory inv = w.Of<Inventory>();
-			GameObject wood = Item("bois", ObjetType.Misc, 1f, 5);
-			Give(w, wood);
-			Give(w, wood);
+			GameObject wood = World.Item("bois", stackSize: 5);
+			w.Give(wood, 2);
 			w.Do("wait 1");
 			w.Do("key Alpha2");
 			w.Do("key G");

@@ -10,74 +10,17 @@ using Xunit;
 
 public class OwnClassesTests
 {
-	/// <summary>An object with a collider right in front of the player's camera, as a scene holds it.</summary>
-	static GameObject Ahead(World w, string name, string tag)
-	{
-		var go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = Front(w);
-		go.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 0.1f);
-		return go;
-	}
-
 	static Vector3 Front(World w)
 	{
 		Transform cam = w.Player.transform.Find("CameraPlayer");
 		return cam.position + cam.forward;
 	}
 
-	/// <summary>An item lying in the level, as Objet needs it, or its prefab (out of the scene).</summary>
-	static GameObject Item(string nameSystem, int stackSize, bool prefab = false)
-	{
-		GameObject go = Prefabs.Root(nameSystem);
-		go.tag = "PickUp";
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
-		Objet objet = go.AddComponent<Objet>();
-		objet.nameSystem = objet.fileName = nameSystem;
-		objet.stackSize = stackSize;
-		objet.names = new[] { nameSystem, nameSystem };
-		objet.description = new[] { "", "" };
-		objet.image = new Texture2D(1, 1) { name = nameSystem };
-		if (prefab) Resources.MarkAsset(go);
-		go.SetActive(true);
-		return go;
-	}
-
-	static void Give(World w, string nameSystem, int count)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			GameObject item = Item(nameSystem, 100);
-			w.Of<Inventory>().PickItem(item.transform, item.GetComponent<Objet>());
-		}
-	}
-
-	static Trigger AddTrigger(GameObject go)
-	{
-		go.AddComponent<AudioSource>();
-		Trigger t = go.AddComponent<Trigger>();
-		t.sons = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
-		return t;
-	}
-
-	/// <summary>Lets the new objects start, then forgets the log so far.</summary>
-	static void Settle(World w)
-	{
-		w.Do("wait 0.6");
-		Debug.TakeLog();
-	}
-
-	static void NoErrors()
-	{
-		Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error"));
-	}
-
 	/// <summary>The camp's storyteller, in front of the player: a head ("Tete") that shows his face,
 	/// his Emotions, the dialogue box and his dialogue script.</summary>
 	static GameObject Storyteller(World w, out Emotions emotions, out Texture2D face)
 	{
-		GameObject npc = Ahead(w, "HommeCampement", "Dialogue");
+		GameObject npc = w.Ahead("HommeCampement", "Dialogue");
 		GameObject tete = new GameObject("Tete");
 		tete.transform.SetParent(npc.transform, false);
 		tete.AddComponent<MeshFilter>();
@@ -102,7 +45,7 @@ public class OwnClassesTests
 		using (World w = World.NewGame())
 		{
 			GameObject npc = Storyteller(w, out Emotions emotions, out Texture2D face);
-			Settle(w);
+			w.Settle();
 			w.Do("key E");
 			Assert.True(npc.GetComponent<NPCDialog>().displayed);
 			Assert.Equal("happy", emotions.currentEmotion);
@@ -112,7 +55,7 @@ public class OwnClassesTests
 			w.Do("wait 1");
 			Assert.Equal("normal", emotions.currentEmotion);
 			Assert.Same(face, Face(npc));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -124,7 +67,7 @@ public class OwnClassesTests
 		using (World w = World.NewGame())
 		{
 			GameObject npc = Storyteller(w, out Emotions emotions, out Texture2D face);
-			Settle(w);
+			w.Settle();
 			npc.GetComponent<SORCERER_hommeCampement>().SetEmotion(1f, "sad", setAsDefault, 2f);
 			w.Do("wait 0.5");
 			Assert.Equal("normal", emotions.currentEmotion);
@@ -133,7 +76,7 @@ public class OwnClassesTests
 			w.Do("wait 2");
 			Assert.Equal(after, emotions.currentEmotion);
 			Assert.Same(setAsDefault ? emotions.sad : face, Face(npc));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -144,12 +87,12 @@ public class OwnClassesTests
 		{
 			GameObject npc = Storyteller(w, out Emotions emotions, out Texture2D face);
 			npc.GetComponent<NPCDialog>().blocDisplayed = 2;
-			Settle(w);
+			w.Settle();
 			w.Do("key E");
 			w.Do("wait 3");
 			Assert.True(w.Shows("But... But... <i><color=#b4b4b4>* He's nearly crying *</color></i>"));
 			Assert.True(w.Shows("Don't you want to know which role-playing hero you are?"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -158,14 +101,14 @@ public class OwnClassesTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "Carte", "DungeonCard");
+			GameObject go = w.Ahead("Carte", "DungeonCard");
 			go.AddComponent<MeshFilter>();
 			Renderer rend = go.AddComponent<MeshRenderer>();
 			Texture2D back = new Texture2D(1, 1) { name = "Dos" };
 			rend.material.mainTexture = back;
 			DungeonCard card = go.AddComponent<DungeonCard>();
 			card.texture = new Texture2D(1, 1) { name = "Face" };
-			Settle(w);
+			w.Settle();
 			Assert.Equal(1.6f, rend.material.color.r, 3);
 			Assert.Contains(GUI.Drawn, e => e.image == "viseurs1");
 
@@ -184,7 +127,7 @@ public class OwnClassesTests
 			w.Do("wait 0.1");
 			Assert.Equal(Color.white, rend.material.color);
 			Assert.DoesNotContain(GUI.Drawn, e => e.image == "viseurs1");
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -209,7 +152,7 @@ public class OwnClassesTests
 			expected = cycle ? (Color)new Color32(90, 90, 110, 255) : level;
 			Assert.Equal(expected.r, RenderSettings.ambientLight.r, 2);
 			Assert.Equal(expected.b, RenderSettings.ambientLight.b, 2);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -220,13 +163,13 @@ public class OwnClassesTests
 	{
 		using (World w = World.NewGame())
 		{
-			Give(w, "gold", gold);
+			w.Give(World.Item("gold", stackSize: 100), gold);
 			var computer = new GameObject("Ordinateur");
 			var textBase = new GameObject("TextBase");
 			textBase.transform.SetParent(computer.transform, false);
 			UnityEngine.UI.Text screen = textBase.AddComponent<UnityEngine.UI.Text>();
 			screen.text = "Insert coins";
-			GameObject go = Ahead(w, "Choix", "Choice");
+			GameObject go = w.Ahead("Choix", "Choice");
 			go.transform.SetParent(computer.transform, true);
 			go.AddComponent<UnityEngine.UI.Text>().text = "Buy a map";
 			ComputerChoice choice = go.AddComponent<ComputerChoice>();
@@ -234,12 +177,12 @@ public class OwnClassesTests
 			choice.newComputerText = "Thank you";
 			choice.load = choice.unload = new ComputerChoice[0];
 			choice.triggersToActivate = choice.triggersToLock = choice.triggersToUnlock = new Trigger[0];
-			Settle(w);
+			w.Settle();
 			w.Do("key E");
 			Assert.Equal(paid ? gold - 3 : gold, w.Of<Inventory>().CountItems("gold"));
 			Assert.Equal(paid ? "Thank you" : "Insert coins", screen.text);
 			Assert.Equal(!paid, go.activeSelf);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -249,9 +192,9 @@ public class OwnClassesTests
 		using (World w = World.NewGame())
 		{
 			Inventory inv = w.Of<Inventory>();
-			GameObject first = Item("arrow", 20);
+			GameObject first = World.Item("arrow", stackSize: 20, prefab: false);
 			first.transform.position = Front(w);
-			Settle(w);
+			w.Settle();
 			w.Do("key E");
 			int slot = inv.HasItem("arrow");
 			Assert.NotEqual(-1, slot);
@@ -264,7 +207,7 @@ public class OwnClassesTests
 			w.Do("wait 1");
 			Assert.False(first.activeSelf);
 
-			GameObject second = Item("arrow", 20);
+			GameObject second = World.Item("arrow", stackSize: 20, prefab: false);
 			second.transform.position = Front(w);
 			w.Do("wait 0.1");
 			w.Do("key E");
@@ -272,7 +215,7 @@ public class OwnClassesTests
 			Assert.Same(first, inv.inventaire[slot].go);
 			w.Do("wait 0.1");
 			Assert.True(second == null);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -287,19 +230,19 @@ public class OwnClassesTests
 			Assert.False(hat.GetComponent<Collider>().enabled);
 
 			// A thrown item that breaks on impact (Projectile: SplitAndDisable) leaves its pieces.
-			GameObject pot = Item("pot", 0);
-			GameObject shard = Item("shard", 0, true);
+			GameObject pot = World.Item("pot", prefab: false);
+			GameObject shard = World.Item("shard");
 			InstantiateItem inst = pot.AddComponent<InstantiateItem>();
 			inst.itemToInstRand = inst.itemToInstChoice = new GameObject[0];
 			inst.itemToInstAll = new[] { shard };
-			Settle(w);
+			w.Settle();
 			pot.GetComponent<Objet>().SplitAndDisable(true);
 			Assert.False(pot.GetComponent<Collider>().enabled);
 			Assert.Equal("Untagged", pot.tag);
 			w.Do("wait 0.1");
 			Assert.True(pot == null);
 			Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(Objet)).Cast<Objet>(), o => o.nameSystem == "shard" && o.gameObject.activeInHierarchy);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -330,7 +273,7 @@ public class OwnClassesTests
 			es split = go.AddComponent<es>();
 			split.numberTriMax = max;
 			split.destroyedAfter = new Vector2(1f, 2f);
-			Settle(w);
+			w.Settle();
 			split.SplitMesh(destroy);
 			split.SplitMesh(destroy);
 			MeshFilter[] made = UnityEngine.Object.FindObjectsOfType(typeof(MeshFilter)).Cast<MeshFilter>().Where(m => m.name.StartsWith("Triangle ")).ToArray();
@@ -346,7 +289,7 @@ public class OwnClassesTests
 			Assert.All(made, m => Assert.True(m != null));
 			w.Do("wait 2");
 			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(MeshFilter)).Cast<MeshFilter>(), m => m.name.StartsWith("Triangle "));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -357,7 +300,7 @@ public class OwnClassesTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject coin = Item("coin", 50, true);
+			GameObject coin = World.Item("coin", stackSize: 50);
 			var barrel = new GameObject("Tonneau");
 			barrel.AddComponent<BoxCollider>();
 			BreakModel model = barrel.AddComponent<BreakModel>();
@@ -373,11 +316,11 @@ public class OwnClassesTests
 			Array loots = Array.CreateInstance(lootType, 1);
 			loots.SetValue(loot, 0);
 			typeof(InstantiateItem).GetField("loots", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(inst, loots);
-			Settle(w);
+			w.Settle();
 			model.Break();
 			w.Do("wait 0.1");
 			Assert.Equal(dropped, UnityEngine.Object.FindObjectsOfType(typeof(Objet)).Cast<Objet>().Count(o => o.nameSystem == "coin" && o.gameObject.activeInHierarchy));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -386,8 +329,8 @@ public class OwnClassesTests
 	{
 		using (World w = World.NewGame())
 		{
-			AddTrigger(new GameObject("Mode hub"));
-			AddTrigger(new GameObject("Mode arene"));
+			World.AddTrigger(new GameObject("Mode hub"));
+			World.AddTrigger(new GameObject("Mode arene"));
 			GameObject monster = new GameObject("Goule");
 			monster.SetActive(false);
 			GameObject go = Prefabs.Root("Arene");
@@ -403,13 +346,13 @@ public class OwnClassesTests
 			Array waves = Array.CreateInstance(waveType, 1);
 			waves.SetValue(wave, 0);
 			typeof(Arena).GetField("waves", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(arena, waves);
-			Settle(w);
+			w.Settle();
 			go.SetActive(true);
 			w.Do("wait 1.5");
 			Assert.True(monster.activeSelf);
 			Assert.Equal(1, (int)waveType.GetField("monstersLeft").GetValue(wave));
 			Assert.True(arena.totalTime.z >= 1);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 }

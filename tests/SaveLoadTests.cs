@@ -7,33 +7,6 @@ using Xunit;
 
 public class SaveLoadTests
 {
-	/// <summary>A bed where the player looks, as a level holds one: tag Bed, a collider, PierreResu.</summary>
-	static GameObject BedInFront(World w)
-	{
-		Transform cam = w.Player.transform.Find("CameraPlayer");
-		var bed = new GameObject("Bed");
-		bed.tag = "Bed";
-		bed.AddComponent<BoxCollider>();
-		PierreResu resu = bed.AddComponent<PierreResu>();
-		resu.bed = true;
-		resu.respawnRotY = 45;
-		bed.transform.position = cam.position + cam.forward * 1f;
-		return bed;
-	}
-
-	/// <summary>The item put in that slot, as Spawner gives its starting items.</summary>
-	static Objet Give(World w, GameObject prefab, int slot)
-	{
-		Objet objet = UnityEngine.Object.Instantiate(prefab).GetComponent<Objet>();
-		w.Of<Inventory>().PickItem(objet.transform, objet, false, slot);
-		return objet;
-	}
-
-	static string[] Errors()
-	{
-		return Debug.TakeLog().Where(l => l.StartsWith("Error")).ToArray();
-	}
-
 	/// <summary>What a save keeps of the player, one text to compare.</summary>
 	static string State(World w)
 	{
@@ -64,18 +37,22 @@ public class SaveLoadTests
 			s.vie.cur = 12;
 			s.mana.cur = 5;
 			w.Of<Switches>().AddSwitch("DoorOpened");
-			Give(w, Prefabs.Hat, 0).durability = new Vector2(20f, 40f);
-			Give(w, Prefabs.Outfit, 5);
+			w.Give(Prefabs.Hat, slot: 0).durability = new Vector2(20f, 40f);
+			w.Give(Prefabs.Outfit, slot: 5);
 			w.Player.transform.position = new Vector3(2f, 1f, 3f);
 			w.Player.transform.eulerAngles = new Vector3(0f, 90f, 0f);
-			GameObject bed = BedInFront(w);
+			// A bed where the player looks, as a level holds one.
+			GameObject bed = w.Ahead("Bed", "Bed");
+			PierreResu resu = bed.AddComponent<PierreResu>();
+			resu.bed = true;
+			resu.respawnRotY = 45;
 			w.Do("wait 0.5");
 			w.Do("key E");
 			w.Do("wait 3");
 			Assert.Equal(bed.transform.position + new Vector3(0f, 0.6f, 0f), s.initPos);
 			Assert.False(StaticVariables.saving);
 			string saved = State(w);
-			Assert.Empty(Errors());
+			World.NoErrors();
 
 			// A later start in the same folder.
 			Scenes.Boot();
@@ -87,10 +64,11 @@ public class SaveLoadTests
 			Assert.Equal(saved, State(w));
 			Assert.False(StaticVariables.isInLoadingScreen);
 			Assert.True(w.Of<Deplacement>().enabled);
-			Assert.Empty(Errors());
+			World.NoErrors();
 		}
 	}
 
+	// MainMenu: holding Delete adds 2 per "Hold" cooldown of 0.05 s (a Timer), and deletes at 100.
 	[Fact]
 	public void HoldingDeleteRemovesTheProfileFolderAndItsRow()
 	{
@@ -111,7 +89,7 @@ public class SaveLoadTests
 			Assert.True(Directory.Exists("Saves/Bob"));
 			Assert.False(w.Shows("Ann"));
 			Assert.True(w.Shows("Bob"));
-			Assert.Empty(Errors());
+			World.NoErrors();
 		}
 	}
 
@@ -150,13 +128,13 @@ public class SaveLoadTests
 		using (World w = World.NewGame("Bob"))
 		{
 			Inventory inv = w.Of<Inventory>();
-			Give(w, Prefabs.Hat, hatSlot);
-			Give(w, Prefabs.Outfit, outfitSlot);
+			w.Give(Prefabs.Hat, slot: hatSlot);
+			w.Give(Prefabs.Outfit, slot: outfitSlot);
 			inv.SaveInventory();
 			inv.LoadInventory();
 			Assert.Equal(new[] { hatSlot + ":StartingHat", outfitSlot + ":StartingOutfit" },
 				Enumerable.Range(0, inv.inventaire.Length).Where(i => inv.inventaire[i].objet).Select(i => i + ":" + inv.inventaire[i].objet.fileName));
-			Assert.Empty(Errors());
+			World.NoErrors();
 		}
 	}
 
@@ -201,7 +179,7 @@ public class SaveLoadTests
 			Assert.Equal("Vault", Application.loadedLevelName);
 			Assert.False(Gate().locked);
 			Assert.Null(Gate().transform.Find("Cadenas"));
-			Assert.Empty(Errors());
+			World.NoErrors();
 		}
 	}
 }

@@ -8,8 +8,6 @@ using Xunit;
 
 public class StartTests
 {
-	static bool NoErrors() { return !Debug.TakeLog().Any(l => l.StartsWith("Error")); }
-
 	// Spawner.cs:72-96: the first answer picks the bases, the other two (and Cunning) add switches.
 	[Theory]
 	[InlineData(0, 1, 2, "8 4 4 4", "QS_Sword QS_Gold")]
@@ -31,7 +29,7 @@ public class StartTests
 			Assert.True(w.Of<Equipement>().Has("Tenue"));
 			Assert.True(w.Of<Deplacement>().enabled);
 			Assert.Equal("Bob", PlayerPrefs.GetString("nameOfLastPlayer"));
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -46,7 +44,7 @@ public class StartTests
 			Assert.Contains(GUI.Drawn, e => e.image == "StartingOutfit");
 			w.Do("key Tab");
 			Assert.False(Inventory.displayed);
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -63,7 +61,7 @@ public class StartTests
 			Assert.Equal("MainMenu", Application.loadedLevelName);
 			Assert.Null(w.Player);
 			Assert.True(w.Shows("New game") && w.Shows("Arena"));
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -86,7 +84,7 @@ public class StartTests
 			w.Do("click Settings");
 			w.Do("click Audio");
 			Assert.Equal("2", GUI.Drawn.Where(e => e.kind == "Slider").ElementAt(1).text);
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 
@@ -138,7 +136,7 @@ public class StartTests
 			Assert.DoesNotContain(w.Of<Switches>().switches.Cast<string>(), s => s.StartsWith("QS_"));
 			Assert.True(w.Of<Equipement>().Has("Tenue"));
 			Assert.False(PlayerPrefs.HasKey("nameOfLastPlayer"));
-			Assert.True(NoErrors());
+			World.NoErrors();
 		}
 	}
 

@@ -6,46 +6,14 @@ using Xunit;
 
 public class TriggerTests
 {
-	/// <summary>An object with a collider right in front of the player's camera, as a scene holds it.</summary>
-	static GameObject Ahead(World w, string name, string tag)
+	/// <summary>A locked door in front of the player, that the "cellKey" opens.</summary>
+	static Trigger LockedDoor(World w, out Door door)
 	{
-		Transform cam = w.Player.transform.Find("CameraPlayer");
-		var go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = cam.position + cam.forward;
-		go.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 0.1f);
-		return go;
-	}
-
-	/// <summary>An item (a key, a lockpick) lying in the level, as Objet needs it.</summary>
-	static GameObject Item(string nameSystem)
-	{
-		var go = new GameObject(nameSystem);
-		go.tag = "PickUp";
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
-		Objet objet = go.AddComponent<Objet>();
-		objet.nameSystem = objet.fileName = nameSystem;
-		objet.names = new[] { nameSystem, nameSystem };
-		objet.description = new[] { "", "" };
-		objet.image = new Texture2D(1, 1) { name = nameSystem };
-		return go;
-	}
-
-	static void Give(World w, string nameSystem, int count = 1)
-	{
-		for (int i = 0; i < count; i++)
-		{
-			GameObject item = Item(nameSystem);
-			w.Of<Inventory>().PickItem(item.transform, item.GetComponent<Objet>());
-		}
-	}
-
-	static Trigger AddTrigger(GameObject go)
-	{
-		go.AddComponent<AudioSource>();
-		Trigger t = go.AddComponent<Trigger>();
-		t.sons = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+		GameObject go = w.Ahead("LockedDoor", "Door");
+		door = go.AddComponent<Door>();
+		Trigger t = World.AddTrigger(go);
+		t.locked = true;
+		t.keySystemName = "cellKey";
 		return t;
 	}
 
@@ -61,18 +29,6 @@ public class TriggerTests
 		return cadenas;
 	}
 
-	/// <summary>Lets the objects start (Trigger.Start waits 0.3 s before Init), then forgets the log so far.</summary>
-	static void Settle(World w)
-	{
-		w.Do("wait 0.5");
-		Debug.TakeLog();
-	}
-
-	static void NoErrors()
-	{
-		Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error"));
-	}
-
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
@@ -80,15 +36,12 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "LockedDoor", "Door");
-			Door door = go.AddComponent<Door>();
-			Trigger t = AddTrigger(go);
-			t.locked = true;
-			t.keySystemName = "cellKey";
+			Trigger t = LockedDoor(w, out Door door);
+			GameObject go = t.gameObject;
 			t.destroyKey = destroyKey;
 			GameObject cadenas = Padlock(go);
-			Give(w, "cellKey");
-			Settle(w);
+			w.Give(World.Item("cellKey"));
+			w.Settle();
 
 			w.Do("key E");
 			Assert.False(t.locked);
@@ -99,7 +52,7 @@ public class TriggerTests
 			Assert.Equal(destroyKey ? 0 : 1, w.Of<Inventory>().CountItems("cellKey"));
 			w.Do("wait 1");
 			Assert.Equal(90f, go.transform.eulerAngles.y, 1);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -108,20 +61,16 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "LockedDoor", "Door");
-			Door door = go.AddComponent<Door>();
-			Trigger t = AddTrigger(go);
-			t.locked = true;
-			t.keySystemName = "cellKey";
+			Trigger t = LockedDoor(w, out Door door);
 			t.textIfLockedEn = new[] { "The door is locked" };
-			Settle(w);
+			w.Settle();
 
 			w.Do("key E");
 			w.Do("wait 1");
 			Assert.True(w.Shows("The door is locked"));
 			Assert.True(t.locked);
 			Assert.False(door.open);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -130,13 +79,13 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "Lever", "Trigger");
+			GameObject go = w.Ahead("Lever", "Trigger");
 			GameObject handle = new GameObject("Trigger_handle");
 			handle.transform.SetParent(go.transform, false);
-			Trigger t = AddTrigger(go);
+			Trigger t = World.AddTrigger(go);
 			t.switchToAdd = new[] { "LeverPulled" };
 			t.questToAdd = new[] { "[Quest]levierEgouts" };
-			Settle(w);
+			w.Settle();
 
 			w.Do("key E");
 			Switches sw = w.Of<Switches>();
@@ -147,7 +96,7 @@ public class TriggerTests
 			Assert.True(w.Shows("New quest"));
 			float back = handle.transform.localEulerAngles.x;
 			Assert.True(back < 0.5f || back > 359.5f);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -156,22 +105,21 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			Trigger first = AddTrigger(Ahead(w, "Button", "Trigger"));
-			Trigger second = AddTrigger(new GameObject("Far"));
+			Trigger first = World.AddTrigger(w.Ahead("Button", "Trigger"));
+			Trigger second = World.AddTrigger(new GameObject("Far"));
 			second.switchToAdd = new[] { "SecondUsed" };
-			GameObject gem = Item("gem");
-			Resources.MarkAsset(gem);
+			GameObject gem = World.Item("gem");
 			InstantiateItem giver = new GameObject("Giver").AddComponent<InstantiateItem>();
 			giver.itemToInstAll = new[] { gem };
 			giver.pickedUpByPlayer = true;
 			first.triggers = new[] { second };
 			first.instantiateItem = new[] { giver };
-			Settle(w);
+			w.Settle();
 
 			w.Do("key E");
 			Assert.True(w.Of<Switches>().HasSwitch("SecondUsed"));
 			Assert.Equal(1, w.Of<Inventory>().CountItems("gem"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -180,16 +128,16 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "Chest", "Trigger");
-			Trigger t = AddTrigger(go);
+			GameObject go = w.Ahead("Chest", "Trigger");
+			Trigger t = World.AddTrigger(go);
 			t.locked = true;
 			Crochetage lockOf = go.AddComponent<Crochetage>();
 			// Every one of the five slots holds a pin, so each lowering of the pick over a slot sets one.
 			lockOf.nombreLocks = 5;
 			lockOf.nombreSpikes = 0;
 			GameObject cadenas = Padlock(go);
-			Give(w, "lockpick", 3);
-			Settle(w);
+			w.Give(World.Item("lockpick"), 3);
+			w.Settle();
 
 			w.Do("key E");
 			Crochetage game = w.Of<Crochetage>();
@@ -217,7 +165,7 @@ public class TriggerTests
 			Assert.Null(cadenas.transform.parent);
 			Assert.True(w.Of<cb>().enabled);
 			Assert.Equal(3, w.Of<Inventory>().CountItems("lockpick"));
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -226,9 +174,9 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "Door", "Door");
+			GameObject go = w.Ahead("Door", "Door");
 			Door door = go.AddComponent<Door>();
-			Settle(w);
+			w.Settle();
 
 			w.Do("key E");
 			Assert.True(door.open);
@@ -238,7 +186,7 @@ public class TriggerTests
 			Assert.False(door.open);
 			w.Do("wait 1");
 			Assert.Equal(0f, go.transform.eulerAngles.y, 1);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 
@@ -250,9 +198,9 @@ public class TriggerTests
 	{
 		using (World w = World.NewGame())
 		{
-			GameObject go = Ahead(w, "Portal", "Door");
+			GameObject go = w.Ahead("Portal", "Door");
 			Door door = go.AddComponent<Door>();
-			AddTrigger(go);
+			World.AddTrigger(go);
 			door.blink = true;
 			door.newLookDir = 90;
 			door.newMap = map;
@@ -266,7 +214,7 @@ public class TriggerTests
 			{
 				door.newPos = target;
 			}
-			Settle(w);
+			w.Settle();
 
 			w.Do("key E");
 			Assert.True(Vector3.Distance(target, w.Player.transform.position) > 1f);
@@ -275,7 +223,7 @@ public class TriggerTests
 			Assert.Equal(90f, w.Player.transform.eulerAngles.y, 1);
 			Assert.Equal(map == "" ? "Sorcerer_SalleBossWLB" : map, Application.loadedLevelName);
 			Assert.False(door.open);
-			NoErrors();
+			World.NoErrors();
 		}
 	}
 }

@@ -57,6 +57,70 @@ public sealed class World : IDisposable
 	public GameObject Player { get { return GameObject.FindWithTag("Player"); } }
 	public T Of<T>() where T : Component { return Player.GetComponent<T>(); }
 
+	/// <summary>Asserts that no exception was caught in a callback ("Error" line) since the log was last read.</summary>
+	public static void NoErrors() { Assert.DoesNotContain(Debug.TakeLog(), l => l.StartsWith("Error")); }
+
+	/// <summary>Lets the new objects start (Trigger.Start waits 0.3 s before Init), then forgets the log so far.</summary>
+	public void Settle()
+	{
+		Do("wait 0.6");
+		Debug.TakeLog();
+	}
+
+	/// <summary>An object with a collider (a door-sized panel) in front of the player's camera, its centre at that
+	/// distance, as a scene holds it; or inactive, to be filled before it starts.</summary>
+	public GameObject Ahead(string name, string tag, float distance = 1f, bool active = true)
+	{
+		Transform cam = Player.transform.Find("CameraPlayer");
+		var go = new GameObject(name);
+		go.SetActive(active);
+		go.tag = tag;
+		go.transform.position = cam.position + cam.forward * distance;
+		go.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 0.1f);
+		return go;
+	}
+
+	/// <summary>An item prefab (out of the scene, as recipes and loots hold them), or one lying in the level.</summary>
+	public static GameObject Item(string nameSystem, ObjetType type = ObjetType.Misc, float weight = 1f, int stackSize = 0, bool prefab = true)
+	{
+		GameObject go = Prefabs.Root(nameSystem);
+		go.tag = "PickUp";
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
+		Objet objet = go.AddComponent<Objet>();
+		objet.nameSystem = objet.fileName = nameSystem;
+		objet.objetType = type;
+		objet.names = new[] { nameSystem, nameSystem };
+		objet.description = new[] { "", "" };
+		objet.poids = weight;
+		objet.stackSize = stackSize;
+		objet.image = new Texture2D(1, 1) { name = nameSystem };
+		if (prefab) Resources.MarkAsset(go);
+		go.SetActive(true);
+		return go;
+	}
+
+	/// <summary>Copies of the prefab picked up by the player (into that slot, else where the inventory puts them); the last one.</summary>
+	public Objet Give(GameObject prefab, int count = 1, int slot = -1)
+	{
+		Objet objet = null;
+		for (int i = 0; i < count; i++)
+		{
+			objet = UnityEngine.Object.Instantiate(prefab).GetComponent<Objet>();
+			Of<Inventory>().PickItem(objet.transform, objet, true, slot);
+		}
+		return objet;
+	}
+
+	/// <summary>A Trigger as a level holds one: with its AudioSource and its three sounds.</summary>
+	public static Trigger AddTrigger(GameObject go)
+	{
+		go.AddComponent<AudioSource>();
+		Trigger t = go.AddComponent<Trigger>();
+		t.sons = new[] { new AudioClip(), new AudioClip(), new AudioClip() };
+		return t;
+	}
+
 	public void Dispose()
 	{
 		Engine.Reset();
