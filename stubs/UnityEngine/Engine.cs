@@ -127,15 +127,22 @@ namespace UnityEngine
 			if (go.isAsset) return;
 			foreach (Transform t in go.transform.SelfAndDescendants().ToList())
 			{
-				if (t.gameObject != go && !t.gameObject.activeSelfValue) continue;
+				if (!ActiveUpTo(t, go)) continue;
 				foreach (Component c in t.gameObject.components.ToList())
 				{
 					if (!(c is MonoBehaviour mb)) continue;
 					if (nowActive && !mb.awoken) Awaken(mb);
 					else if (mb.enabledValue) CallByName(mb, nowActive ? "OnEnable" : "OnDisable", null);
 				}
-				if (!nowActive) StopCoroutines(t.gameObject, c => true);
+				if (!nowActive) StopCoroutines(c => c.owner.gameObject == t.gameObject);
 			}
+		}
+
+		/// <summary>Whether every object from t up to (not counting) the changed one is active itself.</summary>
+		static bool ActiveUpTo(Transform t, GameObject changed)
+		{
+			for (; t.gameObject != changed; t = t.parent) if (!t.gameObject.activeSelfValue) return false;
+			return true;
 		}
 
 		/// <summary>Start for the scripts that have not started yet: those of the scene first, then those kept from the scene before.</summary>
@@ -206,19 +213,25 @@ namespace UnityEngine
 					if (current != null)
 					{
 						// An instance the script made itself is serialized too: its null fields get filled.
-						if (ft.IsClass && !ft.IsArray && !ft.IsGenericType && ft.IsSerializable && ft.Assembly != typeof(object).Assembly) SerializedDefaults(current, depth + 1);
+						if (SerializedClass(ft)) SerializedDefaults(current, depth + 1);
 						continue;
 					}
 					if (ft == typeof(string)) f.SetValue(target, "");
 					else if (ft.IsArray && ft.GetArrayRank() == 1 && Serializable(ft.GetElementType())) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Serializable(ft.GetGenericArguments()[0])) f.SetValue(target, Activator.CreateInstance(ft));
-					else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsSerializable && ft.GetConstructor(Type.EmptyTypes) != null && ft.Assembly != typeof(object).Assembly)
+					else if (SerializedClass(ft) && !ft.IsAbstract && ft.GetConstructor(Type.EmptyTypes) != null)
 					{
 						object value = Activator.CreateInstance(ft);
 						f.SetValue(target, value);
 						SerializedDefaults(value, depth + 1);
 					}
 				}
+		}
+
+		/// <summary>A [Serializable] class of the game's (not an array, a generic or a framework type).</summary>
+		static bool SerializedClass(Type t)
+		{
+			return t.IsClass && !t.IsArray && !t.IsGenericType && t.IsSerializable && t.Assembly != typeof(object).Assembly;
 		}
 
 		static bool Serializable(Type t)
@@ -307,7 +320,7 @@ namespace UnityEngine
 				foreach (object item in (IList)value) list.Add(CopyValue(item, map));
 				return list;
 			}
-			if (type.IsValueType || !type.IsSerializable || type.Assembly == typeof(Object).Assembly && !type.IsValueType) return value;
+			if (type.IsValueType || !type.IsSerializable || type.Assembly == typeof(Object).Assembly) return value;
 			object copy = Activator.CreateInstance(type, true);
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -384,14 +397,11 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which)
-		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner == owner && which(c)).ToList()) { co.done = true; coroutines.Remove(co); }
-		}
+		internal static void StopCoroutines(MonoBehaviour owner, Func<Coroutine, bool> which) { StopCoroutines(c => c.owner == owner && which(c)); }
 
-		static void StopCoroutines(GameObject go, Func<Coroutine, bool> which)
+		static void StopCoroutines(Func<Coroutine, bool> which)
 		{
-			foreach (Coroutine co in coroutines.Where(c => c.owner.gameObject == go && which(c)).ToList()) { co.done = true; coroutines.Remove(co); }
+			foreach (Coroutine co in coroutines.Where(which).ToList()) { co.done = true; coroutines.Remove(co); }
 		}
 
 		static void ResumeCoroutines(Wait phase)

@@ -60,8 +60,7 @@ namespace UnityEngine
 		{
 			drawn.Clear(); groups.Clear(); names.Clear();
 			controlId = 0; clickUsed = false; nextName = null;
-			Vector3 m = Input.mousePosition;
-			click = Input.GetMouseButtonDown(0) ? new Vector2(m.x, Screen.height - m.y) : (Vector2?)null;
+			click = Input.GetMouseButtonDown(0) ? Mouse : (Vector2?)null;
 			KeyCode key = Input.KeysDown.FirstOrDefault(k => k < KeyCode.Mouse0);
 			Event.current = click.HasValue ? new Event { type = EventType.MouseDown, mousePosition = click.Value }
 				: key != KeyCode.None ? new Event { type = EventType.KeyDown, keyCode = key }
@@ -107,24 +106,15 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { Record("Label", position, new GUIContent(text)); }
 		public static void Label(Rect position, string text, GUIStyle style) { Record("Label", position, new GUIContent(text)); }
 		public static void Label(Rect position, GUIContent content) { Record("Label", position, content); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style) { Record("Label", position, content); }
-		public static void Label(Rect position, Texture image) { Record("Label", position, new GUIContent(image)); }
 
 		public static void Box(Rect position, string text) { Record("Box", position, new GUIContent(text)); }
-		public static void Box(Rect position, GUIContent content) { Record("Box", position, content); }
 
 		public static void DrawTexture(Rect position, Texture image) { Record("Texture", position, new GUIContent(image)); }
 
 		public static bool Button(Rect position, string text) { return Clicked(Record("Button", position, new GUIContent(text))); }
-		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
 		public static bool Button(Rect position, GUIContent content) { return Clicked(Record("Button", position, content)); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content); }
-		public static bool Button(Rect position, Texture image) { return Clicked(Record("Button", position, new GUIContent(image))); }
-		public static bool Button(Rect position, Texture image, GUIStyle style) { return Button(position, image); }
 
 		public static bool RepeatButton(Rect position, string text) { return Held(Record("RepeatButton", position, new GUIContent(text))); }
-		public static bool RepeatButton(Rect position, Texture image) { return Held(Record("RepeatButton", position, new GUIContent(image))); }
-		public static bool RepeatButton(Rect position, GUIContent content) { return Held(Record("RepeatButton", position, content)); }
 
 		static bool Held(GUIEntry e) { return Clicked(e) || Input.GetMouseButton(0) && e.rect.Contains(Mouse); }
 
@@ -168,13 +158,9 @@ namespace UnityEngine
 	{
 		public string text, tooltip;
 		public Texture image;
-		public GUIContent() { text = ""; tooltip = ""; }
 		public GUIContent(string text) : this(text, "") { }
 		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
 		public GUIContent(Texture image) : this("") { this.image = image; }
-		public GUIContent(Texture image, string tooltip) : this("", tooltip) { this.image = image; }
-		public GUIContent(string text, Texture image) : this(text) { this.image = image; }
-		public GUIContent(string text, Texture image, string tooltip) : this(text, tooltip) { this.image = image; }
 	}
 
 	public class GUIStyleState

@@ -135,10 +135,11 @@ namespace UnityEngine
 
 		public void SetActiveRecursively(bool value)
 		{
+			// Switched off first, so the scripts below that were running see OnDisable; switched on
+			// last, so the ones below wake with it.
+			if (value) activeSelfValue = false; else SetActive(false);
 			foreach (Transform t in tr.AllDescendants().ToList()) t.gameObject.activeSelfValue = value;
-			bool before = !value;
-			activeSelfValue = !value;
-			SetActive(value);
+			if (value) SetActive(true);
 		}
 
 		public Component AddComponent(Type type)
