@@ -374,7 +374,6 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public const int DefaultRaycastLayers = -5;
-		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
 		static IEnumerable<Collider> Colliders(int layerMask)
 		{
@@ -439,7 +438,7 @@ namespace UnityEngine
 		}
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
 		{
-			return Raycast(new Ray(start, end - start), out hitInfo, Vector3.Distance(start, end), layerMask);
+			return Linecast(start, end, out hitInfo, layerMask, QueryTriggerInteraction.UseGlobal);
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
@@ -447,8 +446,9 @@ namespace UnityEngine
 			return Colliders(layerMask).Where(c => (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
 		}
 
-		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { if (ignore) ignored.Add((a, b)); else ignored.Remove((a, b)); }
+		// No collisions are solved here, so there is no pair to ignore.
+		public static void IgnoreCollision(Collider a, Collider b) { }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
 	}
 
 }

@@ -149,13 +149,9 @@ public static class cInput
 		return Test((KeyCode)Enum.Parse(typeof(KeyCode), key), mode);
 	}
 
+	// Mouse buttons are key codes too (Mouse0..Mouse6), as the engine reads them.
 	static bool Test(KeyCode code, int mode)
 	{
-		if (code >= KeyCode.Mouse0 && code <= KeyCode.Mouse6)
-		{
-			int button = code - KeyCode.Mouse0;
-			return mode == Held ? Input.GetMouseButton(button) : mode == Pressed ? Input.GetMouseButtonDown(button) : Input.GetMouseButtonUp(button);
-		}
 		return mode == Held ? Input.GetKey(code) : mode == Pressed ? Input.GetKeyDown(code) : Input.GetKeyUp(code);
 	}
 
@@ -169,15 +165,7 @@ public static class cInput
 		}
 		if (allKeys == null)
 		{
-			List<KeyCode> keys = new List<KeyCode>();
-			foreach (string name in Enum.GetNames(typeof(KeyCode)))
-			{
-				if (name != None)
-				{
-					keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), name));
-				}
-			}
-			allKeys = keys.ToArray();
+			allKeys = Array.FindAll((KeyCode[])Enum.GetValues(typeof(KeyCode)), code => code != KeyCode.None);
 		}
 		if (!armed)
 		{
