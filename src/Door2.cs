@@ -90,12 +90,7 @@ public partial class Door
                     if (placed)
                     {
                         ((Rigidbody)self_.player.GetComponent(typeof(Rigidbody))).velocity = Vector3.zero;
-                        self_.player.position = position;
-                        Vector3 eulerAngles = self_.player.eulerAngles;
-                        eulerAngles.y = self_.newLookDir;
-                        self_.player.eulerAngles = eulerAngles;
-                        // The fall height starts again here, so the move is no fall.
-                        ((Deplacement)self_.player.GetComponent(typeof(Deplacement))).derniereHauteur = position.y;
+                        self_.sSaveLoad.Place(position, self_.newLookDir);
                     }
                     if (self_.newMap != string.Empty && self_.newMap != SceneManager.GetActiveScene().name)
                     {

@@ -366,7 +366,10 @@ public class SaveLoad : MonoBehaviour
 		return path;
 	}
 
-	private void Place(Vector3 position, float rotationY)
+	/// <summary>
+	/// Puts the player there, facing rotationY (a load, or a door that moves the player).
+	/// </summary>
+	public virtual void Place(Vector3 position, float rotationY)
 	{
 		transform.position = position;
 		Vector3 eulerAngles = transform.eulerAngles;
