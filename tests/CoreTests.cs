@@ -1,5 +1,6 @@
 // The core that the rest rests on (issue 2): Timer cooldowns as Stats uses them (MainMenu's, holding
-// Delete, in SaveLoadTests), Switches and quests, and StaticVariables' creature registry.
+// Delete, in SaveLoadTests), Switches and quests, and StaticVariables' creature registry; the engine's
+// part in them (issue 9): what Instantiate copies, UnityScript's Main, sounds that end.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -126,12 +127,15 @@ public class CoreTests
 		}
 	}
 
-	// MainMenu.PrepareToStartGame wipes the registry: the next game holds only its own player.
+	// MainMenu.PrepareToStartGame wipes the registry: the next game holds only its own player. Its switches
+	// are its own too: Instantiate leaves the list (a type the engine does not serialize) to the copy's own
+	// initializer, instead of sharing the prefab's with every player made from it.
 	[Fact]
-	public void ANewGameFromTheMenuStartsWithOnlyItsPlayer()
+	public void ANewGameFromTheMenuStartsWithOnlyItsPlayerAndItsSwitches()
 	{
-		using (World w = World.NewGame("Bob"))
+		using (World w = World.NewGame("Bob", 2, 0, 0))
 		{
+			w.Of<Switches>().AddSwitch("LeverPulled");
 			w.Do("key Escape");
 			w.Do("wait 1");
 			w.Do("click Main menu");
@@ -143,6 +147,43 @@ public class CoreTests
 			w.Do("wait 2");
 			Assert.Equal("Ann", w.Of<Stats>().profileName);
 			Assert.Equal(new object[] { w.Player.transform }, StaticVariables.GetCreatures().Cast<object>());
+			Assert.Equal(new object[] { "QS_Sword", "QS_Gold" }, w.Of<Switches>().switches.Cast<object>());
+		}
+	}
+
+	// TimeSotm's Main (the code outside its functions) runs once before its Start: an hour at once, then one
+	// every 90 s, and the light follows with the camera's cycle on.
+	[Fact]
+	public void TheHourAdvancesAsTimePasses()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Player.transform.Find("CameraPlayer").GetComponent<CameraPlayer>().dayNightCycle = true;
+			TimeSotm time = new GameObject("Temps").AddComponent<TimeSotm>();
+			time.heure = 10;
+			w.Do("wait 1");
+			Assert.Equal(11, time.heure);
+			w.Do("wait 90");
+			Assert.Equal(12, time.heure);
+			Assert.Equal(155 / 255f, RenderSettings.ambientLight.r, 2);
+			World.NoErrors();
+		}
+	}
+
+	// A voice's Son object is kept while its clip plays, and goes once it is over.
+	[Fact]
+	public void VoiceSoundGoesWhenItsClipIsOver()
+	{
+		using (World w = World.NewGame())
+		{
+			AudioPlayer audio = w.Of<AudioPlayer>();
+			foreach (AudioClip clip in audio.speech) clip.length = 2f;
+			audio.PlaySound("Speech");
+			w.Do("wait 1.5");
+			Assert.Single(Object.FindObjectsOfType<Son>(), s => s.name == "SoundSpeech");
+			w.Do("wait 1");
+			Assert.DoesNotContain(Object.FindObjectsOfType<Son>(), s => s.name == "SoundSpeech");
+			World.NoErrors();
 		}
 	}
 }

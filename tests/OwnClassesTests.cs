@@ -142,7 +142,8 @@ public class OwnClassesTests
 			Color level = new Color(0.5f, 0f, 0f, 1f);
 			RenderSettings.ambientLight = level;
 			TimeSotm time = new GameObject("Temps").AddComponent<TimeSotm>();
-			time.heure = 20;
+			// Its Main adds the first hour at once.
+			time.heure = 19;
 			w.Do("wait 2");
 			Color expected = cycle ? (Color)new Color32(110, 110, 110, 255) : level;
 			Assert.Equal(expected.r, RenderSettings.ambientLight.r, 2);
@@ -302,6 +303,7 @@ public class OwnClassesTests
 		{
 			GameObject coin = World.Item("coin", stackSize: 50);
 			var barrel = new GameObject("Tonneau");
+			barrel.transform.position = new Vector3(5f, 0f, 5f);
 			barrel.AddComponent<BoxCollider>();
 			BreakModel model = barrel.AddComponent<BreakModel>();
 			model.weaponNeeded = new string[0];

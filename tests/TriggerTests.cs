@@ -1,5 +1,6 @@
 // Doors, levers and locks as a level holds them, used by the player's Use key (cb: the object
-// tagged Door or Trigger that the camera looks at, within 1.5 units).
+// tagged Door or Trigger that the camera looks at, within 1.5 units), and the level objects that
+// the engine's contacts work (issue 9): a pressure plate, a ladder; and a boss that its Awake hides.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -223,6 +224,99 @@ public class TriggerTests
 			Assert.Equal(90f, w.Player.transform.eulerAngles.y, 1);
 			Assert.Equal(map == "" ? "Sorcerer_SalleBossWLB" : map, Application.loadedLevelName);
 			Assert.False(door.open);
+			World.NoErrors();
+		}
+	}
+
+	// A crate set on a pressure plate (its trigger volume) opens the plate's gate, and taken off closes it.
+	[Fact]
+	public void CrateOnAPressurePlateHoldsItsGateOpen()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject gateGo = new GameObject("Herse");
+			gateGo.transform.position = new Vector3(6f, 1f, 6f);
+			gateGo.AddComponent<BoxCollider>();
+			Door gate = gateGo.AddComponent<Door>();
+			gate.ouverture = Ouverture.CoulissanteVert;
+			GameObject plate = Prefabs.Root("Plaque");
+			plate.transform.position = new Vector3(4f, 0f, 4f);
+			Prefabs.Child(plate, "PanierPressionMesh");
+			BoxCollider volume = plate.AddComponent<BoxCollider>();
+			volume.isTrigger = true;
+			volume.size = new Vector3(1f, 0.5f, 1f);
+			Trigger t = World.AddTrigger(plate);
+			t.doors = new[] { gate };
+			PlaquePression plaque = plate.AddComponent<PlaquePression>();
+			plaque.tagsAuthorised = new[] { "Caisse" };
+			plaque.sommeNecessaire = plaque.sommeToAddToMaster = 1;
+			plaque.sounds = new[] { new AudioClip(), new AudioClip() };
+			plate.SetActive(true);
+			w.Settle();
+
+			GameObject crate = new GameObject("Caisse");
+			crate.tag = "Caisse";
+			crate.transform.position = new Vector3(4f, 0.3f, 4f);
+			crate.AddComponent<Rigidbody>();
+			crate.AddComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+			w.Do("wait 0.5");
+			Assert.True(gate.open);
+			crate.transform.position += new Vector3(0f, 0f, 3f);
+			w.Do("wait 0.5");
+			Assert.False(gate.open);
+			World.NoErrors();
+		}
+	}
+
+	// The player walking into a ladder's volume (the forward key held, the view raised) climbs it.
+	[Fact]
+	public void WalkingIntoALadderClimbsIt()
+	{
+		using (World w = World.NewGame())
+		{
+			Transform player = w.Player.transform;
+			var ladder = new GameObject("Echelle");
+			ladder.transform.position = player.position + player.forward * 1.2f + Vector3.up;
+			ladder.AddComponent<BoxCollider>().size = new Vector3(1f, 4f, 0.2f);
+			ladder.AddComponent<Ladder>();
+			player.Find("CameraPlayer").localEulerAngles = new Vector3(-40f, 0f, 0f);
+			w.Settle();
+			float y = player.position.y;
+
+			w.Do("hold W 2");
+			Assert.True(w.Of<Deplacement>().onLadder);
+			Assert.True(player.position.y > y + 1f, "climbed " + (player.position.y - y));
+			World.NoErrors();
+		}
+	}
+
+	// A boss that its Awake hides fights only once the room's trigger wakes it: one shot of its turret, not two.
+	[Fact]
+	public void BossHiddenByItsAwakeFightsOnceWoken()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject bolt = World.Item("bolt");
+			InstantiateItem shot = new GameObject("Tir").AddComponent<InstantiateItem>();
+			shot.itemToInstAll = new[] { bolt };
+			shot.pickedUpByPlayer = true;
+			Trigger fire = World.AddTrigger(new GameObject("TirTourelle"));
+			fire.instantiateItem = new[] { shot };
+			GameObject turret = new GameObject("Tourelle");
+			turret.AddComponent<BoxCollider>();
+			GameObject boss = Prefabs.Root("Boss Securite Temple");
+			BossSecuriteTemple fight = boss.AddComponent<BossSecuriteTemple>();
+			fight.turrets = new[] { turret };
+			fight.sTriggerTir = new[] { fire };
+			boss.SetActive(true);
+			Trigger room = World.AddTrigger(w.Ahead("Salle", "Trigger"));
+			room.setActive = new[] { boss };
+			w.Settle();
+
+			w.Do("key E");
+			Assert.True(boss.activeSelf);
+			w.Do("wait 7.5");
+			Assert.Equal(1, w.Of<Inventory>().CountItems("bolt"));
 			World.NoErrors();
 		}
 	}

@@ -1,6 +1,8 @@
 // Stand-in for Unity's built-in components and assets (physics bodies and colliders, audio, animation,
 // renderers, meshes, materials, textures, camera, light, particles): plain objects that keep the values
-// the code sets. No rendering, no sound and no physics solving; AddForce adds to the velocity.
+// the code sets. No rendering, no sound and no physics solving; AddForce adds to the velocity, a played
+// source plays for its clip's length, and the physics step sends trigger and collision messages where
+// colliders' world bounds overlap.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -176,9 +178,13 @@ namespace UnityEngine
 		public float dopplerLevel { get; set; } = 1f;
 		public float spread { get; set; }
 		public AudioRolloffMode rolloffMode { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; time = 0f; }
-		public void Stop() { isPlaying = false; }
+		bool playing;
+		float playedAt;
+		/// <summary>Until the clip's length has passed since Play, in unscaled time (the engine's audio does not follow
+		/// timeScale); for ever with loop.</summary>
+		public bool isPlaying { get { return playing && clip != null && (loop || Time.realtimeSinceStartup - playedAt < clip.length); } }
+		public void Play() { playing = clip != null; playedAt = Time.realtimeSinceStartup; time = 0f; }
+		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip c) { }
 		public void PlayOneShot(AudioClip c, float volumeScale) { }
 		public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
@@ -446,9 +452,86 @@ namespace UnityEngine
 			return Colliders(layerMask).Where(c => (c.bounds.ClosestPoint(position) - position).sqrMagnitude <= radius * radius).ToArray();
 		}
 
-		// No collisions are solved here, so there is no pair to ignore.
-		public static void IgnoreCollision(Collider a, Collider b) { }
-		public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
+		public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
+		public static void IgnoreCollision(Collider a, Collider b, bool ignore)
+		{
+			if (ignore) ignored.Add(Pair(a, b)); else ignored.Remove(Pair(a, b));
+		}
+
+		// ---- contacts ----
+
+		static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+		// The pairs that touched at the last step, and whether they are trigger pairs.
+		static readonly Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>();
+
+		static (Collider, Collider) Pair(Collider a, Collider b) { return a.instanceId < b.instanceId ? (a, b) : (b, a); }
+
+		internal static void Reset() { ignored.Clear(); touching.Clear(); }
+
+		/// <summary>The physics step's contacts: enabled colliders of active objects whose world bounds overlap, not on
+		/// the same body nor ignored, with a body on one side at least (for a collision, one that is not kinematic).
+		/// Enter the first step, Stay while they overlap, Exit when they part or one is disabled, deactivated or
+		/// destroyed; trigger messages when either is a trigger, else collision ones. Nothing is moved.</summary>
+		internal static void Contacts()
+		{
+			Collider[] all = Colliders(-1).ToArray();
+			Bounds[] bounds = all.Select(c => c.bounds).ToArray();
+			var now = new Dictionary<(Collider, Collider), bool>();
+			for (int i = 0; i < all.Length; i++)
+				for (int j = i + 1; j < all.Length; j++)
+				{
+					Rigidbody ra = all[i].attachedRigidbody, rb = all[j].attachedRigidbody;
+					if (ra == null && rb == null || ra == rb || ignored.Contains(Pair(all[i], all[j])) || !Overlap(bounds[i], bounds[j], out _)) continue;
+					bool trigger = all[i].isTrigger || all[j].isTrigger;
+					if (trigger || ra != null && !ra.isKinematic || rb != null && !rb.isKinematic) now[Pair(all[i], all[j])] = trigger;
+				}
+			foreach (var p in now) Send(p.Key.Item1, p.Key.Item2, p.Value, touching.ContainsKey(p.Key) ? "Stay" : "Enter");
+			foreach (var p in touching.ToList())
+				if (!now.ContainsKey(p.Key)) Send(p.Key.Item1, p.Key.Item2, p.Value, "Exit");
+			touching.Clear();
+			foreach (var p in now) touching[p.Key] = p.Value;
+			ignored.RemoveWhere(p => p.Item1.destroyed || p.Item2.destroyed);
+		}
+
+		/// <summary>Whether the boxes overlap (touching counts), and the centre of their common part.</summary>
+		static bool Overlap(Bounds a, Bounds b, out Vector3 centre)
+		{
+			Vector3 lo = new Vector3(Mathf.Max(a.min.x, b.min.x), Mathf.Max(a.min.y, b.min.y), Mathf.Max(a.min.z, b.min.z));
+			Vector3 hi = new Vector3(Mathf.Min(a.max.x, b.max.x), Mathf.Min(a.max.y, b.max.y), Mathf.Min(a.max.z, b.max.z));
+			centre = (lo + hi) * 0.5f;
+			return lo.x <= hi.x && lo.y <= hi.y && lo.z <= hi.z;
+		}
+
+		static void Send(Collider a, Collider b, bool trigger, string phase)
+		{
+			Deliver(a, b, trigger, phase);
+			Deliver(b, a, trigger, phase);
+		}
+
+		/// <summary>The message about the other collider, to the scripts of this collider's object and of its body's
+		/// object when that is another one; a collision gives the point at the centre of the overlap.</summary>
+		static void Deliver(Collider self, Collider other, bool trigger, string phase)
+		{
+			object message = other;
+			if (!trigger)
+			{
+				Vector3 point;
+				var collision = new Collision { collider = other, relativeVelocity = Velocity(other) - Velocity(self) };
+				if (phase != "Exit" && Overlap(self.bounds, other.bounds, out point)) collision.contacts = new[] { new ContactPoint { point = point } };
+				message = collision;
+			}
+			Rigidbody body = self.attachedRigidbody;
+			foreach (GameObject go in new[] { self.gameObject, body?.gameObject }.Distinct())
+				if (go != null && !go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components.ToList())
+						if (c is MonoBehaviour mb && !mb.destroyed) Engine.CallByName(mb, (trigger ? "OnTrigger" : "OnCollision") + phase, message);
+		}
+
+		static Vector3 Velocity(Collider c)
+		{
+			Rigidbody body = c.attachedRigidbody;
+			return body == null ? Vector3.zero : body.velocity;
+		}
 	}
 
 }

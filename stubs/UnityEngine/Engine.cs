@@ -1,7 +1,8 @@
 // Stand-in for the Unity player loop, run headless by a host (start/ or the tests): Engine.Step() runs
-// one frame: Awake/OnEnable/Start, FixedUpdate, Update, coroutines and Invoke, LateUpdate, OnGUI,
-// end-of-frame coroutines, then destroys and scene loads. Time is simulated: each frame lasts
-// FrameLength seconds. An exception in one callback is logged and the loop goes on.
+// one frame: Awake/OnEnable/Main/Start, FixedUpdate and the physics step's contact messages, Update,
+// coroutines and Invoke, LateUpdate, OnGUI, end-of-frame coroutines, then destroys and scene loads.
+// Time is simulated: each frame lasts FrameLength seconds. An exception in one callback is logged and
+// the loop goes on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,7 +36,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToList()) go.destroyed = true;
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); scenes.Clear();
 			pendingScene = null; activeScene = ""; QuitRequested = false;
-			Time.Reset(); Input.Reset(); GUI.ResetState(); Resources.Clear();
+			Time.Reset(); Input.Reset(); GUI.ResetState(); Resources.Clear(); Physics.Reset();
 		}
 
 		/// <summary>Loads a registered scene at once, as the player does at launch.</summary>
@@ -60,6 +61,7 @@ namespace UnityEngine
 			Input.BeginFrame();
 			RunStarts();
 			ForEachBehaviour("FixedUpdate");
+			Physics.Contacts();
 			ResumeCoroutines(Wait.FixedUpdate);
 			ForEachBehaviour("Update");
 			foreach (GameObject go in SceneObjects())
@@ -116,10 +118,11 @@ namespace UnityEngine
 
 		static void Awaken(MonoBehaviour mb)
 		{
-			if (mb.awoken) return;
+			if (mb.awoken || !mb.gameObject.activeInHierarchy) return;
 			mb.awoken = true;
 			CallByName(mb, "Awake", null);
-			if (mb.enabledValue && !mb.destroyed) CallByName(mb, "OnEnable", null);
+			// Not when Awake has deactivated the object, disabled the script or destroyed it.
+			if (mb.enabledValue && !mb.destroyed && mb.gameObject.activeInHierarchy) CallByName(mb, "OnEnable", null);
 		}
 
 		internal static void ActiveChanged(GameObject go, bool nowActive)
@@ -145,13 +148,15 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>Start for the scripts that have not started yet: those of the scene first, then those kept from the scene before.</summary>
+		/// <summary>Start for the scripts that have not started yet: those of the scene first, then those kept from the scene before.
+		/// A UnityScript class runs its Main (the code outside its functions) just before.</summary>
 		static void RunStarts()
 		{
 			foreach (MonoBehaviour mb in LiveBehaviours().OrderBy(m => m.transform.root.gameObject.keptOnLoad))
 			{
 				if (mb.started) continue;
 				mb.started = true;
+				CallByName(mb, "Main", null);
 				CallByName(mb, "Start", null);
 			}
 		}
@@ -292,17 +297,33 @@ namespace UnityEngine
 
 		static void CopyFields(Component from, Component to, Dictionary<object, object> map)
 		{
-			bool engineType = from.GetType().Assembly == typeof(Object).Assembly;
-			for (Type t = from.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
+			CopySerialized(from, to, from.GetType().Assembly == typeof(Object).Assembly, map);
+		}
+
+		/// <summary>Copies what the engine serializes: all the state of one of its own components, and of a script
+		/// or a [Serializable] class the public and [SerializeField] fields of a type that it serializes. The other
+		/// fields keep what the copy's own initializers gave them.</summary>
+		static void CopySerialized(object from, object to, bool engineState, Dictionary<object, object> map)
+		{
+			for (Type t = from.GetType(); t != null && t != typeof(object) && !engineBases.Contains(t); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized) continue;
-					if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), true)) continue;
-					f.SetValue(to, CopyValue(f.GetValue(from), map));
+					if (!engineState && (!f.IsPublic && !f.IsDefined(typeof(SerializeFieldAttribute), true) || !SerializedField(f.FieldType))) continue;
+					f.SetValue(to, CopyValue(f.GetValue(from), engineState, map));
 				}
 		}
 
-		static object CopyValue(object value, Dictionary<object, object> map)
+		/// <summary>A field type that the engine serializes in a script: a single value of it, or a one-dimensional
+		/// array or List of such values (the engine's own classes, AnimationCurve or GUIStyle, count too).</summary>
+		static bool SerializedField(Type ft)
+		{
+			if (ft.IsArray) ft = ft.GetArrayRank() == 1 ? ft.GetElementType() : typeof(object);
+			else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) ft = ft.GetGenericArguments()[0];
+			return Serializable(ft) || ft.Namespace == "UnityEngine";
+		}
+
+		static object CopyValue(object value, bool engineState, Dictionary<object, object> map)
 		{
 			if (value == null || value is string || value.GetType().IsPrimitive || value.GetType().IsEnum) return value;
 			object mapped;
@@ -310,21 +331,20 @@ namespace UnityEngine
 			if (value is Array arr)
 			{
 				var na = (Array)arr.Clone();
-				for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(arr.GetValue(i), map), i);
+				for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(arr.GetValue(i), engineState, map), i);
 				return na;
 			}
 			Type type = value.GetType();
 			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
 			{
 				var list = (IList)Activator.CreateInstance(type);
-				foreach (object item in (IList)value) list.Add(CopyValue(item, map));
+				foreach (object item in (IList)value) list.Add(CopyValue(item, engineState, map));
 				return list;
 			}
+			// The engine's own classes, and what its components' state holds that it does not serialize, are shared.
 			if (type.IsValueType || !type.IsSerializable || type.Assembly == typeof(Object).Assembly) return value;
 			object copy = Activator.CreateInstance(type, true);
-			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsInitOnly) f.SetValue(copy, CopyValue(f.GetValue(value), map));
+			CopySerialized(value, copy, engineState, map);
 			return copy;
 		}
 
