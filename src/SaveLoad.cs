@@ -8,7 +8,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Saves, loads and deletes a game in Saves/profile/, beside switches.sotm and inv.byd:
-/// player.sotm holds the level, the place and the player's values, one "KEY: value" a line;
+/// player.sotm holds the level, the place and the player's values, one "KEY: value" a line, and
+/// the worn items (an EQUIPEMENT line with the slot, then the lines SaveObjet writes);
 /// triggers.sotm holds one "LOCKED: map|path" or "UNLOCKED: map|path" line per saved Trigger.
 /// The player's copy also keeps the Triggers of the levels left since the last save, so a door
 /// unlocked in a level is still unlocked when the player comes back to it.
@@ -168,6 +169,14 @@ public class SaveLoad : MonoBehaviour
 			Stats.Skill skill = sStats.GetSkillFromEnum(skills[i]);
 			writer.WriteLine("SKILL: " + (int)skills[i] + " " + skill.@base + " " + skill.progress);
 		}
+		// Inventory.Equip takes a worn item out of inventaire, so SaveInventory does not write it.
+		for (int i = 0; i < sInventory.equipement.Length; i++)
+		{
+			if (!sInventory.equipement[i].objet)
+				continue;
+			writer.WriteLine("EQUIPEMENT: " + i);
+			SaveObjet(writer, sInventory.equipement[i].objet);
+		}
 		writer.Close();
 		RecordLevel();
 		writer = File.CreateText(path + "triggers.sotm");
@@ -180,9 +189,10 @@ public class SaveLoad : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called by SaveInventory for every slot between its QUANTITY line and the blank line:
-	/// LoadInventory finds the item by the PREFAB line (Resources "Stuff/fileName"), the lines
-	/// after it give back its wear and loaded ammo. An empty slot writes nothing.
+	/// Called by SaveInventory for every slot between its QUANTITY line and the blank line, and by
+	/// SaveLevel after each EQUIPEMENT line: the item is found again by the PREFAB line (Resources
+	/// "Stuff/fileName"), the lines after it give back its wear and loaded ammo. An empty slot
+	/// writes nothing.
 	/// </summary>
 	public virtual void SaveObjet(object writer, Objet objet)
 	{
@@ -212,6 +222,7 @@ public class SaveLoad : MonoBehaviour
 		float rotation = transform.eulerAngles.y;
 		int life = sStats.vie.cur;
 		int mana = sStats.mana.cur;
+		List<int> worn = new List<int>();
 		for (int i = 0; i < lines.Length; i++)
 		{
 			int sep = lines[i].IndexOf(": ");
@@ -244,6 +255,7 @@ public class SaveLoad : MonoBehaviour
 					skill.progress = int.Parse(v[2]);
 					skill.Calcule();
 					break;
+				case "EQUIPEMENT": worn.Add(i); break;
 			}
 		}
 		if (!keepPositionOnLoad)
@@ -256,6 +268,24 @@ public class SaveLoad : MonoBehaviour
 		// LoadSwitches adds to the list, so the current flags go first.
 		sSwitches.switches = new UnityScript.Lang.Array();
 		sSwitches.LoadSwitches(profileName);
+		// Each worn item is picked up into the inventory slot of its number and worn from there,
+		// as Spawner.Equip wears the starting ones, before LoadInventory fills the bag. A save
+		// without EQUIPEMENT lines leaves the worn items as they are.
+		for (int w = 0; w < worn.Count; w++)
+		{
+			int slot = int.Parse(lines[worn[w]].Replace("EQUIPEMENT: ", string.Empty));
+			GameObject inst = (GameObject)Instantiate(Resources.Load("Stuff/" + lines[worn[w] + 1].Replace("PREFAB: ", string.Empty), typeof(GameObject)));
+			Objet objet = (Objet)inst.GetComponent(typeof(Objet));
+			int line = worn[w] + 2;
+			while (line < lines.Length && ReadState(objet, lines[line]))
+				line++;
+			objet.quickMode = true;
+			sInventory.PickItem(inst.transform, objet, false, slot);
+			while (!objet.enPlace)
+				yield return new WaitForEndOfFrame();
+			objet.quickMode = false;
+			sInventory.Equip(slot, slot);
+		}
 		sInventory.LoadInventory();
 		LoadObjetStates(profileName);
 		StaticVariables.Loading(false);
@@ -281,17 +311,29 @@ public class SaveLoad : MonoBehaviour
 			}
 			else if (!objet)
 				continue;
-			else if (lines[i].StartsWith("DURABILITY: "))
-			{
-				string[] v = lines[i].Replace("DURABILITY: ", string.Empty).Split(' ');
-				objet.durability = new Vector2(ReadNumber(v[0]), ReadNumber(v[1]));
-				objet.CalculePuissanceWithDurability();
-			}
-			else if (lines[i].StartsWith("AMMO: "))
-				objet.ammo[0].cur = int.Parse(lines[i].Replace("AMMO: ", string.Empty));
 			else if (lines[i] == string.Empty)
 				objet = null;
+			else
+				ReadState(objet, lines[i]);
 		}
+	}
+
+	/// <summary>
+	/// Gives the item the wear or loaded ammo of a line SaveObjet wrote; false for any other line.
+	/// </summary>
+	private bool ReadState(Objet objet, string line)
+	{
+		if (line.StartsWith("DURABILITY: "))
+		{
+			string[] v = line.Replace("DURABILITY: ", string.Empty).Split(' ');
+			objet.durability = new Vector2(ReadNumber(v[0]), ReadNumber(v[1]));
+			objet.CalculePuissanceWithDurability();
+		}
+		else if (line.StartsWith("AMMO: "))
+			objet.ammo[0].cur = int.Parse(line.Replace("AMMO: ", string.Empty));
+		else
+			return false;
+		return true;
 	}
 
 	/// <summary>

@@ -68,6 +68,81 @@ public class SaveLoadTests
 		}
 	}
 
+	/// <summary>The worn slots, the bag, and the strength and weight that the character sheet draws.</summary>
+	static string Gear(World w)
+	{
+		Func<Inventory.InvSlot[], string> slots = s => string.Join(",", Enumerable.Range(0, s.Length).Where(i => s[i].objet)
+			.Select(i => i + ":" + s[i].objet.fileName + " " + s[i].objet.durability));
+		Func<string, string> beside = label =>
+		{
+			GUIEntry l = Host.Find(label);
+			return GUI.Drawn.Where(e => e.rect.y == l.rect.y && e.rect.x > l.rect.x).OrderBy(e => e.rect.x).First().text;
+		};
+		w.Do("key Tab");
+		string sheet = beside("Strength") + " " + beside("Weight");
+		w.Do("key Tab");
+		return slots(w.Of<Inventory>().equipement) + "\n" + slots(w.Of<Inventory>().inventaire) + "\n" + sheet;
+	}
+
+	[Fact]
+	public void LoadGameOfALaterStartWearsTheSavedGearAgain()
+	{
+		// The game's starting hat gives strength; a straw hat lies in the level, as the game's items
+		// are registered under Resources "Stuff/<fileName>".
+		Action assets = () =>
+		{
+			Prefabs.Hat.GetComponent<Objet>().statImproved = new[] { new Objet.StatImproved { nameStat = "FOR", bonus = 2 } };
+			Resources.Register("Stuff/StrawHat", World.Item("StrawHat", ObjetType.Helmet, 0.5f));
+		};
+		using (World w = new World())
+		{
+			assets();
+			foreach (string c in new[] { "click New game", "type Bob", "click q0", "click >", "click q1", "click >", "click q2", "click >", "click Hell yeah", "wait 2" })
+				w.Do(c);
+			w.Give((GameObject)Resources.Load("Stuff/StrawHat"));
+			w.Of<Inventory>().equipement[0].objet.durability = new Vector2(20f, 40f);
+			w.Ahead("Bed", "Bed").AddComponent<PierreResu>().bed = true;
+			w.Do("wait 0.5");
+			w.Do("key E");
+			w.Do("wait 3");
+			string saved = Gear(w);
+			Assert.EndsWith(":StrawHat (0.0, 0.0)\n8 (+2) 2.5/24", saved);
+			Assert.StartsWith("0:StartingHat (20.0, 40.0),1:StartingOutfit", saved);
+
+			using (World later = new World(w.Dir))
+			{
+				assets();
+				later.Do("click Load game");
+				later.Do("click Bob");
+				later.Do("click Load this save");
+				later.Do("wait 3");
+				Assert.Equal(saved, Gear(later));
+				World.NoErrors();
+			}
+		}
+	}
+
+	[Fact]
+	public void ASaveWrittenWithoutWornItemsLoadsAsBefore()
+	{
+		using (World w = World.NewGame("Bob"))
+		{
+			w.Of<SaveLoad>().SaveLevel();
+			string[] lines = File.ReadAllLines("Saves/Bob/player.sotm");
+			File.WriteAllLines("Saves/Bob/player.sotm", lines.TakeWhile(l => !l.StartsWith("EQUIPEMENT: ")));
+			using (World later = new World(w.Dir))
+			{
+				later.Do("click Load game");
+				later.Do("click Bob");
+				later.Do("click Load this save");
+				later.Do("wait 3");
+				Assert.Equal("\n\n8 0/20", Gear(later));
+				Assert.True(later.Of<Deplacement>().enabled);
+				World.NoErrors();
+			}
+		}
+	}
+
 	// MainMenu: holding Delete adds 2 per "Hold" cooldown of 0.05 s (a Timer), and deletes at 100.
 	[Fact]
 	public void HoldingDeleteRemovesTheProfileFolderAndItsRow()
