@@ -355,4 +355,40 @@ public class OwnClassesTests
 			World.NoErrors();
 		}
 	}
+
+	[Fact]
+	public void EndOfGameRollsTheCreditsUntilMainMenu()
+	{
+		using (World w = World.NewGame())
+		{
+			StaticVariables.EndOfGame(0);
+			w.Do("wait 0.1");
+			float y = Host.Find("Thank you for playing").rect.y;
+			Assert.StartsWith("Program", Host.Find("Thank you for playing").text);
+			w.Do("wait 1");
+			Assert.True(Host.Find("Thank you for playing").rect.y < y);
+			Assert.False(w.Of<cb>().enabled);
+			Assert.False(w.Of<Inventory>().enabled);
+			World.NoErrors();
+			w.Do("key Escape");
+			w.Do("wait 1");
+			w.Do("click Main menu");
+			w.Do("wait 2");
+			Assert.Equal("MainMenu", Application.loadedLevelName);
+			Assert.True(w.Shows("New game"));
+		}
+	}
+
+	[Fact]
+	public void CreditsAreInFrenchWithTheFrenchSetting()
+	{
+		using (World w = World.NewGame())
+		{
+			PlayerPrefs.SetInt("Language", 1);
+			StaticVariables.EndOfGame(0);
+			w.Do("wait 0.1");
+			Assert.StartsWith("Program", Host.Find("Merci d'avoir joué").text);
+			World.NoErrors();
+		}
+	}
 }
