@@ -87,7 +87,7 @@ namespace UnityEngine
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				if (a.IsDynamic) continue;
-				string name = a.GetManifestResourceNames().FirstOrDefault(n => n.EndsWith(suffix, StringComparison.Ordinal));
+				string name = a.GetManifestResourceNames().FirstOrDefault(n => ("." + n).EndsWith(suffix, StringComparison.Ordinal));
 				if (name != null) return a.GetManifestResourceStream(name);
 			}
 			return null;
