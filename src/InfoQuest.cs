@@ -171,12 +171,12 @@ public class InfoQuest : MonoBehaviour
 			for (i = 0; i < questList.length; i++) {
 				// Only the first matching entry is removed, and the page and selection indexes
 				// shift down when they sit at or after it, so they keep pointing at the same
-				// quest.
+				// quest; the page stays at 1 or more (pages count from 1).
 				if (RuntimeServices.EqualityOperator ( questList[i] , quest )) {
 					questList.RemoveAt ( i );
 					// Example: removing index 1 while page 3 is shown moves the page to 2, which
 					// still shows the same quest.
-					if (questLog.pageEnCours >= i + 1) {
+					if (questLog.pageEnCours >= i + 1 && questLog.pageEnCours > 1) {
 						questLog.pageEnCours = questLog.pageEnCours - 1;
 					}
 					if (questSelected >= i) {

@@ -27,9 +27,12 @@ public class PaquesEvent : MonoBehaviour
 
 	private int language;
 
+	private PaquesEvent levelManager;
+
 	public virtual void Start()
 	{
-		((PaquesEvent)GameObject.Find("LevelManager").GetComponent(typeof(PaquesEvent))).AddCompteur(thing);
+		levelManager = (PaquesEvent)GameObject.Find("LevelManager").GetComponent(typeof(PaquesEvent));
+		levelManager.AddCompteur(thing);
 		language = PlayerPrefs.GetInt("Language", 0);
 	}
 
@@ -39,6 +42,15 @@ public class PaquesEvent : MonoBehaviour
 		{
 			print(base.transform.name);
 		}
+	}
+
+	// A counted object leaves play when it is disabled: picked up (hidden in the hand once there,
+	// or destroyed onto a stack) or killed and destroyed. It reports once; a counter already
+	// unloaded with the level is not told.
+	public virtual void OnDisable()
+	{
+		if (levelManager) levelManager.RemoveThing(thing);
+		levelManager = null;
 	}
 
 	public virtual void AddCompteur(int num)

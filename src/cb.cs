@@ -96,12 +96,8 @@ public class cb : MonoBehaviour
 					interracted = true;
 					if (lookAtObjet.enVente)
 					{
-						// trouve l'item.
-						int index = Inventaire.HasItem("gold");
-						// si l'item existe et qu'il y' a assez.
-						if (index > -1 && Inventaire.CountItems("gold") >= lookAtObjet.valeurMarchande)
+						if (Inventaire.Pay(lookAtObjet.valeurMarchande))
 						{
-							Inventaire.inventaire[index].RemoveAndDestroy(lookAtObjet.valeurMarchande);
 							// Once bought, the item is no longer for sale, so it is picked up at
 							// no cost from then on.
 							lookAtObjet.enVente = false;

@@ -115,8 +115,8 @@ public class pecheurJungle : MonoBehaviour
 			textLine.Push("T'as trouvé mon panier ?");
 			choices.Push("Pas encore");
 			// Slot 1 is always filled so indexes stay fixed. It shows text only when HasItem
-			// returns a nonzero value for "panierPecheur".
-			if (Inventaire.HasItem("panierPecheur") != 0)
+			// finds "panierPecheur" (it returns -1 when it does not).
+			if (Inventaire.HasItem("panierPecheur") != -1)
 			{
 				choices.Push("Oui... [Sarcastique] Merci pour les indications super claires");
 			}
@@ -214,13 +214,13 @@ public class pecheurJungle : MonoBehaviour
 			{
 				End(4);
 			}
-			// Without the basket, the blank slot 1 just redisplays block 4. The nonzero test
+			// Without the basket, the blank slot 1 just redisplays block 4. The -1 test
 			// matches the one used when the choice was built.
-			if (choixFait == 1 && Inventaire.HasItem("panierPecheur") != 0)
+			if (choixFait == 1 && Inventaire.HasItem("panierPecheur") != -1)
 			{
 				Jump(5);
 			}
-			else if (choixFait == 1 && Inventaire.HasItem("panierPecheur") == 0)
+			else if (choixFait == 1 && Inventaire.HasItem("panierPecheur") == -1)
 			{
 				Jump(4);
 			}

@@ -1,0 +1,154 @@
+// Issue 13: buying from a table, the fisherman's basket, the quest log after a quest ends and the
+// Easter counters, each through the game's own path (the Use key, a dialogue reply, a quest
+// success, the pickup and the kill).
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class QuestTests
+{
+	static Vector3 Front(World w)
+	{
+		Transform cam = w.Player.transform.Find("CameraPlayer");
+		return cam.position + cam.forward;
+	}
+
+	// cb's buy branch: purses of 3 (the first gold slot) and 10 pay a 5-gold lamp together.
+	[Fact]
+	public void TwoPursesPayTheWholePriceOfAnItemOnATable()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			GameObject gold = World.Item("gold", stackSize: 10);
+			w.Give(gold, 10, 5);
+			w.Give(gold, 3, 2);
+			Objet lamp = World.Item("lampe", prefab: false).GetComponent<Objet>();
+			lamp.transform.position = Front(w);
+			lamp.enVente = true;
+			lamp.valeurMarchande = 5;
+			w.Settle();
+			w.Do("key E");
+			Assert.Equal(8, inv.CountItems("gold"));
+			Assert.NotEqual(-1, inv.HasItem("lampe"));
+			World.NoErrors();
+		}
+	}
+
+	// The fisherman asking for his basket (block 4), in French: the "Oui..." reply only with the basket.
+	[Fact]
+	public void FishermanOffersTheBasketReplyOnlyWithTheBasket()
+	{
+		using (World w = World.NewGame())
+		{
+			PlayerPrefs.SetInt("Language", 1);
+			GameObject npc = w.Ahead("Pecheur", "Dialogue", 1.5f, false);
+			NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
+			dialog.namesIfNoStats = new[] { "Fisherman", "Pecheur" };
+			dialog.blocDisplayed = 4;
+			npc.AddComponent<Emotions>();
+			npc.AddComponent<pecheurJungle>();
+			npc.SetActive(true);
+			w.Settle();
+			w.Do("key E");
+			w.Do("wait 3");
+			Assert.True(w.Shows("Pas encore"));
+			Assert.False(w.Shows("Oui... [Sarcastique]"));
+			w.Do("key DownArrow");
+			w.Do("key Return");
+			Assert.False(dialog.displayed);
+
+			w.Give(World.Item("panierPecheur"));
+			w.Do("wait 1");
+			w.Do("key E");
+			w.Do("wait 3");
+			Assert.True(w.Shows("Oui... [Sarcastique]"));
+			w.Do("key DownArrow");
+			w.Do("key Return");
+			Assert.Equal(5, dialog.blocDisplayed);
+			World.NoErrors();
+		}
+	}
+
+	// Two quests, the journal on page 1: the first succeeds and the journal shows the second.
+	[Fact]
+	public void QuestLogShowsTheRemainingQuestAfterTheFirstSucceeds()
+	{
+		using (World w = World.NewGame())
+		{
+			// The journal shows as a book only with Text.enabled, which the start program leaves off.
+			w.Of<InfoQuest>().questLog.enabled = true;
+			Switches sw = w.Of<Switches>();
+			sw.Quest("Add", "[Quest]RoueMarchand");
+			sw.Quest("Add", "[Quest]MaisonHantee");
+			sw.Quest("Succeed", "[Quest]RoueMarchand");
+			w.Do("wait 1");
+			w.Do("key Tab");
+			Rect log = GUI.Drawn.First(e => e.tooltip == "sv1000").rect;
+			Input.mousePosition = new Vector3(log.x + log.width / 2f, Screen.height - log.y - log.height / 2f, 0f);
+			w.Do("wait 0.1");
+			Assert.True(w.Shows("The House on the Hill"));
+			World.NoErrors();
+		}
+	}
+
+	static GameObject Egg(World w)
+	{
+		GameObject egg = World.Item("oeuf", stackSize: 10, prefab: false);
+		egg.AddComponent<PaquesEvent>().thing = 0;
+		egg.transform.position = w.Player.transform.position + Vector3.back * 20f;
+		return egg;
+	}
+
+	static GameObject Cultist(World w)
+	{
+		GameObject go = w.Ahead("Cultiste", "Creature", 1f, false);
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<Timer>();
+		Stats stats = Art.Fill(go.AddComponent<Stats>());
+		stats.enemyName = new[] { "Cultist", "Cultiste" };
+		stats.vie.bBase = 3;
+		go.AddComponent<DestroyInStyle>().shrink = true;
+		go.AddComponent<PaquesEvent>().thing = 1;
+		go.transform.position += Vector3.back * 20f;
+		go.SetActive(true);
+		return go;
+	}
+
+	// Each egg counts once as it is picked up (the first put away in a slot, the second onto its
+	// stack), each cultist as it is killed and gone.
+	[Fact]
+	public void TakenEggsAndKilledCultistsSaveEaster()
+	{
+		using (World w = World.NewGame())
+		{
+			var manager = new GameObject("LevelManager");
+			Art.Fill(manager.AddComponent<PaquesEvent>(), ("textures", 2)).thing = -1;
+			GameObject[] eggs = { Egg(w), Egg(w) };
+			GameObject[] cultists = { Cultist(w), Cultist(w) };
+			w.Settle();
+			Assert.Equal(2, GUI.Drawn.Count(e => e.text == "0/2"));
+			foreach (GameObject egg in eggs)
+			{
+				egg.transform.position = Front(w);
+				w.Do("wait 0.1");
+				w.Do("key E");
+				w.Do("wait 1");
+			}
+			// Held, then put away again: the egg has already been counted.
+			w.Do("key Alpha" + (w.Of<Inventory>().HasItem("oeuf") + 1));
+			w.Do("key Alpha1");
+			foreach (GameObject cultist in cultists)
+			{
+				cultist.transform.position = Front(w);
+				w.Do("key Mouse0");
+				w.Do("wait 1");
+				w.Do("key Mouse0");
+				w.Do("wait 3");
+			}
+			Assert.Equal(2, GUI.Drawn.Count(e => e.text == "2/2"));
+			Assert.True(w.Shows("You saved Easter!"));
+			World.NoErrors();
+		}
+	}
+}
