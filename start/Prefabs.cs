@@ -8,6 +8,7 @@ public static class Prefabs
 {
 	public static GameObject Player, MenuPrefab, MusicPrefab, SteamAPI, Hat, Outfit;
 	static GameObject poisonEffect, stunEffect, bloodCube, xpCube, hairShort, hairCut;
+	static Transform[] hairStyles;
 
 	/// <summary>Makes every prefab once per start.</summary>
 	public static void Build()
@@ -21,6 +22,8 @@ public static class Prefabs
 		xpCube = Asset(xpCube);
 		hairShort = Asset(Shown(Root("Coiffure_longue")));
 		hairCut = Asset(Shown(Root("Coiffure_coupee")));
+		// The styles that a mirror cycles through (ChangeApparencePlayer): the long hair and the cut one.
+		hairStyles = new[] { Asset(Hair(Root("CoiffureLongue"), hairShort)).transform, Asset(Hair(Root("CoiffureCoupee"), hairCut)).transform };
 		Hat = Item("StartingHat", ObjetType.Helmet, "Hat", "Chapeau", 0.5f);
 		Outfit = Item("StartingOutfit", ObjetType.Torso, "Outfit", "Tenue", 2f);
 		Resources.Register("Stuff/StartingHat", Hat);
@@ -92,7 +95,7 @@ public static class Prefabs
 	{
 		GameObject go = Root("MainMenu");
 		go.AddComponent<AudioSource>();
-		MainMenu menu = Art.Fill(go.AddComponent<MainMenu>(), ("imageTitre", 2), ("steamLogo", 2), ("squares", 16), ("hfCaseTextures", 2));
+		MainMenu menu = Art.Fill(go.AddComponent<MainMenu>(), ("imageTitre", 2), ("steamLogo", 2), ("squares", 16), ("hfCaseTextures", 2), ("squaresBlueHF", 3));
 		menu.inGame = inGame;
 		menu.displayed = false;
 		menu.playerToInst = Player;
@@ -154,12 +157,24 @@ public static class Prefabs
 
 	// ---- the player ----
 
+	/// <summary>A hair style as the head wears it: its mesh, and the variants that a hat switches it
+	/// to (0 whole, 1 cut).</summary>
+	static GameObject Hair(GameObject go, GameObject whole)
+	{
+		Shown(go).AddComponent<BindMeshToModele3D>().variantes = new[] { whole, hairCut };
+		return go;
+	}
+
 	/// <summary>The player as the scripts find it: tag Player, its components, and the children
 	/// looked up by name (cameras, body parts, the quest log and the map).</summary>
 	static GameObject BuildPlayer()
 	{
 		GameObject go = Root("Player");
 		go.tag = "Player";
+		// The player's layer, which the creatures' sight and the player's own rays skip. Its
+		// children have no collider but the water detector's (below); what it holds or wears is
+		// put on its own layer by the code.
+		go.layer = 8;
 		go.AddComponent<Rigidbody>().freezeRotation = true;
 		go.AddComponent<CapsuleCollider>();
 		go.AddComponent<AudioSource>();
@@ -186,8 +201,7 @@ public static class Prefabs
 		// The body: head with its hair, outfit, arms (the arm mesh first, then the weapon
 		// trail) and legs.
 		GameObject tete = Shown(Child(go, "Tete"));
-		var hair = Shown(Child(tete, "Coiffure")).AddComponent<BindMeshToModele3D>();
-		hair.variantes = new[] { hairShort, hairCut };
+		Hair(Child(tete, "Coiffure"), hairShort);
 		Shown(Child(go, "Tenue"));
 		GameObject brasD = Child(go, "BrasDroit");
 		Shown(Child(brasD, "Bras"));
@@ -195,10 +209,15 @@ public static class Prefabs
 		Shown(Child(Child(go, "BrasGauche"), "Bras"));
 		Shown(Child(go, "JambeD"));
 		Shown(Child(go, "JambeG"));
+		// The animated parts: the head (its animator is turned on for the death, off for the
+		// respawn), the arms (attacks, weapons) and legs (walking).
+		foreach (string part in new[] { "Tete", "BrasDroit", "BrasGauche", "JambeD", "JambeG" })
+			go.transform.Find(part).gameObject.AddComponent<Animator>();
 
-		// The quest log and the map are books kept in their own slots of the inventory; they are
-		// never in the world, so they stay inactive (and keep their names, which Objet.Awake
-		// would change).
+		// The quest log and the map are books kept in their own slots of the inventory, shown when
+		// their slot is hovered (the quest log's pages are InfoQuest's, the map's page a blank
+		// texture); they are never in the world, so they stay inactive (and keep their names,
+		// which Objet.Awake would change).
 		GameObject questLog = Child(go, "QuestLog");
 		questLog.SetActive(false);
 		Objet log = questLog.AddComponent<Objet>();
@@ -209,8 +228,12 @@ public static class Prefabs
 		Objet mapObjet = map.AddComponent<Objet>();
 		mapObjet.names = new[] { "Map", "Carte" };
 		mapObjet.image = new Texture2D(1, 1) { name = "Map" };
+		mapObjet.text.enabled = true;
+		mapObjet.text.texture = (Texture2D)Art.Blank(typeof(Texture2D), "MapPage");
 
 		var water = Child(go, "InWaterDetector");
+		// On "Ignore Raycast": the player's Use ray down does not stop on it.
+		water.layer = 2;
 		water.AddComponent<SphereCollider>().isTrigger = true;
 		var detector = water.AddComponent<InWaterDetector>();
 		detector.detectIn = true;
@@ -225,7 +248,8 @@ public static class Prefabs
 		stats.bloodCube = bloodCube;
 		stats.xpCube = xpCube;
 		Art.Fill(go.AddComponent<Inventory>(), ("flechesLivre", 2), ("diversesIcones", 2), ("backgroundImages", 8), ("backgroundSkillPerArraySize", 8),
-			("squares", 3), ("squaresTransp", 13), ("squaresVente", 4), ("imageEquip", 8), ("infosIcon", 21), ("infosIconStat", 6));
+			("squares", 3), ("squaresTransp", 13), ("squaresVente", 4), ("imageEquip", 8), ("infosIcon", 21), ("infosIconStat", 6))
+			.craftReceipes = new[] { Recipe(Outfit, Hat) };
 		// Equipement's art (face, body and arm textures) is optional: the code keeps the meshes'
 		// own textures when it is not set.
 		go.AddComponent<Equipement>();
@@ -234,7 +258,7 @@ public static class Prefabs
 		Art.Fill(go.AddComponent<Deplacement>()).enabled = false;
 		Art.Fill(go.AddComponent<cb>(), ("viseurs", 5), ("viseursSpec", 4)).enabled = false;
 		go.AddComponent<SaveLoad>();
-		Art.Fill(go.AddComponent<InfoQuest>());
+		Art.Fill(go.AddComponent<InfoQuest>()).questLog.enabled = true;
 		Art.Fill(go.AddComponent<OnScreenMessage>());
 		// Every sound list has at least one clip, as the code draws from them at random; the
 		// indexed ones are as long as the code indexes them. playThenDestroy stays empty: it
@@ -250,6 +274,16 @@ public static class Prefabs
 		go.AddComponent<Console>();
 		Art.Fill(go.AddComponent<Crochetage>(), ("squares", 3), ("tAirPistonPiques", 3));
 		go.AddComponent<AnimatorManager>();
+		go.AddComponent<ChangeApparencePlayer>().coiffures = hairStyles;
 		return go;
+	}
+
+	/// <summary>The inventory's recipe: one of an item made into one of another.</summary>
+	static Inventory.CraftingReceipe Recipe(GameObject needed, GameObject gained)
+	{
+		var recipe = new Inventory.CraftingReceipe();
+		recipe.needed = new[] { new Inventory.CraftingReceipe.CraftingIngredient { prefab = needed } };
+		recipe.gained = new[] { new Inventory.CraftingReceipe.CraftingIngredient { prefab = gained } };
+		return recipe;
 	}
 }

@@ -1,7 +1,7 @@
 // The program's start: it does the engine's part. It builds the title scene, runs the frame loop,
 // reads one command a line from standard input and prints what the GUI drew in the last frame and
-// the log lines since the last command. Commands: click TEXT, clickat X Y, key NAME,
-// hold NAME SECONDS, type TEXT, wait SECONDS, screen, quit.
+// the log lines since the last command. Commands: click TEXT, clickat X Y, move X Y,
+// drag X1 Y1 X2 Y2, wheel N, key NAME, hold NAME SECONDS, type TEXT, wait SECONDS, screen, quit.
 using System;
 using System.Globalization;
 using System.IO;
@@ -40,8 +40,38 @@ public static class Host
 				Click(target.rect.x + target.rect.width / 2f, target.rect.y + target.rect.height / 2f);
 				return null;
 			case "clickat":
-				string[] xy = arg.Split(' ');
-				Click(float.Parse(xy[0], CultureInfo.InvariantCulture), float.Parse(xy[1], CultureInfo.InvariantCulture));
+				float[] xy = Numbers(arg);
+				Click(xy[0], xy[1]);
+				return null;
+			case "move":
+				xy = Numbers(arg);
+				MouseTo(xy[0], xy[1]);
+				Engine.Run(0.2f);
+				return null;
+			case "drag":
+				// Pressed at the first point, moved to the second over five frames, released there.
+				xy = Numbers(arg);
+				MouseTo(xy[0], xy[1]);
+				Engine.Step();
+				Input.SetKey(KeyCode.Mouse0, true);
+				Engine.Step();
+				for (int i = 1; i <= 5; i++)
+				{
+					MouseTo(Mathf.Lerp(xy[0], xy[2], i / 5f), Mathf.Lerp(xy[1], xy[3], i / 5f));
+					Engine.Step();
+				}
+				Input.SetKey(KeyCode.Mouse0, false);
+				Engine.Run(0.2f);
+				return null;
+			case "wheel":
+				// One notch a frame, up for a positive count.
+				int notches = int.Parse(arg);
+				for (int i = 0; i < Math.Abs(notches); i++)
+				{
+					Input.Scroll(Math.Sign(notches) * 0.1f);
+					Engine.Step();
+				}
+				Engine.Run(0.2f);
 				return null;
 			case "key":
 				KeyCode key;
@@ -80,10 +110,21 @@ public static class Host
 		return drawn.FirstOrDefault(e => e.text.Contains(text)) ?? drawn.FirstOrDefault(e => e.tooltip.Contains(text)) ?? drawn.FirstOrDefault(e => e.image.Contains(text));
 	}
 
-	/// <summary>Moves the mouse to the point (GUI coordinates, top left 0 0) and clicks there.</summary>
-	public static void Click(float x, float y)
+	static float[] Numbers(string arg)
+	{
+		return arg.Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+	}
+
+	/// <summary>Puts the mouse on the point (GUI coordinates, top left 0 0).</summary>
+	static void MouseTo(float x, float y)
 	{
 		Input.mousePosition = new Vector3(x, Screen.height - y, 0f);
+	}
+
+	/// <summary>Moves the mouse to the point and clicks there.</summary>
+	public static void Click(float x, float y)
+	{
+		MouseTo(x, y);
 		Engine.Step();
 		Input.Press(KeyCode.Mouse0);
 		Engine.Run(0.2f);

@@ -1,6 +1,7 @@
 // The jobs of play as the player does them: talking to an NPC (cb's Use key, NPCDialog and a dialogue
 // script, the arrows and Return), the debug console (F6, keypad Enter, a command and Return), crafting in
-// the inventory, blows that kill a creature whose XP cubes fly to the player, and wearing or dropping items.
+// the inventory, blows that kill a creature whose XP cubes fly to the player, a creature that sees and bites
+// the player, and wearing or dropping items.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -25,17 +26,9 @@ public class GameplayTests
 	/// <summary>The rectangle of the nth slot drawn with that number (inventory slots come first, then equipment).</summary>
 	static Rect Slot(int i, int nth = 0) { return GUI.Drawn.Where(e => e.tooltip == "sv" + i).ElementAt(nth).rect; }
 
-	static void MouseTo(Rect r) { Input.mousePosition = new Vector3(r.x + r.width / 2f, Screen.height - r.y - r.height / 2f, 0f); Engine.Step(); }
+	static string Center(Rect r) { return System.FormattableString.Invariant($"{r.x + r.width / 2f} {r.y + r.height / 2f}"); }
 
-	static void Drag(Rect from, Rect to)
-	{
-		MouseTo(from);
-		Input.SetKey(KeyCode.Mouse0, true);
-		Engine.Step();
-		MouseTo(to);
-		Input.SetKey(KeyCode.Mouse0, false);
-		Engine.Step();
-	}
+	static void Drag(World w, Rect from, Rect to) { w.Do("drag " + Center(from) + " " + Center(to)); }
 
 	// ---- dialogue ----
 
@@ -276,6 +269,33 @@ public class GameplayTests
 		}
 	}
 
+	// NPC.SightCone: a monster that sees the player within its cone (its line of sight skips the player's
+	// layer) takes it as its target and bites it once in reach.
+	[Fact]
+	public void ACreatureSeesAndAttacksThePlayer()
+	{
+		using (World w = World.NewGame())
+		{
+			Transform player = w.Player.transform;
+			GameObject go = Prefabs.Root("Rat");
+			go.tag = "Creature";
+			go.transform.position = player.position + player.forward;
+			go.transform.LookAt(player.position);
+			go.AddComponent<Rigidbody>();
+			go.AddComponent<CapsuleCollider>();
+			go.AddComponent<Timer>();
+			Art.Fill(go.AddComponent<Stats>()).enemyName = new[] { "Rat", "Rat" };
+			go.AddComponent<NPC>().faction = Faction.Monster;
+			go.SetActive(true);
+			Stats stats = w.Of<Stats>();
+			int life = stats.vie.cur;
+			w.Do("wait 8");
+			Assert.Equal(player, go.GetComponent<NPC>().aggro);
+			Assert.True(stats.vie.cur < life);
+			World.NoErrors();
+		}
+	}
+
 	// ---- equipment ----
 
 	[Fact]
@@ -291,7 +311,7 @@ public class GameplayTests
 			int force = stats.force.max;
 			float weight = inv.poidsEquipement;
 			w.Do("key Tab");
-			Drag(Slot(1), Slot(0, 1));
+			Drag(w, Slot(1), Slot(0, 1));
 			Assert.Equal("casque", inv.equipement[0].objet.nameSystem);
 			Assert.Equal(force + 2, stats.force.max);
 			// The starting hat (0.5) comes off, the helmet (3) goes on.
@@ -312,7 +332,7 @@ public class GameplayTests
 			Inventory inv = w.Of<Inventory>();
 			w.Give(World.Item("armure", type, weight));
 			w.Do("key Tab");
-			Drag(Slot(1), Slot(0, 1));
+			Drag(w, Slot(1), Slot(0, 1));
 			Assert.Equal("StartingHat", inv.equipement[0].objet.nameSystem);
 			Assert.Equal("armure", inv.inventaire[1].objet.nameSystem);
 			Assert.Equal(2.5f, inv.poidsEquipement);

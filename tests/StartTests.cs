@@ -1,5 +1,7 @@
 // The start program (issue 5): the title menu, a new game and the arena started from it, the
-// inventory and the in-game menu, the settings kept for the next start, Quit, and the loop itself.
+// inventory and the in-game menu, the settings kept for the next start, Quit, and the loop itself;
+// (issue 10) the mouse moved and the wheel turned, and what the player and menu prefabs hold for the
+// quest log, the map, the recipes, the mirror, the death and the achievements.
 using System;
 using System.IO;
 using System.Linq;
@@ -8,6 +10,14 @@ using Xunit;
 
 public class StartTests
 {
+	static string Center(Rect r) { return FormattableString.Invariant($"{r.x + r.width / 2f} {r.y + r.height / 2f}"); }
+
+	/// <summary>Moves the mouse by that many pixels (GUI coordinates) from where it is.</summary>
+	static void Look(World w, float dx, float dy)
+	{
+		w.Do(FormattableString.Invariant($"move {Input.mousePosition.x + dx} {Screen.height - Input.mousePosition.y + dy}"));
+	}
+
 	// Spawner.cs:72-96: the first answer picks the bases, the other two (and Cunning) add switches.
 	[Theory]
 	[InlineData(0, 1, 2, "8 4 4 4", "QS_Sword QS_Gold")]
@@ -136,6 +146,135 @@ public class StartTests
 			Assert.DoesNotContain(w.Of<Switches>().switches.Cast<string>(), s => s.StartsWith("QS_"));
 			Assert.True(w.Of<Equipement>().Has("Tenue"));
 			Assert.False(PlayerPrefs.HasKey("nameOfLastPlayer"));
+			World.NoErrors();
+		}
+	}
+
+	// Deplacement.MouseLook: 100 px right turn the player 52 degrees (5.2 x 0.1 a pixel), 100 px up
+	// raise the camera as much.
+	[Fact]
+	public void MovingTheMouseTurnsTheView()
+	{
+		using (World w = World.NewGame())
+		{
+			float yaw = w.Player.transform.eulerAngles.y;
+			Look(w, 100f, -100f);
+			Assert.Equal(yaw + 52f, w.Player.transform.eulerAngles.y, 2);
+			Assert.Equal(360f - 52f, w.Player.transform.Find("CameraPlayer").localEulerAngles.x, 2);
+		}
+	}
+
+	// cInput binds "Next item" and "Previous item" to the wheel.
+	[Fact]
+	public void TheWheelChangesTheHeldSlot()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			w.Do("wheel 2");
+			Assert.Equal(2, inv.caseSelected);
+			w.Do("wheel -1");
+			Assert.Equal(1, inv.caseSelected);
+		}
+	}
+
+	// Inventory.DrawCase opens a slot's book while it is hovered: the quest log's pages, the map's page.
+	[Fact]
+	public void HoveringTheQuestLogAndTheMapShowsThem()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Do("key Tab");
+			Rect map = Host.Find("sv1001").rect;
+			w.Do("move " + Center(Host.Find("sv1000").rect));
+			Assert.True(w.Shows("Quest log") && w.Shows("I have nothing to do at the moment..."));
+			w.Do("move " + Center(map));
+			Assert.False(w.Shows("I have nothing to do"));
+			Assert.Contains(GUI.Drawn, e => e.image == "MapPage");
+			World.NoErrors();
+		}
+	}
+
+	[Fact]
+	public void TheCraftTabShowsThePlayersRecipe()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Do("key Tab");
+			w.Do("click diversesIcones1");
+			Assert.True(w.Shows("Cost :"));
+			Assert.Contains(GUI.Drawn, e => e.image == "StartingOutfit");
+			World.NoErrors();
+		}
+	}
+
+	// Stats.Death: the player falls, and 4 s later Respawn puts it back where it started, its life full.
+	[Fact]
+	public void SuicideKillsThePlayerWhoWakesAtItsRespawnPoint()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats stats = w.Of<Stats>();
+			Vector3 start = w.Player.transform.position;
+			w.Player.transform.position += new Vector3(3f, 0f, 0f);
+			w.Do("key F6");
+			w.Do("key KeypadEnter");
+			w.Do("type suicide");
+			w.Do("key Return");
+			Assert.Equal(0, stats.vie.cur);
+			w.Do("wait 5");
+			Assert.True(w.Shows("Phew! Just a dream..."));
+			Assert.Equal(stats.vie.max, stats.vie.cur);
+			Assert.Equal(start, w.Player.transform.position);
+			World.NoErrors();
+		}
+	}
+
+	// Trigger.Use progresses the achievement; the menu shows its pop-up with its name and description.
+	[Fact]
+	public void AnAchievementUnlockedShowsItsPopUp()
+	{
+		using (World w = World.NewGame())
+		{
+			World.AddTrigger(w.Ahead("Button", "Trigger")).achievementToProgress = 2;
+			w.Settle();
+			w.Do("key E");
+			w.Do("wait 1");
+			Assert.True(w.Shows("Pirate's life's not for me") && w.Shows("Ruin someone's day"));
+			Assert.Equal(1, PlayerPrefs.GetInt("HF2"));
+			World.NoErrors();
+		}
+	}
+
+	// cb's Use on a mirror: ChangeApparencePlayer puts the next hair style on the head.
+	[Fact]
+	public void UsingAMirrorChangesTheHairStyle()
+	{
+		using (World w = World.NewGame())
+		{
+			w.Ahead("Mirror", "Mirror");
+			w.Settle();
+			w.Do("key E");
+			Transform hair = w.Player.transform.Find("Tete/Coiffure");
+			Assert.Equal("CoiffureCoupee", hair.GetComponent<MeshFilter>().sharedMesh.name);
+			Assert.Equal(1, w.Player.transform.Find("Tete").Cast<Transform>().Count(t => t.name == "Coiffure"));
+			World.NoErrors();
+		}
+	}
+
+	// Looking down, the Use ray passes the player's own water detector and reaches an item at its feet.
+	[Fact]
+	public void LookingDownEPicksUpTheItemAtTheFeet()
+	{
+		using (World w = World.NewGame())
+		{
+			Transform player = w.Player.transform;
+			GameObject stick = World.Item("baton", ObjetType.Weapon, prefab: false);
+			stick.transform.position = player.position + player.forward * 0.8f + Vector3.down * 0.8f;
+			w.Settle();
+			Look(w, 0f, 115f);
+			w.Do("key E");
+			Assert.Equal(1, w.Of<Inventory>().CountItems("baton"));
 			World.NoErrors();
 		}
 	}

@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.Input and KeyCode: the host sets which keys and mouse buttons are held and
-// where the mouse is; GetKeyDown/GetKeyUp answer true only in the frame of the change.
+// Stand-in for UnityEngine.Input and KeyCode: the host sets which keys and mouse buttons are held,
+// where the mouse is and how far the wheel turns; GetKeyDown/GetKeyUp answer true only in the frame of
+// the change. The mouse axes answer the mouse's move in the frame, the wheel axis the host's turn.
 using System;
 using System.Collections.Generic;
 
@@ -26,6 +27,8 @@ namespace UnityEngine
 		static readonly List<KeyCode> releaseNext = new List<KeyCode>();
 
 		public static Vector3 mousePosition { get; set; }
+		static Vector3 lastMousePosition, mouseMove;
+		static float wheel, wheelNext;
 		internal static string inputString = "";
 		static string typedNext = "";
 
@@ -40,13 +43,17 @@ namespace UnityEngine
 		/// <summary>Text typed in the next frame.</summary>
 		public static void Type(string text) { typedNext += text; }
 
+		/// <summary>Turns the wheel by that amount in the next frame (0.1 a notch, as the engine's axis gives).</summary>
+		public static void Scroll(float amount) { wheelNext += amount; }
+
 		/// <summary>The keys pressed in the current frame.</summary>
 		public static IEnumerable<KeyCode> KeysDown { get { return down; } }
 
 		internal static void Reset()
 		{
 			held.Clear(); wasHeld.Clear(); down.Clear(); up.Clear(); pressedThisFrame.Clear(); releaseNext.Clear();
-			inputString = typedNext = ""; mousePosition = Vector3.zero;
+			inputString = typedNext = ""; mousePosition = lastMousePosition = mouseMove = Vector3.zero;
+			wheel = wheelNext = 0f;
 		}
 
 		internal static void BeginFrame()
@@ -58,6 +65,8 @@ namespace UnityEngine
 			up.UnionWith(releaseNext); releaseNext.Clear();
 			wasHeld.Clear(); wasHeld.UnionWith(held);
 			inputString = typedNext; typedNext = "";
+			mouseMove = mousePosition - lastMousePosition; lastMousePosition = mousePosition;
+			wheel = wheelNext; wheelNext = 0f;
 		}
 
 		internal static void EndFrame()
@@ -75,7 +84,17 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
-		/// <summary>The host moves no mouse and turns no wheel: every axis stays at rest.</summary>
-		public static float GetAxis(string axisName) { return 0f; }
+		/// <summary>"Mouse X"/"Mouse Y": the mouse's move in the frame in pixels times the axes' sensitivity 0.1;
+		/// "Mouse ScrollWheel": the wheel's turn in the frame. No other axis is set up: they stay at rest.</summary>
+		public static float GetAxis(string axisName)
+		{
+			switch (axisName)
+			{
+				case "Mouse X": return mouseMove.x * 0.1f;
+				case "Mouse Y": return mouseMove.y * 0.1f;
+				case "Mouse ScrollWheel": return wheel;
+				default: return 0f;
+			}
+		}
 	}
 }
