@@ -10,12 +10,6 @@ using Xunit;
 
 public class OwnClassesTests
 {
-	static Vector3 Front(World w)
-	{
-		Transform cam = w.Player.transform.Find("CameraPlayer");
-		return cam.position + cam.forward;
-	}
-
 	/// <summary>The camp's storyteller, in front of the player: a head ("Tete") that shows his face,
 	/// his Emotions, the dialogue box and his dialogue script.</summary>
 	static GameObject Storyteller(World w, out Emotions emotions, out Texture2D face)
@@ -194,7 +188,7 @@ public class OwnClassesTests
 		{
 			Inventory inv = w.Of<Inventory>();
 			GameObject first = World.Item("arrow", stackSize: 20, prefab: false);
-			first.transform.position = Front(w);
+			first.transform.position = w.Front();
 			w.Settle();
 			w.Do("key E");
 			int slot = inv.HasItem("arrow");
@@ -209,7 +203,7 @@ public class OwnClassesTests
 			Assert.False(first.activeSelf);
 
 			GameObject second = World.Item("arrow", stackSize: 20, prefab: false);
-			second.transform.position = Front(w);
+			second.transform.position = w.Front();
 			w.Do("wait 0.1");
 			w.Do("key E");
 			Assert.Equal(2, inv.inventaire[slot].quantity);

@@ -1,4 +1,4 @@
-// Issue 13: buying from a table, the fisherman's basket, the quest log after a quest ends and the
+// Buying from a table, the fisherman's basket, the quest log after a quest ends and the
 // Easter counters, each through the game's own path (the Use key, a dialogue reply, a quest
 // success, the pickup and the kill).
 using System.Linq;
@@ -7,12 +7,6 @@ using Xunit;
 
 public class QuestTests
 {
-	static Vector3 Front(World w)
-	{
-		Transform cam = w.Player.transform.Find("CameraPlayer");
-		return cam.position + cam.forward;
-	}
-
 	// cb's buy branch: purses of 3 (the first gold slot) and 10 pay a 5-gold lamp together.
 	[Fact]
 	public void TwoPursesPayTheWholePriceOfAnItemOnATable()
@@ -24,7 +18,7 @@ public class QuestTests
 			w.Give(gold, 10, 5);
 			w.Give(gold, 3, 2);
 			Objet lamp = World.Item("lampe", prefab: false).GetComponent<Objet>();
-			lamp.transform.position = Front(w);
+			lamp.transform.position = w.Front();
 			lamp.enVente = true;
 			lamp.valeurMarchande = 5;
 			w.Settle();
@@ -130,7 +124,7 @@ public class QuestTests
 			Assert.Equal(2, GUI.Drawn.Count(e => e.text == "0/2"));
 			foreach (GameObject egg in eggs)
 			{
-				egg.transform.position = Front(w);
+				egg.transform.position = w.Front();
 				w.Do("wait 0.1");
 				w.Do("key E");
 				w.Do("wait 1");
@@ -140,7 +134,7 @@ public class QuestTests
 			w.Do("key Alpha1");
 			foreach (GameObject cultist in cultists)
 			{
-				cultist.transform.position = Front(w);
+				cultist.transform.position = w.Front();
 				w.Do("key Mouse0");
 				w.Do("wait 1");
 				w.Do("key Mouse0");

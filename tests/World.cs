@@ -67,6 +67,13 @@ public sealed class World : IDisposable
 		Debug.TakeLog();
 	}
 
+	/// <summary>The point one unit in front of the player's camera, where the Use key reaches.</summary>
+	public Vector3 Front()
+	{
+		Transform cam = Player.transform.Find("CameraPlayer");
+		return cam.position + cam.forward;
+	}
+
 	/// <summary>An object with a collider (a door-sized panel) in front of the player's camera, its centre at that
 	/// distance, as a scene holds it; or inactive, to be filled before it starts.</summary>
 	public GameObject Ahead(string name, string tag, float distance = 1f, bool active = true)
