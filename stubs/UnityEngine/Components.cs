@@ -476,20 +476,22 @@ namespace UnityEngine
 		{
 			Collider[] all = Colliders(-1).ToArray();
 			Bounds[] bounds = all.Select(c => c.bounds).ToArray();
-			var now = new Dictionary<(Collider, Collider), bool>();
+			// Each pair that overlaps now: whether it is a trigger pair, and the centre of the overlap.
+			var now = new Dictionary<(Collider, Collider), (bool trigger, Vector3 point)>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
 				{
 					Rigidbody ra = all[i].attachedRigidbody, rb = all[j].attachedRigidbody;
-					if (ra == null && rb == null || ra == rb || ignored.Contains(Pair(all[i], all[j])) || !Overlap(bounds[i], bounds[j], out _)) continue;
+					Vector3 point;
+					if (ra == null && rb == null || ra == rb || ignored.Contains(Pair(all[i], all[j])) || !Overlap(bounds[i], bounds[j], out point)) continue;
 					bool trigger = all[i].isTrigger || all[j].isTrigger;
-					if (trigger || ra != null && !ra.isKinematic || rb != null && !rb.isKinematic) now[Pair(all[i], all[j])] = trigger;
+					if (trigger || ra != null && !ra.isKinematic || rb != null && !rb.isKinematic) now[Pair(all[i], all[j])] = (trigger, point);
 				}
-			foreach (var p in now) Send(p.Key.Item1, p.Key.Item2, p.Value, touching.ContainsKey(p.Key) ? "Stay" : "Enter");
+			foreach (var p in now) Send(p.Key.Item1, p.Key.Item2, p.Value.trigger, touching.ContainsKey(p.Key) ? "Stay" : "Enter", p.Value.point);
 			foreach (var p in touching.ToList())
-				if (!now.ContainsKey(p.Key)) Send(p.Key.Item1, p.Key.Item2, p.Value, "Exit");
+				if (!now.ContainsKey(p.Key)) Send(p.Key.Item1, p.Key.Item2, p.Value, "Exit", null);
 			touching.Clear();
-			foreach (var p in now) touching[p.Key] = p.Value;
+			foreach (var p in now) touching[p.Key] = p.Value.trigger;
 			ignored.RemoveWhere(p => p.Item1.destroyed || p.Item2.destroyed);
 		}
 
@@ -502,22 +504,21 @@ namespace UnityEngine
 			return lo.x <= hi.x && lo.y <= hi.y && lo.z <= hi.z;
 		}
 
-		static void Send(Collider a, Collider b, bool trigger, string phase)
+		static void Send(Collider a, Collider b, bool trigger, string phase, Vector3? point)
 		{
-			Deliver(a, b, trigger, phase);
-			Deliver(b, a, trigger, phase);
+			Deliver(a, b, trigger, phase, point);
+			Deliver(b, a, trigger, phase, point);
 		}
 
 		/// <summary>The message about the other collider, to the scripts of this collider's object and of its body's
-		/// object when that is another one; a collision gives the point at the centre of the overlap.</summary>
-		static void Deliver(Collider self, Collider other, bool trigger, string phase)
+		/// object when that is another one; a collision gives the point at the centre of the overlap (none on Exit).</summary>
+		static void Deliver(Collider self, Collider other, bool trigger, string phase, Vector3? point)
 		{
 			object message = other;
 			if (!trigger)
 			{
-				Vector3 point;
 				var collision = new Collision { collider = other, relativeVelocity = Velocity(other) - Velocity(self) };
-				if (phase != "Exit" && Overlap(self.bounds, other.bounds, out point)) collision.contacts = new[] { new ContactPoint { point = point } };
+				if (point.HasValue) collision.contacts = new[] { new ContactPoint { point = point.Value } };
 				message = collision;
 			}
 			Rigidbody body = self.attachedRigidbody;
