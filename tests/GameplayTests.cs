@@ -26,9 +26,8 @@ public class GameplayTests
 	/// <summary>The rectangle of the nth slot drawn with that number (inventory slots come first, then equipment).</summary>
 	static Rect Slot(int i, int nth = 0) { return GUI.Drawn.Where(e => e.tooltip == "sv" + i).ElementAt(nth).rect; }
 
-	static string Center(Rect r) { return System.FormattableString.Invariant($"{r.x + r.width / 2f} {r.y + r.height / 2f}"); }
 
-	static void Drag(World w, Rect from, Rect to) { w.Do("drag " + Center(from) + " " + Center(to)); }
+	static void Drag(World w, Rect from, Rect to) { w.Do("drag " + World.Center(from) + " " + World.Center(to)); }
 
 	// ---- dialogue ----
 

@@ -70,17 +70,13 @@ public class QuestTests
 	{
 		using (World w = World.NewGame())
 		{
-			// The journal shows as a book only with Text.enabled, which the start program leaves off.
-			w.Of<InfoQuest>().questLog.enabled = true;
 			Switches sw = w.Of<Switches>();
 			sw.Quest("Add", "[Quest]RoueMarchand");
 			sw.Quest("Add", "[Quest]MaisonHantee");
 			sw.Quest("Succeed", "[Quest]RoueMarchand");
 			w.Do("wait 1");
 			w.Do("key Tab");
-			Rect log = GUI.Drawn.First(e => e.tooltip == "sv1000").rect;
-			Input.mousePosition = new Vector3(log.x + log.width / 2f, Screen.height - log.y - log.height / 2f, 0f);
-			w.Do("wait 0.1");
+			w.Do("move " + World.Center(Host.Find("sv1000").rect));
 			Assert.True(w.Shows("The House on the Hill"));
 			World.NoErrors();
 		}

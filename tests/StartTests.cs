@@ -10,8 +10,6 @@ using Xunit;
 
 public class StartTests
 {
-	static string Center(Rect r) { return FormattableString.Invariant($"{r.x + r.width / 2f} {r.y + r.height / 2f}"); }
-
 	/// <summary>Moves the mouse by that many pixels (GUI coordinates) from where it is.</summary>
 	static void Look(World w, float dx, float dy)
 	{
@@ -186,9 +184,9 @@ public class StartTests
 		{
 			w.Do("key Tab");
 			Rect map = Host.Find("sv1001").rect;
-			w.Do("move " + Center(Host.Find("sv1000").rect));
+			w.Do("move " + World.Center(Host.Find("sv1000").rect));
 			Assert.True(w.Shows("Quest log") && w.Shows("I have nothing to do at the moment..."));
-			w.Do("move " + Center(map));
+			w.Do("move " + World.Center(map));
 			Assert.False(w.Shows("I have nothing to do"));
 			Assert.Contains(GUI.Drawn, e => e.image == "MapPage");
 			World.NoErrors();
@@ -215,6 +213,10 @@ public class StartTests
 		using (World w = World.NewGame())
 		{
 			Stats stats = w.Of<Stats>();
+			// Stats.TryToDodge lets a player with a dodge skill escape the blow at random: this one has none.
+			stats.esquive.@base = 0;
+			stats.esquive.Calcule();
+			Assert.Equal(0, stats.esquive.total);
 			Vector3 start = w.Player.transform.position;
 			w.Player.transform.position += new Vector3(3f, 0f, 0f);
 			w.Do("key F6");

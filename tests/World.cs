@@ -67,6 +67,9 @@ public sealed class World : IDisposable
 		Debug.TakeLog();
 	}
 
+	/// <summary>The centre of a drawn control, as the start program's commands take a point.</summary>
+	public static string Center(Rect r) { return FormattableString.Invariant($"{r.x + r.width / 2f} {r.y + r.height / 2f}"); }
+
 	/// <summary>The point one unit in front of the player's camera, where the Use key reaches.</summary>
 	public Vector3 Front()
 	{
