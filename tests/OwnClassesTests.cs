@@ -214,6 +214,21 @@ public class OwnClassesTests
 		}
 	}
 
+	// A level's item left with the default physic material only gets Objet.Start's warning.
+	[Fact]
+	public void AnAutoPickUpItemNearThePlayerReachesTheBag()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject coin = World.Item("coin", prefab: false, material: false);
+			coin.GetComponent<Objet>().autoPickUp = true;
+			coin.transform.position = w.Player.transform.position + Vector3.right * 1.2f;
+			w.Do("wait 1");
+			Assert.NotEqual(-1, w.Of<Inventory>().HasItem("coin"));
+			World.NoErrors();
+		}
+	}
+
 	[Fact]
 	public void WornClothesAndBrokenItemsLoseTheirPhysics()
 	{

@@ -90,13 +90,15 @@ public sealed class World : IDisposable
 		return go;
 	}
 
-	/// <summary>An item prefab (out of the scene, as recipes and loots hold them), or one lying in the level.</summary>
-	public static GameObject Item(string nameSystem, ObjetType type = ObjetType.Misc, float weight = 1f, int stackSize = 0, bool prefab = true)
+	/// <summary>An item prefab (out of the scene, as recipes and loots hold them), or one lying in the level;
+	/// its collider has a physic material of its own unless told otherwise.</summary>
+	public static GameObject Item(string nameSystem, ObjetType type = ObjetType.Misc, float weight = 1f, int stackSize = 0, bool prefab = true, bool material = true)
 	{
 		GameObject go = Prefabs.Root(nameSystem);
 		go.tag = "PickUp";
 		go.AddComponent<Rigidbody>();
-		go.AddComponent<BoxCollider>().material = new PhysicMaterial { name = "Metal" };
+		BoxCollider collider = go.AddComponent<BoxCollider>();
+		if (material) collider.material = new PhysicMaterial { name = "Metal" };
 		Objet objet = go.AddComponent<Objet>();
 		objet.nameSystem = objet.fileName = nameSystem;
 		objet.objetType = type;

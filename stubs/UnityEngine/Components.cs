@@ -219,7 +219,8 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
-		public PhysicMaterial material { get; set; }
+		// With none assigned, the engine answers an instance of its default physic material.
+		public PhysicMaterial material { get; set; } = new PhysicMaterial { name = "Default" };
 		public PhysicMaterial sharedMaterial { get; set; }
 
 		/// <summary>The collider's bounds in world space.</summary>
