@@ -17,11 +17,11 @@ public static class ArrayTable {
 	}
 
 	public static string[] RemoveLastElement(string[] arr) {
-		if(arr == null) {
+		if(arr == null || arr.Length == 0) {
 			arr = new string[0];
 			return arr;
 		}
-		// An empty, non-null array gives position -1 and a length -1 allocation, which throws.
+		// A non-empty array loses its last position.
 		return RemoveAt (arr.Length-1, arr);
 	}
 
