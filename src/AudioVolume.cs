@@ -14,6 +14,8 @@ public class AudioVolume : MonoBehaviour {
 
 	public float loopEvery  = -1;
 
+	bool delayDone ;
+
 	public float volumeMultipli ;
 	
 	IEnumerator Start () {
@@ -27,11 +29,12 @@ public class AudioVolume : MonoBehaviour {
 			if(Timers) Timers.Reset("SoundLoop");
 			audioS.Play();
 		}
+		delayDone = true;
 	}
 
 	void Update () {
 		SetVolume();
-		if(!audioS.isPlaying && loop) {
+		if(!audioS.isPlaying && loop && delayDone) {
 			if(loopEvery != -1)
 			{
 				// Timing the interval needs a Timer on this object whenever loopEvery is set.
