@@ -18,6 +18,7 @@ private Collider cCollider;
 [Space(10)]
  public GameObject newMod;
 private GameObject instMod;
+private bool broken = false;
 
  public Vector3 modifyEulerAngles; 
  [Tooltip("Appelle un trigger plutot que de créer un nouveau modèle")] 
@@ -104,6 +105,9 @@ if(hitPoints>0){
 	if(sSon) sSon.Play();
 	yield break;
 	}
+
+if(broken) yield break;
+broken = true;
 
 //Sound
 if(soundBreak){
