@@ -57,11 +57,11 @@ public class ComputerChoice : MonoBehaviour {
 			if (focused) choiceText.text = "> " + choiceText.text;
 			}
 		if (!string.IsNullOrEmpty(newComputerText) && newComputerText != string.Empty) computerText.text = newComputerText.Replace("\\n", "\n");
-		if (pilotage) StartCoroutine (pilotage.Warp (warpDestination));
+		if (pilotage) pilotage.StartCoroutine (pilotage.Warp (warpDestination));
 		for (var i = 0 ; i < load.Length ; i++) load[i].GetLoaded (true);
 		for (var i = 0 ; i < unload.Length ; i++) unload[i].GetLoaded (false);
-		// Hiding itself last lets the rest of the method run first, including starting the warp
-		// coroutine on this object.
+		// Hiding itself last lets the rest of the method run first; the warp coroutine runs on
+		// the pilotage object so hiding this one does not stop it.
 		if (unloadItself) GetLoaded (false);
 	}
 
