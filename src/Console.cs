@@ -149,7 +149,7 @@ public class Console : MonoBehaviour
 				// text field lets go of the Enter key.
 				GUI.SetNextControlName("focus");
 				GUI.Label(new Rect(0f, 0f, 0f, 0f), string.Empty);
-				if (UnityEngine.Event.current.isKey && (UnityEngine.Event.current.keyCode == KeyCode.Return || UnityEngine.Event.current.keyCode == KeyCode.KeypadEnter))
+				if (UnityEngine.Event.current.type == EventType.KeyDown && (UnityEngine.Event.current.keyCode == KeyCode.Return || UnityEngine.Event.current.keyCode == KeyCode.KeypadEnter))
 				{
 					Send();
 					// Consuming the event keeps the text field from also handling this Enter.
