@@ -991,12 +991,12 @@ public class Deplacement : MonoBehaviour
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[0].position.y + 1;
+				var newValue01 = jambes[i].position.y + 1;
 
-				vect = jambes[0].position;
+				vect = jambes[i].position;
 
 				vect.y = newValue01;
-				jambes[0].position = vect;
+				jambes[i].position = vect;
 			}
 		}
 		else if (crouched == true)
@@ -1011,12 +1011,12 @@ public class Deplacement : MonoBehaviour
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[0].position.y - 1;
+				var newValue01 = jambes[i].position.y - 1;
 
-				vect = jambes[0].position;
+				vect = jambes[i].position;
 
 				vect.y = newValue01;
-				jambes[0].position = vect;
+				jambes[i].position = vect;
 			}
 		}
 
