@@ -87,7 +87,7 @@ public class DestroyInStyle : MonoBehaviour
             array.push(tr.GetChild(i));
         }
 
-        if (demembreTransformAvec)
+        if (demembreTransformAvec && tr == transform)
         {
             // Adding the root itself makes it physical too; its GoTo is removed so it does not
             // keep steering the falling body.
