@@ -249,12 +249,12 @@ public partial class Door : MonoBehaviour
             {
                 // Flip by 90 degrees, signed by sensOuverture; the collider is turned back on when
                 // within 0.5 degrees of either end.
-                if (open && transform.localEulerAngles.x != (float)startingRot + 90 * sensOuverture)
+                if (open && Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture) != 0f)
                 {
-                    // localEulerAngles.x is returned in 0..360, so a target such as -90 never
-                    // equals it and Lerp can wrap instead of converging.
-                    transform.localEulerAngles = new Vector3(Mathf.Lerp(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
-                    single = transform.localEulerAngles.x - ((float)startingRot + 90 * sensOuverture);
+                    // localEulerAngles.x is returned in 0..360, so it is compared and interpolated
+                    // by angle difference to reach targets such as -90.
+                    transform.localEulerAngles = new Vector3(Mathf.LerpAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
+                    single = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture);
                     if (Mathf.Abs(single) < 0.5f)
                     {
                         transform.localEulerAngles = new Vector3((float)startingRot + 90 * sensOuverture, transform.localEulerAngles.y, transform.localEulerAngles.z);
@@ -263,8 +263,8 @@ public partial class Door : MonoBehaviour
                 }
                 else if (!open && transform.localEulerAngles.x != (float)startingRot)
                 {
-                    transform.localEulerAngles = new Vector3(Mathf.Lerp(transform.localEulerAngles.x, (float)startingRot, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
-                    single = transform.localEulerAngles.x - (float)startingRot;
+                    transform.localEulerAngles = new Vector3(Mathf.LerpAngle(transform.localEulerAngles.x, (float)startingRot, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
+                    single = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot);
                     if (Mathf.Abs(single) < 0.5f)
                     {
                         transform.localEulerAngles = new Vector3((float)startingRot, transform.localEulerAngles.y, transform.localEulerAngles.z);

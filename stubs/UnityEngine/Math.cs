@@ -492,13 +492,18 @@ namespace UnityEngine
 		}
 
 		// Shortest signed difference between two angles in degrees, in -180..180.
-		internal static float DeltaAngle(float current, float target)
+		public static float DeltaAngle(float current, float target)
 		{
 			float d = target - current;
 			d -= (float)Math.Floor(d / 360f) * 360f;
 			if (d > 180f)
 				d -= 360f;
 			return d;
+		}
+
+		public static float LerpAngle(float a, float b, float t)
+		{
+			return a + DeltaAngle(a, b) * Clamp01(t);
 		}
 
 		public static float MoveTowardsAngle(float current, float target, float maxDelta)
