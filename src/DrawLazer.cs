@@ -39,7 +39,8 @@ public class DrawLazer : MonoBehaviour
     {
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         this.ray = ray;
-        // When the ray hits nothing, the line keeps its last enabled state and points.
+        // When the ray hits nothing, the line keeps its last points while the button is held, and is
+        // hidden otherwise.
         if (Physics.Raycast(this.ray, out hit, range))
         {
             if (!Input.GetMouseButton(0))
@@ -53,6 +54,10 @@ public class DrawLazer : MonoBehaviour
                 // The end is lifted one unit along the surface normal off the hit point.
                 line.SetPosition(1, hit.point + hit.normal);
             }
+        }
+        else if (!Input.GetMouseButton(0))
+        {
+            line.enabled = false;
         }
     }
 
