@@ -137,9 +137,9 @@ public class Equipement : MonoBehaviour {
 //// Bras
 			brasG = transform.Find("BrasG"); // Bras
 				if(brasNuD){ // Si bras nu on le met ...
-					piedDTrans.GetComponent<Renderer>().material.mainTexture = brasNuD;
-					piedGTrans.GetComponent<Renderer>().material.mainTexture = brasNuD;
+					brasDTrans.GetChild(0).GetComponent<Renderer>().material.mainTexture = brasNuD;
 				}
+				if(brasNuG)brasGTrans.GetChild(0).GetComponent<Renderer>().material.mainTexture = brasNuG;
 				if(brasDTrans){ brasDTrans.localPosition = new Vector3(brasDTrans.localPosition.x,brasDTrans.localPosition.y,0); }
 				if(brasGTrans){ brasGTrans.localPosition = new Vector3(brasGTrans.localPosition.x,brasGTrans.localPosition.y,0); }
 
@@ -545,7 +545,7 @@ public class Equipement : MonoBehaviour {
 			}
 			if(Obj && Obj.epaulieres.Length > 0){ // les epaulieres
 				Obj.epaulieres[0].parent = brasDTrans;
-				Obj.epaulieres[1].parent = brasDTrans;
+				Obj.epaulieres[1].parent = brasGTrans;
 			}
 
 			if(applySpecialTextureOnTenue){
