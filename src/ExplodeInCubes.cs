@@ -81,9 +81,9 @@ public class ExplodeInCubes : MonoBehaviour {
 		{
 			broke = true;
 		
-			// Only a null colour array gets defaults; nombreCubes must then be at least as long as
+			// Only a null or empty colour array gets defaults; nombreCubes must then be at least as long as
 			// couleurCube, or the loop reads out of range.
-			if(couleurCube == null) {
+			if(couleurCube == null || couleurCube.Length == 0) {
 				couleurCube = new Color[] { Color.gray };
 				nombreCubes = new int[] { 10 };
 			}
