@@ -79,6 +79,7 @@ public partial class Inventory
         {
             if (!(quantity <= 0))
             {
+                int removed = num == -1 ? quantity : Math.Min(num, quantity);
                 if (num == -1)
                     quantity = 0;
                 else
@@ -91,7 +92,8 @@ public partial class Inventory
                     quantity = 0;
                     UnityEngine.Object.Destroy(gameObject);
                 }
-                stackNames = ArrayTable.RemoveLastElement(stackNames);
+                for (int i = 0; i < removed && stackNames != null && stackNames.Length > 0; i++)
+                    stackNames = ArrayTable.RemoveLastElement(stackNames);
             }
         }
 
@@ -104,6 +106,7 @@ public partial class Inventory
             {
                 go = objet.gameObject;
             }
+            int removed = Math.Min(num, quantity);
             quantity -= num;
             GameObject gameObject = go;
             if (quantity <= 0)
@@ -132,8 +135,9 @@ public partial class Inventory
                 objet = null;
                 go = null;
                 quantity = 0;
-                stackNames = ArrayTable.RemoveLastElement(stackNames);
             }
+            for (int i = 0; i < removed && stackNames != null && stackNames.Length > 0; i++)
+                stackNames = ArrayTable.RemoveLastElement(stackNames);
         }
 
         /// <summary>
