@@ -1984,7 +1984,7 @@ public partial class Inventory : MonoBehaviour
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
-            for (int j = 0; j < inventaire[i].quantity; j++)
+            for (int j = 0, q = inventaire[i].quantity; j < q; j++)
             {
                 if ((!respawned || UnityEngine.Random.Range(0, 3) == 2))
                 {
@@ -3076,13 +3076,13 @@ public partial class Inventory : MonoBehaviour
 
     /// <summary>
     /// Sorts bag slots by type order, then groups identical items. The hotbar is left untouched,
-    /// and gold goes to the last slot.
+    /// and gold goes to the last slots.
     /// </summary>
     public virtual void Autosort()
     {
         sAudioPlayer.PlaySound("PickUp");
         UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        InvSlot invSlot = null;
+        UnityScript.Lang.Array golds = new UnityScript.Lang.Array();
         int[] presetOrder = new int[10]
         {
             1,
@@ -3113,7 +3113,8 @@ public partial class Inventory : MonoBehaviour
                 {
                     if (inventaire[j].objet.nameSystem == "gold")
                     {
-                        invSlot = inventaire[j];
+                        if (i == 0)
+                            golds.push(inventaire[j]);
                         continue;
                     }
                     num2 = (int)inventaire[j].objet.objetType;
@@ -3136,9 +3137,9 @@ public partial class Inventory : MonoBehaviour
         {
             inventaire[i] = new InvSlot();
         }
-        if (invSlot != null)
+        for (int k = 0; k < golds.length; k++)
         {
-            inventaire[inventaire.Length - 1] = invSlot;
+            inventaire[inventaire.Length - 1 - k] = (InvSlot)golds[k];
         }
     }
 
