@@ -10,6 +10,8 @@ public class InverseColBox : MonoBehaviour
         // Builds six quads, one per face of this object's scaled box, then swaps their colliders
         // so the box collides from the inside.
         Transform[] quad = new Transform[6];
+        Quaternion savedRotation = transform.rotation;
+        transform.rotation = Quaternion.identity;
         for (int i = 0; i < quad.Length; i++)
         {
             // Each quad starts unparented at this object's position, so localPosition here is in
@@ -89,6 +91,7 @@ public class InverseColBox : MonoBehaviour
             // world pose when reparenting.
             quad[i].parent = transform;
         }
+        transform.rotation = savedRotation;
         // Removes this object's own collider so only the inner faces block movement.
         Destroy(GetComponent<Collider>());
     }
