@@ -8,8 +8,8 @@ public class Ladder : MonoBehaviour
 
     public virtual void OnCollisionEnter(Collision coli)
     {
-        // Enter and Exit test the collided transform's tag, while Stay tests its root, so a child
-        // collider of the player only triggers Stay.
+        // Enter tests the collided transform's tag, while Stay and Exit test its root, so a child
+        // collider of the player does not trigger Enter.
         Transform go = coli.transform;
         if (go.CompareTag("Player"))
         {
@@ -33,7 +33,7 @@ public class Ladder : MonoBehaviour
 
     public virtual void OnCollisionExit(Collision coli)
     {
-        Transform go = coli.transform;
+        Transform go = coli.transform.root;
         if (go.CompareTag("Player"))
         {
             if (!sDeplacement)
