@@ -2846,9 +2846,20 @@ public class MainMenu : MonoBehaviour {
 	public virtual int GetAchievementId(int position) => position;
 	public virtual void SyncAchievementsWithSteam()
 	{
+		if (!RuntimeServices.ToBool(this.steamManager) || !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.steamManager, "Initialized")))
+		{
+			return;
+		}
 		for (int i = 0; i < this.achievements.length; ++i)
 		{
-			((MainMenu.Achievement)this.achievements[i]).progress.x = 0;
+			MainMenu.Achievement achievement = (MainMenu.Achievement)this.achievements[i];
+			bool achieved = default;
+			Steamworks.SteamUserStats.GetAchievement("hf" + i, out achieved);
+			if (achieved)
+			{
+				achievement.progress.x = achievement.progress.y;
+				PlayerPrefs.SetInt("HF" + i, (int)achievement.progress.x);
+			}
 		}
 	}
 
