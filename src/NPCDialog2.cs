@@ -135,7 +135,7 @@ public partial class NPCDialog : MonoBehaviour
 			//Contrôle du dialogue au clavier
 			if (choiceSelected>0 && Input.GetKeyDown(KeyCode.UpArrow)) MoveUpOrDown(true);
 			else if (Input.GetKeyDown(KeyCode.DownArrow)) 		MoveUpOrDown(false);
-			else if (choiceSelected!=-1) if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
+			else if (choiceSelected!=-1 && defilementTermine) if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown(KeyCode.KeypadEnter))
 			{
 				// Sends the reply for the highlighted choice. GetChoices resets the selection to
 				// -1, so if the reply loaded new choices, the next call highlights their first
@@ -163,7 +163,7 @@ public partial class NPCDialog : MonoBehaviour
 		}
 		else
 		{
-			if (choiceSelected==-1)
+			if (choiceSelected==-1 && localChoices.length>0)
 			{
 				choiceSelected=0;
 				// If choice 0 is a placeholder, wasModified stays false and the loop below moves
