@@ -802,9 +802,9 @@ public partial class Objet : MonoBehaviour
                     ((Rigidbody)go.GetComponent(typeof(Rigidbody))).velocity = vel;
                 go.transform.position = pos;
                 go.transform.rotation = rot;
+                Destroy(gameObject);
+                return;
             }
-
-        Destroy(gameObject);
     }
 
     [Serializable]
