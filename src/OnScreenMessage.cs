@@ -30,6 +30,8 @@ public class OnScreenMessage : MonoBehaviour
 
 	private UnityScript.Lang.Array tipsAlphaToBe;
 
+	private System.Collections.Generic.List<object> tipsIds;
+
 	public GUISkin skinQuete;
 
 	public Texture2D[] squares;
@@ -51,12 +53,13 @@ public class OnScreenMessage : MonoBehaviour
 	public virtual void Update()
 	{
 		// The tip lists are made here rather than in Start, so they are never null once Update has
-		// run. A DisplayTips call made before the first Update would still find them null.
+		// run. DisplayTips also makes them if it is called before the first Update.
 		if ((object)tipsDisplayed == null)
 		{
 			tipsDisplayed = new UnityScript.Lang.Array();
 			tipsAlpha = new UnityScript.Lang.Array();
 			tipsAlphaToBe = new UnityScript.Lang.Array();
+			tipsIds = new System.Collections.Generic.List<object>();
 		}
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -86,6 +89,7 @@ public class OnScreenMessage : MonoBehaviour
 				tipsDisplayed.RemoveAt(tipIndex);
 				tipsAlpha.RemoveAt(tipIndex);
 				tipsAlphaToBe.RemoveAt(tipIndex);
+				tipsIds.RemoveAt(tipIndex);
 				for (int i = 0; i < tipsDisplayed.length; i++)
 				{
 					Timers.ChangeTimerValue(RuntimeServices.op_Addition("TipText", i), Timers.RunningFor(RuntimeServices.op_Addition("TipText", i + 1)));
@@ -150,6 +154,7 @@ public class OnScreenMessage : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DefileTexte(string texteUsed, int line)
 	{
+		object tipId = tipsIds[line];
 		object currentText = tipsDisplayed[line];
 		if (!(currentText is string))
 		{
@@ -163,6 +168,11 @@ public class OnScreenMessage : MonoBehaviour
 			if (i % (dialogueSpeed + 1) == 0)
 			{
 				yield return new WaitForEndOfFrame();
+				line = tipsIds.IndexOf(tipId);
+				if (line < 0)
+				{
+					yield break;
+				}
 				if ((bool)sAudioPlayer)
 				{
 					sAudioPlayer.PlaySound("Speech");
@@ -195,6 +205,13 @@ public class OnScreenMessage : MonoBehaviour
 	/// </summary>
 	public virtual void DisplayTips(string texte, int linesToPass)
 	{
+		if ((object)tipsDisplayed == null)
+		{
+			tipsDisplayed = new UnityScript.Lang.Array();
+			tipsAlpha = new UnityScript.Lang.Array();
+			tipsAlphaToBe = new UnityScript.Lang.Array();
+			tipsIds = new System.Collections.Generic.List<object>();
+		}
 		for (int i = 0; i < tipsDisplayed.length; i++)
 		{
 			if (RuntimeServices.EqualityOperator(tipsDisplayed[i], texte))
@@ -205,6 +222,7 @@ public class OnScreenMessage : MonoBehaviour
 		tipsDisplayed.push(texte);
 		tipsAlphaToBe.push(1);
 		tipsAlpha.push(1);
+		tipsIds.Add(new object());
 		// The coroutine runs right away up to its first yield, so at this point the stored tip is
 		// still its full text.
 		StartCoroutine(DefileTexte("tips", tipsDisplayed.length - 1));
@@ -214,6 +232,7 @@ public class OnScreenMessage : MonoBehaviour
 			tipsDisplayed.push(" ");
 			tipsAlphaToBe.push(1);
 			tipsAlpha.push(1);
+			tipsIds.Add(new object());
 			Timers.InitializeTimer(RuntimeServices.op_Addition("TipText", tipsDisplayed.length - 1));
 		}
 	}
