@@ -184,9 +184,8 @@ public class Projectile : MonoBehaviour
                 }
             }
         }
-        // The same cooldown y toggles both ways, so the active and inactive periods both last y; z
-        // is not read here.
-        if (timerActiveDesactive != Vector3.zero && Timers.Cooldown("ProjectileActifInactif", timerActiveDesactive.y))
+        // The active period lasts y and the inactive period lasts z.
+        if (timerActiveDesactive != Vector3.zero && Timers.Cooldown("ProjectileActifInactif", lethal ? timerActiveDesactive.y : timerActiveDesactive.z))
         {
             Activer(!lethal);
         }
@@ -211,9 +210,8 @@ public class Projectile : MonoBehaviour
         rigidb.velocity = transform.forward * forwardVelcocityAndAcceleration.x;
         if (forwardVelcocityAndAcceleration.y != 0)
         {
-            // Acceleration is scaled by the fixed step though this runs once per rendered frame,
-            // so speed growth follows frame rate.
-            forwardVelcocityAndAcceleration.x += forwardVelcocityAndAcceleration.y * Time.fixedDeltaTime;
+            // Acceleration is scaled by the frame time, so speed growth follows elapsed time.
+            forwardVelcocityAndAcceleration.x += forwardVelcocityAndAcceleration.y * Time.deltaTime;
         }
     }
 
@@ -354,9 +352,9 @@ public class Projectile : MonoBehaviour
                     }
                 }
             }
-            else
+            else if ((bool) sLanceur)
             {
-                // Assumes a thrower with Stats; without one this call is made on a null reference.
+                // Needs a thrower with Stats; without one no attack is made.
                 sLanceur.Attack(sStats, false, null, typeDamages, multiplicateurDegats, hitPosition);
             }
         }
@@ -370,10 +368,13 @@ public class Projectile : MonoBehaviour
         {
             result = 0;
         }
-        else if (!targetStats.IsAlly(sLanceur.faction, hatePlayer))
+        else if (!targetStats.IsAlly((bool) sLanceur ? sLanceur.faction : faction, hatePlayer))
         {
             targetStats.TakeDamage(damages, type, son, lanceur, damageArmor, armorPenetration);
-            sLanceur.IncreaseSkill(skillToImprove);
+            if ((bool) sLanceur)
+            {
+                sLanceur.IncreaseSkill(skillToImprove);
+            }
             result = 1;
         }
         else
