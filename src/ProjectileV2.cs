@@ -184,9 +184,9 @@ public class ProjectileV2 : MonoBehaviour {
 		print (targetStats);
 		print (sLanceurStats);
 
-		if (!targetStats.IsAlly (sLanceurStats.faction, hatePlayer)) {
+		if (!targetStats.IsAlly (sLanceurStats ? sLanceurStats.faction : faction, hatePlayer)) {
 			targetStats.TakeDamage (damages, type, son, lanceur, damageArmor, armorPenetration);
-			sLanceurStats.IncreaseSkill (skillToImprove);
+			if (sLanceurStats) sLanceurStats.IncreaseSkill (skillToImprove);
 			return true; // Si on peut alors on peut sortir car on a frappé un ennemi, le surplus de la fonction concerne les projos sur zone
 		}
 		return false;
