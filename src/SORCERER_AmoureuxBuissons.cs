@@ -202,7 +202,7 @@ public class SORCERER_AmoureuxBuissons : MonoBehaviour {
 					// This flag is set when the player first answers in block 0, before the talk
 					// moves on.
 					Switches.AddSwitch("amoureuxBuissonTrouve");
-					sEmotions.SetEmotion("sad", false,3);
+					SetEmotion("sad", false,3);
 					Jump(1);
 				}
 			break;
