@@ -482,9 +482,9 @@ public class SORCERER_PirateGifts : MonoBehaviour
                 ((Trigger) this.GetComponent(typeof(Trigger))).Use();
                 ((Stats) GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Stats))).Blink();
                 // Use runs before the player blinks, and Trigger.Start is run as a coroutine. End
-                // then leaves the next talk at block 15.
+                // then leaves the next talk at block 2.
                 this.StartCoroutine(((Trigger) this.GetComponent(typeof(Trigger))).Start());
-                this.End(15);
+                this.End(2);
             }
         }
         else if (switch3 == 16)
