@@ -68,6 +68,10 @@ public class Siege : MonoBehaviour {
 							c.gameObject.layer = 0;
 					}
 				}
+				if(sNPC) {
+					sNPC.seated = -1;
+					sNPC.seatedOn = null;
+				}
 				animator.SetBool("isSeated", false);
 				rgbd.isKinematic = false;
 				positionSieges[j].Reset();
