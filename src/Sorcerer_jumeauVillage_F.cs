@@ -64,12 +64,12 @@ public void GetText () {
 				textLine.Push("Oh... Salut... * Elle semble déçue *");
 				// This emotion is set while the lines are built, so it fires once per French push
 				// and once again before the English text, each call with a 3-second revert.
-				sEmotions.SetEmotion("sad", false, 3);
+				SetEmotion("sad", false, 3);
 				textLine.Push("J'ai cru que c'était maman qui rentrait...");
 				choices.Push("Elle vous laisse tout seuls ici ? Elle est au travail ?");
 
  	textLineEn.Push("Oh! Hey... *She looks disappointed*");
- 	sEmotions.SetEmotion("sad", false, 3);
+ 	SetEmotion("sad", false, 3);
  	textLineEn.Push("I tought mommy was back home...");
  	choicesEn.Push("She'd let you alone at home? Is she at work?");
 
