@@ -615,7 +615,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			{
 				// Uses the three-argument overload. The sad emotion reverts after 3 seconds and
 				// does not become the default.
-				sEmotions.SetEmotion("sad", false, 3f);
+				SetEmotion("sad", false, 3f);
 				Jump(12);
 			}
 		}
