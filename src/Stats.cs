@@ -222,6 +222,7 @@ public class Stats : MonoBehaviour
           if (Time.realtimeSinceStartup - bProvisoireElement[i].startedTime >= bProvisoireElement[i].duration)
           {
             bProvisoireElement.RemoveAt(i);
+            i--;
           }
           else
           {
@@ -864,7 +865,7 @@ public class Stats : MonoBehaviour
         if (Timers.Cooldown("LifeRegen", manaLifeRegenCD.y))
         {
           // Soigne de 1 PV
-          vie.Recup(1);
+          vie.cur = Mathf.Min(vie.cur + 1, vie.max);
           Timers.Reset("LifeRegen");
         }
       }

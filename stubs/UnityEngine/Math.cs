@@ -465,6 +465,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		internal static float Max(float a, float b) { return a > b ? a : b; }
 		internal static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 		internal static float Tan(float f) { return (float)Math.Tan(f); }
 		internal static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
