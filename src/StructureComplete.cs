@@ -68,7 +68,7 @@ public class StructureComplete : MonoBehaviour {
 		// Only a value of 9 set in the inspector becomes 17.
 		if(clamped && nombreCases == new Vector2(9,9))	{nombreCases = new Vector2(17,17);}
 
-		voisins = new Transform[4];
+		if(voisins == null)	{voisins = new Transform[4];}
 
 		if(porte.Length != 4)	{porte = new bool[4];}
 		// Going through rend.material gives this tile its own material instance. The window or
@@ -260,6 +260,7 @@ public class StructureComplete : MonoBehaviour {
 		// The ray length is ten times the X scale, and Abs keeps mirrored tiles working. "Haut"
 		// and "Bas" cast along world Z, so the grid is read on the XZ plane.
 		hits2 = Physics.RaycastAll(transform.position, direction, Mathf.Abs(transform.localScale.x * 10)); 
+		System.Array.Sort(hits2, (a, b) => a.distance.CompareTo(b.distance));
 
 		for(var i = 0; i < hits2.Length; i++) {
 			if(debug)	{print(dir + " | " + hits2[i].transform.name + " | " + transform.name);}
@@ -543,6 +544,7 @@ public class StructureComplete : MonoBehaviour {
 
 	public void  Reparation () {
 		explosed = false;
+		cCollider.isTrigger = false;
 		for (var i = 0; i < voisins.Length; i++) {
 			// Each live neighbour gets its flags cleared and its Start run again, so it can
 			// connect to this tile once more. This tile also copies the neighbour's texture, so
