@@ -142,10 +142,12 @@ public class TasSkeleton : MonoBehaviour
 						partSkeleton [index].enPlace = true;
 					}
 				}
-				// Checked inside the loop, so it can fire on several frames once every bone is
-				// placed.
-				if (placedCount == partSkeleton.Length)
+				// Checked inside the loop; the component is disabled as soon as every bone is
+				// placed so it fires only once.
+				if (placedCount == partSkeleton.Length) {
+					this.enabled = false;
 					StartCoroutine (FinishRebuild ());
+				}
 				index++;
 			}
 		} else {
