@@ -503,6 +503,10 @@ public partial class Trigger : MonoBehaviour
             // Waits 0.3 s before Init and onStart use, so other objects' Awake/Start have run and
             // the player is likely to exist.
             yield return new WaitForSeconds(0.3f);
+            while (!GameObject.FindGameObjectWithTag("Player"))
+            {
+                yield return null;
+            }
             Init();
             if (onStart)
             {
@@ -513,11 +517,15 @@ public partial class Trigger : MonoBehaviour
 
     public virtual void Init()
     {
-        // Spins in one frame until an object tagged "Player" exists. If none is ever spawned this
-        // never returns and freezes the game.
-        while (!player)
+        // Looks up the object tagged "Player" once. If none exists yet, Init returns without
+        // setting anything up.
+        if (!player)
         {
             player = GameObject.FindGameObjectWithTag("Player");
+        }
+        if (!player)
+        {
+            return;
         }
         if ((bool)player)
         {
