@@ -31,7 +31,7 @@ public class UVChanger : MonoBehaviour {
         rend.sharedMaterial.mainTextureOffset = new Vector2(0, rend.sharedMaterial.mainTextureOffset.y);
         rend.sharedMaterial.mainTextureOffset = new Vector2(rend.sharedMaterial.mainTextureOffset.x, 0);
         if (aleatoire) {
-	        int[] tempInt = new int[2] { (int)nombreCases.x, (int)nombreCases.y };
+	        int[] tempInt = new int[2] { (int)NombreReel().x, (int)NombreReel().y };
 	        posColRang = (new Vector2(Random.Range(0,tempInt[0]),Random.Range(0,tempInt[1])));
 	        }
         else {
@@ -54,13 +54,14 @@ public class UVChanger : MonoBehaviour {
         // A value of -1 keeps the current column or row.
         if (colRang.x == -1) colRang.x = posColRang.x;
     	if (colRang.y == -1) colRang.y = posColRang.y;
+        posColRang = colRang;
         if (clamped){
 	        if (colRang.x > 0){
 	        	// Doubling skips the spacer cells, so on a clamped sheet column 2 maps to cell 4.
 	        	colRang.x += colRang.x;
 	        	}
+	        colRang.y += colRang.y;
         	}
-        posColRang = colRang;
         colRang.x /= nombreCases.x;
         // UV V goes upward, so rows are counted from the top: row 0 starts at V = 1.
         colRang.y = 1 - (colRang.y / nombreCases.y);
@@ -82,12 +83,16 @@ public class UVChanger : MonoBehaviour {
         GetComponent<MeshFilter>().mesh.uv = uvs;
     }
  
+    private Vector2 NombreReel(){
+        return clamped ? (nombreCases + Vector2.one) / 2 : nombreCases;
+    }
+
     public void CycleThrough(){
         CycleThrough(true, false);
     }
     public void CycleThrough(bool x, bool y){
     	if (x){
-	    	if(posColRang.x < nombreCases.x-1){
+	    	if(posColRang.x < NombreReel().x-1){
 	    		posColRang.x += 1;}
 	    	else {
 		    	// Destroy takes effect at the end of the frame, so the wrapped frame is still set
@@ -97,7 +102,7 @@ public class UVChanger : MonoBehaviour {
 	    		}
     		}
     	if (y){
-    		if(posColRang.y < nombreCases.y-1){
+    		if(posColRang.y < NombreReel().y-1){
         		posColRang.y += 1;}
 	    	else 
 	    	{
@@ -111,11 +116,11 @@ public class UVChanger : MonoBehaviour {
     public void CycleThroughWhole(){
         // Steps along the row, then moves to the next row, and wraps to the first cell after the
         // last.
-        if(posColRang.x < nombreCases.x-1){
+        if(posColRang.x < NombreReel().x-1){
 		    posColRang.x += 1;}
 	    else
 	    {posColRang.x = 0;
-	    	 if(posColRang.y < nombreCases.y-1){
+	    	 if(posColRang.y < NombreReel().y-1){
 		    	posColRang.y += 1;}
 			else posColRang.y = 0;}
         SetTexture(posColRang);
