@@ -21,9 +21,6 @@ public class capitainePirateDebut : UnityEngine.MonoBehaviour
         scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
         scriptNPCDial.sDialogue = this;
         scriptNPC = (NPC)GetComponent(typeof(NPC));
-        // sStats is read from this NPC's own object, so the name in block 0 comes from the Stats
-        // on the NPC and not from the player.
-        sStats = (Stats)GetComponent(typeof(Stats));
         if (UnityEngine.Application.isEditor)
         {
             arrRefresh = new UnityScript.Lang.Array();
@@ -41,10 +38,11 @@ public class capitainePirateDebut : UnityEngine.MonoBehaviour
         UnityEngine.GameObject GameObj = UnityEngine.GameObject.FindGameObjectWithTag("Player");
         this.Switches = (Switches)GameObj.GetComponent("Switches");
         Inventaire = (Inventory)GameObj.GetComponent(typeof(Inventory));
+        sStats = (Stats)GameObj.GetComponent(typeof(Stats));
     }
     public virtual void GetText()
     {
-        if (!this.Switches || !Inventaire)
+        if (!this.Switches || !Inventaire || !sStats)
         {
             GetPlayer();
         }
