@@ -312,7 +312,7 @@ public class cb : MonoBehaviour
 			Empty();
 			// Creatures are accepted at any ray distance (up to 3) while their stats are active or
 			// missing; anything else only within 1.5 units.
-			if (hit.distance <= 1.5f || (tag == "Creature" && (!lookAtStats || lookAtStats.actif)))
+			if (hit.distance <= 1.5f || (tag == "Creature" && (!hit.transform.GetComponent<Stats>() || hit.transform.GetComponent<Stats>().actif)))
 			{
 				int language = PlayerPrefs.GetInt("Language", 0);
 				//infos de base.
@@ -415,7 +415,7 @@ public class cb : MonoBehaviour
 								}
 								else
 								{
-									baseShader = rendererAutres.material.shader;
+									if (!lookAtRenderer || lookAtRenderer.material.shader != toonOutline) {baseShader = rendererAutres.material.shader;}
 									rendererAutres.material.shader = toonOutline;
 								}
 							}
