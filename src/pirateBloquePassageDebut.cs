@@ -25,7 +25,6 @@ public class pirateBloquePassageDebut : MonoBehaviour{
 		this.scriptNPCDial.sDialogue = this;
 		
 		this.scriptNPC = (NPC)this.GetComponent(typeof(NPC));
-		this.sStats = (Stats)this.GetComponent(typeof(Stats));
 		if(Application.isEditor)this.arrRefresh = new UnityScript.Lang.Array();
 	}
 	virtual public void Update () {
@@ -35,17 +34,17 @@ public class pirateBloquePassageDebut : MonoBehaviour{
 		GameObject goPlayer = (GameObject)GameObject.FindGameObjectWithTag("Player");	
 		this.Switches = (Switches)goPlayer.GetComponent("Switches");
 		this.Inventaire = (Inventory)goPlayer.GetComponent(typeof(Inventory));
+		this.sStats = (Stats)goPlayer.GetComponent(typeof(Stats));
 	}
 	
 	virtual public void GetText () {	
-		if(!this.Switches || !Inventaire){
+		if(!this.Switches || !Inventaire || !this.sStats){
 			this.GetPlayer();
 		}
 
 		var switch1 = this.scriptNPCDial.blocDisplayed;
 		if (switch1 == 0){
-			// sStats comes from this NPC's own object in Start, not from the player, so the name
-			// is read from this GameObject's Stats.
+			// sStats comes from the player in GetPlayer, so the name is the player's profile name.
 			textLine.Add("Hey " + this.sStats.profileName + " !");
 			textLine.Add("Tu comptais pas descendre j'espère... Personne ne peut passer pour le moment.");
 			choices.Add("Huh?");
