@@ -279,7 +279,7 @@ public class pretreTychoV2 : MonoBehaviour {
 			ClearArrays();
 
 			if(choixFait == 0){ End(0); }
-			if(choixFait == 1){ Jump(2000);}
+			if(choixFait == 1){ Jump(4);}
 
 			break;
 
