@@ -114,6 +114,7 @@ public class test : MonoBehaviour {
 			choices.Push("...");
 			textLineEn.Push("Not supposed to get here!");
 			textLineEn.Push("...");
+			choicesEn.Push("...");
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 			break;
@@ -127,6 +128,7 @@ public class test : MonoBehaviour {
 			choices.Push("...");
 			textLineEn.Push("Super, il ne nous embetera plus ! EN");
 			textLineEn.Push("...");
+			choicesEn.Push("...");
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 			break;
@@ -140,6 +142,7 @@ public class test : MonoBehaviour {
 			choices.Push("...");
 			textLineEn.Push("Oh noes!");
 			textLineEn.Push("...");
+			choicesEn.Push("...");
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 			break;
