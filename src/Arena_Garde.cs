@@ -132,11 +132,11 @@ public class Arena_Garde : MonoBehaviour
 				// These calls use sEmotions directly rather than the null-checked SetEmotion
 				// wrapper, so this block throws if the object has no Emotions component. The
 				// second call repeats the same emotion.
-				sEmotions.SetEmotion("angry", false, 3f);
+				SetEmotion("angry", false, 3f);
 				textLine.Push("Pas de temps à perdre, ça va commencer !");
 				choices.Push("Oui, oui...");
 				textLineEn.Push("Go, go!");
-				sEmotions.SetEmotion("angry", false, 3f);
+				SetEmotion("angry", false, 3f);
 				textLineEn.Push("The fight is about to start!");
 				choicesEn.Push("Fine...");
 				scriptNPCDial.GetText(textLine, textLineEn);
@@ -145,11 +145,11 @@ public class Arena_Garde : MonoBehaviour
 			case 2:
 				endOrJump.Push(true);
 				textLine.Push("Bien joué ! T'es plus solide que le dernier prisonnier on dirait.");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLine.Push("Voilà ta récompense...");
 				choices.Push("Cool");
 				textLineEn.Push("Well done! You might have a chance to survive it seems.");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLineEn.Push("Here's your reward...");
 				choicesEn.Push("Nice!");
 				scriptNPCDial.GetText(textLine, textLineEn);
@@ -158,11 +158,11 @@ public class Arena_Garde : MonoBehaviour
 			case 3:
 				endOrJump.Push(false);
 				textLine.Push("Je peux pas le croire !");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLine.Push("Tu as vraiment survécu ! Génial !");
 				choices.Push("Merci, je ne savais pas que ma vie t'importait autant");
 				textLineEn.Push("I can't believe it!");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLineEn.Push("You really survived! GREAT!");
 				choicesEn.Push("Thanks, I'm glad you care about my life");
 				scriptNPCDial.GetText(textLine, textLineEn);
@@ -204,11 +204,11 @@ public class Arena_Garde : MonoBehaviour
 			case 7:
 				endOrJump.Push(false);
 				textLine.Push("Héhé !");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLine.Push("Je me demande ce que je vais faire de tout cet argent...");
 				choices.Push("J'imagine que le partage n'est pas à l'ordre du jour...");
 				textLineEn.Push("Hehe!");
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				textLineEn.Push("I wonder what I'll do with all this gold...");
 				choicesEn.Push("I guess sharing is not in your mind...");
 				scriptNPCDial.GetText(textLine, textLineEn);

@@ -131,11 +131,11 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 // Each bloc pushes exactly two text lines per language, since every case adds two
                 // textLine and two textLineEn entries. The emotion is set twice here, so the
                 // second call only restarts the same three-second angry state.
-                sEmotions.SetEmotion("angry", false, 3);
+                SetEmotion("angry", false, 3);
                 textLine.Push("Vous venez des égouts ou quoi ?!");
                 choices.Push("Ben oui, pourquoi ?");
                 textLineEn.Push("ERK!");
-                sEmotions.SetEmotion("angry", false, 3);
+                SetEmotion("angry", false, 3);
                 textLineEn.Push("Did you came from the sewers? You smell like a dead rat!");
                 choicesEn.Push("Well, yes. Why?");
 
@@ -737,7 +737,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                     ClearArrays();
                     if (choixFait == 0)
                     {
-                        sEmotions.SetEmotion("angry", false, 3);
+                        SetEmotion("angry", false, 3);
 
                         Jump(2);
                     }

@@ -294,11 +294,11 @@ public class SORCERER_PirateGifts : MonoBehaviour
             this.textLine.Push("Bon, je vais aller m'installer dans ma nouvelle demeure.");
             // The emotion is set while the text is being built, before the lines are shown. The
             // English branch calls it a second time with the same arguments.
-            this.sEmotions.SetEmotion("happy", false, 3);
+            this.SetEmotion("happy", false, 3);
             this.textLine.Push("S'il m'arrive un truc, je reviendrai te hanter ! Ah ah !");
             this.choices.Push("Ah ah ! Ah... ouais...");
             this.textLineEn.Push("Well, I'll settle down in my new house then.");
-            this.sEmotions.SetEmotion("happy", false, 3);
+            this.SetEmotion("happy", false, 3);
             this.textLineEn.Push("*Laughing* If anything happens to me, I'll come back to haunt you!");
             this.choicesEn.Push("Hehe... he... yeah...");
             this.scriptNPCDial.GetText(this.textLine, this.textLineEn);
@@ -358,7 +358,7 @@ public class SORCERER_PirateGifts : MonoBehaviour
             if (choixFait == 0)
             {
                 // Her emotion changes before the jump, so block 4 opens with her sad.
-                this.sEmotions.SetEmotion("sad", false, 3);
+                this.SetEmotion("sad", false, 3);
                 this.Jump(4);
             }
         }
@@ -392,7 +392,7 @@ public class SORCERER_PirateGifts : MonoBehaviour
             this.ClearArrays();
             if (choixFait == 0)
             {
-                this.sEmotions.SetEmotion("angry", false, 3);
+                this.SetEmotion("angry", false, 3);
                 this.Jump(8);
             }
         }

@@ -82,7 +82,7 @@ public class SORCERER_femmeCampement : MonoBehaviour
 			   	textLine.Push("* Elle a l'air assez nerveuse *");
 			   	// The emotion is set once while the French lines are built and again while the
 			   	// English ones are built. Either way it is the same 3-second sad face.
-			   	sEmotions.SetEmotion("sad",false,3);
+			   	SetEmotion("sad",false,3);
 			   	textLine.Push("Je me demande bien où est passé Timmy.");
 			   	if(!this.Switches.HasSwitch("timmyEnquete")){choices.Push("Qui ?");}else{choices.Push(" ");}
 			    if(this.Switches.HasSwitch("timmyEnquete") && !this.Switches.HasSwitch("preuveGarde0")){choices.Push("Ah oui, c'est le garçon qui a disparu, c'est ça ?");}else{choices.Push(" ");}
@@ -90,7 +90,7 @@ public class SORCERER_femmeCampement : MonoBehaviour
 			   	if(this.Switches.HasSwitch("preuveGarde0")){choices.Push("Ah oui, lui, le cuistot en a fait un ragoût");}else{choices.Push(" ");}
 			   	
 			   	textLineEn.Push("* She seems to be nervous *");
-			   	sEmotions.SetEmotion("sad",false,3);
+			   	SetEmotion("sad",false,3);
 			   	textLineEn.Push("I wonder where's Timmy.");
 			   	if(!this.Switches.HasSwitch("timmyEnquete")){choicesEn.Push("Who?");}else{choicesEn.Push(" ");}
 			    if(this.Switches.HasSwitch("timmyEnquete") && !this.Switches.HasSwitch("preuveGarde0")){choicesEn.Push("Ah, that boy who disappeared, am I right?");}else{choicesEn.Push(" ");}
@@ -127,12 +127,12 @@ public class SORCERER_femmeCampement : MonoBehaviour
     			case 3:
 			   	endOrJump.Push(true);
 			   	textLine.Push("La dernière fois que je l'ai vu il se dirigeait vers les égouts.");
-			   	sEmotions.SetEmotion("sad",false,3);
+			   	SetEmotion("sad",false,3);
 			   	textLine.Push("Il y a pas mal de monstres par-là mais on aurait retrouvé le corps si c'était eux.");
 			   	choices.Push("D'accord");
     			
 			   	textLineEn.Push("Last time I saw him, he was heading towards the sewers.");
-			   	sEmotions.SetEmotion("sad",false,3);
+			   	SetEmotion("sad",false,3);
 			   	textLineEn.Push("A lot of monsters are roaming around there, but we would have found the body if they were responsible.");
 			   	choicesEn.Push("Alright");
     			scriptNPCDial.GetText(textLine, textLineEn);
@@ -141,12 +141,12 @@ public class SORCERER_femmeCampement : MonoBehaviour
     			case 4:
 			   	endOrJump.Push(true);
 			   	textLine.Push("Ouf ! Quel soulagement !");
-			   	sEmotions.SetEmotion("happy",false,3);
+			   	SetEmotion("happy",false,3);
 			   	textLine.Push("Je ne devrai plus passer mon temps à surveiller mes arrières.");
 			   	choices.Push("L'empathie n'est pas trop votre fort je crois...");
 			   	
 			   	textLineEn.Push("Phew! What a relief!");
-			   	sEmotions.SetEmotion("happy",false,3);
+			   	SetEmotion("happy",false,3);
 			   	textLineEn.Push("I won't have to watch my back all the time anymore, now.");
 			   	choicesEn.Push("Empathy isn't your thing, I guess...");
     			scriptNPCDial.GetText(textLine, textLineEn);
@@ -155,12 +155,12 @@ public class SORCERER_femmeCampement : MonoBehaviour
     			case 5:
 			   	endOrJump.Push(true);
 			   	textLine.Push("Pfiouuu, qu'est-ce que je me sens bien !");
-			   	sEmotions.SetEmotion("happy",false,3);
+			   	SetEmotion("happy",false,3);
 			   	textLine.Push("Je suis si contente qu'aucun tueur fou ne rôde.");
 			   	choices.Push("C'est toujours appréciable, oui");
 			   	
 			   	textLineEn.Push("Phew! I feel so good!");
-			   	sEmotions.SetEmotion("happy",false,3);
+			   	SetEmotion("happy",false,3);
 			   	textLineEn.Push("I'm so happy no mad killer is running around.");
 			   	choicesEn.Push("Always a pleasure, that's for sure");
     			scriptNPCDial.GetText(textLine, textLineEn);

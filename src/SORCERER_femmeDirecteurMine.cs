@@ -95,12 +95,12 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 					textLine.Push("C'est rare de voir des gens dans ce village.");
 					// This emotion call is made directly on sEmotions, so a missing Emotions
 					// component throws here instead of printing like SetEmotion does.
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					choices.Push("Le seul accès est une mine hantée il faut dire...");
 				
 					textLineEn.Push("Oh! Helloo!");
 					textLineEn.Push("It's so rare to see new people in this village.");
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					choicesEn.Push("Well, since the only access is an haunted mine...");
 					scriptNPCDial.GetText(textLine, textLineEn);
 					scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
@@ -376,7 +376,7 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 			case 8:
 				ClearArrays();
 				if (choixFait == 0) {
-					sEmotions.SetEmotion("sad", false, 3);
+					SetEmotion("sad", false, 3);
 					Jump(9);
 				}
 			break;
@@ -387,7 +387,7 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 			case 10:
 				ClearArrays();
 				if (choixFait == 0) {
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					Jump(11);
 				}
 			break;
@@ -399,7 +399,7 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 					Switches.Quest("Add", "[Quest]directeurMine");
 					(GetComponent(typeof(InstantiateItem)) as InstantiateItem).CreateChoice(0);
 					(GetComponent(typeof(InstantiateItem)) as InstantiateItem).CreateChoice(1);
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					// End hides the dialogue and stores 12, so the next conversation opens on the
 					// delivery reminder.
 					End(12);
@@ -413,7 +413,7 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 				// The journal check is repeated here because the inventory may have changed since
 				// the choices were built. Without the journal, the bloc is redisplayed.
 				if (choixFait == 1 && Inventaire.HasItem("JournalMineCristaux2") != -1){
-					sEmotions.SetEmotion("sad", false, 3);
+					SetEmotion("sad", false, 3);
 					Jump(13);
 				}					
 				else if (choixFait == 1 && Inventaire.HasItem("JournalMineCristaux2") == -1) Jump(12);
@@ -430,7 +430,7 @@ public class SORCERER_femmeDirecteurMine : MonoBehaviour {
 				}
 				if (choixFait == 1){
 					(GetComponent(typeof(InstantiateItem)) as InstantiateItem).DoThemAll();
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					Jump(16);
 				}
 			break;

@@ -79,12 +79,12 @@ public class SORCERER_hommeCampement : MonoBehaviour {
 					textLine.Push("Je connais plein de choses sur ce campement... Au moins 15 !");
 					textLine.Push("La quinzième va vous étonner !");
 					choices.Push("Heu, non. Ça ira.");
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 				
 					textLineEn.Push("I know a lot of things about this place... At least 15!");
 					textLineEn.Push("The 15th will amaze you!");
 					choicesEn.Push("Huh, no thanks.");
-					sEmotions.SetEmotion("happy", false, 3);
+					SetEmotion("happy", false, 3);
 					scriptNPCDial.GetText(textLine, textLineEn);
 					scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 			break;
@@ -167,7 +167,7 @@ public class SORCERER_hommeCampement : MonoBehaviour {
 			case 3:
 				ClearArrays();
 				if (choixFait == 0) {
-					sEmotions.SetEmotion("sad", false, 3);
+					SetEmotion("sad", false, 3);
 					Jump(2);
 				}
 			break;

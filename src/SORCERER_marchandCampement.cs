@@ -549,7 +549,7 @@ public class SORCERER_marchandCampement : MonoBehaviour
 				// then 21, 22, 23. The mood is set to sad for 3 seconds and is not kept as the
 				// default.
 				if(choixFait == 0){
-					sEmotions.SetEmotion("sad", false, 3);
+					SetEmotion("sad", false, 3);
 					Jump(24);
 				}
 			break;
@@ -560,7 +560,7 @@ public class SORCERER_marchandCampement : MonoBehaviour
 			case 22 :
 				ClearArrays();
 				if(choixFait == 0){
-					sEmotions.SetEmotion("sad", false, 3);
+					SetEmotion("sad", false, 3);
 					Jump(23);
 				}
 			break;

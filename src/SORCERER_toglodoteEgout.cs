@@ -295,7 +295,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				sEmotions.SetEmotion("sad", false, 3f);
+				SetEmotion("sad", false, 3f);
 				// Block 4 is skipped here; the talk goes on at block 5, and block 4 is reached
 				// only from the "tribe" choice in blocks 7 and 8.
 				Jump(5);
@@ -306,7 +306,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				sEmotions.SetEmotion("sad", false, 3f);
+				SetEmotion("sad", false, 3f);
 				// Every ending parks the dialogue on block 8, so the next talk opens at the shop
 				// menu instead of the greeting.
 				End(8);

@@ -764,7 +764,7 @@ public class Sorcerer_Artisan : MonoBehaviour
 			{
 				// Calls the Emotions component directly, without the null check that SetEmotion
 				// has, so this throws if the component is missing.
-				sEmotions.SetEmotion("happy", false, 3f);
+				SetEmotion("happy", false, 3f);
 				Jump(26);
 			}
 			if (choixFait == 2)

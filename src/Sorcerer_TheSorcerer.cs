@@ -498,7 +498,7 @@ public class Sorcerer_TheSorcerer : MonoBehaviour
                 this.ClearArrays();
                 if (choixFait == 0)
                 {
-                    this.sEmotions.SetEmotion("angry", false, 3f);
+                    this.SetEmotion("angry", false, 3f);
                     this.Jump(12);
                 }
                 break;
@@ -549,7 +549,7 @@ public class Sorcerer_TheSorcerer : MonoBehaviour
                 this.ClearArrays();
                 if (choixFait == 0)
                 {
-                    this.sEmotions.SetEmotion("angry", false, 3f);
+                    this.SetEmotion("angry", false, 3f);
                     this.Jump(0x12);
                 }
                 break;

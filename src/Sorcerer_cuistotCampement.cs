@@ -323,7 +323,7 @@ public void GetReply (int choixFait ) {
 		if (choixFait == 0) {
 			// This calls Emotions directly, not the SetEmotion wrapper, so a missing Emotions
 			// component is not caught here.
-			sEmotions.SetEmotion("crying", false, 10);
+			SetEmotion("crying", false, 10);
 			Jump(10);
 		}
 		break;

@@ -158,7 +158,7 @@ public void GetReply (int choixFait ) {
 		if (choixFait == 0) {
 			// The happy emotion is set just before the jump, so the face changes as block 2
 			// appears and reverts after 3 seconds.
-			sEmotions.SetEmotion("happy", false, 3);
+			SetEmotion("happy", false, 3);
 			Jump(2);
 		}
 		break;
