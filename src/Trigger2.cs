@@ -197,7 +197,7 @@ public partial class Trigger
         // health and mana are recovery ranges (x to y) for the player.
         if (health != Vector2.zero)
         {
-            pStats.vie.Recup((int)health.x, (int)health.y);
+            pStats.vie.cur = Mathf.Min(pStats.vie.cur + UnityEngine.Random.Range((int)health.x, (int)health.y), pStats.vie.max);
         }
         if (mana != Vector2.zero)
         {
