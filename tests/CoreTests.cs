@@ -31,6 +31,24 @@ public class CoreTests
 		}
 	}
 
+	// Stats: one point of life back each regeneration interval (120 / (vitality / 3) s), up to the maximum,
+	// which counts the vitality on top of the base.
+	[Fact]
+	public void LifeComesBackOnePointAtATimeAboveItsBase()
+	{
+		using (World w = World.NewGame())
+		{
+			Stats stats = w.Of<Stats>();
+			stats.vitality.Increase(29);
+			stats.StatsUpdated();
+			Assert.Equal(stats.vie.bBase + 30, stats.vie.max);
+			stats.vie.cur = stats.vie.bBase + 15;
+			w.Do("wait 12.5");
+			Assert.Equal(stats.vie.bBase + 16, stats.vie.cur);
+			Assert.Equal(stats.vie.bBase + 30, stats.vie.max);
+		}
+	}
+
 	[Fact]
 	public void AddSwitchKeepsOneOfEach()
 	{

@@ -1,7 +1,8 @@
 // The jobs of play as the player does them: talking to an NPC (cb's Use key, NPCDialog and a dialogue
 // script, the arrows and Return), the debug console (F6, keypad Enter, a command and Return), crafting in
-// the inventory, blows that kill a creature whose XP cubes fly to the player, a creature that sees and bites
-// the player, and wearing or dropping items.
+// the inventory and on a craft station, blows that kill a creature whose XP cubes fly to the player and whose
+// items drop, a creature that sees and bites the player, a trap's arrow, sorting the bag, and wearing or
+// dropping items.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -200,13 +201,45 @@ public class GameplayTests
 		}
 	}
 
+	// Objet.ManageCraft: an item that meets its station turns into the product; another station leaves it be.
+	[Fact]
+	public void AnItemOnItsCraftStationTurnsIntoTheProductAndOnAnotherStays()
+	{
+		using (World w = World.NewGame())
+		{
+			Resources.Register("Stuff/epee", World.Item("epee", prefab: false));
+			GameObject ingot = World.Item("lingot", prefab: false);
+			ingot.GetComponent<Objet>().craftStationThenProduct = new[] { "Enclume", "epee" };
+			ingot.transform.position = new Vector3(5f, 0f, 5f);
+			w.Settle();
+			foreach (string station in new[] { "Four", "Enclume" })
+			{
+				var go = new GameObject(station);
+				go.transform.position = ingot.transform.position;
+				go.AddComponent<BoxCollider>().isTrigger = true;
+				go.AddComponent<CraftStation>().idName = station;
+				w.Do("wait 0.1");
+				Assert.Equal(station == "Four", ingot != null);
+			}
+			Assert.Single(Object.FindObjectsOfType<Objet>(), o => o.nameSystem == "epee" && o.gameObject.activeInHierarchy);
+			World.NoErrors();
+		}
+	}
+
 	// ---- combat ----
 
-	static Stats Creature(World w, float distance = 1f)
+	/// <summary>A goblin with 3 life in front of the player; with an inventory that starts with the items given.</summary>
+	static Stats Creature(World w, float distance = 1f, GameObject[] beginWith = null)
 	{
 		GameObject go = w.Ahead("Gobelin", "Creature", distance, false);
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<Timer>();
+		if (beginWith != null)
+		{
+			// An NPC's inventory arms it from its first slot.
+			go.AddComponent<NPC>();
+			go.AddComponent<Inventory>().beginWith = beginWith;
+		}
 		Stats stats = Art.Fill(go.AddComponent<Stats>());
 		stats.enemyName = new[] { "Goblin", "Gobelin" };
 		stats.vie.bBase = 3;
@@ -235,6 +268,24 @@ public class GameplayTests
 			Assert.False(goblin.GetComponent<Collider>().enabled);
 			w.Do("wait 4");
 			Assert.Equal(2f, w.Of<Stats>().xp.x);
+			World.NoErrors();
+		}
+	}
+
+	// Inventory.DropAll: the killed goblin drops every unit of its stack.
+	[Fact]
+	public void AKilledCreatureDropsItsWholeStack()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject wood = World.Item("bois", stackSize: 5);
+			Stats goblin = Creature(w, 1f, new[] { wood, wood, wood, wood });
+			Assert.Equal(4, goblin.GetComponent<Inventory>().CountItems("bois"));
+			Hit(w);
+			Hit(w);
+			w.Do("wait 1");
+			Assert.Equal(0, goblin.GetComponent<Inventory>().CountItems("bois"));
+			Assert.Equal(4, Object.FindObjectsOfType<Objet>().Count(o => o.nameSystem == "bois" && o.transform.parent == null && o.gameObject.activeInHierarchy));
 			World.NoErrors();
 		}
 	}
@@ -268,6 +319,35 @@ public class GameplayTests
 		}
 	}
 
+	// LanceurProjectile.Shoot, as a trap's animation calls it: its arrow, with no thrower that has Stats,
+	// hurts the player whose collider it enters for the trap's damage.
+	[Fact]
+	public void ATrapsArrowHurtsThePlayer()
+	{
+		using (World w = World.NewGame())
+		{
+			GameObject arrow = Prefabs.Root("Fleche");
+			arrow.AddComponent<Rigidbody>();
+			arrow.AddComponent<SphereCollider>().isTrigger = true;
+			arrow.AddComponent<Projectile>();
+			Resources.MarkAsset(arrow);
+			arrow.SetActive(true);
+			var trap = new GameObject("Piege");
+			trap.transform.position = w.Player.transform.position + Vector3.up;
+			LanceurProjectile launcher = trap.AddComponent<LanceurProjectile>();
+			launcher.projectileToInst = arrow.transform;
+			Stats stats = w.Of<Stats>();
+			stats.esquive.@base = 0;
+			stats.esquive.Calcule();
+			w.Settle();
+			int life = stats.vie.cur;
+			launcher.Shoot();
+			w.Do("wait 0.5");
+			Assert.True(stats.vie.cur < life);
+			World.NoErrors();
+		}
+	}
+
 	// NPC.SightCone: a monster that sees the player within its cone (its line of sight skips the player's
 	// layer) takes it as its target and bites it once in reach.
 	[Fact]
@@ -291,6 +371,26 @@ public class GameplayTests
 			w.Do("wait 8");
 			Assert.Equal(player, go.GetComponent<NPC>().aggro);
 			Assert.True(stats.vie.cur < life);
+			World.NoErrors();
+		}
+	}
+
+	// Inventory.Autosort: the bag's items by type and name, every gold stack at its end.
+	[Fact]
+	public void SortingTheBagKeepsEveryGoldStack()
+	{
+		using (World w = World.NewGame())
+		{
+			Inventory inv = w.Of<Inventory>();
+			GameObject gold = World.Item("gold", stackSize: 10);
+			w.Give(gold, 10, 12);
+			w.Give(gold, 3, 15);
+			w.Give(World.Item("bois"), 1, 14);
+			w.Do("key Tab");
+			w.Do("click autosort");
+			Assert.Equal(13, inv.CountItems("gold"));
+			Assert.Equal("bois", inv.inventaire[10].objet.nameSystem);
+			Assert.Equal(new[] { 10, 3 }, inv.inventaire.Skip(inv.inventaire.Length - 2).Reverse().Select(s => s.quantity));
 			World.NoErrors();
 		}
 	}

@@ -329,6 +329,8 @@ public class OwnClassesTests
 			typeof(InstantiateItem).GetField("loots", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(inst, loots);
 			w.Settle();
 			model.Break();
+			// A second blow before the barrel is gone breaks nothing more.
+			model.Break();
 			w.Do("wait 0.1");
 			Assert.Equal(dropped, UnityEngine.Object.FindObjectsOfType(typeof(Objet)).Cast<Objet>().Count(o => o.nameSystem == "coin" && o.gameObject.activeInHierarchy));
 			World.NoErrors();

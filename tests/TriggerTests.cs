@@ -101,6 +101,27 @@ public class TriggerTests
 		}
 	}
 
+	// A healing trigger gives back life up to the maximum, which counts the vitality on top of the base.
+	[Fact]
+	public void AHealingTriggerGivesLifeUpToTheMaximum()
+	{
+		using (World w = World.NewGame())
+		{
+			Trigger t = World.AddTrigger(w.Ahead("Source", "Trigger"));
+			t.health = new Vector2(5f, 6f);
+			Stats stats = w.Of<Stats>();
+			stats.vitality.Increase(9);
+			stats.StatsUpdated();
+			stats.vie.cur = stats.vie.bBase + 7;
+			w.Settle();
+
+			w.Do("key E");
+			Assert.Equal(stats.vie.bBase + 10, stats.vie.max);
+			Assert.Equal(stats.vie.max, stats.vie.cur);
+			World.NoErrors();
+		}
+	}
+
 	[Fact]
 	public void ChainedTriggerAndInstantiateItemAreUsedToo()
 	{
