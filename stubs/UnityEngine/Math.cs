@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-		internal static Vector2 one { get { return new Vector2(1f, 1f); } }
+		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -465,6 +465,7 @@ namespace UnityEngine
 		public static float Abs(float f) { return Math.Abs(f); }
 		internal static float Max(float a, float b) { return a > b ? a : b; }
 		internal static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
 		internal static float Tan(float f) { return (float)Math.Tan(f); }
 		internal static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
@@ -492,13 +493,18 @@ namespace UnityEngine
 		}
 
 		// Shortest signed difference between two angles in degrees, in -180..180.
-		internal static float DeltaAngle(float current, float target)
+		public static float DeltaAngle(float current, float target)
 		{
 			float d = target - current;
 			d -= (float)Math.Floor(d / 360f) * 360f;
 			if (d > 180f)
 				d -= 360f;
 			return d;
+		}
+
+		public static float LerpAngle(float a, float b, float t)
+		{
+			return a + DeltaAngle(a, b) * Clamp01(t);
 		}
 
 		public static float MoveTowardsAngle(float current, float target, float maxDelta)
