@@ -1,6 +1,6 @@
-// The core that the rest rests on (issue 2): Timer cooldowns as Stats uses them (MainMenu's, holding
-// Delete, in SaveLoadTests), Switches and quests, and StaticVariables' creature registry; the engine's
-// part in them (issue 9): what Instantiate copies, UnityScript's Main, sounds that end.
+// The core that the rest rests on: Timer cooldowns as Stats uses them (MainMenu's, holding Delete, in
+// SaveLoadTests), Switches and quests, and StaticVariables' creature registry; the engine's part in
+// them: what Instantiate copies, UnityScript's Main, sounds that end.
 using System.Linq;
 using UnityEngine;
 using Xunit;

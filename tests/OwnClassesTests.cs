@@ -1,4 +1,4 @@
-// The project's own pieces that no file held (issue 3: Emotions, DungeonCard, CameraPlayer, Pay and
+// The project's own pieces that no file held (Emotions, DungeonCard, CameraPlayer, Pay and
 // TakenByPlayer, DisablePhysic, TreatText, es.SplitMesh, the arena's waves, the loots), through the
 // scripts that call them: the player's Use key (cb looks along its camera, 1.5 units at most), the
 // dialogue box, the spawner's equipment, a breakable object, an arena.

@@ -1,6 +1,6 @@
-// The start program (issue 5): the title menu, a new game and the arena started from it, the
-// inventory and the in-game menu, the settings kept for the next start, Quit, and the loop itself;
-// (issue 10) the mouse moved and the wheel turned, and what the player and menu prefabs hold for the
+// The start program: the title menu, a new game and the arena started from it, the inventory and the
+// in-game menu, the settings kept for the next start, Quit, and the loop itself; the mouse moved and
+// the wheel turned, and what the player and menu prefabs hold for the
 // quest log, the map, the recipes, the mirror, the death and the achievements.
 using System;
 using System.IO;

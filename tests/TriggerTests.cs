@@ -1,6 +1,6 @@
 // Doors, levers and locks as a level holds them, used by the player's Use key (cb: the object
 // tagged Door or Trigger that the camera looks at, within 1.5 units), and the level objects that
-// the engine's contacts work (issue 9): a pressure plate, a ladder; and a boss that its Awake hides.
+// the engine's contacts work: a pressure plate, a ladder; and a boss that its Awake hides.
 using System.Linq;
 using UnityEngine;
 using Xunit;
