@@ -371,20 +371,20 @@ public partial class Inventory : MonoBehaviour
         // Cooldown and input are frozen while the game is paused or a dialogue is running.
         if (!(Time.timeScale <= 0) && !StaticVariables.inDialogue)
         {
-            float num = cooldownPercent;
-            if (num != 100)
+            float cooldownAtStart = cooldownPercent;
+            if (cooldownAtStart != 100)
             {
                 // Converts the time left into percent elapsed. For example, with lastTimerCD = 0.5
                 // and 0.1 s left, the result is 100 - 20 = 80.
-                float num2 = Timers.Countdown("UseItem", lastTimerCD);
-                cooldownPercent = (int)(100f - num2 / lastTimerCD * 100f);
+                float timeLeft = Timers.Countdown("UseItem", lastTimerCD);
+                cooldownPercent = (int)(100f - timeLeft / lastTimerCD * 100f);
                 // A negative value means the timer has run past the cooldown. It is clamped to
                 // 100, which means ready.
                 if (cooldownPercent < 0)
                     cooldownPercent = 100;
                 // In the last 0.2 s of the cooldown the attack return is reset, the trail is
                 // hidden and the animator is told the cooldown is over.
-                if (num != 100 && !(num2 >= 0.2f))
+                if (cooldownAtStart != 100 && !(timeLeft >= 0.2f))
                 {
                     Timers.Reset("RetourAttaque");
                     if (trailTr)
@@ -396,7 +396,7 @@ public partial class Inventory : MonoBehaviour
             {
                 if (grabedItem && !cInput.GetKey("Grab items"))
                     grabedItem = false;
-                int num3 = 0;
+                int heldSlot = 0;
                 if (textToDisplay != null && !(textDisplayAlpha >= 1f))
                 {
                     textDisplayAlpha = Mathf.SmoothStep(textDisplayAlpha, 1f, 0.2f);
@@ -425,11 +425,10 @@ public partial class Inventory : MonoBehaviour
                     // hotbar. The page is also stored on the book so it can be restored later.
                     if (!RuntimeServices.EqualityOperator(textToDisplay, null))
                     {
-                        string[] array = textToDisplay.textEn;
+                        string[] pages = textToDisplay.textEn;
                         if (language == 1)
-                            array = textToDisplay.textFr;
-                        int length = array.Length;
-                        if (textPageNum < length)
+                            pages = textToDisplay.textFr;
+                        if (textPageNum < pages.Length)
                         {
                             textPageNum++;
                             lastBook.pageEnCours = textPageNum;
@@ -459,11 +458,11 @@ public partial class Inventory : MonoBehaviour
                     // selects that slot, drops it, then reselects the slot that was held.
                     if (cInput.GetKeyDown("Drop items") && typeSurvol == 0 && (!displayed || caseSurvol != -1))
                     {
-                        num3 = caseSelected;
+                        heldSlot = caseSelected;
                         if (displayed)
                             SelectSlot(caseSurvol);
                         DropCurrentItem();
-                        SelectSlot(num3);
+                        SelectSlot(heldSlot);
                     }
                     else if (cInput.GetKeyDown("Use") && displayed && typeSurvol == 0 && caseSurvol >= 0)
                     {
@@ -503,11 +502,11 @@ public partial class Inventory : MonoBehaviour
                     }
                     else if (!grabedItem)
                     {
-                        // flag is always false, so items are used on key-down, never on key-up.
-                        bool flag = false;
-                        if (!flag && cInput.GetKeyDown("Use item"))
+                        // useOnKeyUp is always false, so items are used on key-down, never on key-up.
+                        bool useOnKeyUp = false;
+                        if (!useOnKeyUp && cInput.GetKeyDown("Use item"))
                             UseItem(inventaire[caseSelected], true);
-                        else if (flag && cInput.GetKeyUp("Use item"))
+                        else if (useOnKeyUp && cInput.GetKeyUp("Use item"))
                             UseItem(inventaire[caseSelected], true);
                     }
                 }
@@ -523,26 +522,24 @@ public partial class Inventory : MonoBehaviour
                 // the selected slot.
                 if ((bool)inventaire[caseSelected].objet)
                     inventaire[caseSelected].objet.Activer(false);
-                string key = string.Empty;
                 InvSlot invSlot = null;
-                bool flag2 = true;
                 if (typeSurvol == 0)
                 {
                     if (typeMain == 0 && caseEnMain != caseSurvol)
                     {
                         Objet objet = inventaire[caseSurvol].objet;
-                        bool flag3 = objet;
-                        if (flag3)
+                        bool sameItem = objet;
+                        if (sameItem)
                         {
                             string nameSystem = objet.nameSystem;
                             if (inventaire[caseEnMain].objet != null)
-                                flag3 = nameSystem == inventaire[caseEnMain].objet.nameSystem;
+                                sameItem = nameSystem == inventaire[caseEnMain].objet.nameSystem;
                             else
-                                flag3 = false;
+                                sameItem = false;
                         }
                         // Same item in both slots with room to stack: units move one by one until
                         // the target is full or the source is empty.
-                        if (flag3 && objet.stackSize > 0)
+                        if (sameItem && objet.stackSize > 0)
                         {
                             while (inventaire[caseSurvol].quantity < objet.stackSize && inventaire[caseEnMain].quantity > 0)
                             {
