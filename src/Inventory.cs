@@ -651,7 +651,7 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual int GetEquipmentPos(string eqName)
     {
-        string[] array = new string[8]
+        string[] slotNames = new string[8]
         {
             "chapeau",
             "tenue",
@@ -662,10 +662,10 @@ public partial class Inventory : MonoBehaviour
             "epauliereD",
             "cape"
         };
-        length = array.Length;
+        length = slotNames.Length;
         for (int i = 0; i < length; i++)
         {
-            if (array[i] == eqName)
+            if (slotNames[i] == eqName)
             {
                 return i;
             }
@@ -682,12 +682,9 @@ public partial class Inventory : MonoBehaviour
         if (onPlayer)
         {
             InvSlot invSlot = inventaire[caseSelected];
-            bool flag = invSlot.objet;
-            if (flag)
+            if (invSlot.objet)
             {
-                Objet objet = invSlot.objet;
-                Objet.Ammo[] ammo = objet.ammo;
-                if (ammo.Length > 0)
+                if (invSlot.objet.ammo.Length > 0)
                 {
                     ammoCount = CountItems(invSlot.objet.ammo[0].nameSystem);
                 }
@@ -773,13 +770,9 @@ public partial class Inventory : MonoBehaviour
         // The trail's z position always follows the current melee reach.
         if ((bool)trailTr)
         {
-            float porteeCac2 = sStats.porteeCac;
             Vector3 localPosition = trailTr.localPosition;
-            float num = porteeCac2;
-            Vector3 vector = localPosition;
-            float num2 = num;
-            vector.z = num2;
-            Vector3 localPosition2 = (trailTr.localPosition = vector);
+            localPosition.z = sStats.porteeCac;
+            trailTr.localPosition = localPosition;
         }
     }
 
