@@ -842,13 +842,13 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual int CountItems(string item, bool equipmentToo)
     {
-        int num = default(int);
+        int count = 0;
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
             if ((bool)inventaire[i].objet && inventaire[i].objet.nameSystem == item)
             {
-                num += inventaire[i].quantity;
+                count += inventaire[i].quantity;
             }
         }
         if (equipmentToo)
@@ -858,11 +858,11 @@ public partial class Inventory : MonoBehaviour
             {
                 if ((bool)equipement[i].objet && equipement[i].objet.nameSystem == item)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 
     public virtual bool HasGold(int amount)
@@ -926,17 +926,17 @@ public partial class Inventory : MonoBehaviour
     {
         for (int i = 0; i < craftReceipes.Length; i++)
         {
-            bool flag = true;
+            bool canBeCrafted = true;
             for (int j = 0; j < craftReceipes[i].needed.Length; j++)
             {
-                int num = CountItems(craftReceipes[i].needed[j].GetObjet().nameSystem);
-                craftReceipes[i].needed[j].quantityInInventory = num;
-                if (num < craftReceipes[i].needed[j].quantity)
+                int owned = CountItems(craftReceipes[i].needed[j].GetObjet().nameSystem);
+                craftReceipes[i].needed[j].quantityInInventory = owned;
+                if (owned < craftReceipes[i].needed[j].quantity)
                 {
-                    flag = false;
+                    canBeCrafted = false;
                 }
             }
-            craftReceipes[i].canBeCrafted = flag;
+            craftReceipes[i].canBeCrafted = canBeCrafted;
         }
     }
 
@@ -970,8 +970,8 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual bool Remove(string item, bool destroy, bool breaks)
     {
-        int num = HasItem(item);
-        if (num == -1)
+        int itemPos = HasItem(item);
+        if (itemPos == -1)
         {
             return false;
         }
@@ -979,17 +979,17 @@ public partial class Inventory : MonoBehaviour
         {
             if (breaks)
             {
-                inventaire[num].RemoveBreakAndDestroy(1);
+                inventaire[itemPos].RemoveBreakAndDestroy(1);
             }
             else
             {
                 if (destroy)
                 {
-                    inventaire[num].RemoveAndDestroy(1);
+                    inventaire[itemPos].RemoveAndDestroy(1);
                 }
                 else
                 {
-                    inventaire[num].Remove();
+                    inventaire[itemPos].Remove();
                 }
             }
             InventoryUpdated();
@@ -1037,17 +1037,17 @@ public partial class Inventory : MonoBehaviour
         // The tag is cleared before placing so the item cannot be picked twice. It is restored to
         // PickUp if the inventory is full.
         item.tag = "Untagged";
-        int num = HasStackPlaceFor(item, sItem);
+        int stackSlot = HasStackPlaceFor(item, sItem);
         length = inventaire.Length;
         // The stack case returns on the first iteration. The loop only matters for the search for
         // an empty slot.
         for (int i = 0; i < length; i++)
         {
-            if (num != -1)
+            if (stackSlot != -1)
             {
-                inventaire[num].Add(item.name);
+                inventaire[stackSlot].Add(item.name);
                 if (!sItem.quickMode)
-                    AddToNewObjects(num);
+                    AddToNewObjects(stackSlot);
                 TakenByPlayer(true, item, sItem);
                 if (onPlayer)
                 {
@@ -1178,18 +1178,18 @@ public partial class Inventory : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(go.transform);
         while (enumerator.MoveNext())
         {
-            Transform transform = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            transform.gameObject.layer = 9;
-            UnityRuntimeServices.Update(enumerator, transform);
-            if (transform.name == "default" || transform.name == "Modele" || transform.name == "FeuTorche 1")
+            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            child.gameObject.layer = 9;
+            UnityRuntimeServices.Update(enumerator, child);
+            if (child.name == "default" || child.name == "Modele" || child.name == "FeuTorche 1")
             {
-                IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(transform);
-                UnityRuntimeServices.Update(enumerator, transform);
+                IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(child);
+                UnityRuntimeServices.Update(enumerator, child);
                 while (enumerator2.MoveNext())
                 {
-                    Transform transform2 = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
-                    transform2.gameObject.layer = 9;
-                    UnityRuntimeServices.Update(enumerator2, transform2);
+                    Transform grandChild = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
+                    grandChild.gameObject.layer = 9;
+                    UnityRuntimeServices.Update(enumerator2, grandChild);
                 }
             }
         }
@@ -1208,10 +1208,10 @@ public partial class Inventory : MonoBehaviour
             return;
         if (!invSlot.objet.ammo[0].mustBeReloaded || invSlot.objet.ammo[0].cur >= invSlot.objet.ammo[0].tailleChargeur)
             return;
-        int num = HasItem(invSlot.objet.ammo[0].nameSystem);
-        if (num != -1)
+        int ammoSlot = HasItem(invSlot.objet.ammo[0].nameSystem);
+        if (ammoSlot != -1)
         {
-            inventaire[num].Remove();
+            inventaire[ammoSlot].Remove();
             invSlot.objet.ammo[0].cur = invSlot.objet.ammo[0].tailleChargeur;
             if ((bool)invSlot.objet.anim)
                 invSlot.objet.anim.SetTrigger("Reload");
