@@ -1267,7 +1267,7 @@ public partial class Inventory : MonoBehaviour
             yield break;
         }
         // Bare hands default to a 0.5 s cooldown. Items use their own cooldown.
-        float num = 0.5f;
+        float cooldown = 0.5f;
         Objet objet = itemSlot.objet;
         if ((bool)objet)
         {
@@ -1278,49 +1278,49 @@ public partial class Inventory : MonoBehaviour
                     sNPC.targetOfCurrentAttackStats = null;
                 yield break;
             }
-            else if (num != -1f)
+            else if (cooldown != -1f)
             {
-                num = objet.cooldown;
+                cooldown = objet.cooldown;
             }
         }
         // Agility above 4 shortens the cooldown by 0.01 s per point. For example, agility 14 turns
         // 0.5 s into 0.4 s.
-        float num2 = (sStats.agi.cur - 4) / 100f;
-        num -= num2;
+        float agilityBonus = (sStats.agi.cur - 4) / 100f;
+        cooldown -= agilityBonus;
         // Weapon cooldowns are clamped to at least 0.35 s unless the use is forced.
-        if (!force && num < 0.35f && (bool)itemSlot.objet && itemSlot.objet.objetType == ObjetType.Weapon)
+        if (!force && cooldown < 0.35f && (bool)itemSlot.objet && itemSlot.objet.objetType == ObjetType.Weapon)
         {
-            UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this).name + " : Atk Cooldown inférieur à 0.35. Vérifier si tout s'est bien passé (c'est un CD très bas) -> Avec objet : " + itemSlot.objet.nameSystem);
-            num = 0.35f;
+            UnityEngine.MonoBehaviour.print(name + " : Atk Cooldown inférieur à 0.35. Vérifier si tout s'est bien passé (c'est un CD très bas) -> Avec objet : " + itemSlot.objet.nameSystem);
+            cooldown = 0.35f;
         }
         // NPCs wait an extra second between uses.
-        int num3 = 0;
+        int npcDelay = 0;
         if (!onPlayer)
         {
-            num3 = 1;
+            npcDelay = 1;
         }
-        if (!force && (!Timers.Cooldown("UseItem", lastTimerCD + num3) || !Timers.Cooldown("RetourAttaque", 0.1f)))
+        if (!force && (!Timers.Cooldown("UseItem", lastTimerCD + npcDelay) || !Timers.Cooldown("RetourAttaque", 0.1f)))
         {
             if ((bool)sNPC)
                 sNPC.targetOfCurrentAttackStats = null;
             yield break;
         }
         SetTypeArme(objet);
-        AudioClip[] array = null;
-        Vector3 vector = default(Vector3);
-        bool flag = default(bool);
+        AudioClip[] sounds = null;
+        Vector3 aimPoint = default(Vector3);
+        bool playSwingSound = default(bool);
         int reparation = 0;
-        Transform transform = null;
+        Transform spawned = null;
         Projectile projectile = null;
         if (!objet)
         {
             Timers.Reset("UseItem");
-            lastTimerCD = num;
+            lastTimerCD = cooldown;
             cooldownPercent = 0;
         }
         else
         {
-            array = objet.sound;
+            sounds = objet.sound;
             reparation = objet.reparation;
             if (objet.ammo.Length > 0)
             {
@@ -1329,72 +1329,68 @@ public partial class Inventory : MonoBehaviour
                 if (!onPlayer || ((!objet.ammo[0].mustBeReloaded && HasItem(objet.ammo[0].nameSystem) != -1) || objet.ammo[0].cur > 0))
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
-                    float num4 = default(float);
+                    float distance = default(float);
                     AttackAnim(0);
                     if ((bool)objet.anim)
                         objet.anim.SetTrigger("Shoot");
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     if (onPlayer)
                     {
-                        transform = Instantiate(objet.ammo[0].projectile, ((Component)this).transform.position, Quaternion.identity).transform;
+                        spawned = Instantiate(objet.ammo[0].projectile, transform.position, Quaternion.identity).transform;
                     }
                     else
                     {
                         // NPCs load the projectile prefab by file name from Resources instead of
                         // instantiating the ammo reference directly.
                         GameObject original = (GameObject)Resources.Load("Stuff/" + ((Objet)objet.ammo[0].projectile.GetComponent(typeof(Objet))).fileName, typeof(GameObject));
-                        transform = Instantiate(original, ((Component)this).transform.position, Quaternion.identity).transform;
+                        spawned = Instantiate(original, transform.position, Quaternion.identity).transform;
                     }
                     // The projectile spawns 0.7 above the shooter's origin.
-                    float num5 = transform.localPosition.y + 0.7f;
-                    Vector3 localPosition = transform.localPosition;
-                    float num6 = num5;
-                    Vector3 vector2 = localPosition;
-                    float num7 = num6;
-                    vector2.y = num7;
-                    Vector3 localPosition2 = (transform.localPosition = vector2);
-                    Rigidbody rigidbody = (Rigidbody)((Component)transform).GetComponent(typeof(Rigidbody));
+                    Vector3 localPosition = spawned.localPosition;
+                    localPosition.y += 0.7f;
+                    spawned.localPosition = localPosition;
+                    Rigidbody rigidbody = (Rigidbody)spawned.GetComponent(typeof(Rigidbody));
                     if (!rigidbody)
                     {
-                        rigidbody = (Rigidbody)((Component)transform).gameObject.AddComponent(typeof(Rigidbody));
+                        rigidbody = (Rigidbody)spawned.gameObject.AddComponent(typeof(Rigidbody));
                     }
                     // A counter is added to the name so each projectile stays unique.
-                    transform.name = transform.name.Replace("(Clone)", "_P_" + StaticVariables.GetCompteurInstances() + "_");
-                    ((Objet)transform.GetComponent(typeof(Objet))).Eject(false);
+                    spawned.name = spawned.name.Replace("(Clone)", "_P_" + StaticVariables.GetCompteurInstances() + "_");
+                    ((Objet)spawned.GetComponent(typeof(Objet))).Eject(false);
                     if (!onPlayer)
-                        transform.gameObject.layer = 0;
-                    projectile = (Projectile)((Component)transform).GetComponent(typeof(Projectile));
+                        spawned.gameObject.layer = 0;
+                    projectile = (Projectile)spawned.GetComponent(typeof(Projectile));
                     if (!projectile)
                     {
-                        Debug.Log(transform.name + " ne possède pas de script Projectile !");
+                        Debug.Log(spawned.name + " ne possède pas de script Projectile !");
                         yield break;
                     }
                     projectile.sLanceur = sStats;
                     if (onPlayer)
                     {
                         projectile.faction = Faction.Player;
-                        transform.eulerAngles = camTrans.eulerAngles;
+                        spawned.eulerAngles = camTrans.eulerAngles;
                     }
                     else
                     {
                         projectile.faction = sNPC.faction;
                         projectile.hatePlayer = sNPC.hatePlayer;
                         projectile.chanceDestroyOnImpact = 100;
-                        vector = sNPC.aggro.position;
+                        aimPoint = sNPC.aggro.position;
                         // NPCs aim above the target by a third of the distance to arc the shot.
                         // For example, at 9 m they aim 3 m up.
-                        num4 = Vector3.Distance(((Component)this).transform.position, vector);
-                        vector.y += num4 / 3f;
-                        transform.LookAt(vector);
-                        Physics.IgnoreCollision((Collider)((Component)transform).GetComponent(typeof(Collider)), (Collider)((Component)this).GetComponent(typeof(Collider)));
+                        distance = Vector3.Distance(transform.position, aimPoint);
+                        aimPoint.y += distance / 3f;
+                        spawned.LookAt(aimPoint);
+                        Physics.IgnoreCollision((Collider)spawned.GetComponent(typeof(Collider)), (Collider)GetComponent(typeof(Collider)));
                     }
-                    projectile.lanceur = ((Component)this).transform;
+                    projectile.lanceur = transform;
                     projectile.armeLanceur = objet;
                     projectile.lethal = true;
-                    Explosif explosif = (Explosif)((Component)transform).GetComponent(typeof(Explosif));
+                    Explosif explosif = (Explosif)spawned.GetComponent(typeof(Explosif));
                     if ((bool)explosif && explosif.onTimer)
                     {
                         StartCoroutine(explosif.Explode(false));
@@ -1403,9 +1399,9 @@ public partial class Inventory : MonoBehaviour
                     {
                         rigidbody.AddRelativeForce(Vector3.forward * (float)projectile.forceLancer);
                         if (projectile.countForArcheryAchievement)
-                            projectile.shootedAtPosition = ((Component)this).transform.position;
+                            projectile.shootedAtPosition = transform.position;
                     }
-                    else if (!(num4 < 2f))
+                    else if (!(distance < 2f))
                         rigidbody.AddRelativeForce(Vector3.forward * 600f);
                     else
                         rigidbody.AddRelativeForce(Vector3.forward * 400f);
@@ -1418,19 +1414,19 @@ public partial class Inventory : MonoBehaviour
                     }
                     else if (onPlayer)
                     {
-                        int num8 = HasItem(objet.ammo[0].nameSystem, true);
-                        if (num8 != -1)
+                        int ammoSlot = HasItem(objet.ammo[0].nameSystem, true);
+                        if (ammoSlot != -1)
                         {
                             // When the last ammo comes from the held slot, it is destroyed and the
                             // slot reselected so the hand updates.
-                            if (num8 == caseSelected)
+                            if (ammoSlot == caseSelected)
                             {
-                                inventaire[num8].RemoveAndDestroy(1);
+                                inventaire[ammoSlot].RemoveAndDestroy(1);
                                 SelectSlot(caseSelected);
                             }
                             else
                             {
-                                inventaire[num8].Remove();
+                                inventaire[ammoSlot].Remove();
                             }
                         }
                     }
@@ -1465,26 +1461,26 @@ public partial class Inventory : MonoBehaviour
                 if (!onPlayer || sStats.mana.Cost(objet.spell[0].costMana))
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     // This crystal spell reuses a single named instance instead of spawning a new
                     // one each cast.
-                    if (((UnityEngine.Object)objet.spell[0].projectile).name == "Sort_BouclierCristal")
+                    if (objet.spell[0].projectile.name == "Sort_BouclierCristal")
                     {
-                        GameObject gameObject = GameObject.Find("BouclierCristal_Player");
-                        if (!gameObject)
+                        GameObject crystalShield = GameObject.Find("BouclierCristal_Player");
+                        if (!crystalShield)
                         {
-                            transform = Instantiate(objet.spell[0].projectile).transform;
-                            ((UnityEngine.Object)transform).name = "BouclierCristal_Player";
+                            spawned = Instantiate(objet.spell[0].projectile).transform;
+                            spawned.name = "BouclierCristal_Player";
                         }
                         else
-                            transform = gameObject.transform;
-                        Spells spells = (Spells)((Component)transform).GetComponent(typeof(Spells));
+                            spawned = crystalShield.transform;
+                        Spells spells = (Spells)spawned.GetComponent(typeof(Spells));
                         if ((bool)spells)
                         {
-                            spells.targetToFollow = ((Component)this).transform;
+                            spells.targetToFollow = transform;
                             spells.arme = objet;
                             StartCoroutine(spells.Start());
                             // If Crystal returns false, the mana that was spent is refunded.
@@ -1494,23 +1490,19 @@ public partial class Inventory : MonoBehaviour
                     }
                     else
                     {
-                        transform = Instantiate(objet.spell[0].projectile, ((Component)this).transform.position, Quaternion.identity).transform;
-                        float num9 = transform.localPosition.y + 0.7f;
-                        Vector3 localPosition3 = transform.localPosition;
-                        float num10 = num9;
-                        Vector3 vector3 = localPosition3;
-                        float num11 = num10;
-                        vector3.y = num11;
-                        Vector3 localPosition4 = (transform.localPosition = vector3);
+                        spawned = Instantiate(objet.spell[0].projectile, transform.position, Quaternion.identity).transform;
+                        Vector3 localPosition = spawned.localPosition;
+                        localPosition.y += 0.7f;
+                        spawned.localPosition = localPosition;
                         if (onPlayer)
-                            transform.eulerAngles = camTrans.eulerAngles;
+                            spawned.eulerAngles = camTrans.eulerAngles;
                     }
-                    ((UnityEngine.Object)transform).name = ((UnityEngine.Object)transform).name.Replace("(Clone)", string.Empty);
-                    if ((bool)(Objet)transform.GetComponent(typeof(Objet)))
-                        ((Objet)transform.GetComponent(typeof(Objet))).Eject(false);
+                    spawned.name = spawned.name.Replace("(Clone)", string.Empty);
+                    if ((bool)(Objet)spawned.GetComponent(typeof(Objet)))
+                        ((Objet)spawned.GetComponent(typeof(Objet))).Eject(false);
                     if (!onPlayer)
-                        transform.gameObject.layer = 0;
-                    projectile = (Projectile)((Component)transform).GetComponent(typeof(Projectile));
+                        spawned.gameObject.layer = 0;
+                    projectile = (Projectile)spawned.GetComponent(typeof(Projectile));
                     if ((bool)projectile)
                     {
                         projectile.sLanceur = sStats;
@@ -1521,13 +1513,13 @@ public partial class Inventory : MonoBehaviour
                             projectile.faction = sNPC.faction;
                             projectile.hatePlayer = sNPC.hatePlayer;
                             projectile.chanceDestroyOnImpact = 100;
-                            vector = sNPC.aggro.position;
-                            float num12 = Vector3.Distance(((Component)this).transform.position, vector);
-                            vector.y += num12 / 3f;
-                            transform.LookAt(vector);
-                            Physics.IgnoreCollision((Collider)((Component)transform).GetComponent(typeof(Collider)), (Collider)((Component)this).GetComponent(typeof(Collider)));
+                            aimPoint = sNPC.aggro.position;
+                            float distance = Vector3.Distance(transform.position, aimPoint);
+                            aimPoint.y += distance / 3f;
+                            spawned.LookAt(aimPoint);
+                            Physics.IgnoreCollision((Collider)spawned.GetComponent(typeof(Collider)), (Collider)GetComponent(typeof(Collider)));
                         }
-                        projectile.lanceur = ((Component)this).transform;
+                        projectile.lanceur = transform;
                         projectile.armeLanceur = objet;
                         projectile.lethal = true;
                         projectile.forwardVelcocityAndAcceleration.x = objet.spell[0].vitesseFwd;
@@ -1555,11 +1547,11 @@ public partial class Inventory : MonoBehaviour
                 if (!objet.sInstantiate)
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
                     yield return new WaitForSeconds(0.3f);
                 }
-                bool flag2 = default(bool);
+                bool used = default(bool);
                 // Healing only counts as a use when health is below max. Using it at full health
                 // does nothing.
                 if (objet.heal.y > 0f)
@@ -1567,26 +1559,26 @@ public partial class Inventory : MonoBehaviour
                     if (sStats.vie.cur < sStats.vie.max)
                     {
                         sStats.OverTimeHealing((int)objet.heal.y, false);
-                        flag2 = true;
+                        used = true;
                     }
                 }
                 if (objet.rendMana.y > 0f)
                 {
                     // Mana restored is a random integer from x to y inclusive. For example, (2,5)
                     // gives 2 to 5.
-                    int num13 = (int)UnityEngine.Random.Range(objet.rendMana.x, objet.rendMana.y + 1f);
+                    int manaRestored = (int)UnityEngine.Random.Range(objet.rendMana.x, objet.rendMana.y + 1f);
                     // A zero roll with a minimum of 0 still counts as a use.
-                    if ((objet.rendMana.x == 0f && num13 == 0) || sStats.mana.Recup(num13))
+                    if ((objet.rendMana.x == 0f && manaRestored == 0) || sStats.mana.Recup(manaRestored))
                     {
-                        flag2 = true;
+                        used = true;
                     }
                 }
                 if (objet.poison.x != 0 || objet.poison.y != 0)
                 {
-                    int num14 = (int)UnityEngine.Random.Range(objet.poison.x, objet.poison.y + 1);
-                    if (num14 != 0)
-                        sStats.GetPoisoned(num14);
-                    flag2 = true;
+                    int poisonAmount = (int)UnityEngine.Random.Range(objet.poison.x, objet.poison.y + 1);
+                    if (poisonAmount != 0)
+                        sStats.GetPoisoned(poisonAmount);
+                    used = true;
                 }
                 if ((bool)objet.sInstantiate && !objet.instantiateOnlyIfUsed)
                 {
@@ -1598,13 +1590,13 @@ public partial class Inventory : MonoBehaviour
                         objet.sInstantiate.DoThemAllAndDestroy();
                         if (objet.drugFor > 0)
                             sStats.GetDruggedFor(objet.drugFor);
-                        if (array.Length > 0)
-                            sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                        if (sounds.Length > 0)
+                            sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                         UnityEngine.Object.Destroy(objet);
                         itemSlot.Remove();
                         SelectSlot(caseSelected);
                         Timers.Reset("UseItem");
-                        lastTimerCD = num;
+                        lastTimerCD = cooldown;
                         cooldownPercent = 0;
                         yield break;
                     }
@@ -1615,12 +1607,12 @@ public partial class Inventory : MonoBehaviour
                 }
                 // The item is consumed only if at least one effect applied. Otherwise it stays and
                 // the negative sound plays.
-                if (flag2)
+                if (used)
                 {
                     if (objet.drugFor > 0)
                         sStats.GetDruggedFor(objet.drugFor);
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     if ((bool)objet.sInstantiate && objet.instantiateOnlyIfUsed)
                     {
                         objet.sInstantiate.CreateAllNoWait(false);
@@ -1628,7 +1620,7 @@ public partial class Inventory : MonoBehaviour
                     itemSlot.RemoveAndDestroy(1);
                     SelectSlot(caseSelected);
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
                     yield break;
                 }
@@ -1639,41 +1631,40 @@ public partial class Inventory : MonoBehaviour
             }
         }
         Timers.Reset("UseItem");
-        lastTimerCD = num;
+        lastTimerCD = cooldown;
         cooldownPercent = 0;
         AttackAnim(0);
         RaycastHit raycastHit = default(RaycastHit);
         // Raycast layer mask. The player and NPCs use different masks.
-        int num15 = -167173;
+        int layerMask = -167173;
         if (!onPlayer)
-            num15 = -166917;
-        bool flag3 = default(bool);
+            layerMask = -166917;
+        bool canHit = default(bool);
         // Only bare hands and weapons can hit creatures or break objects.
         if (!objet || objet.objetType == ObjetType.Weapon)
-            flag3 = true;
+            canHit = true;
         if ((bool)trailTr)
             trailTr.gameObject.SetActive(true);
         // The hit lands 0.3 s after the swing starts.
         yield return new WaitForSeconds(0.3f);
         if (onPlayer)
-            Physics.Raycast(camTrans.position, camTrans.TransformDirection(Vector3.forward), out raycastHit, sStats.porteeCac, num15);
+            Physics.Raycast(camTrans.position, camTrans.TransformDirection(Vector3.forward), out raycastHit, sStats.porteeCac, layerMask);
         else if ((bool)sNPC.targetOfCurrentAttackStats)
         {
             sStats.Attack(sNPC.targetOfCurrentAttackStats, true, itemSlot.objet, string.Empty);
             sNPC.targetOfCurrentAttackStats = null;
         }
-        Transform transform2 = raycastHit.transform;
-        if ((bool)transform2)
+        Transform hitTransform = raycastHit.transform;
+        if ((bool)hitTransform)
         {
-            BreakModel breakModel = (BreakModel)((Component)transform2).GetComponent(typeof(BreakModel));
-            if (((Component)transform2).CompareTag("Creature") && flag3)
+            BreakModel breakModel = (BreakModel)hitTransform.GetComponent(typeof(BreakModel));
+            if (hitTransform.CompareTag("Creature") && canHit)
             {
                 // Items with no power do not attack.
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
-                bool flag4 = default(bool);
-                flag4 = sStats.Attack((Stats)((Component)transform2).GetComponent(typeof(Stats)), true, inventaire[caseSelected].objet, string.Empty, raycastHit.point);
-                if (flag4)
+                bool hit = sStats.Attack((Stats)hitTransform.GetComponent(typeof(Stats)), true, inventaire[caseSelected].objet, string.Empty, raycastHit.point);
+                if (hit)
                 {
                     if ((bool)objet && useDurability)
                     {
@@ -1683,10 +1674,10 @@ public partial class Inventory : MonoBehaviour
                 else
                 {
                     // A missed attack plays the swing sound.
-                    flag = true;
+                    playSwingSound = true;
                 }
             }
-            else if ((bool)breakModel && breakModel.attacksBreaks && flag3)
+            else if ((bool)breakModel && breakModel.attacksBreaks && canHit)
             {
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
@@ -1696,20 +1687,20 @@ public partial class Inventory : MonoBehaviour
                 }
                 else
                 {
-                    bool flag5 = false;
+                    bool broken = false;
                     // Breakable objects that need a particular weapon only break for it. Each
                     // entry that fails to match plays a hit effect.
                     for (int i = 0; i < breakModel.weaponNeeded.Length; i++)
                     {
-                        if (!flag5 && (bool)inventaire[caseSelected].objet && breakModel.weaponNeeded[i] == inventaire[caseSelected].objet.nameSystem)
+                        if (!broken && (bool)inventaire[caseSelected].objet && breakModel.weaponNeeded[i] == inventaire[caseSelected].objet.nameSystem)
                         {
                             breakModel.Break();
-                            flag5 = true;
+                            broken = true;
                             break;
                         }
                         else
                         {
-                            MaterialBehavior materialBehavior = (MaterialBehavior)((Component)transform2.root).GetComponent(typeof(MaterialBehavior));
+                            MaterialBehavior materialBehavior = (MaterialBehavior)hitTransform.root.GetComponent(typeof(MaterialBehavior));
                             if ((bool)materialBehavior)
                                 materialBehavior.Hit(raycastHit.point);
                         }
@@ -1718,26 +1709,26 @@ public partial class Inventory : MonoBehaviour
             }
             else if (reparation > 0)
             {
-                Objet objet2 = (Objet)((Component)transform2).GetComponent(typeof(Objet));
-                if ((bool)objet2)
+                Objet repairedObjet = (Objet)hitTransform.GetComponent(typeof(Objet));
+                if ((bool)repairedObjet)
                 {
                     // Sewing tools only repair leather and cloth, and other tools only repair
                     // everything else.
-                    if ((objet2.matiere == Matiere.Cuir || objet2.matiere == Matiere.Tissu) && objet.nameSystem != "outilsCouture" || (objet2.matiere != Matiere.Cuir && objet2.matiere != Matiere.Tissu && objet.nameSystem == "outilsCouture"))
+                    if ((repairedObjet.matiere == Matiere.Cuir || repairedObjet.matiere == Matiere.Tissu) && objet.nameSystem != "outilsCouture" || (repairedObjet.matiere != Matiere.Cuir && repairedObjet.matiere != Matiere.Tissu && objet.nameSystem == "outilsCouture"))
                     {
                         if (language == 1)
                             ((OnScreenMessage)GetComponent(typeof(OnScreenMessage))).DisplayTips("Ce n'est pas le bon outil pour réparer ça");
                         else
                             ((OnScreenMessage)GetComponent(typeof(OnScreenMessage))).DisplayTips("It's not the good tool to repair that");
-                        flag = true;
+                        playSwingSound = true;
                     }
-                    else if (objet2.Repair(reparation, sStats.reparation.total))
+                    else if (repairedObjet.Repair(reparation, sStats.reparation.total))
                     {
                         // Sound slot 2 plays for wood and bone, slot 3 for leather and cloth, and
                         // slot 1 for anything else.
-                        if (objet2.matiere == Matiere.Bois || objet2.matiere == Matiere.Ossements)
+                        if (repairedObjet.matiere == Matiere.Bois || repairedObjet.matiere == Matiere.Ossements)
                             sAudioPlayer.PlaySound(objet.sound[2]);
-                        else if (objet2.matiere == Matiere.Cuir || objet2.matiere == Matiere.Tissu)
+                        else if (repairedObjet.matiere == Matiere.Cuir || repairedObjet.matiere == Matiere.Tissu)
                             sAudioPlayer.PlaySound(objet.sound[3]);
                         else
                             sAudioPlayer.PlaySound(objet.sound[1]);
@@ -1751,32 +1742,32 @@ public partial class Inventory : MonoBehaviour
             {
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
-                MaterialBehavior materialBehavior2 = (MaterialBehavior)((Component)transform2.root).GetComponent(typeof(MaterialBehavior));
+                MaterialBehavior materialBehavior2 = (MaterialBehavior)hitTransform.root.GetComponent(typeof(MaterialBehavior));
                 if ((bool)materialBehavior2)
                     materialBehavior2.Hit(raycastHit.point);
                 else
                 {
                     // Hit sound fallback chosen from the root object's name.
-                    float num16 = PlayerPrefs.GetInt("VolumeSound", 5) / 10f;
+                    float volume = PlayerPrefs.GetInt("VolumeSound", 5) / 10f;
                     AudioClip audioClip = null;
-                    string text = ((UnityEngine.Object)transform2.root).name.ToLower();
-                    if (text.Contains("pierre"))
+                    string rootName = hitTransform.root.name.ToLower();
+                    if (rootName.Contains("pierre"))
                         audioClip = Resources.Load("res_stone") as AudioClip;
-                    else if (text.Contains("bois"))
+                    else if (rootName.Contains("bois"))
                         audioClip = Resources.Load("res_wood") as AudioClip;
                     else
                         audioClip = Resources.Load("res_leather") as AudioClip;
-                    AudioSource.PlayClipAtPoint(audioClip, raycastHit.point, num16);
+                    AudioSource.PlayClipAtPoint(audioClip, raycastHit.point, volume);
                 }
             }
         }
-        else if (flag3)
+        else if (canHit)
         {
-            flag = true;
+            playSwingSound = true;
             if ((bool)objet && objet.puissance == Vector2.zero)
                 yield break;
         }
-        if (flag)
+        if (playSwingSound)
         {
             if ((bool)objet && objet.soundAttackStr != string.Empty)
                 sAudioPlayer.PlaySound(objet.soundAttackStr);
