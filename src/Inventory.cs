@@ -1821,13 +1821,13 @@ public partial class Inventory : MonoBehaviour
             objet = inventaire[i].objet;
         else
             objet = equipement[i].objet;
-        float num = objet.durability.x * 1f;
+        float amount = objet.durability.x * 1f;
         // The result is truncated to an int, so small amounts round down to 0.
-        num = num / 100f * (percent * 1f);
+        amount = amount / 100f * (percent * 1f);
         if (equip)
-            LoseDurability(equipement[i], false, (int)num);
+            LoseDurability(equipement[i], false, (int)amount);
         else
-            LoseDurability(inventaire[i], false, (int)num);
+            LoseDurability(inventaire[i], false, (int)amount);
     }
 
     public virtual void RepairAll()
@@ -1936,23 +1936,23 @@ public partial class Inventory : MonoBehaviour
         }
         else
         {
-            GameObject obj = inventaire[num].go;
+            GameObject dropped = inventaire[num].go;
             if (respawned)
             {
                 inventaire[num].objet.durability.x = 1;
                 inventaire[num].objet.durability.y = inventaire[num].objet.durability.y / 2;
             }
             inventaire[num].objet.Eject(true);
-            obj.name = inventaire[num].Remove();
+            dropped.name = inventaire[num].Remove();
             if (changeName)
             {
-                obj.name = obj.name.Replace("(Clone)", string.Empty) + "_R_" + StaticVariables.GetCompteurInstances();
+                dropped.name = dropped.name.Replace("(Clone)", string.Empty) + "_R_" + StaticVariables.GetCompteurInstances();
             }
             InventoryUpdated();
             RefreshSlot();
             yield return new WaitForSeconds(0.1f);
-            if ((bool)obj)
-                obj.layer = 0;
+            if ((bool)dropped)
+                dropped.layer = 0;
         }
     }
 
@@ -1983,16 +1983,16 @@ public partial class Inventory : MonoBehaviour
     {
         if (equipement.Length == 0)
         {
-            UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this).name);
+            UnityEngine.MonoBehaviour.print(name);
             return false;
         }
         Objet objet = equipement[4].objet;
         if ((bool)objet)
         {
             // For example, 20% block with parry 30 gives a 35% chance, rolled against 0 to 100.
-            int num = (int)(objet.percentChanceBlock + sStats.parade.total / 2f);
-            int num2 = UnityEngine.Random.Range(0, 101);
-            if (num2 <= num && num != 0)
+            int chance = (int)(objet.percentChanceBlock + sStats.parade.total / 2f);
+            int roll = UnityEngine.Random.Range(0, 101);
+            if (roll <= chance && chance != 0)
             {
                 AttackAnim(3);
                 LoseDurability(equipement[4], true);
@@ -2019,8 +2019,7 @@ public partial class Inventory : MonoBehaviour
     public virtual IEnumerator AttackAnim(int num, int part)
     {
         animatorManager.SetBool("cooldownOver", false);
-        int num2 = num;
-        if (num2 == 0)
+        if (num == 0)
         {
             if (part == 0 || part == 2)
             {
@@ -2032,13 +2031,13 @@ public partial class Inventory : MonoBehaviour
                 animatorManager.SetBool("isAttacking", false);
             }
         }
-        else if (num2 == 1)
+        else if (num == 1)
         {
             animatorManager.SetTrigger("isShooting");
         }
         else
         {
-            if (num2 == 2)
+            if (num == 2)
             {
                 if (part == 0 || part == 2)
                 {
@@ -2050,7 +2049,7 @@ public partial class Inventory : MonoBehaviour
                     animatorManager.SetBool("isSpellCasting", false);
                 }
             }
-            else if (num2 == 3)
+            else if (num == 3)
             {
                 if (part == 0 || part == 2)
                 {
@@ -2072,23 +2071,23 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void ImproveArmor(Vector2 damageArmor)
     {
-        int num = UnityEngine.Random.Range(0, 3);
-        SkillEnum skillEnum = default(SkillEnum);
-        if (num == 0)
+        int roll = UnityEngine.Random.Range(0, 3);
+        SkillEnum skillTrained = default(SkillEnum);
+        if (roll == 0)
         {
             if ((bool)equipement[1].objet)
             {
-                skillEnum = equipement[1].objet.skillLinked;
+                skillTrained = equipement[1].objet.skillLinked;
                 LoseDurability(equipement[1], true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
             }
             else
             {
-                skillEnum = SkillEnum.SansArmure;
+                skillTrained = SkillEnum.SansArmure;
             }
         }
         else
         {
-            UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+            UnityScript.Lang.Array pieces = new UnityScript.Lang.Array();
             length = equipement.Length;
             for (int i = 0; i < length; i++)
             {
@@ -2101,22 +2100,21 @@ public partial class Inventory : MonoBehaviour
                     case 7:
                         continue;
                 }
-                array.push(equipement[i]);
+                pieces.push(equipement[i]);
             }
-            num = UnityEngine.Random.Range(0, array.length);
+            roll = UnityEngine.Random.Range(0, pieces.length);
             // Only pieces above 1 durability take damage. Otherwise the no-armor skill trains.
-            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(array[num], "objet")) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "durability"), Vector2.zero) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "durability"), "x"), 1)))
+            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(pieces[roll], "objet")) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "durability"), Vector2.zero) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "durability"), "x"), 1)))
             {
-                skillEnum = (SkillEnum)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "skillLinked");
-                object obj = array[num];
-                LoseDurability((InvSlot)RuntimeServices.Coerce(obj, typeof(InvSlot)), true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
+                skillTrained = (SkillEnum)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "skillLinked");
+                LoseDurability((InvSlot)RuntimeServices.Coerce(pieces[roll], typeof(InvSlot)), true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
             }
             else
             {
-                skillEnum = SkillEnum.SansArmure;
+                skillTrained = SkillEnum.SansArmure;
             }
         }
-        sStats.IncreaseSkill(skillEnum);
+        sStats.IncreaseSkill(skillTrained);
         CalculeArmorValue();
     }
 
