@@ -2131,30 +2131,30 @@ public partial class Inventory : MonoBehaviour
     public virtual void SaveInventory()
     {
         string path = null;
-        object obj = null;
+        object writer = null;
         string profileName = sStats.profileName;
         Directory.CreateDirectory("Saves/" + profileName + "/");
         path = "Saves/" + profileName + "/inv.byd";
-        obj = File.CreateText(path);
+        writer = File.CreateText(path);
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
-            UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+            UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
             {
                 i
             }, typeof(MonoBehaviour));
             if (inventaire[i].quantity > 0)
-                UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+                UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
                 {
                     "QUANTITY: " + inventaire[i].quantity
                 }, typeof(MonoBehaviour));
-            ((SaveLoad)GetComponent(typeof(SaveLoad))).SaveObjet(obj, inventaire[i].objet);
-            UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+            ((SaveLoad)GetComponent(typeof(SaveLoad))).SaveObjet(writer, inventaire[i].objet);
+            UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
             {
                 string.Empty
             }, typeof(MonoBehaviour));
         }
-        UnityRuntimeServices.Invoke(obj, "Close", new object[0], typeof(MonoBehaviour));
+        UnityRuntimeServices.Invoke(writer, "Close", new object[0], typeof(MonoBehaviour));
     }
 
     /// <summary>
@@ -2163,58 +2163,58 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void LoadInventory()
     {
-        int num = PlayerPrefs.GetInt("VolumeSound", 5);
+        int volumeSound = PlayerPrefs.GetInt("VolumeSound", 5);
         PlayerPrefs.SetInt("VolumeSound", 0);
         string profileName = sStats.profileName;
         string path = "Saves/" + profileName + "/inv.byd";
-        string[] array = null;
-        int num2 = -1;
+        string[] lines = null;
+        int slot = -1;
         if (!File.Exists(path))
         {
             UnityEngine.MonoBehaviour.print(profileName + " ne possède pas de fichier de sauvegarde");
-            PlayerPrefs.SetInt("VolumeSound", num);
+            PlayerPrefs.SetInt("VolumeSound", volumeSound);
             return;
         }
         length = inventaire.Length;
-        int num3 = 0;
-        while (num3 < length)
+        int index = 0;
+        while (index < length)
         {
-            inventaire[num3].RemoveAndDestroy(-1);
-            num3++;
+            inventaire[index].RemoveAndDestroy(-1);
+            index++;
         }
-        array = File.ReadAllLines(path);
-        length = array.Length;
-        num3 = 0;
+        lines = File.ReadAllLines(path);
+        length = lines.Length;
+        index = 0;
         // PickItem sets the length field to the slot count, so the lines bound the loop themselves.
-        while (num3 < array.Length)
+        while (index < lines.Length)
         {
-            if (array[num3].Contains("PREFAB: "))
+            if (lines[index].Contains("PREFAB: "))
             {
-                num2++;
+                slot++;
                 // QUANTITY is read from the line before PREFAB, and the index from two lines
                 // before.
-                int num4 = UnityBuiltins.parseInt(array[num3 - 1].Replace("QUANTITY: ", string.Empty));
-                for (int i = 0; i < num4; i++)
+                int quantity = UnityBuiltins.parseInt(lines[index - 1].Replace("QUANTITY: ", string.Empty));
+                for (int i = 0; i < quantity; i++)
                 {
-                    GameObject original = (GameObject)Resources.Load("Stuff/" + array[num3].Replace("PREFAB: ", string.Empty), typeof(GameObject));
-                    GameObject gameObject = (GameObject)Instantiate(original);
-                    gameObject.transform.position = ((Component)this).transform.position;
-                    PickItem(gameObject.transform, (Objet)gameObject.GetComponent(typeof(Objet)), true, num2);
+                    GameObject original = (GameObject)Resources.Load("Stuff/" + lines[index].Replace("PREFAB: ", string.Empty), typeof(GameObject));
+                    GameObject item = (GameObject)Instantiate(original);
+                    item.transform.position = transform.position;
+                    PickItem(item.transform, (Objet)item.GetComponent(typeof(Objet)), true, slot);
                 }
-                int num5 = UnityBuiltins.parseInt(array[num3 - 2]);
+                int savedSlot = UnityBuiltins.parseInt(lines[index - 2]);
                 // Items land through PickItem, then get swapped to their saved slot.
-                if (num5 != num2)
+                if (savedSlot != slot)
                 {
-                    InvSlot invSlot = inventaire[num2];
-                    inventaire[num2] = inventaire[num5];
-                    inventaire[num5] = invSlot;
-                    inventaire[num5].equipement = string.Empty;
-                    num2--;
+                    InvSlot invSlot = inventaire[slot];
+                    inventaire[slot] = inventaire[savedSlot];
+                    inventaire[savedSlot] = invSlot;
+                    inventaire[savedSlot].equipement = string.Empty;
+                    slot--;
                 }
             }
-            num3++;
+            index++;
         }
-        PlayerPrefs.SetInt("VolumeSound", num);
+        PlayerPrefs.SetInt("VolumeSound", volumeSound);
     }
 
     /// <summary>
@@ -2223,28 +2223,28 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void GetStats()
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        array2.push(sStats.vitality);
-        array2.push(sStats.force);
-        array2.push(sStats.dex);
-        array2.push(sStats.agi);
-        array2.push(sStats.magie);
-        stats = array2.ToBuiltin(typeof(Stats.Stat)) as Stats.Stat[];
-        array.push(sStats.mainsNues);
-        array.push(sStats.lame);
-        array.push(sStats.contondant);
-        array.push(sStats.piquant);
-        array.push(sStats.arc);
-        array.push(sStats.lancer);
-        array.push(sStats.arcane);
-        array.push(sStats.sansArmure);
-        array.push(sStats.armureLegere);
-        array.push(sStats.armureLourde);
-        array.push(sStats.parade);
-        array.push(sStats.reparation);
-        array.push(sStats.esquive);
-        skills = array.ToBuiltin(typeof(Stats.Skill)) as Stats.Skill[];
+        UnityScript.Lang.Array skillList = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array statList = new UnityScript.Lang.Array();
+        statList.push(sStats.vitality);
+        statList.push(sStats.force);
+        statList.push(sStats.dex);
+        statList.push(sStats.agi);
+        statList.push(sStats.magie);
+        stats = statList.ToBuiltin(typeof(Stats.Stat)) as Stats.Stat[];
+        skillList.push(sStats.mainsNues);
+        skillList.push(sStats.lame);
+        skillList.push(sStats.contondant);
+        skillList.push(sStats.piquant);
+        skillList.push(sStats.arc);
+        skillList.push(sStats.lancer);
+        skillList.push(sStats.arcane);
+        skillList.push(sStats.sansArmure);
+        skillList.push(sStats.armureLegere);
+        skillList.push(sStats.armureLourde);
+        skillList.push(sStats.parade);
+        skillList.push(sStats.reparation);
+        skillList.push(sStats.esquive);
+        skills = skillList.ToBuiltin(typeof(Stats.Skill)) as Stats.Skill[];
     }
 
     /// <summary>
