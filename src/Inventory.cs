@@ -2252,31 +2252,31 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void CharSheet()
     {
-        Vector2 vector = new Vector2(160f, 30f);
-        int num = (int)(sw / 2f - 529f);
-        if (!((float)num >= vector.y))
+        Vector2 cellSize = new Vector2(160f, 30f);
+        int left = (int)(sw / 2f - 529f);
+        if (!((float)left >= cellSize.y))
         {
-            num = (int)vector.y;
+            left = (int)cellSize.y;
         }
-        int num2 = 15;
-        int num3 = 5;
-        int num4 = (int)(vector.x + 100f);
-        Vector2 vector2 = new Vector2(sw, 500f);
-        int num5 = sStats.ptsStats;
-        if (num5 > 0)
+        int margin = 15;
+        int spacing = 5;
+        int columnWidth = (int)(cellSize.x + 100f);
+        Vector2 groupSize = new Vector2(sw, 500f);
+        int points = sStats.ptsStats;
+        if (points > 0)
         {
-            GUI.BeginGroup(new Rect(num - vector.y, 523f + (float)num2 - (vector.y + (float)num3) * 2f, vector2.x, vector2.y + 100f));
+            GUI.BeginGroup(new Rect(left - cellSize.y, 523f + (float)margin - (cellSize.y + (float)spacing) * 2f, groupSize.x, groupSize.y + 100f));
             for (int i = 0; i < 5; i++)
             {
-                Vector2 vector3 = new Vector2((float)(num2 / 2), 88f + (vector.y + (float)num3) * (float)i);
+                Vector2 buttonPos = new Vector2((float)(margin / 2), 88f + (cellSize.y + (float)spacing) * (float)i);
                 // Stats cap at a base of 100. Higher stats show no plus button.
                 if (stats[i].bBase < 100)
                 {
                     SetGuiAlpha(0.4f);
-                    GUI.DrawTexture(new Rect(vector3.x, vector3.y, vector.y, vector.y), squaresTransp[0]);
+                    GUI.DrawTexture(new Rect(buttonPos.x, buttonPos.y, cellSize.y, cellSize.y), squaresTransp[0]);
                     SetGuiAlpha(1f);
-                    GUI.Label(new Rect(vector3.x + 11f, vector3.y, vector.y, vector.y), "+");
-                    if (GUI.Button(new Rect(vector3.x, vector3.y, vector.y, vector.y), string.Empty))
+                    GUI.Label(new Rect(buttonPos.x + 11f, buttonPos.y, cellSize.y, cellSize.y), "+");
+                    if (GUI.Button(new Rect(buttonPos.x, buttonPos.y, cellSize.y, cellSize.y), string.Empty))
                     {
                         stats[i].Increase(1);
                         sStats.ptsStats--;
@@ -2286,29 +2286,28 @@ public partial class Inventory : MonoBehaviour
             }
             GUI.EndGroup();
         }
-        GUI.BeginGroup(new Rect(num, 490f, 1058f, vector2.y));
+        GUI.BeginGroup(new Rect(left, 490f, 1058f, groupSize.y));
         SetGuiAlpha(0.4f);
-        float num6 = transparenceBackgrounds;
-        SetGuiAlpha(num6);
-        GUI.DrawTexture(new Rect(num2, num2, vector.x + 30f, (vector.y + (float)num3) * 1f), backgroundSkillPerArraySize[0]);
+        SetGuiAlpha(transparenceBackgrounds);
+        GUI.DrawTexture(new Rect(margin, margin, cellSize.x + 30f, (cellSize.y + (float)spacing) * 1f), backgroundSkillPerArraySize[0]);
         for (int i = 0; i < 3; i++)
         {
-            GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + (float)i * ((float)num4 + (float)num2), num2 + (vector.y + (float)num3) * 0f, num4, (vector.y + (float)num3) * 1f), backgroundImages[1]);
+            GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + (float)i * ((float)columnWidth + (float)margin), margin + (cellSize.y + (float)spacing) * 0f, columnWidth, (cellSize.y + (float)spacing) * 1f), backgroundImages[1]);
         }
-        GUI.DrawTexture(new Rect(num2, num2 * 2 + (vector.y + (float)num3), vector.x + 30f, (vector.y + (float)num3) * 5f), backgroundImages[2]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 0f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 7f), backgroundSkillPerArraySize[6]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 1f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 4f), backgroundSkillPerArraySize[3]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 2f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 2f), backgroundSkillPerArraySize[1]);
+        GUI.DrawTexture(new Rect(margin, margin * 2 + (cellSize.y + (float)spacing), cellSize.x + 30f, (cellSize.y + (float)spacing) * 5f), backgroundImages[2]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 0f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 7f), backgroundSkillPerArraySize[6]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 1f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 4f), backgroundSkillPerArraySize[3]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 2f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 2f), backgroundSkillPerArraySize[1]);
         SetGuiAlpha(1f);
         if (language == 1)
         {
-            GUI.Label(new Rect((float)(num2 * 2), (float)num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), "Niveau");
+            GUI.Label(new Rect((float)(margin * 2), (float)margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), "Niveau");
         }
         else
         {
-            GUI.Label(new Rect((float)(num2 * 2), (float)num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), "Level");
+            GUI.Label(new Rect((float)(margin * 2), (float)margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), "Level");
         }
-        string[] array = new string[6]
+        string[] columnTitles = new string[6]
         {
             "Weapons",
             "Armors",
@@ -2320,61 +2319,61 @@ public partial class Inventory : MonoBehaviour
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         for (int i = 0; i < 3; i++)
         {
-            GUI.Label(new Rect((float)(num2 * 4) + vector.x + (float)i * ((float)num4 + (float)num2), num2 + (vector.y + (float)num3) * 0f, num4, vector.y), array[i + language * array.Length / 2]);
+            GUI.Label(new Rect((float)(margin * 4) + cellSize.x + (float)i * ((float)columnWidth + (float)margin), margin + (cellSize.y + (float)spacing) * 0f, columnWidth, cellSize.y), columnTitles[i + language * columnTitles.Length / 2]);
         }
         GUI.skin.label.alignment = TextAnchor.MiddleLeft;
         GUI.skin.label.fontSize = 16;
-        int num7 = 0;
-        int num8 = 0;
+        int column = 0;
+        int row = 0;
         length = skills.Length;
         for (int i = 0; i < length; i++)
         {
             // Skills 7 and 11 start the next column: weapons, then armor, then other skills.
             if (i == 7 || i == 11)
             {
-                num7++;
-                num8 = 0;
+                column++;
+                row = 0;
             }
             string name = skills[i].GetName();
             int cur = skills[i].statLinked.cur;
             // A skill shown at or above its stat's value is drawn in dark red.
             if (skills[i].@base >= cur)
                 GUI.contentColor = new Color(0.4f, 0.1f, 0.1f);
-            GUI.Label(new Rect((float)(num2 * 5) + vector.x + (float)num7 * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3) * (float)(num8 + 1), vector.x, vector.y), new GUIContent(name, "Skill" + i));
-            GUI.Label(new Rect((float)(num2 * 5) + vector.x + 185f + (float)num7 * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3) * (float)(num8 + 1), vector.x, vector.y), skills[i].@base + " / " + cur);
+            GUI.Label(new Rect((float)(margin * 5) + cellSize.x + (float)column * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing) * (float)(row + 1), cellSize.x, cellSize.y), new GUIContent(name, "Skill" + i));
+            GUI.Label(new Rect((float)(margin * 5) + cellSize.x + 185f + (float)column * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing) * (float)(row + 1), cellSize.x, cellSize.y), skills[i].@base + " / " + cur);
             GUI.contentColor = Color.white;
-            num8++;
+            row++;
         }
         GUI.skin.label.fontSize = 17;
-        int num9 = -1;
-        string text = GUI.tooltip;
-        if (text.Contains("Skill"))
-            num9 = UnityBuiltins.parseInt(text.Replace("Skill", string.Empty));
-        if (num5 > 0)
+        int hoveredSkill = -1;
+        string tooltip = GUI.tooltip;
+        if (tooltip.Contains("Skill"))
+            hoveredSkill = UnityBuiltins.parseInt(tooltip.Replace("Skill", string.Empty));
+        if (points > 0)
         {
-            GUI.DrawTexture(new Rect(num2, (float)(num2 * 3) - 5f + (vector.y + (float)num3) * 6f, vector.x + 30f, vector.y * 2f), backgroundSkillPerArraySize[7]);
+            GUI.DrawTexture(new Rect(margin, (float)(margin * 3) - 5f + (cellSize.y + (float)spacing) * 6f, cellSize.x + 30f, cellSize.y * 2f), backgroundSkillPerArraySize[7]);
             if (language == 1)
             {
-                if (num5 > 1)
+                if (points > 1)
                 {
-                    GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Points à dépenser");
+                    GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Points à dépenser");
                 }
                 else
                 {
-                    GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Point à dépenser");
+                    GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Point à dépenser");
                 }
             }
-            else if (num5 > 1)
+            else if (points > 1)
             {
-                GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Points to spend");
+                GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Points to spend");
             }
             else
             {
-                GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Point to spend");
+                GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Point to spend");
             }
-            GUI.Label(new Rect((float)(num2 * 2) + 120f, (float)(num2 * 3) - 2f + (vector.y + (float)num3) * 6f, vector.x, vector.y * 1.5f), string.Empty + num5);
+            GUI.Label(new Rect((float)(margin * 2) + 120f, (float)(margin * 3) - 2f + (cellSize.y + (float)spacing) * 6f, cellSize.x, cellSize.y * 1.5f), string.Empty + points);
         }
-        string[] array2 = new string[10]
+        string[] statNames = new string[10]
         {
             "Vitality",
             "Strength",
@@ -2390,30 +2389,30 @@ public partial class Inventory : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // The stat linked to the hovered skill is highlighted.
-            if (num9 != -1 && RuntimeServices.EqualityOperator(skills[num9].statLinked, stats[i]))
+            if (hoveredSkill != -1 && RuntimeServices.EqualityOperator(skills[hoveredSkill].statLinked, stats[i]))
             {
                 GUI.skin.label.fontSize = 20;
                 GUI.color = new Color32(76, 54, 43, 255);
             }
-            GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), new GUIContent(array2[i + language * array2.Length / 2], "Stat" + (i + 1)));
+            GUI.Label(new Rect((float)(margin * 2), (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), new GUIContent(statNames[i + language * statNames.Length / 2], "Stat" + (i + 1)));
             GUI.color = new Color(1f, 1f, 1f);
             GUI.skin.label.fontSize = 17;
         }
-        GUI.Label(new Rect((float)(num2 * 2) + 120f, num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), string.Empty + sStats.level);
+        GUI.Label(new Rect((float)(margin * 2) + 120f, margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), string.Empty + sStats.level);
         length = stats.Length;
         for (int i = 0; i < length; i++)
         {
             if (stats[i].bEquip > 0)
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + " (+" + stats[i].bEquip + ")");
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + " (+" + stats[i].bEquip + ")");
             }
             else if (stats[i].bEquip < 0)
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + " (" + stats[i].bEquip + ")");
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + " (" + stats[i].bEquip + ")");
             }
             else
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + string.Empty);
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + string.Empty);
             }
         }
         GUI.EndGroup();
@@ -2439,8 +2438,8 @@ public partial class Inventory : MonoBehaviour
         }
         else if (GUI.tooltip.Contains("Skill"))
         {
-            int num10 = UnityBuiltins.parseInt(GUI.tooltip.Replace("Skill", string.Empty));
-            Tooltip(new UnityScript.Lang.Array(), skills[num10].progress, skills[num10].palierProgress, Vector2.zero);
+            int skillIndex = UnityBuiltins.parseInt(GUI.tooltip.Replace("Skill", string.Empty));
+            Tooltip(new UnityScript.Lang.Array(), skills[skillIndex].progress, skills[skillIndex].palierProgress, Vector2.zero);
         }
     }
 
