@@ -2508,12 +2508,12 @@ public partial class Inventory : MonoBehaviour
         {
             return;
         }
-        int num = 12;
-        int num2 = 4;
+        int padding = 12;
+        int gap = 4;
         // Hotbar width. For example, 68 x 10 - 4 + 24 = 700.
-        int num3 = (sizeCase + num2) * nombreSlotsHotbar - num2 + num * 2;
-        float num4 = default(float);
-        Vector2 vector = default(Vector2);
+        int hotbarWidth = (sizeCase + gap) * nombreSlotsHotbar - gap + padding * 2;
+        float durabilityPercent = default(float);
+        Vector2 durability = default(Vector2);
         if ((bool)lookAtObjet)
         {
             GUI.skin = skinStats;
@@ -2527,13 +2527,13 @@ public partial class Inventory : MonoBehaviour
         Objet objet = inventaire[caseSelected].objet;
         if ((bool)objet)
         {
-            vector = objet.durability;
+            durability = objet.durability;
             // The held item's icon is drawn red when it drops below 10% durability or 2 points.
-            if (!(vector.y <= 0) && vector.x != vector.y)
+            if (!(durability.y <= 0) && durability.x != durability.y)
             {
                 GUI.color = new Color(1f, 0.3f, 0.3f);
-                num4 = vector.x / vector.y * 100f;
-                if (num4 < 10 || !(vector.x > 2))
+                durabilityPercent = durability.x / durability.y * 100f;
+                if (durabilityPercent < 10 || !(durability.x > 2))
                 {
                     GUI.DrawTexture(new Rect(15f, 15f, 64f, 64f), objet.image);
                 }
@@ -2542,39 +2542,39 @@ public partial class Inventory : MonoBehaviour
         }
         GUI.skin = skinSlotsInventaire;
         TextAnchor alignment = GUI.skin.label.alignment;
-        int num5 = default(int);
-        int num6 = default(int);
+        int column = default(int);
+        int row = default(int);
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
-            Vector2 posSlot = new Vector2(sw / 2f - (float)num3 / 2f + (float)num + ((float)num2 + (float)sizeCase) * (float)num5, num2 + num6 * (sizeCase + num2));
+            Vector2 posSlot = new Vector2(sw / 2f - (float)hotbarWidth / 2f + (float)padding + ((float)gap + (float)sizeCase) * (float)column, gap + row * (sizeCase + gap));
             if (i < nombreSlotsHotbar || displayed)
             {
                 DrawCase(i, posSlot, sizeCase, inventaire[i]);
             }
-            num5++;
+            column++;
             // Bag rows hold 10 slots. The hotbar always gets its own row.
-            if (i == nombreSlotsHotbar - 1 || num5 % 10 == 0)
+            if (i == nombreSlotsHotbar - 1 || column % 10 == 0)
             {
-                num6++;
-                num5 = 0;
+                row++;
+                column = 0;
             }
         }
         // Equipment slot positions are rebuilt when the screen width changes the anchor.
-        if (posSlotEquip == null || !RuntimeServices.EqualityOperator(sw / 2f - (float)num3 / 2f + (float)num - 3f * ((float)num2 + (float)sizeCase) - 15f, UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")))
+        if (posSlotEquip == null || !RuntimeServices.EqualityOperator(sw / 2f - (float)hotbarWidth / 2f + (float)padding - 3f * ((float)gap + (float)sizeCase) - 15f, UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")))
         {
             sh = Screen.height;
             sw = Screen.width;
             posSlotEquip = new UnityScript.Lang.Array();
             int YPos = 15;
-            posSlotEquip.push(new Vector2(sw / 2f - (float)num3 / 2f + (float)num - 2f * ((float)num2 + (float)sizeCase) - 15f, YPos + num2 + 1f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")), YPos + num2 + 2f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (num2 + sizeCase) / 2)), YPos + num2 + 3f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (num2 + sizeCase) / 2)), YPos + num2 + 3f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[2], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)num2) * 4.5f))));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), num2 + sizeCase)), YPos + num2 + 2f * ((float)sizeCase + (float)num2) - (float)sizeCase / 2f));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), num2 + sizeCase)), YPos + num2 + 2f * ((float)sizeCase + (float)num2) - (float)sizeCase / 2f));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[3], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)num2) * 4.5f))));
+            posSlotEquip.push(new Vector2(sw / 2f - (float)hotbarWidth / 2f + (float)padding - 2f * ((float)gap + (float)sizeCase) - 15f, YPos + gap + 1f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")), YPos + gap + 2f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (gap + sizeCase) / 2)), YPos + gap + 3f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (gap + sizeCase) / 2)), YPos + gap + 3f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[2], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)gap) * 4.5f))));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), gap + sizeCase)), YPos + gap + 2f * ((float)sizeCase + (float)gap) - (float)sizeCase / 2f));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), gap + sizeCase)), YPos + gap + 2f * ((float)sizeCase + (float)gap) - (float)sizeCase / 2f));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[3], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)gap) * 4.5f))));
         }
         if (displayed)
         {
@@ -2585,26 +2585,26 @@ public partial class Inventory : MonoBehaviour
             SetGuiAlpha(1f);
             GUI.skin = skinStats;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            int num8 = ((!craftWindowOpened) ? 0 : 1);
+            int activeTab = ((!craftWindowOpened) ? 0 : 1);
             for (int j = 0; j < 2; j++)
             {
-                Rect rect2 = new Rect(rect.x + (float)(96 * j), rect.y - 48f, 96f, 48f);
-                if (j == num8)
+                Rect tabRect = new Rect(rect.x + (float)(96 * j), rect.y - 48f, 96f, 48f);
+                if (j == activeTab)
                 {
                     SetGuiAlpha(transparenceBackgrounds);
-                    rect2.y += 5f;
+                    tabRect.y += 5f;
                 }
                 else
                 {
                     SetGuiAlpha(0.5f);
                 }
-                if (GUI.Button(rect2, string.Empty))
+                if (GUI.Button(tabRect, string.Empty))
                 {
                     OpenCraftWindow(j == 1);
                     hasToRevertToCraftwindow = false;
                 }
-                GUI.DrawTexture(rect2, backgroundImages[5 + j]);
-                GUI.DrawTexture(rect2, diversesIcones[j]);
+                GUI.DrawTexture(tabRect, backgroundImages[5 + j]);
+                GUI.DrawTexture(tabRect, diversesIcones[j]);
             }
             SetGuiAlpha(1f);
             if (!craftWindowOpened)
@@ -2617,79 +2617,79 @@ public partial class Inventory : MonoBehaviour
                         DrawCase(j, (Vector2)posSlotEquip[j], sizeCase, equipement[j]);
                     }
                 }
-                Vector2 vector2 = new Vector2((float)posEquipWindowX, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[2], "y"), sizeCase), num)));
-                Vector2 vector3 = new Vector2(vector2.x + 10f, vector2.y + 40f + (float)num2);
-                GUI.Label(new Rect(vector2.x, vector2.y, sizeCase * 3 + num2, 40f), new GUIContent(string.Empty, "VASurvol"));
+                Vector2 armorPos = new Vector2((float)posEquipWindowX, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[2], "y"), sizeCase), padding)));
+                Vector2 weightPos = new Vector2(armorPos.x + 10f, armorPos.y + 40f + (float)gap);
+                GUI.Label(new Rect(armorPos.x, armorPos.y, sizeCase * 3 + gap, 40f), new GUIContent(string.Empty, "VASurvol"));
                 SetGuiAlpha(0.5f);
-                GUI.DrawTexture(new Rect(vector2.x, vector2.y, sizeCase * 3 + num2, 40f), squaresTransp[0]);
-                GUI.DrawTexture(new Rect(vector3.x, vector3.y, sizeCase * 3 + num2 - 20, 40f), squaresTransp[0]);
+                GUI.DrawTexture(new Rect(armorPos.x, armorPos.y, sizeCase * 3 + gap, 40f), squaresTransp[0]);
+                GUI.DrawTexture(new Rect(weightPos.x, weightPos.y, sizeCase * 3 + gap - 20, 40f), squaresTransp[0]);
                 SetGuiAlpha(1f);
                 if (language == 1)
                 {
-                    GUI.Label(new Rect(vector2.x + 7f, vector2.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Valeur d'armure");
-                    GUI.Label(new Rect(vector3.x, vector3.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Poids");
+                    GUI.Label(new Rect(armorPos.x + 7f, armorPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Valeur d'armure");
+                    GUI.Label(new Rect(weightPos.x, weightPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Poids");
                 }
                 else
                 {
-                    GUI.Label(new Rect(vector2.x, vector2.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Armor value");
-                    GUI.Label(new Rect(vector3.x, vector3.y - 3f, sizeCase * 3 + num2 - 70 - 20, 40f), "Weight");
+                    GUI.Label(new Rect(armorPos.x, armorPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Armor value");
+                    GUI.Label(new Rect(weightPos.x, weightPos.y - 3f, sizeCase * 3 + gap - 70 - 20, 40f), "Weight");
                 }
                 if (valeurArmure.x != valeurArmure.y)
-                    GUI.Label(new Rect(vector2.x + (float)sizeCase * 3f + (float)num2 - 70f, vector2.y - 3f, 70f, 40f), valeurArmure.x + "-" + valeurArmure.y);
+                    GUI.Label(new Rect(armorPos.x + (float)sizeCase * 3f + (float)gap - 70f, armorPos.y - 3f, 70f, 40f), valeurArmure.x + "-" + valeurArmure.y);
                 else
-                    GUI.Label(new Rect(vector2.x + (float)sizeCase * 3f + (float)num2 - 70f, vector2.y - 3f, 70f, 40f), valeurArmure.x + string.Empty);
-                GUI.Label(new Rect(vector3.x + (float)sizeCase * 3f + (float)num2 - 70f - 20f, vector3.y - 3f, 70f, 40f), poidsEquipement + "/" + poidsEquipementMax);
+                    GUI.Label(new Rect(armorPos.x + (float)sizeCase * 3f + (float)gap - 70f, armorPos.y - 3f, 70f, 40f), valeurArmure.x + string.Empty);
+                GUI.Label(new Rect(weightPos.x + (float)sizeCase * 3f + (float)gap - 70f - 20f, weightPos.y - 3f, 70f, 40f), poidsEquipement + "/" + poidsEquipementMax);
                 if (GUI.tooltip == "VASurvol")
                     TooltipLanguage("Influenced by your skills with light, heavy or without armor and the equipment you're wearing", "Influencé par vos compétences en armures légère, lourde ou sans armure et par l'équipement porté");
             }
             else
             {
-                int num9 = 11;
-                int num10 = (int)(((float)rect.width - (float)num9 * 2f) / 3f - 64f);
+                int craftMargin = 11;
+                int craftGap = (int)((rect.width - (float)craftMargin * 2f) / 3f - 64f);
                 GUI.BeginGroup(rect);
-                int num11 = default(int);
-                int num12 = default(int);
+                int craftColumn = default(int);
+                int craftRow = default(int);
                 for (int j = 0; j < craftReceipesPerPage; j++)
                 {
                     // Global recipe index for this page.
-                    int num13 = pageCraft * (int)craftReceipesPerPage + j;
-                    if (num13 >= craftReceipes.Length)
+                    int receipeIndex = pageCraft * craftReceipesPerPage + j;
+                    if (receipeIndex >= craftReceipes.Length)
                     {
                         break;
                     }
-                    DrawCaseCraft(num13, "gained", new Vector2((float)num9 + (float)(64 + num10) * (float)num11, (float)num9 + (float)(64 + num10) * (float)num12), 64, craftReceipes[num13]);
-                    num11++;
-                    if (num11 == 3)
+                    DrawCaseCraft(receipeIndex, "gained", new Vector2((float)craftMargin + (float)(64 + craftGap) * (float)craftColumn, (float)craftMargin + (float)(64 + craftGap) * (float)craftRow), 64, craftReceipes[receipeIndex]);
+                    craftColumn++;
+                    if (craftColumn == 3)
                     {
-                        num11 = 0;
-                        num12++;
+                        craftColumn = 0;
+                        craftRow++;
                     }
                 }
-                GUI.Label(new Rect(0f, (float)((float)rect.height - (float)num9 * 2f) - 174f, rect.width, 40f), (pageCraft + 1) + "/" + nbPagesCraft);
-                if (pageCraft < nbPagesCraft - 1 && GUI.Button(new Rect((float)((float)rect.width - 40f - 30f), (float)((float)rect.height - (float)num9 * 2f) - 172f, 40f, 40f), ">"))
+                GUI.Label(new Rect(0f, rect.height - (float)craftMargin * 2f - 174f, rect.width, 40f), (pageCraft + 1) + "/" + nbPagesCraft);
+                if (pageCraft < nbPagesCraft - 1 && GUI.Button(new Rect(rect.width - 40f - 30f, rect.height - (float)craftMargin * 2f - 172f, 40f, 40f), ">"))
                     pageCraft++;
-                if (pageCraft > 0 && GUI.Button(new Rect(30f, (float)((float)rect.height - (float)num9 * 2f) - 172f, 40f, 40f), "<"))
+                if (pageCraft > 0 && GUI.Button(new Rect(30f, rect.height - (float)craftMargin * 2f - 172f, 40f, 40f), "<"))
                     pageCraft--;
                 SetGuiAlpha(0.4f);
-                GUI.DrawTexture(new Rect(35f, (float)((float)rect.height - (float)num9 * 2f) - 135f, (float)rect.width - 70f, 3f), squaresTransp[7]);
+                GUI.DrawTexture(new Rect(35f, rect.height - (float)craftMargin * 2f - 135f, rect.width - 70f, 3f), squaresTransp[7]);
                 SetGuiAlpha(1f);
                 if (craftSelected != -1)
                 {
-                    GUI.Label(new Rect(num9, (float)rect.height - (float)num9 * 2f - 133f, (float)rect.width - (float)num9 * 2f, 32f), "Cost :");
+                    GUI.Label(new Rect(craftMargin, rect.height - (float)craftMargin * 2f - 133f, rect.width - (float)craftMargin * 2f, 32f), "Cost :");
                     for (int j = 0; j < craftReceipes[craftSelected].needed.Length; j++)
                     {
-                        int num15 = default(int);
+                        int neededX = default(int);
                         if (j == 1)
-                            num15 = num9;
+                            neededX = craftMargin;
                         else if (j == 0)
-                            num15 = num9 + (64 + num10);
+                            neededX = craftMargin + (64 + craftGap);
                         else if (j == 2)
-                            num15 = num9 + (int)((float)j * (float)(64 + num10));
-                        DrawCaseCraft(j, "needed", new Vector2((float)num15, (float)rect.height - (float)num9 * 2f - 96f - 5f), 64, craftReceipes[craftSelected]);
+                            neededX = craftMargin + (int)((float)j * (float)(64 + craftGap));
+                        DrawCaseCraft(j, "needed", new Vector2((float)neededX, rect.height - (float)craftMargin * 2f - 96f - 5f), 64, craftReceipes[craftSelected]);
                     }
                     if (craftReceipes[craftSelected].canBeCrafted)
                     {
-                        GUI.Label(new Rect(num9, (float)rect.height - (float)num9 - 32f, (float)rect.width - (float)num9 * 2f, 32f), new GUIContent(string.Empty, "ttipCraft"));
+                        GUI.Label(new Rect(craftMargin, rect.height - (float)craftMargin - 32f, rect.width - (float)craftMargin * 2f, 32f), new GUIContent(string.Empty, "ttipCraft"));
                         if (GUI.tooltip != "ttipCraft")
                         {
                             SetGuiAlpha(0.8f);
@@ -2698,13 +2698,13 @@ public partial class Inventory : MonoBehaviour
                         {
                             SetGuiAlpha(0.9f);
                         }
-                        GUI.DrawTexture(new Rect(num9, (float)rect.height - (float)num9 - 32f - 5f, (float)rect.width - (float)num9 * 2f, 32f), squaresTransp[0]);
+                        GUI.DrawTexture(new Rect(craftMargin, rect.height - (float)craftMargin - 32f - 5f, rect.width - (float)craftMargin * 2f, 32f), squaresTransp[0]);
                         SetGuiAlpha(1f);
-                        GUI.DrawTexture(new Rect(num9, (float)rect.height - (float)num9 - 5f, (float)rect.width - (float)num9 * 2f, 5f), squaresTransp[0]);
-                        string text = "Craft!";
+                        GUI.DrawTexture(new Rect(craftMargin, rect.height - (float)craftMargin - 5f, rect.width - (float)craftMargin * 2f, 5f), squaresTransp[0]);
+                        string craftLabel = "Craft!";
                         if (language == 1)
-                            text = "Fabriquer !";
-                        if (GUI.Button(new Rect(num9, (float)rect.height - (float)num9 - 32f - 5f, (float)rect.width - (float)num9 * 2f, 32f), text))
+                            craftLabel = "Fabriquer !";
+                        if (GUI.Button(new Rect(craftMargin, rect.height - (float)craftMargin - 32f - 5f, rect.width - (float)craftMargin * 2f, 32f), craftLabel))
                         {
                             // Crafting removes the ingredients, then creates the products one by
                             // one.
@@ -2725,51 +2725,51 @@ public partial class Inventory : MonoBehaviour
                 GUI.EndGroup();
                 SetGuiAlpha(1f);
             }
-            rectCamChar = new Rect((float)(sw / 2f) - (float)num3 / 2f + (float)num3 + (float)num2, 79f, 222f, 222f);
+            rectCamChar = new Rect(sw / 2f - (float)hotbarWidth / 2f + (float)hotbarWidth + (float)gap, 79f, 222f, 222f);
             GUI.DrawTexture(new Rect(rectCamChar.x - 5f, rectCamChar.y - 5f, rectCamChar.width + 10f, rectCamChar.height + 10f), squaresTransp[0]);
             GUI.DrawTexture(rectCamChar, cameraEquipementTexture);
-            Rect rect3 = new Rect(rectCamChar.x, rectCamChar.y + rectCamChar.height + num, rectCamChar.width / 2f, 30f);
-            Rect rect4 = new Rect(rect3.x + 10f + rect3.width, rect3.y, rect3.width, rect3.height);
-            GUI.DrawTexture(rect3, backgroundImages[7]);
-            GUI.DrawTexture(rect4, backgroundImages[7]);
+            Rect questRect = new Rect(rectCamChar.x, rectCamChar.y + rectCamChar.height + padding, rectCamChar.width / 2f, 30f);
+            Rect mapRect = new Rect(questRect.x + 10f + questRect.width, questRect.y, questRect.width, questRect.height);
+            GUI.DrawTexture(questRect, backgroundImages[7]);
+            GUI.DrawTexture(mapRect, backgroundImages[7]);
             SetGuiAlpha(1f);
             if (language == 1)
             {
-                GUI.Label(new Rect(rect3.x, rect3.y - 3f, rect3.width, rect3.height), "Quêtes");
-                GUI.Label(new Rect(rect4.x, rect4.y - 3f, rect4.width, rect4.height), "Carte");
+                GUI.Label(new Rect(questRect.x, questRect.y - 3f, questRect.width, questRect.height), "Quêtes");
+                GUI.Label(new Rect(mapRect.x, mapRect.y - 3f, mapRect.width, mapRect.height), "Carte");
             }
             else
             {
-                GUI.Label(new Rect(rect3.x, rect3.y - 3f, rect3.width, rect3.height), "Quest log");
-                GUI.Label(new Rect(rect4.x, rect4.y - 3f, rect4.width, rect4.height), "Map");
+                GUI.Label(new Rect(questRect.x, questRect.y - 3f, questRect.width, questRect.height), "Quest log");
+                GUI.Label(new Rect(mapRect.x, mapRect.y - 3f, mapRect.width, mapRect.height), "Map");
             }
             GUI.skin.label.alignment = TextAnchor.MiddleLeft;
             GUI.skin = skinSlotsInventaire;
-            DrawCase(1000, new Vector2(rect3.x + rect3.width / 2f - (float)sizeCase / 2f, rect3.y + rect3.height + (float)num), sizeCase, questLogCase);
-            DrawCase(1001, new Vector2(rect4.x + rect4.width / 2f - (float)sizeCase / 2f, rect4.y + rect4.height + (float)num), sizeCase, mapCase);
-            if (GUI.Button(new Rect(rectCamChar.x, rect3.y + (float)(sizeCase * 2) + (float)num2 + 1f, sizeCase / 2, sizeCase / 2), new GUIContent(string.Empty, "autosort")))
+            DrawCase(1000, new Vector2(questRect.x + questRect.width / 2f - (float)sizeCase / 2f, questRect.y + questRect.height + (float)padding), sizeCase, questLogCase);
+            DrawCase(1001, new Vector2(mapRect.x + mapRect.width / 2f - (float)sizeCase / 2f, mapRect.y + mapRect.height + (float)padding), sizeCase, mapCase);
+            if (GUI.Button(new Rect(rectCamChar.x, questRect.y + (float)(sizeCase * 2) + (float)gap + 1f, sizeCase / 2, sizeCase / 2), new GUIContent(string.Empty, "autosort")))
             {
                 Autosort();
             }
-            GUI.DrawTexture(new Rect(rectCamChar.x, rect3.y + (float)(sizeCase * 2) + (float)num2 + 1f, sizeCase / 2, sizeCase / 2), autosortIcon);
+            GUI.DrawTexture(new Rect(rectCamChar.x, questRect.y + (float)(sizeCase * 2) + (float)gap + 1f, sizeCase / 2, sizeCase / 2), autosortIcon);
             if (GUI.tooltip == "autosort")
                 TooltipLanguage("Sort inventory", "Trier l'inventaire", new Vector2(-30f, -18f));
         }
         GUI.skin.label.alignment = TextAnchor.LowerLeft;
         if (caseEnMain != -1)
         {
-            Texture2D texture2D = null;
+            Texture2D draggedImage = null;
             if (typeMain == 0)
             {
-                texture2D = inventaire[caseEnMain].objet.image;
+                draggedImage = inventaire[caseEnMain].objet.image;
             }
             else
             {
-                texture2D = equipement[caseEnMain].objet.image;
+                draggedImage = equipement[caseEnMain].objet.image;
             }
-            if ((bool)texture2D)
+            if ((bool)draggedImage)
             {
-                GUI.DrawTexture(new Rect(mousePosition.x, sh - mousePosition.y, sizeCase, sizeCase), texture2D);
+                GUI.DrawTexture(new Rect(mousePosition.x, sh - mousePosition.y, sizeCase, sizeCase), draggedImage);
             }
         }
         if (caseSurvol != -1)
@@ -2797,45 +2797,42 @@ public partial class Inventory : MonoBehaviour
         TextAnchor alignment2 = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         int width = 64;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array3 = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array icons = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array counts = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array descriptions = new UnityScript.Lang.Array();
         if (iconSorts != null)
         {
             length = iconSorts.length;
             for (int i = 0; i < length; i++)
             {
-                array.push(iconSorts[i]);
-                array2.push(nombresSorts[i]);
-                array3.push(descriptionSorts[i]);
+                icons.push(iconSorts[i]);
+                counts.push(nombresSorts[i]);
+                descriptions.push(descriptionSorts[i]);
             }
         }
-        Objet objet2 = inventaire[caseSelected].objet;
-        if ((bool)objet2)
+        Objet heldObjet = inventaire[caseSelected].objet;
+        if ((bool)heldObjet)
         {
-            Objet.Ammo[] ammo = objet2.ammo;
-            if (ammo.Length > 0 && inventaire[caseSelected].objet.ammo[0].tailleChargeur == 1)
+            if (heldObjet.ammo.Length > 0 && inventaire[caseSelected].objet.ammo[0].tailleChargeur == 1)
             {
-                array.push(inventaire[caseSelected].objet.ammo[0].icon);
-                array2.push(ammoCount);
-                array3.push(string.Empty);
+                icons.push(inventaire[caseSelected].objet.ammo[0].icon);
+                counts.push(ammoCount);
+                descriptions.push(string.Empty);
             }
         }
         GUI.tooltip = string.Empty;
-        length = array.length;
+        length = icons.length;
         for (int i = 0; i < length; i++)
         {
-            Rect position = new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width);
-            object obj = array[i];
-            GUI.DrawTexture(position, (Texture)RuntimeServices.Coerce(obj, typeof(Texture)));
+            GUI.DrawTexture(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width), (Texture)RuntimeServices.Coerce(icons[i], typeof(Texture)));
             UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
             {
                 new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width + 25f, width, width),
-                string.Empty + array2[i]
+                string.Empty + counts[i]
             }, typeof(MonoBehaviour));
-            // array3 may have fewer entries than the icons.
-            if (array3 != null && array3.length >= i - 1)
-                GUI.Label(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width + 35), new GUIContent(string.Empty, array3[i] as string));
+            // descriptions may have fewer entries than the icons.
+            if (descriptions != null && descriptions.length >= i - 1)
+                GUI.Label(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width + 35), new GUIContent(string.Empty, descriptions[i] as string));
         }
         GUI.skin.label.alignment = alignment2;
         TooltipLanguage(GUI.tooltip, GUI.tooltip);
