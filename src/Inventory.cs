@@ -2843,10 +2843,10 @@ public partial class Inventory : MonoBehaviour
     public virtual void DrawCaseCraft(int i, string type, Vector2 posSlot, int sizeCaseR, CraftingReceipe receipe)
     {
         float alpha = 76.5f;
-        bool flag = default(bool);
+        bool unavailable = default(bool);
         if (type == "gained" && !receipe.canBeCrafted || type == "needed" && receipe.needed[i].quantityInInventory < receipe.needed[i].quantity)
-            flag = true;
-        if (flag)
+            unavailable = true;
+        if (unavailable)
         {
             SetGuiAlpha(0.2f);
         }
@@ -2896,7 +2896,7 @@ public partial class Inventory : MonoBehaviour
         Texture2D image = objet.image;
         if ((bool)image)
         {
-            if (flag)
+            if (unavailable)
                 GUI.color = new Color32(240, 100, 100, (byte)alpha);
             GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), image);
             GUI.color = Color.white;
@@ -2920,12 +2920,12 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void DrawCase(int i, Vector2 posSlot, int sizeCaseR, InvSlot caseRecue)
     {
-        bool flag = default(bool);
+        bool isEquipSlot = default(bool);
         if (caseRecue.equipement != string.Empty)
-            flag = true;
+            isEquipSlot = true;
         if (caseRecue != null)
         {
-            if (flag || (!flag && i < nombreSlotsHotbar))
+            if (isEquipSlot || (!isEquipSlot && i < nombreSlotsHotbar))
             {
                 SetGuiAlpha(0.4f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[0]);
@@ -2933,7 +2933,7 @@ public partial class Inventory : MonoBehaviour
             SetGuiAlpha(0.4f);
             if (!RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[1]);
-            if (cooldownPercent != 100 && !flag && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
+            if (cooldownPercent != 100 && !isEquipSlot && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
             {
                 SetGuiAlpha(0.5f);
                 if (i < nombreSlotsHotbar)
@@ -2963,12 +2963,12 @@ public partial class Inventory : MonoBehaviour
         }
         if (caseSelected == i || caseSurvol == i)
         {
-            if (!flag && caseSelected == i && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
+            if (!isEquipSlot && caseSelected == i && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
             {
                 SetGuiAlpha(0.15f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[2]);
             }
-            if (caseSurvol == i && ((!flag && (typeSurvol == 0 || typeSurvol == 3)) || (flag && typeSurvol == 1)))
+            if (caseSurvol == i && ((!isEquipSlot && (typeSurvol == 0 || typeSurvol == 3)) || (isEquipSlot && typeSurvol == 1)))
             {
                 SetGuiAlpha(0.1f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[2]);
@@ -2978,7 +2978,7 @@ public partial class Inventory : MonoBehaviour
         if (caseRecue != null)
         {
             SetGuiAlpha(0.5f);
-            if (flag && !equipement[i].go)
+            if (isEquipSlot && !equipement[i].go)
             {
                 if (typeSurvol == 0 && caseSurvol != -1 && (bool)inventaire[caseSurvol].objet && EquipementTypeEstEnSurvol(inventaire[caseSurvol].objet.objetType, i))
                 {
@@ -2993,12 +2993,12 @@ public partial class Inventory : MonoBehaviour
             Objet objet = caseRecue.objet;
             if ((bool)objet)
             {
-                float num4 = objet.durability.x / objet.durability.y * 100f;
+                float durabilityPercent = objet.durability.x / objet.durability.y * 100f;
                 Texture2D image = objet.image;
                 // The new-item badge shows only in bag slots.
                 if (i < 1000 && isNewlyAdded[i] && i >= nombreSlotsHotbar)
                 {
-                    if (!(num4 >= 100) && !(objet.durability.y <= 0))
+                    if (!(durabilityPercent >= 100) && !(objet.durability.y <= 0))
                         GUI.BeginGroup(new Rect(posSlot.x, posSlot.y, sizeCaseR - sizeCaseR / 16, sizeCaseR));
                     else
                         GUI.BeginGroup(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR));
@@ -3007,7 +3007,7 @@ public partial class Inventory : MonoBehaviour
                 }
                 if ((bool)image)
                 {
-                    if ((num4 <= 10 || !(objet.durability.x > 2)) && objet.durability.y != 0 && objet.durability.x != objet.durability.y)
+                    if ((durabilityPercent <= 10 || !(objet.durability.x > 2)) && objet.durability.y != 0 && objet.durability.x != objet.durability.y)
                     {
                         GUI.color = new Color(1f, 0.3f, 0.3f);
                     }
@@ -3024,7 +3024,7 @@ public partial class Inventory : MonoBehaviour
                     int width = 5;
                     GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, sizeCaseR), squares[0]);
                     SetGuiAlpha(0.7f);
-                    GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, (float)sizeCaseR / 100f * num4), squares[1]);
+                    GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, (float)sizeCaseR / 100f * durabilityPercent), squares[1]);
                     SetGuiAlpha(1f);
                 }
                 if (caseRecue.quantity > 1)
@@ -3035,7 +3035,7 @@ public partial class Inventory : MonoBehaviour
                 }
             }
         }
-        if (!flag)
+        if (!isEquipSlot)
         {
             SetGuiAlpha(0.2f);
             if (i < nombreSlotsHotbar && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
@@ -3056,7 +3056,7 @@ public partial class Inventory : MonoBehaviour
     public virtual void Autosort()
     {
         sAudioPlayer.PlaySound("PickUp");
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array sorted = new UnityScript.Lang.Array();
         UnityScript.Lang.Array golds = new UnityScript.Lang.Array();
         int[] presetOrder = new int[10]
         {
@@ -3071,19 +3071,19 @@ public partial class Inventory : MonoBehaviour
             7,
             0
         };
-        int num = Enum.GetValues(typeof(ObjetType)).Length;
+        int typeCount = Enum.GetValues(typeof(ObjetType)).Length;
         // If the ObjetType count changes, the order falls back to the enum's values.
-        if (presetOrder.Length != num)
+        if (presetOrder.Length != typeCount)
         {
             Debug.LogError("Autosort (Inventory) uses an outdated order list to sort inventory");
-            presetOrder = (int[])(object)Enum.GetValues(typeof(ObjetType));
+            presetOrder = (int[])Enum.GetValues(typeof(ObjetType));
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < typeCount; i++)
         {
-            UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
+            UnityScript.Lang.Array ofType = new UnityScript.Lang.Array();
             for (int j = nombreSlotsHotbar; j < inventaire.Length; j++)
             {
-                int num2 = -1;
+                int itemType = -1;
                 if ((bool)inventaire[j].objet)
                 {
                     if (inventaire[j].objet.nameSystem == "gold")
@@ -3092,23 +3092,20 @@ public partial class Inventory : MonoBehaviour
                             golds.push(inventaire[j]);
                         continue;
                     }
-                    num2 = (int)inventaire[j].objet.objetType;
-                    if (num2 == presetOrder[i])
-                        array2.push(inventaire[j]);
+                    itemType = (int)inventaire[j].objet.objetType;
+                    if (itemType == presetOrder[i])
+                        ofType.push(inventaire[j]);
                 }
             }
             for (int k = 0; k < 3; k++)
-                array2 = SortArray(array2, "ByName");
-            array = array.Concat(array2);
+                ofType = SortArray(ofType, "ByName");
+            sorted = sorted.Concat(ofType);
         }
-        for (int i = 0; i < array.length; i++)
+        for (int i = 0; i < sorted.length; i++)
         {
-            InvSlot[] invSlot2 = inventaire;
-            int num3 = nombreSlotsHotbar + i;
-            object obj = array[i];
-            invSlot2[num3] = (InvSlot)RuntimeServices.Coerce(obj, typeof(InvSlot));
+            inventaire[nombreSlotsHotbar + i] = (InvSlot)RuntimeServices.Coerce(sorted[i], typeof(InvSlot));
         }
-        for (int i = nombreSlotsHotbar + array.length; i < inventaire.Length; i++)
+        for (int i = nombreSlotsHotbar + sorted.length; i < inventaire.Length; i++)
         {
             inventaire[i] = new InvSlot();
         }
@@ -3123,25 +3120,25 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual UnityScript.Lang.Array SortArray(UnityScript.Lang.Array arr, string by)
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        bool[] array2 = new bool[arr.length];
+        UnityScript.Lang.Array grouped = new UnityScript.Lang.Array();
+        bool[] taken = new bool[arr.length];
         for (int i = 0; i < arr.length; i++)
         {
-            if (!array2[i])
+            if (!taken[i])
             {
-                array.push(arr[i]);
-                array2[i] = true;
+                grouped.push(arr[i]);
+                taken[i] = true;
                 for (int j = 0; j < arr.length; j++)
                 {
-                    if (!array2[j] && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "objet"), "nameSystem"), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(arr[j], "objet"), "nameSystem")))
+                    if (!taken[j] && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(grouped[i], "objet"), "nameSystem"), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(arr[j], "objet"), "nameSystem")))
                     {
-                        array.push(arr[j]);
-                        array2[j] = true;
+                        grouped.push(arr[j]);
+                        taken[j] = true;
                     }
                 }
             }
         }
-        return array;
+        return grouped;
     }
 
     public virtual bool IsEquipment(Objet obj)
