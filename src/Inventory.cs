@@ -3644,109 +3644,108 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void Text()
     {
-        float alpha = textDisplayAlpha;
-        SetGuiAlpha(alpha);
+        SetGuiAlpha(textDisplayAlpha);
         GUISkin skin = GUI.skin;
         if ((bool)textToDisplay.skin)
             GUI.skin = textToDisplay.skin;
         int fontSize = GUI.skin.label.fontSize;
         GUI.skin.label.fontSize = textToDisplay.fontSize;
-        string[] array = textToDisplay.textEn;
+        string[] pages = textToDisplay.textEn;
         if (language == 1)
-            array = textToDisplay.textFr;
-        if (array == null)
+            pages = textToDisplay.textFr;
+        if (pages == null)
             return;
-        Vector2 vector = textToDisplay.sizePages;
-        if (vector == Vector2.zero)
-            vector = new Vector2(600f, 600f);
-        Vector2 vector2 = textToDisplay.padding;
-        Vector2 vector3 = new Vector2(15f, (float)sh / 2f - vector.y / 2f);
-        Vector2 vector4 = new Vector2(vector.x - 2f * vector2.x, vector.y - 2f * vector2.y);
-        bool flag = default(bool);
-        length = array.Length;
-        GUI.BeginGroup(new Rect(vector3.x, vector3.y, vector.x, vector.y));
+        Vector2 pageSize = textToDisplay.sizePages;
+        if (pageSize == Vector2.zero)
+            pageSize = new Vector2(600f, 600f);
+        Vector2 padding = textToDisplay.padding;
+        Vector2 bookPos = new Vector2(15f, (float)sh / 2f - pageSize.y / 2f);
+        Vector2 textSize = new Vector2(pageSize.x - 2f * padding.x, pageSize.y - 2f * padding.y);
+        bool hasTitle = default(bool);
+        length = pages.Length;
+        GUI.BeginGroup(new Rect(bookPos.x, bookPos.y, pageSize.x, pageSize.y));
         if (textToDisplay.texturesPages.Length >= textPageNum && (bool)textToDisplay.texturesPages[textPageNum - 1])
-            GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.texturesPages[textPageNum - 1]);
+            GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.texturesPages[textPageNum - 1]);
         else if ((bool)textToDisplay.texture)
             if (language == 1 && (bool)textToDisplay.textureFr)
-                GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.textureFr);
+                GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.textureFr);
             else
-                GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.texture);
-        if ((length > 2 && flag) || (length > 1 && !flag))
-            GUI.Label(new Rect(vector2.x, 6f, vector4.x, 40f), string.Empty + textPageNum + " / " + length, new GUIStyle("NbPage"));
-        int num = 0;
-        while (num < length)
+                GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.texture);
+        if ((length > 2 && hasTitle) || (length > 1 && !hasTitle))
+            GUI.Label(new Rect(padding.x, 6f, textSize.x, 40f), string.Empty + textPageNum + " / " + length, new GUIStyle("NbPage"));
+        int pageIndex = 0;
+        while (pageIndex < length)
         {
             TextAnchor alignment;
-            if (textPageNum == num + 1)
+            if (textPageNum == pageIndex + 1)
             {
-                flag = false;
+                hasTitle = false;
                 alignment = GUI.skin.label.alignment;
                 Color normal = GUI.skin.label.normal.textColor;
-                string text = array[num];
-                string[] array2 = text.Split("\n"[0]);
-                text = string.Empty;
-                for (int i = 0; i < array2.Length; i++)
+                string pageText = pages[pageIndex];
+                string[] lines = pageText.Split("\n"[0]);
+                pageText = string.Empty;
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    if (array2[i].Contains("[Title] "))
+                    if (lines[i].Contains("[Title] "))
                     {
-                        flag = true;
+                        hasTitle = true;
                         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-                        GUI.Label(new Rect(vector2.x, vector2.y, vector4.x, vector4.y / 5f), array2[i].Replace("[Title] ", string.Empty));
+                        GUI.Label(new Rect(padding.x, padding.y, textSize.x, textSize.y / 5f), lines[i].Replace("[Title] ", string.Empty));
                         GUI.skin.label.alignment = alignment;
                         GUI.skin.label.normal.textColor = normal;
                     }
-                    else if (i < array2.Length - 1)
-                        text = text + array2[i] + "\n";
+                    else if (i < lines.Length - 1)
+                        pageText = pageText + lines[i] + "\n";
                     else
-                        text += array2[i];
+                        pageText += lines[i];
                 }
-                if (text.Contains("[Center] "))
+                if (pageText.Contains("[Center] "))
                 {
-                    text = text.Replace("[Center] ", string.Empty);
+                    pageText = pageText.Replace("[Center] ", string.Empty);
                     GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 }
-                if (flag)
-                    GUI.Label(new Rect(vector2.x, vector2.y + vector4.y / 5f, vector4.x, vector4.y - vector4.y / 5f), text);
+                if (hasTitle)
+                    GUI.Label(new Rect(padding.x, padding.y + textSize.y / 5f, textSize.x, textSize.y - textSize.y / 5f), pageText);
                 else
-                    GUI.Label(new Rect(vector2.x, vector2.y, vector4.x, vector4.y), text);
+                    GUI.Label(new Rect(padding.x, padding.y, textSize.x, textSize.y), pageText);
                 GUI.skin.label.alignment = alignment;
                 GUI.skin.label.normal.textColor = normal;
             }
-            num++;
+            pageIndex++;
         }
         GUI.EndGroup();
         SetGuiAlpha(0.5f);
         GUI.skin.label.fontSize = fontSize;
         GUI.skin = skinStats;
-        vector3.x += 15f;
-        Vector2 vector5 = new Vector2(vector.x / 2f - 15f, 45f);
-        int num2 = (int)(vector3.y + vector.y);
+        bookPos.x += 15f;
+        Vector2 hintSize = new Vector2(pageSize.x / 2f - 15f, 45f);
+        int hintY = (int)(bookPos.y + pageSize.y);
         if (length > 1)
         {
-            string text2 = cInput.GetText("Next item");
-            string text3 = cInput.GetText("Previous item");
-            int num3 = 32;
+            string nextHint = cInput.GetText("Next item");
+            string previousHint = cInput.GetText("Previous item");
+            int arrowSize = 32;
             if (language == 1)
             {
-                text2 += " : Page suivante";
-                text3 += " : Page précédente";
+                nextHint += " : Page suivante";
+                previousHint += " : Page précédente";
             }
             else
             {
-                text2 += " : Next page";
-                text3 += " : Previous page";
+                nextHint += " : Next page";
+                previousHint += " : Previous page";
             }
             if (textPageNum > 1)
             {
-                GUI.Label(new Rect(vector3.x, (float)num2, vector5.x, vector5.y), text3);
-                GUI.DrawTexture(new Rect(vector3.x + 15f, num2 - num3 - 25, num3, num3), flechesLivre[0]);
+                GUI.Label(new Rect(bookPos.x, (float)hintY, hintSize.x, hintSize.y), previousHint);
+                GUI.DrawTexture(new Rect(bookPos.x + 15f, hintY - arrowSize - 25, arrowSize, arrowSize), flechesLivre[0]);
             }
             if (textPageNum < length)
             {
                 GUI.skin.label.alignment = TextAnchor.MiddleRight;
-                GUI.Label(new Rect(vector3.x + vector5.x, (float)num2, vector5.x, vector5.y), text2);
-                GUI.DrawTexture(new Rect((float)(vector3.x + vector.x - (float)num3 - 48f), num2 - num3 - 25, num3, num3), flechesLivre[1]);
+                GUI.Label(new Rect(bookPos.x + hintSize.x, (float)hintY, hintSize.x, hintSize.y), nextHint);
+                GUI.DrawTexture(new Rect(bookPos.x + pageSize.x - (float)arrowSize - 48f, hintY - arrowSize - 25, arrowSize, arrowSize), flechesLivre[1]);
             }
             GUI.skin.label.alignment = TextAnchor.MiddleLeft;
         }
@@ -3782,43 +3781,41 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void Tooltip(UnityScript.Lang.Array text, int progressionStats, int maxStat, Vector2 sizeAdded)
     {
-        float x = Input.mousePosition.x;
-        Vector3 mousePosition = Input.mousePosition;
-        Vector2 vector = new Vector2(x, mousePosition.y);
+        Vector2 mouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         int fontSize = GUI.skin.label.fontSize;
         int length = text.length;
-        int num = (int)(70f + sizeAdded.y / (float)length);
+        int lineHeight = (int)(70f + sizeAdded.y / (float)length);
         Color textColor = GUI.skin.label.normal.textColor;
         TextAnchor alignment = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-        Vector2 vector2 = new Vector2(250f + sizeAdded.x, (float)(num * text.length));
+        Vector2 size = new Vector2(250f + sizeAdded.x, (float)(lineHeight * text.length));
         if (progressionStats > -1)
-            vector2.y += 50f;
-        Rect rect = new Rect(vector.x + 32f, (float)sh - vector.y, vector2.x, vector2.y);
+            size.y += 50f;
+        Rect rect = new Rect(mouse.x + 32f, (float)sh - mouse.y, size.x, size.y);
         if (!(rect.x + rect.width <= (float)Screen.width))
             rect.x = Screen.width - rect.width;
         GUI.DrawTexture(new Rect(rect.x - 5f, rect.y - 5f, rect.width + 10f, rect.height + 10f), squaresTransp[11]);
         GUI.BeginGroup(rect);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, vector2.y), squaresTransp[12]);
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, size.y), squaresTransp[12]);
         GUI.skin.label.fontSize = 16;
         GUI.skin.label.normal.textColor = textColor;
-        int num2;
-        for (num2 = 0; num2 < length; num2++)
+        int line;
+        for (line = 0; line < length; line++)
         {
             GUI.skin.label.normal.textColor = new Color(0.8f, 0.8f, 0.8f);
-            GUI.BeginGroup(new Rect(0f, (float)(num2 * num), vector2.x, (float)num));
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            GUI.BeginGroup(new Rect(0f, (float)(line * lineHeight), size.x, (float)lineHeight));
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
-                new Rect(5f, -3f, vector2.x - 10f, num),
-                text[num2]
+                new Rect(5f, -3f, size.x - 10f, lineHeight),
+                text[line]
             }, typeof(MonoBehaviour));
             GUI.EndGroup();
         }
         if (progressionStats > -1)
         {
-            GUI.DrawTexture(new Rect(10f, num2 * num + 15, vector2.x - 20f, 25f), squaresTransp[7]);
-            GUI.DrawTexture(new Rect(10f, num2 * num + 15, (vector2.x - 20f) / (float)maxStat * (float)progressionStats, 25f), squaresTransp[9]);
-            GUI.Label(new Rect(5f, num2 * num, vector2.x - 10f, 50f), string.Empty + progressionStats + " / " + maxStat);
+            GUI.DrawTexture(new Rect(10f, line * lineHeight + 15, size.x - 20f, 25f), squaresTransp[7]);
+            GUI.DrawTexture(new Rect(10f, line * lineHeight + 15, (size.x - 20f) / (float)maxStat * (float)progressionStats, 25f), squaresTransp[9]);
+            GUI.Label(new Rect(5f, line * lineHeight, size.x - 10f, 50f), string.Empty + progressionStats + " / " + maxStat);
         }
         GUI.EndGroup();
         GUI.skin.label.alignment = alignment;
@@ -3893,13 +3890,13 @@ public partial class Inventory : MonoBehaviour
     public virtual void DisplayBook(Text book)
     {
         textToDisplay = book;
-        int num = textToDisplay.textFr.Length;
-        for (int i = 0; i < num; i++)
+        int pageCount = textToDisplay.textFr.Length;
+        for (int i = 0; i < pageCount; i++)
         {
             textToDisplay.textFr[i] = textToDisplay.textFr[i].Replace("[PlayerName]", sStats.profileName);
         }
-        num = textToDisplay.textEn.Length;
-        for (int i = 0; i < num; i++)
+        pageCount = textToDisplay.textEn.Length;
+        for (int i = 0; i < pageCount; i++)
         {
             textToDisplay.textEn[i] = textToDisplay.textEn[i].Replace("[PlayerName]", sStats.profileName);
         }
