@@ -3181,457 +3181,454 @@ public partial class Inventory : MonoBehaviour
         Color textColor = GUI.skin.label.normal.textColor;
         int fontSize = GUI.skin.label.fontSize;
         TextAnchor alignment = GUI.skin.label.alignment;
-        Vector2 vector = default(Vector2);
+        Vector2 anchor = default(Vector2);
         if (mode == 3)
-            vector = new Vector2((float)(posEquipWindowX + 220), (float)Screen.height - 68f);
+            anchor = new Vector2((float)(posEquipWindowX + 220), (float)Screen.height - 68f);
         else
-            vector = new Vector2((float)Input.mousePosition.x, (float)Input.mousePosition.y);
-        Texture2D[] array = new Texture2D[3];
+            anchor = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        Texture2D[] backgrounds = new Texture2D[3];
         if (sObj.enVente)
         {
-            array[0] = squaresVente[0];
-            array[1] = backgroundImages[4];
-            array[2] = squaresVente[1];
+            backgrounds[0] = squaresVente[0];
+            backgrounds[1] = backgroundImages[4];
+            backgrounds[2] = squaresVente[1];
         }
         else
         {
-            array[0] = squaresTransp[6];
-            array[1] = backgroundImages[3];
-            array[2] = squaresTransp[8];
+            backgrounds[0] = squaresTransp[6];
+            backgrounds[1] = backgroundImages[3];
+            backgrounds[2] = squaresTransp[8];
         }
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array3 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array4 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array5 = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array values = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array icons = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array labelsFr = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array labelsEn = new UnityScript.Lang.Array();
         if (sObj.puissance != sObj.puissanceWithDurability)
         {
             if (sObj.puissanceWithDurability.x == sObj.puissanceWithDurability.y)
-                array2.push(sObj.puissanceWithDurability.x + string.Empty);
+                values.push(sObj.puissanceWithDurability.x + string.Empty);
             else
-                array2.push(sObj.puissanceWithDurability.x + " <> " + sObj.puissanceWithDurability.y);
-            array3.push(infosIcon[12]);
-            array4.push("Dégâts (abîmée)");
-            array5.push("Damages (damaged)");
+                values.push(sObj.puissanceWithDurability.x + " <> " + sObj.puissanceWithDurability.y);
+            icons.push(infosIcon[12]);
+            labelsFr.push("Dégâts (abîmée)");
+            labelsEn.push("Damages (damaged)");
         }
         if (sObj.puissance.x != 0 || sObj.puissance.y != 0 || sObj.multiplicateurDamagesFromProjectile > 1)
         {
             if (sObj.puissance.x == sObj.puissance.y)
             {
-                int num = (int)sObj.puissance.x;
-                if (num == 0)
-                    num = 1;
+                int damage = (int)sObj.puissance.x;
+                if (damage == 0)
+                    damage = 1;
                 if (sObj.multiplicateurDamagesFromProjectile != 0)
-                    array2.push(num * sObj.multiplicateurDamagesFromProjectile + string.Empty);
+                    values.push(damage * sObj.multiplicateurDamagesFromProjectile + string.Empty);
                 else
-                    array2.push(num + string.Empty);
+                    values.push(damage + string.Empty);
             }
             else
-                array2.push(sObj.puissance.x + " <> " + sObj.puissance.y);
-            array3.push(infosIcon[0]);
+                values.push(sObj.puissance.x + " <> " + sObj.puissance.y);
+            icons.push(infosIcon[0]);
             if (sObj.puissance == sObj.puissanceWithDurability)
             {
-                array4.push("Dégâts");
-                array5.push("Damages");
+                labelsFr.push("Dégâts");
+                labelsEn.push("Damages");
             }
             else
             {
-                array4.push("Dégâts (base)");
-                array5.push("Damages (base)");
+                labelsFr.push("Dégâts (base)");
+                labelsEn.push("Damages (base)");
             }
             if (sObj.puissance.x != 0 || sObj.puissance.y != 0)
             {
-                array2.push(sObj.criticalChance + "% / x" + sObj.criticalBonus);
-                array3.push(infosIcon[19]);
-                array4.push("Critique (chance / bonus)");
-                array5.push("Critical (chance / bonus)");
+                values.push(sObj.criticalChance + "% / x" + sObj.criticalBonus);
+                icons.push(infosIcon[19]);
+                labelsFr.push("Critique (chance / bonus)");
+                labelsEn.push("Critical (chance / bonus)");
             }
         }
         if (sObj.valeurArmure != sObj.valeurArmureWithDurability)
         {
             if (sObj.valeurArmureWithDurability.x == sObj.valeurArmureWithDurability.y)
-                array2.push(sObj.valeurArmureWithDurability.x + string.Empty);
+                values.push(sObj.valeurArmureWithDurability.x + string.Empty);
             else
-                array2.push(sObj.valeurArmureWithDurability.x + " <> " + sObj.valeurArmureWithDurability.y);
-            array3.push(infosIcon[17]);
-            array4.push("Protection (abîmée)");
-            array5.push("Protection (damaged)");
+                values.push(sObj.valeurArmureWithDurability.x + " <> " + sObj.valeurArmureWithDurability.y);
+            icons.push(infosIcon[17]);
+            labelsFr.push("Protection (abîmée)");
+            labelsEn.push("Protection (damaged)");
         }
         if (sObj.stunChance > 0)
         {
-            array2.push(sObj.stunChance + "%");
-            array3.push(infosIcon[20]);
-            array4.push("Chance d'étourdissement");
-            array5.push("Stun chance");
+            values.push(sObj.stunChance + "%");
+            icons.push(infosIcon[20]);
+            labelsFr.push("Chance d'étourdissement");
+            labelsEn.push("Stun chance");
         }
         if (sObj.valeurArmure.x != 0 || sObj.valeurArmure.y != 0)
         {
             if (sObj.valeurArmure.x == sObj.valeurArmure.y)
-                array2.push(sObj.valeurArmure.x + string.Empty);
+                values.push(sObj.valeurArmure.x + string.Empty);
             else
-                array2.push(sObj.valeurArmure.x + " <> " + sObj.valeurArmure.y);
-            array3.push(infosIcon[7]);
+                values.push(sObj.valeurArmure.x + " <> " + sObj.valeurArmure.y);
+            icons.push(infosIcon[7]);
             if (sObj.valeurArmure == sObj.valeurArmureWithDurability)
             {
-                array4.push("Protection");
-                array5.push("Protection");
+                labelsFr.push("Protection");
+                labelsEn.push("Protection");
             }
             else
             {
-                array4.push("Protection (base)");
-                array5.push("Protection (base)");
+                labelsFr.push("Protection (base)");
+                labelsEn.push("Protection (base)");
             }
         }
         if (sObj.percentChanceBlock != 0)
         {
-            array2.push(sObj.percentChanceBlock + "%");
-            array3.push(infosIcon[11]);
-            array4.push("Chance de parade");
-            array5.push("Parry chance");
+            values.push(sObj.percentChanceBlock + "%");
+            icons.push(infosIcon[11]);
+            labelsFr.push("Chance de parade");
+            labelsEn.push("Parry chance");
         }
         if (sObj.ammo.Length > 0)
         {
             if (sObj.ammo[0].mustBeReloaded)
-                array2.push(sObj.ammo[0].cur + " / " + sObj.ammo[0].tailleChargeur);
+                values.push(sObj.ammo[0].cur + " / " + sObj.ammo[0].tailleChargeur);
             else
-                array2.push("1");
-            array3.push(sObj.ammo[0].icon);
-            array4.push("Munitions");
-            array5.push("Ammunitions");
+                values.push("1");
+            icons.push(sObj.ammo[0].icon);
+            labelsFr.push("Munitions");
+            labelsEn.push("Ammunitions");
         }
         if (sObj.heal.y > 0)
         {
             if (sObj.heal.x == sObj.heal.y)
-                array2.push(sObj.heal.x + string.Empty);
+                values.push(sObj.heal.x + string.Empty);
             else
-                array2.push(sObj.heal.x + " <> " + sObj.heal.y);
-            array3.push(infosIcon[3]);
-            array4.push("Vie récupérée");
-            array5.push("Health recovered");
+                values.push(sObj.heal.x + " <> " + sObj.heal.y);
+            icons.push(infosIcon[3]);
+            labelsFr.push("Vie récupérée");
+            labelsEn.push("Health recovered");
         }
         if (sObj.damageArmor.y > 0)
         {
             if (sObj.damageArmor.x == sObj.damageArmor.y)
-                array2.push(sObj.damageArmor.x + string.Empty);
+                values.push(sObj.damageArmor.x + string.Empty);
             else
-                array2.push(sObj.damageArmor.x + " <> " + sObj.damageArmor.y);
-            array3.push(infosIcon[15]);
-            array4.push("Dégats d'armure");
-            array5.push("Armor damages");
+                values.push(sObj.damageArmor.x + " <> " + sObj.damageArmor.y);
+            icons.push(infosIcon[15]);
+            labelsFr.push("Dégats d'armure");
+            labelsEn.push("Armor damages");
         }
         if (sObj.armorPenetration.y > 0)
         {
             if (sObj.armorPenetration.x == sObj.armorPenetration.y)
-                array2.push(sObj.armorPenetration.x + string.Empty);
+                values.push(sObj.armorPenetration.x + string.Empty);
             else
-                array2.push(sObj.armorPenetration.x + " <> " + sObj.armorPenetration.y);
-            array3.push(infosIcon[16]);
-            array4.push("Pénétration d'armure");
-            array5.push("Armor penetration");
+                values.push(sObj.armorPenetration.x + " <> " + sObj.armorPenetration.y);
+            icons.push(infosIcon[16]);
+            labelsFr.push("Pénétration d'armure");
+            labelsEn.push("Armor penetration");
         }
         if (sObj.rendMana.y > 0)
         {
             if (sObj.rendMana.x == sObj.rendMana.y)
-                array2.push(sObj.rendMana.x + string.Empty);
+                values.push(sObj.rendMana.x + string.Empty);
             else
-                array2.push(sObj.rendMana.x + " <> " + sObj.rendMana.y);
-            array3.push(infosIcon[4]);
-            array4.push("Mana récupérée");
-            array5.push("Mana recovered");
+                values.push(sObj.rendMana.x + " <> " + sObj.rendMana.y);
+            icons.push(infosIcon[4]);
+            labelsFr.push("Mana récupérée");
+            labelsEn.push("Mana recovered");
         }
         if (sObj.poison.x != 0 || sObj.poison.y != 0)
         {
             if (sObj.poison.x == sObj.poison.y)
-                array2.push(sObj.poison.x + string.Empty);
+                values.push(sObj.poison.x + string.Empty);
             else
-                array2.push(sObj.poison.x + " <> " + sObj.poison.y);
-            array3.push(infosIcon[18]);
-            array4.push("Poison");
-            array5.push("Poison");
+                values.push(sObj.poison.x + " <> " + sObj.poison.y);
+            icons.push(infosIcon[18]);
+            labelsFr.push("Poison");
+            labelsEn.push("Poison");
         }
         if (sObj.spell.Length > 0)
         {
-            array2.push(sObj.spell[0].costMana + string.Empty);
-            array3.push(infosIcon[6]);
-            array4.push("Mana consommée");
-            array5.push("Mana consumed");
+            values.push(sObj.spell[0].costMana + string.Empty);
+            icons.push(infosIcon[6]);
+            labelsFr.push("Mana consommée");
+            labelsEn.push("Mana consumed");
         }
         if (sObj.porteeCac > 0)
         {
             if (sObj.porteeCac != 1.5f || sObj.objetType == ObjetType.Weapon)
             {
-                array2.push("+ " + Mathf.RoundToInt((sObj.porteeCac - 1) * 100) + "cm");
-                array3.push(infosIcon[9]);
-                array4.push("Portée de l'arme");
-                array5.push("Weapon range");
+                values.push("+ " + Mathf.RoundToInt((sObj.porteeCac - 1) * 100) + "cm");
+                icons.push(infosIcon[9]);
+                labelsFr.push("Portée de l'arme");
+                labelsEn.push("Weapon range");
             }
         }
         if (sObj.objetType == ObjetType.Conso || sObj.objetType == ObjetType.Weapon)
         {
-            array2.push(sObj.cooldown + "s");
-            array3.push(infosIcon[10]);
-            array4.push("Temps entre utilisations");
-            array5.push("Cooldown between uses");
+            values.push(sObj.cooldown + "s");
+            icons.push(infosIcon[10]);
+            labelsFr.push("Temps entre utilisations");
+            labelsEn.push("Cooldown between uses");
         }
         if (sObj.poids > 0 && sObj.objetType != ObjetType.Weapon)
         {
-            array2.push(sObj.poids + " kg");
-            array3.push(infosIcon[8]);
-            array4.push("Poids");
-            array5.push("Weight");
+            values.push(sObj.poids + " kg");
+            icons.push(infosIcon[8]);
+            labelsFr.push("Poids");
+            labelsEn.push("Weight");
         }
         if (sObj.reparation > 0)
         {
-            array2.push(string.Empty + sObj.reparation);
-            array3.push(infosIcon[13]);
-            array4.push("Capacité de réparation");
-            array5.push("Repair ability");
+            values.push(string.Empty + sObj.reparation);
+            icons.push(infosIcon[13]);
+            labelsFr.push("Capacité de réparation");
+            labelsEn.push("Repair ability");
         }
         if (sObj.durability.y > 0)
         {
-            array2.push(sObj.durability.x + " / " + sObj.durability.y);
-            array3.push(infosIcon[1]);
-            array4.push("Durabilité");
-            array5.push("Durability");
+            values.push(sObj.durability.x + " / " + sObj.durability.y);
+            icons.push(infosIcon[1]);
+            labelsFr.push("Durabilité");
+            labelsEn.push("Durability");
         }
         if (sObj.scrap.Length > 0)
         {
             if (language == 1)
-                array2.push(sObj.quantityScrap + " débris");
+                values.push(sObj.quantityScrap + " débris");
             else if (sObj.quantityScrap > 1)
-                array2.push(sObj.quantityScrap + " scraps");
+                values.push(sObj.quantityScrap + " scraps");
             else
-                array2.push(sObj.quantityScrap + " scrap");
-            array3.push(infosIcon[14]);
-            array4.push("Possibilité de récup'");
-            array5.push("Can be scrapped for :");
+                values.push(sObj.quantityScrap + " scrap");
+            icons.push(infosIcon[14]);
+            labelsFr.push("Possibilité de récup'");
+            labelsEn.push("Can be scrapped for :");
         }
         if (sObj.statImproved != null)
         {
             length = sObj.statImproved.Length;
             for (int i = 0; i < length; i++)
             {
-                string empty = "Bonus";
+                string bonusLabel = "Bonus";
                 if (sObj.statImproved[i].bonus < 0)
-                    empty = "Malus";
-                array2.push(string.Concat(string.Empty, sObj.statImproved[i].bonus));
+                    bonusLabel = "Malus";
+                values.push(string.Concat(string.Empty, sObj.statImproved[i].bonus));
                 string nameStat = sObj.statImproved[i].nameStat;
                 if (nameStat == "VIT")
                 {
-                    array3.push(infosIconStat[5]);
-                    array4.push(empty + ": vitalité");
-                    array5.push(empty + ": vitality");
+                    icons.push(infosIconStat[5]);
+                    labelsFr.push(bonusLabel + ": vitalité");
+                    labelsEn.push(bonusLabel + ": vitality");
                 }
                 else if (nameStat == "FOR")
                 {
                     if (language == 1)
-                        array3.push(infosIconStat[0]);
+                        icons.push(infosIconStat[0]);
                     else
-                        array3.push(infosIconStat[4]);
-                    array4.push(empty + ": force");
-                    array5.push(empty + ": strength");
+                        icons.push(infosIconStat[4]);
+                    labelsFr.push(bonusLabel + ": force");
+                    labelsEn.push(bonusLabel + ": strength");
                 }
                 else if (nameStat == "DEX")
                 {
-                    array3.push(infosIconStat[1]);
-                    array4.push(empty + ": dextérité");
-                    array5.push(empty + ": dexterity");
+                    icons.push(infosIconStat[1]);
+                    labelsFr.push(bonusLabel + ": dextérité");
+                    labelsEn.push(bonusLabel + ": dexterity");
                 }
                 else if (nameStat == "AGI")
                 {
-                    array3.push(infosIconStat[2]);
-                    array4.push(empty + ": agilité");
-                    array5.push(empty + ": agility");
+                    icons.push(infosIconStat[2]);
+                    labelsFr.push(bonusLabel + ": agilité");
+                    labelsEn.push(bonusLabel + ": agility");
                 }
                 else if (nameStat == "MAGIC")
                 {
-                    array3.push(infosIconStat[3]);
-                    array4.push(empty + ": magie");
-                    array5.push(empty + ": magic");
+                    icons.push(infosIconStat[3]);
+                    labelsFr.push(bonusLabel + ": magie");
+                    labelsEn.push(bonusLabel + ": magic");
                 }
             }
         }
         if (sObj.skillLinked != SkillEnum.MainsNues && sObj.skillLinkedName[language] != string.Empty)
         {
-            array2.push(sObj.skillLinkedName[language]);
-            array3.push(null);
-            array4.push("Compétence liée");
-            array5.push("Linked skill");
+            values.push(sObj.skillLinkedName[language]);
+            icons.push(null);
+            labelsFr.push("Compétence liée");
+            labelsEn.push("Linked skill");
         }
         // Durability color: red below 5% or 2 points, light red below 10%.
-        float num2 = sObj.durability.x / sObj.durability.y * 100f;
-        int num3 = -1;
+        float durabilityPercent = sObj.durability.x / sObj.durability.y * 100f;
+        int durabilityWarning = -1;
         if (sObj.durability.x != sObj.durability.y)
         {
-            if (num2 < 5 || !(sObj.durability.x > 2))
+            if (durabilityPercent < 5 || !(sObj.durability.x > 2))
             {
-                num3 = 1;
+                durabilityWarning = 1;
             }
-            else if (!(num2 >= 10))
-                num3 = 0;
+            else if (!(durabilityPercent >= 10))
+                durabilityWarning = 0;
         }
-        bool flag = !sEquipement.CheckWeight(sObj);
-        if (mode != 3 && array2.length > 0 && !(vector.x >= 512))
-            vector.x = 220f;
+        bool tooHeavy = !sEquipement.CheckWeight(sObj);
+        if (mode != 3 && values.length > 0 && !(anchor.x >= 512))
+            anchor.x = 220f;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-        int num4 = 50;
-        int num5 = 50;
-        string text = sObj.description[language];
-        text = text.Replace("[CInput: Grab items]", "<color=#8ea926>" + cInput.GetText("Grab items") + "</color>");
-        text = text.Replace("[CInput: Use item]", "<color=#8ea926>" + cInput.GetText("Use item") + "</color>");
-        text = text.Replace("[CInput: Use]", "<color=#8ea926>" + cInput.GetText("Use") + "</color>");
-        int num6 = text.Length;
-        if (num6 > 82)
-            num5 = 65;
-        Vector2 vector2 = new Vector2(270f, num4 + num5 + 32 * array2.length);
-        Vector2 vector3 = new Vector2(sw / 2f - vector2.x - 70f, (float)sh / 2f - vector2.y / 2f);
+        int titleHeight = 50;
+        int descriptionHeight = 50;
+        string description = sObj.description[language];
+        description = description.Replace("[CInput: Grab items]", "<color=#8ea926>" + cInput.GetText("Grab items") + "</color>");
+        description = description.Replace("[CInput: Use item]", "<color=#8ea926>" + cInput.GetText("Use item") + "</color>");
+        description = description.Replace("[CInput: Use]", "<color=#8ea926>" + cInput.GetText("Use") + "</color>");
+        if (description.Length > 82)
+            descriptionHeight = 65;
+        Vector2 size = new Vector2(270f, titleHeight + descriptionHeight + 32 * values.length);
+        Vector2 lookAtPos = new Vector2(sw / 2f - size.x - 70f, sh / 2f - size.y / 2f);
         if (displayed)
-            vector3 = new Vector2(sw - vector2.x, (float)sh - vector2.y);
+            lookAtPos = new Vector2(sw - size.x, sh - size.y);
         else if (textToDisplay != null)
-            vector3 = new Vector2(sw / 2f - vector2.x / 2f, (float)sh - vector2.y - 15f);
-        if (!(vector3.x >= 0))
-            vector3.x = 0f;
-        int num7 = 0;
-        Rect rect = new Rect(vector.x, (float)sh - vector.y, vector2.x, vector2.y);
-        if (!((float)sw - (rect.x + rect.width) >= 0f))
-            num7 += (int)((float)sw - (rect.x + rect.width));
+            lookAtPos = new Vector2(sw / 2f - size.x / 2f, sh - size.y - 15f);
+        if (!(lookAtPos.x >= 0))
+            lookAtPos.x = 0f;
+        int shiftX = 0;
+        Rect rect = new Rect(anchor.x, sh - anchor.y, size.x, size.y);
+        if (!(sw - (rect.x + rect.width) >= 0f))
+            shiftX += (int)(sw - (rect.x + rect.width));
         if (mode == 1)
-            GUI.BeginGroup(new Rect(vector3.x - vector2.x + 15f, vector3.y + (float)num4, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(lookAtPos.x - size.x + 15f, lookAtPos.y + (float)titleHeight, size.x, size.y));
         else if (mode == 3)
-            GUI.BeginGroup(new Rect(num7 + vector.x + vector2.x - 15f, (float)sh - vector.y + (float)num4, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(shiftX + anchor.x + size.x - 15f, sh - anchor.y + (float)titleHeight, size.x, size.y));
         else
-            GUI.BeginGroup(new Rect(num7 + vector.x - vector2.x + 15f, (float)sh - vector.y + (float)num4, vector2.x, vector2.y));
-        length = array2.length;
+            GUI.BeginGroup(new Rect(shiftX + anchor.x - size.x + 15f, sh - anchor.y + (float)titleHeight, size.x, size.y));
+        length = values.length;
         for (int i = 0; i < length; i++)
         {
             SetGuiAlpha(0.8f);
-            GUI.DrawTexture(new Rect(37f, 2 + i * 32, vector2.x - 64f, 30f), array[0]);
+            GUI.DrawTexture(new Rect(37f, 2 + i * 32, size.x - 64f, 30f), backgrounds[0]);
             SetGuiAlpha(1f);
             GUI.skin.label.fontSize = 15;
             if (language == 1)
-                UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+                UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
                 {
-                    new Rect(37f, i * 32, vector2.x - 64f, 32f),
-                    array4[i]
+                    new Rect(37f, i * 32, size.x - 64f, 32f),
+                    labelsFr[i]
                 }, typeof(MonoBehaviour));
             else
-                UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+                UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
                 {
-                    new Rect(37f, i * 32, vector2.x - 64f, 32f),
-                    array5[i]
+                    new Rect(37f, i * 32, size.x - 64f, 32f),
+                    labelsEn[i]
                 }, typeof(MonoBehaviour));
         }
         GUI.skin.label.fontSize = 18;
         GUI.EndGroup();
         if (mode == 0 || mode == 2 || mode == 3)
-            GUI.BeginGroup(new Rect(num7 + vector.x, (float)sh - vector.y, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(shiftX + anchor.x, sh - anchor.y, size.x, size.y));
         else
-            GUI.BeginGroup(new Rect(vector3.x, vector3.y, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(lookAtPos.x, lookAtPos.y, size.x, size.y));
         SetGuiAlpha(0.8f);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, vector2.y), array[0]);
-        int num11 = array2.length;
-        if (num11 == 0)
-            array[2] = array[0];
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, size.y), backgrounds[0]);
+        int lineCount = values.length;
+        if (lineCount == 0)
+            backgrounds[2] = backgrounds[0];
         SetGuiAlpha(0.7f);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, num4), array[1]);
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, titleHeight), backgrounds[1]);
         SetGuiAlpha(0.3f);
-        GUI.DrawTexture(new Rect(0f, vector2.y - (float)num5, vector2.x, num5), array[2]);
+        GUI.DrawTexture(new Rect(0f, size.y - (float)descriptionHeight, size.x, descriptionHeight), backgrounds[2]);
         SetGuiAlpha(1f);
-        GUI.Label(new Rect(5f, -3f, vector2.x - 10f, num4), sObj.names[language]);
+        GUI.Label(new Rect(5f, -3f, size.x - 10f, titleHeight), sObj.names[language]);
         GUI.skin.label.fontSize = 16;
         GUI.skin.label.normal.textColor = textColor;
-        for (int i = 0; i < num11; i++)
+        for (int i = 0; i < lineCount; i++)
         {
             GUI.skin.label.normal.textColor = new Color(0.8f, 0.8f, 0.8f);
-            GUI.BeginGroup(new Rect(0f, (float)(i * 32 + num4), vector2.x, 32f));
-            if (RuntimeServices.ToBool(array3[i]))
+            GUI.BeginGroup(new Rect(0f, (float)(i * 32 + titleHeight), size.x, 32f));
+            if (RuntimeServices.ToBool(icons[i]))
             {
-                Rect position = new Rect(5f, 0f, 32f, 32f);
-                object obj = array3[i];
-                GUI.DrawTexture(position, (Texture)RuntimeServices.Coerce(obj, typeof(Texture)));
+                GUI.DrawTexture(new Rect(5f, 0f, 32f, 32f), (Texture)RuntimeServices.Coerce(icons[i], typeof(Texture)));
             }
             else
             {
                 SetGuiAlpha(0.05f);
-                GUI.DrawTexture(new Rect(0f, 0f, vector2.x, 32f), squares[2]);
+                GUI.DrawTexture(new Rect(0f, 0f, size.x, 32f), squares[2]);
                 SetGuiAlpha(1f);
             }
-            if (RuntimeServices.EqualityOperator(array3[i], infosIcon[1]))
+            if (RuntimeServices.EqualityOperator(icons[i], infosIcon[1]))
             {
-                if (num3 == 1)
+                if (durabilityWarning == 1)
                     GUI.skin.label.normal.textColor = new Color(1f, 0.1f, 0.1f);
-                else if (num3 == 0)
+                else if (durabilityWarning == 0)
                     GUI.skin.label.normal.textColor = new Color(1f, 0.3f, 0.3f);
             }
-            if ((flag && RuntimeServices.EqualityOperator(array3[i], infosIcon[8])) || RuntimeServices.EqualityOperator(array3[i], infosIcon[12]) || RuntimeServices.EqualityOperator(array3[i], infosIcon[17]))
+            if ((tooHeavy && RuntimeServices.EqualityOperator(icons[i], infosIcon[8])) || RuntimeServices.EqualityOperator(icons[i], infosIcon[12]) || RuntimeServices.EqualityOperator(icons[i], infosIcon[17]))
                 GUI.skin.label.normal.textColor = new Color(1f, 0.15f, 0.15f);
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
-                new Rect(37f, -3f, vector2.x - 64f, 32f),
-                array2[i]
+                new Rect(37f, -3f, size.x - 64f, 32f),
+                values[i]
             }, typeof(MonoBehaviour));
             GUI.EndGroup();
         }
         GUI.skin.label.fontSize = 15;
         GUI.skin.label.normal.textColor = textColor;
-        GUI.Label(new Rect(5f, vector2.y - (float)num5 - 3f, vector2.x - 10f, num5), text);
+        GUI.Label(new Rect(5f, size.y - (float)descriptionHeight - 3f, size.x - 10f, descriptionHeight), description);
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         GUI.EndGroup();
         if (sObj.enVente && !displayed && textToDisplay == null && sObj.quantityGiven > 0)
         {
-            bool flag2 = CountItems("gold") >= sObj.valeurMarchande;
-            int num15 = 30;
-            Vector2 vector4 = new Vector2(74f, 64f + 2f * (float)num15);
-            Vector2 vector5 = new Vector2((float)sw / 2f + vector4.x + 70f, (float)sh / 2f - vector4.y / 2f);
+            bool canAfford = CountItems("gold") >= sObj.valeurMarchande;
+            int rowHeight = 30;
+            Vector2 buySize = new Vector2(74f, 64f + 2f * (float)rowHeight);
+            Vector2 buyPos = new Vector2(sw / 2f + buySize.x + 70f, sh / 2f - buySize.y / 2f);
             SetGuiAlpha(0.8f);
-            if (flag2)
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, vector4.y), array[0]);
+            if (canAfford)
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, buySize.y), backgrounds[0]);
             else
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, vector4.y), squaresVente[2]);
-            GUI.DrawTexture(new Rect(vector5.x + 5f, vector5.y + (float)num15, 64f, 64f), goldIcon);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, buySize.y), squaresVente[2]);
+            GUI.DrawTexture(new Rect(buyPos.x + 5f, buyPos.y + (float)rowHeight, 64f, 64f), goldIcon);
             SetGuiAlpha(0.3f);
-            if (flag2)
+            if (canAfford)
             {
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, num15), array[2]);
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), array[2]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), backgrounds[2]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), backgrounds[2]);
             }
             else
             {
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, num15), squaresVente[3]);
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), squaresVente[3]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), squaresVente[3]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), squaresVente[3]);
             }
             SetGuiAlpha(1f);
             if (language == 1)
-                GUI.Label(new Rect(vector5.x, vector5.y, vector4.x, num15), "Achat");
+                GUI.Label(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), "Achat");
             else
-                GUI.Label(new Rect(vector5.x, vector5.y, vector4.x, num15), "Buy");
-            if (!flag2)
+                GUI.Label(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), "Buy");
+            if (!canAfford)
                 GUI.skin.label.normal.textColor = new Color(1f, 0.1f, 0.1f);
-            GUI.Label(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), string.Empty + sObj.valeurMarchande);
+            GUI.Label(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), string.Empty + sObj.valeurMarchande);
             GUI.skin.label.normal.textColor = textColor;
         }
         if (mode == 0)
         {
-            Vector2 vector6 = new Vector2(vector.x + num7, (float)sh - vector.y + vector2.y);
-            float num18 = vector2.x / 2f;
+            Vector2 hintPos = new Vector2(anchor.x + shiftX, sh - anchor.y + size.y);
+            float hintWidth = size.x / 2f;
             SetGuiAlpha(0.7f);
-            GUI.DrawTexture(new Rect(vector6.x, vector6.y, num18, 30f), squaresTransp[7]);
+            GUI.DrawTexture(new Rect(hintPos.x, hintPos.y, hintWidth, 30f), squaresTransp[7]);
             if (sObj.objetType == ObjetType.Conso)
             {
-                GUI.DrawTexture(new Rect(vector6.x + num18 - 2f, vector6.y, 4f, 30f), squaresTransp[8]);
-                GUI.DrawTexture(new Rect(vector6.x + num18, vector6.y, num18, 30f), squaresTransp[7]);
+                GUI.DrawTexture(new Rect(hintPos.x + hintWidth - 2f, hintPos.y, 4f, 30f), squaresTransp[8]);
+                GUI.DrawTexture(new Rect(hintPos.x + hintWidth, hintPos.y, hintWidth, 30f), squaresTransp[7]);
             }
             SetGuiAlpha(1f);
             if (language == 1)
             {
-                GUI.Label(new Rect(vector6.x, vector6.y - 3f, num18, 30f), cInput.GetText("Drop items") + " : Lâcher");
+                GUI.Label(new Rect(hintPos.x, hintPos.y - 3f, hintWidth, 30f), cInput.GetText("Drop items") + " : Lâcher");
                 if (sObj.objetType == ObjetType.Conso)
-                    GUI.Label(new Rect(vector6.x + num18, vector6.y - 3f, num18, 32f), cInput.GetText("Use") + " : Utiliser");
+                    GUI.Label(new Rect(hintPos.x + hintWidth, hintPos.y - 3f, hintWidth, 32f), cInput.GetText("Use") + " : Utiliser");
             }
             else
             {
-                GUI.Label(new Rect(vector6.x, vector6.y - 3f, num18, 30f), cInput.GetText("Drop items") + " : Drop");
+                GUI.Label(new Rect(hintPos.x, hintPos.y - 3f, hintWidth, 30f), cInput.GetText("Drop items") + " : Drop");
                 if (sObj.objetType == ObjetType.Conso)
-                    GUI.Label(new Rect(vector6.x + num18, vector6.y - 3f, num18, 32f), cInput.GetText("Use") + " : Use");
+                    GUI.Label(new Rect(hintPos.x + hintWidth, hintPos.y - 3f, hintWidth, 32f), cInput.GetText("Use") + " : Use");
             }
         }
         GUI.skin.label.alignment = alignment;
