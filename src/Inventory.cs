@@ -2825,7 +2825,7 @@ public partial class Inventory : MonoBehaviour
         for (int i = 0; i < length; i++)
         {
             GUI.DrawTexture(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width), (Texture)RuntimeServices.Coerce(icons[i], typeof(Texture)));
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
                 new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width + 25f, width, width),
                 string.Empty + counts[i]
@@ -3656,7 +3656,7 @@ public partial class Inventory : MonoBehaviour
         if (pageSize == Vector2.zero)
             pageSize = new Vector2(600f, 600f);
         Vector2 padding = textToDisplay.padding;
-        Vector2 bookPos = new Vector2(15f, (float)sh / 2f - pageSize.y / 2f);
+        Vector2 bookPos = new Vector2(15f, sh / 2f - pageSize.y / 2f);
         Vector2 textSize = new Vector2(pageSize.x - 2f * padding.x, pageSize.y - 2f * padding.y);
         bool hasTitle = default(bool);
         length = pages.Length;
@@ -3768,9 +3768,9 @@ public partial class Inventory : MonoBehaviour
             return;
         if (text.Contains("\n"))
             sizeAdded.y += 14f;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        array.push(text);
-        Tooltip(array, -1, -1, sizeAdded);
+        UnityScript.Lang.Array lines = new UnityScript.Lang.Array();
+        lines.push(text);
+        Tooltip(lines, -1, -1, sizeAdded);
     }
 
     /// <summary>
@@ -3788,7 +3788,7 @@ public partial class Inventory : MonoBehaviour
         Vector2 size = new Vector2(250f + sizeAdded.x, (float)(lineHeight * text.length));
         if (progressionStats > -1)
             size.y += 50f;
-        Rect rect = new Rect(mouse.x + 32f, (float)sh - mouse.y, size.x, size.y);
+        Rect rect = new Rect(mouse.x + 32f, sh - mouse.y, size.x, size.y);
         if (!(rect.x + rect.width <= (float)Screen.width))
             rect.x = Screen.width - rect.width;
         GUI.DrawTexture(new Rect(rect.x - 5f, rect.y - 5f, rect.width + 10f, rect.height + 10f), squaresTransp[11]);
