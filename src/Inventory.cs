@@ -371,20 +371,20 @@ public partial class Inventory : MonoBehaviour
         // Cooldown and input are frozen while the game is paused or a dialogue is running.
         if (!(Time.timeScale <= 0) && !StaticVariables.inDialogue)
         {
-            float num = cooldownPercent;
-            if (num != 100)
+            float cooldownAtStart = cooldownPercent;
+            if (cooldownAtStart != 100)
             {
                 // Converts the time left into percent elapsed. For example, with lastTimerCD = 0.5
                 // and 0.1 s left, the result is 100 - 20 = 80.
-                float num2 = Timers.Countdown("UseItem", lastTimerCD);
-                cooldownPercent = (int)(100f - num2 / lastTimerCD * 100f);
+                float timeLeft = Timers.Countdown("UseItem", lastTimerCD);
+                cooldownPercent = (int)(100f - timeLeft / lastTimerCD * 100f);
                 // A negative value means the timer has run past the cooldown. It is clamped to
                 // 100, which means ready.
                 if (cooldownPercent < 0)
                     cooldownPercent = 100;
                 // In the last 0.2 s of the cooldown the attack return is reset, the trail is
                 // hidden and the animator is told the cooldown is over.
-                if (num != 100 && !(num2 >= 0.2f))
+                if (cooldownAtStart != 100 && !(timeLeft >= 0.2f))
                 {
                     Timers.Reset("RetourAttaque");
                     if (trailTr)
@@ -396,7 +396,7 @@ public partial class Inventory : MonoBehaviour
             {
                 if (grabedItem && !cInput.GetKey("Grab items"))
                     grabedItem = false;
-                int num3 = 0;
+                int heldSlot = 0;
                 if (textToDisplay != null && !(textDisplayAlpha >= 1f))
                 {
                     textDisplayAlpha = Mathf.SmoothStep(textDisplayAlpha, 1f, 0.2f);
@@ -425,11 +425,10 @@ public partial class Inventory : MonoBehaviour
                     // hotbar. The page is also stored on the book so it can be restored later.
                     if (!RuntimeServices.EqualityOperator(textToDisplay, null))
                     {
-                        string[] array = textToDisplay.textEn;
+                        string[] pages = textToDisplay.textEn;
                         if (language == 1)
-                            array = textToDisplay.textFr;
-                        int length = array.Length;
-                        if (textPageNum < length)
+                            pages = textToDisplay.textFr;
+                        if (textPageNum < pages.Length)
                         {
                             textPageNum++;
                             lastBook.pageEnCours = textPageNum;
@@ -459,11 +458,11 @@ public partial class Inventory : MonoBehaviour
                     // selects that slot, drops it, then reselects the slot that was held.
                     if (cInput.GetKeyDown("Drop items") && typeSurvol == 0 && (!displayed || caseSurvol != -1))
                     {
-                        num3 = caseSelected;
+                        heldSlot = caseSelected;
                         if (displayed)
                             SelectSlot(caseSurvol);
                         DropCurrentItem();
-                        SelectSlot(num3);
+                        SelectSlot(heldSlot);
                     }
                     else if (cInput.GetKeyDown("Use") && displayed && typeSurvol == 0 && caseSurvol >= 0)
                     {
@@ -503,11 +502,11 @@ public partial class Inventory : MonoBehaviour
                     }
                     else if (!grabedItem)
                     {
-                        // flag is always false, so items are used on key-down, never on key-up.
-                        bool flag = false;
-                        if (!flag && cInput.GetKeyDown("Use item"))
+                        // useOnKeyUp is always false, so items are used on key-down, never on key-up.
+                        bool useOnKeyUp = false;
+                        if (!useOnKeyUp && cInput.GetKeyDown("Use item"))
                             UseItem(inventaire[caseSelected], true);
-                        else if (flag && cInput.GetKeyUp("Use item"))
+                        else if (useOnKeyUp && cInput.GetKeyUp("Use item"))
                             UseItem(inventaire[caseSelected], true);
                     }
                 }
@@ -523,26 +522,24 @@ public partial class Inventory : MonoBehaviour
                 // the selected slot.
                 if ((bool)inventaire[caseSelected].objet)
                     inventaire[caseSelected].objet.Activer(false);
-                string key = string.Empty;
                 InvSlot invSlot = null;
-                bool flag2 = true;
                 if (typeSurvol == 0)
                 {
                     if (typeMain == 0 && caseEnMain != caseSurvol)
                     {
                         Objet objet = inventaire[caseSurvol].objet;
-                        bool flag3 = objet;
-                        if (flag3)
+                        bool sameItem = objet;
+                        if (sameItem)
                         {
                             string nameSystem = objet.nameSystem;
                             if (inventaire[caseEnMain].objet != null)
-                                flag3 = nameSystem == inventaire[caseEnMain].objet.nameSystem;
+                                sameItem = nameSystem == inventaire[caseEnMain].objet.nameSystem;
                             else
-                                flag3 = false;
+                                sameItem = false;
                         }
                         // Same item in both slots with room to stack: units move one by one until
                         // the target is full or the source is empty.
-                        if (flag3 && objet.stackSize > 0)
+                        if (sameItem && objet.stackSize > 0)
                         {
                             while (inventaire[caseSurvol].quantity < objet.stackSize && inventaire[caseEnMain].quantity > 0)
                             {
@@ -654,7 +651,7 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual int GetEquipmentPos(string eqName)
     {
-        string[] array = new string[8]
+        string[] slotNames = new string[8]
         {
             "chapeau",
             "tenue",
@@ -665,10 +662,10 @@ public partial class Inventory : MonoBehaviour
             "epauliereD",
             "cape"
         };
-        length = array.Length;
+        length = slotNames.Length;
         for (int i = 0; i < length; i++)
         {
-            if (array[i] == eqName)
+            if (slotNames[i] == eqName)
             {
                 return i;
             }
@@ -685,12 +682,9 @@ public partial class Inventory : MonoBehaviour
         if (onPlayer)
         {
             InvSlot invSlot = inventaire[caseSelected];
-            bool flag = invSlot.objet;
-            if (flag)
+            if (invSlot.objet)
             {
-                Objet objet = invSlot.objet;
-                Objet.Ammo[] ammo = objet.ammo;
-                if (ammo.Length > 0)
+                if (invSlot.objet.ammo.Length > 0)
                 {
                     ammoCount = CountItems(invSlot.objet.ammo[0].nameSystem);
                 }
@@ -776,13 +770,9 @@ public partial class Inventory : MonoBehaviour
         // The trail's z position always follows the current melee reach.
         if ((bool)trailTr)
         {
-            float porteeCac2 = sStats.porteeCac;
             Vector3 localPosition = trailTr.localPosition;
-            float num = porteeCac2;
-            Vector3 vector = localPosition;
-            float num2 = num;
-            vector.z = num2;
-            Vector3 localPosition2 = (trailTr.localPosition = vector);
+            localPosition.z = sStats.porteeCac;
+            trailTr.localPosition = localPosition;
         }
     }
 
@@ -852,13 +842,13 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual int CountItems(string item, bool equipmentToo)
     {
-        int num = default(int);
+        int count = 0;
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
             if ((bool)inventaire[i].objet && inventaire[i].objet.nameSystem == item)
             {
-                num += inventaire[i].quantity;
+                count += inventaire[i].quantity;
             }
         }
         if (equipmentToo)
@@ -868,11 +858,11 @@ public partial class Inventory : MonoBehaviour
             {
                 if ((bool)equipement[i].objet && equipement[i].objet.nameSystem == item)
                 {
-                    num++;
+                    count++;
                 }
             }
         }
-        return num;
+        return count;
     }
 
     public virtual bool HasGold(int amount)
@@ -936,17 +926,17 @@ public partial class Inventory : MonoBehaviour
     {
         for (int i = 0; i < craftReceipes.Length; i++)
         {
-            bool flag = true;
+            bool canBeCrafted = true;
             for (int j = 0; j < craftReceipes[i].needed.Length; j++)
             {
-                int num = CountItems(craftReceipes[i].needed[j].GetObjet().nameSystem);
-                craftReceipes[i].needed[j].quantityInInventory = num;
-                if (num < craftReceipes[i].needed[j].quantity)
+                int owned = CountItems(craftReceipes[i].needed[j].GetObjet().nameSystem);
+                craftReceipes[i].needed[j].quantityInInventory = owned;
+                if (owned < craftReceipes[i].needed[j].quantity)
                 {
-                    flag = false;
+                    canBeCrafted = false;
                 }
             }
-            craftReceipes[i].canBeCrafted = flag;
+            craftReceipes[i].canBeCrafted = canBeCrafted;
         }
     }
 
@@ -980,8 +970,8 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual bool Remove(string item, bool destroy, bool breaks)
     {
-        int num = HasItem(item);
-        if (num == -1)
+        int itemPos = HasItem(item);
+        if (itemPos == -1)
         {
             return false;
         }
@@ -989,17 +979,17 @@ public partial class Inventory : MonoBehaviour
         {
             if (breaks)
             {
-                inventaire[num].RemoveBreakAndDestroy(1);
+                inventaire[itemPos].RemoveBreakAndDestroy(1);
             }
             else
             {
                 if (destroy)
                 {
-                    inventaire[num].RemoveAndDestroy(1);
+                    inventaire[itemPos].RemoveAndDestroy(1);
                 }
                 else
                 {
-                    inventaire[num].Remove();
+                    inventaire[itemPos].Remove();
                 }
             }
             InventoryUpdated();
@@ -1047,17 +1037,17 @@ public partial class Inventory : MonoBehaviour
         // The tag is cleared before placing so the item cannot be picked twice. It is restored to
         // PickUp if the inventory is full.
         item.tag = "Untagged";
-        int num = HasStackPlaceFor(item, sItem);
+        int stackSlot = HasStackPlaceFor(item, sItem);
         length = inventaire.Length;
         // The stack case returns on the first iteration. The loop only matters for the search for
         // an empty slot.
         for (int i = 0; i < length; i++)
         {
-            if (num != -1)
+            if (stackSlot != -1)
             {
-                inventaire[num].Add(item.name);
+                inventaire[stackSlot].Add(item.name);
                 if (!sItem.quickMode)
-                    AddToNewObjects(num);
+                    AddToNewObjects(stackSlot);
                 TakenByPlayer(true, item, sItem);
                 if (onPlayer)
                 {
@@ -1188,18 +1178,18 @@ public partial class Inventory : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(go.transform);
         while (enumerator.MoveNext())
         {
-            Transform transform = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            transform.gameObject.layer = 9;
-            UnityRuntimeServices.Update(enumerator, transform);
-            if (transform.name == "default" || transform.name == "Modele" || transform.name == "FeuTorche 1")
+            Transform child = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            child.gameObject.layer = 9;
+            UnityRuntimeServices.Update(enumerator, child);
+            if (child.name == "default" || child.name == "Modele" || child.name == "FeuTorche 1")
             {
-                IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(transform);
-                UnityRuntimeServices.Update(enumerator, transform);
+                IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(child);
+                UnityRuntimeServices.Update(enumerator, child);
                 while (enumerator2.MoveNext())
                 {
-                    Transform transform2 = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
-                    transform2.gameObject.layer = 9;
-                    UnityRuntimeServices.Update(enumerator2, transform2);
+                    Transform grandChild = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
+                    grandChild.gameObject.layer = 9;
+                    UnityRuntimeServices.Update(enumerator2, grandChild);
                 }
             }
         }
@@ -1218,10 +1208,10 @@ public partial class Inventory : MonoBehaviour
             return;
         if (!invSlot.objet.ammo[0].mustBeReloaded || invSlot.objet.ammo[0].cur >= invSlot.objet.ammo[0].tailleChargeur)
             return;
-        int num = HasItem(invSlot.objet.ammo[0].nameSystem);
-        if (num != -1)
+        int ammoSlot = HasItem(invSlot.objet.ammo[0].nameSystem);
+        if (ammoSlot != -1)
         {
-            inventaire[num].Remove();
+            inventaire[ammoSlot].Remove();
             invSlot.objet.ammo[0].cur = invSlot.objet.ammo[0].tailleChargeur;
             if ((bool)invSlot.objet.anim)
                 invSlot.objet.anim.SetTrigger("Reload");
@@ -1277,7 +1267,7 @@ public partial class Inventory : MonoBehaviour
             yield break;
         }
         // Bare hands default to a 0.5 s cooldown. Items use their own cooldown.
-        float num = 0.5f;
+        float cooldown = 0.5f;
         Objet objet = itemSlot.objet;
         if ((bool)objet)
         {
@@ -1288,49 +1278,49 @@ public partial class Inventory : MonoBehaviour
                     sNPC.targetOfCurrentAttackStats = null;
                 yield break;
             }
-            else if (num != -1f)
+            else if (cooldown != -1f)
             {
-                num = objet.cooldown;
+                cooldown = objet.cooldown;
             }
         }
         // Agility above 4 shortens the cooldown by 0.01 s per point. For example, agility 14 turns
         // 0.5 s into 0.4 s.
-        float num2 = (sStats.agi.cur - 4) / 100f;
-        num -= num2;
+        float agilityBonus = (sStats.agi.cur - 4) / 100f;
+        cooldown -= agilityBonus;
         // Weapon cooldowns are clamped to at least 0.35 s unless the use is forced.
-        if (!force && num < 0.35f && (bool)itemSlot.objet && itemSlot.objet.objetType == ObjetType.Weapon)
+        if (!force && cooldown < 0.35f && (bool)itemSlot.objet && itemSlot.objet.objetType == ObjetType.Weapon)
         {
-            UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this).name + " : Atk Cooldown inférieur à 0.35. Vérifier si tout s'est bien passé (c'est un CD très bas) -> Avec objet : " + itemSlot.objet.nameSystem);
-            num = 0.35f;
+            UnityEngine.MonoBehaviour.print(name + " : Atk Cooldown inférieur à 0.35. Vérifier si tout s'est bien passé (c'est un CD très bas) -> Avec objet : " + itemSlot.objet.nameSystem);
+            cooldown = 0.35f;
         }
         // NPCs wait an extra second between uses.
-        int num3 = 0;
+        int npcDelay = 0;
         if (!onPlayer)
         {
-            num3 = 1;
+            npcDelay = 1;
         }
-        if (!force && (!Timers.Cooldown("UseItem", lastTimerCD + num3) || !Timers.Cooldown("RetourAttaque", 0.1f)))
+        if (!force && (!Timers.Cooldown("UseItem", lastTimerCD + npcDelay) || !Timers.Cooldown("RetourAttaque", 0.1f)))
         {
             if ((bool)sNPC)
                 sNPC.targetOfCurrentAttackStats = null;
             yield break;
         }
         SetTypeArme(objet);
-        AudioClip[] array = null;
-        Vector3 vector = default(Vector3);
-        bool flag = default(bool);
+        AudioClip[] sounds = null;
+        Vector3 aimPoint = default(Vector3);
+        bool playSwingSound = default(bool);
         int reparation = 0;
-        Transform transform = null;
+        Transform spawned = null;
         Projectile projectile = null;
         if (!objet)
         {
             Timers.Reset("UseItem");
-            lastTimerCD = num;
+            lastTimerCD = cooldown;
             cooldownPercent = 0;
         }
         else
         {
-            array = objet.sound;
+            sounds = objet.sound;
             reparation = objet.reparation;
             if (objet.ammo.Length > 0)
             {
@@ -1339,72 +1329,68 @@ public partial class Inventory : MonoBehaviour
                 if (!onPlayer || ((!objet.ammo[0].mustBeReloaded && HasItem(objet.ammo[0].nameSystem) != -1) || objet.ammo[0].cur > 0))
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
-                    float num4 = default(float);
+                    float distance = default(float);
                     AttackAnim(0);
                     if ((bool)objet.anim)
                         objet.anim.SetTrigger("Shoot");
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     if (onPlayer)
                     {
-                        transform = Instantiate(objet.ammo[0].projectile, ((Component)this).transform.position, Quaternion.identity).transform;
+                        spawned = Instantiate(objet.ammo[0].projectile, transform.position, Quaternion.identity).transform;
                     }
                     else
                     {
                         // NPCs load the projectile prefab by file name from Resources instead of
                         // instantiating the ammo reference directly.
                         GameObject original = (GameObject)Resources.Load("Stuff/" + ((Objet)objet.ammo[0].projectile.GetComponent(typeof(Objet))).fileName, typeof(GameObject));
-                        transform = Instantiate(original, ((Component)this).transform.position, Quaternion.identity).transform;
+                        spawned = Instantiate(original, transform.position, Quaternion.identity).transform;
                     }
                     // The projectile spawns 0.7 above the shooter's origin.
-                    float num5 = transform.localPosition.y + 0.7f;
-                    Vector3 localPosition = transform.localPosition;
-                    float num6 = num5;
-                    Vector3 vector2 = localPosition;
-                    float num7 = num6;
-                    vector2.y = num7;
-                    Vector3 localPosition2 = (transform.localPosition = vector2);
-                    Rigidbody rigidbody = (Rigidbody)((Component)transform).GetComponent(typeof(Rigidbody));
+                    Vector3 localPosition = spawned.localPosition;
+                    localPosition.y += 0.7f;
+                    spawned.localPosition = localPosition;
+                    Rigidbody rigidbody = (Rigidbody)spawned.GetComponent(typeof(Rigidbody));
                     if (!rigidbody)
                     {
-                        rigidbody = (Rigidbody)((Component)transform).gameObject.AddComponent(typeof(Rigidbody));
+                        rigidbody = (Rigidbody)spawned.gameObject.AddComponent(typeof(Rigidbody));
                     }
                     // A counter is added to the name so each projectile stays unique.
-                    transform.name = transform.name.Replace("(Clone)", "_P_" + StaticVariables.GetCompteurInstances() + "_");
-                    ((Objet)transform.GetComponent(typeof(Objet))).Eject(false);
+                    spawned.name = spawned.name.Replace("(Clone)", "_P_" + StaticVariables.GetCompteurInstances() + "_");
+                    ((Objet)spawned.GetComponent(typeof(Objet))).Eject(false);
                     if (!onPlayer)
-                        transform.gameObject.layer = 0;
-                    projectile = (Projectile)((Component)transform).GetComponent(typeof(Projectile));
+                        spawned.gameObject.layer = 0;
+                    projectile = (Projectile)spawned.GetComponent(typeof(Projectile));
                     if (!projectile)
                     {
-                        Debug.Log(transform.name + " ne possède pas de script Projectile !");
+                        Debug.Log(spawned.name + " ne possède pas de script Projectile !");
                         yield break;
                     }
                     projectile.sLanceur = sStats;
                     if (onPlayer)
                     {
                         projectile.faction = Faction.Player;
-                        transform.eulerAngles = camTrans.eulerAngles;
+                        spawned.eulerAngles = camTrans.eulerAngles;
                     }
                     else
                     {
                         projectile.faction = sNPC.faction;
                         projectile.hatePlayer = sNPC.hatePlayer;
                         projectile.chanceDestroyOnImpact = 100;
-                        vector = sNPC.aggro.position;
+                        aimPoint = sNPC.aggro.position;
                         // NPCs aim above the target by a third of the distance to arc the shot.
                         // For example, at 9 m they aim 3 m up.
-                        num4 = Vector3.Distance(((Component)this).transform.position, vector);
-                        vector.y += num4 / 3f;
-                        transform.LookAt(vector);
-                        Physics.IgnoreCollision((Collider)((Component)transform).GetComponent(typeof(Collider)), (Collider)((Component)this).GetComponent(typeof(Collider)));
+                        distance = Vector3.Distance(transform.position, aimPoint);
+                        aimPoint.y += distance / 3f;
+                        spawned.LookAt(aimPoint);
+                        Physics.IgnoreCollision((Collider)spawned.GetComponent(typeof(Collider)), (Collider)GetComponent(typeof(Collider)));
                     }
-                    projectile.lanceur = ((Component)this).transform;
+                    projectile.lanceur = transform;
                     projectile.armeLanceur = objet;
                     projectile.lethal = true;
-                    Explosif explosif = (Explosif)((Component)transform).GetComponent(typeof(Explosif));
+                    Explosif explosif = (Explosif)spawned.GetComponent(typeof(Explosif));
                     if ((bool)explosif && explosif.onTimer)
                     {
                         StartCoroutine(explosif.Explode(false));
@@ -1413,9 +1399,9 @@ public partial class Inventory : MonoBehaviour
                     {
                         rigidbody.AddRelativeForce(Vector3.forward * (float)projectile.forceLancer);
                         if (projectile.countForArcheryAchievement)
-                            projectile.shootedAtPosition = ((Component)this).transform.position;
+                            projectile.shootedAtPosition = transform.position;
                     }
-                    else if (!(num4 < 2f))
+                    else if (!(distance < 2f))
                         rigidbody.AddRelativeForce(Vector3.forward * 600f);
                     else
                         rigidbody.AddRelativeForce(Vector3.forward * 400f);
@@ -1428,19 +1414,19 @@ public partial class Inventory : MonoBehaviour
                     }
                     else if (onPlayer)
                     {
-                        int num8 = HasItem(objet.ammo[0].nameSystem, true);
-                        if (num8 != -1)
+                        int ammoSlot = HasItem(objet.ammo[0].nameSystem, true);
+                        if (ammoSlot != -1)
                         {
                             // When the last ammo comes from the held slot, it is destroyed and the
                             // slot reselected so the hand updates.
-                            if (num8 == caseSelected)
+                            if (ammoSlot == caseSelected)
                             {
-                                inventaire[num8].RemoveAndDestroy(1);
+                                inventaire[ammoSlot].RemoveAndDestroy(1);
                                 SelectSlot(caseSelected);
                             }
                             else
                             {
-                                inventaire[num8].Remove();
+                                inventaire[ammoSlot].Remove();
                             }
                         }
                     }
@@ -1475,26 +1461,26 @@ public partial class Inventory : MonoBehaviour
                 if (!onPlayer || sStats.mana.Cost(objet.spell[0].costMana))
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     // This crystal spell reuses a single named instance instead of spawning a new
                     // one each cast.
-                    if (((UnityEngine.Object)objet.spell[0].projectile).name == "Sort_BouclierCristal")
+                    if (objet.spell[0].projectile.name == "Sort_BouclierCristal")
                     {
-                        GameObject gameObject = GameObject.Find("BouclierCristal_Player");
-                        if (!gameObject)
+                        GameObject crystalShield = GameObject.Find("BouclierCristal_Player");
+                        if (!crystalShield)
                         {
-                            transform = Instantiate(objet.spell[0].projectile).transform;
-                            ((UnityEngine.Object)transform).name = "BouclierCristal_Player";
+                            spawned = Instantiate(objet.spell[0].projectile).transform;
+                            spawned.name = "BouclierCristal_Player";
                         }
                         else
-                            transform = gameObject.transform;
-                        Spells spells = (Spells)((Component)transform).GetComponent(typeof(Spells));
+                            spawned = crystalShield.transform;
+                        Spells spells = (Spells)spawned.GetComponent(typeof(Spells));
                         if ((bool)spells)
                         {
-                            spells.targetToFollow = ((Component)this).transform;
+                            spells.targetToFollow = transform;
                             spells.arme = objet;
                             StartCoroutine(spells.Start());
                             // If Crystal returns false, the mana that was spent is refunded.
@@ -1504,23 +1490,19 @@ public partial class Inventory : MonoBehaviour
                     }
                     else
                     {
-                        transform = Instantiate(objet.spell[0].projectile, ((Component)this).transform.position, Quaternion.identity).transform;
-                        float num9 = transform.localPosition.y + 0.7f;
-                        Vector3 localPosition3 = transform.localPosition;
-                        float num10 = num9;
-                        Vector3 vector3 = localPosition3;
-                        float num11 = num10;
-                        vector3.y = num11;
-                        Vector3 localPosition4 = (transform.localPosition = vector3);
+                        spawned = Instantiate(objet.spell[0].projectile, transform.position, Quaternion.identity).transform;
+                        Vector3 localPosition = spawned.localPosition;
+                        localPosition.y += 0.7f;
+                        spawned.localPosition = localPosition;
                         if (onPlayer)
-                            transform.eulerAngles = camTrans.eulerAngles;
+                            spawned.eulerAngles = camTrans.eulerAngles;
                     }
-                    ((UnityEngine.Object)transform).name = ((UnityEngine.Object)transform).name.Replace("(Clone)", string.Empty);
-                    if ((bool)(Objet)transform.GetComponent(typeof(Objet)))
-                        ((Objet)transform.GetComponent(typeof(Objet))).Eject(false);
+                    spawned.name = spawned.name.Replace("(Clone)", string.Empty);
+                    if ((bool)(Objet)spawned.GetComponent(typeof(Objet)))
+                        ((Objet)spawned.GetComponent(typeof(Objet))).Eject(false);
                     if (!onPlayer)
-                        transform.gameObject.layer = 0;
-                    projectile = (Projectile)((Component)transform).GetComponent(typeof(Projectile));
+                        spawned.gameObject.layer = 0;
+                    projectile = (Projectile)spawned.GetComponent(typeof(Projectile));
                     if ((bool)projectile)
                     {
                         projectile.sLanceur = sStats;
@@ -1531,13 +1513,13 @@ public partial class Inventory : MonoBehaviour
                             projectile.faction = sNPC.faction;
                             projectile.hatePlayer = sNPC.hatePlayer;
                             projectile.chanceDestroyOnImpact = 100;
-                            vector = sNPC.aggro.position;
-                            float num12 = Vector3.Distance(((Component)this).transform.position, vector);
-                            vector.y += num12 / 3f;
-                            transform.LookAt(vector);
-                            Physics.IgnoreCollision((Collider)((Component)transform).GetComponent(typeof(Collider)), (Collider)((Component)this).GetComponent(typeof(Collider)));
+                            aimPoint = sNPC.aggro.position;
+                            float distance = Vector3.Distance(transform.position, aimPoint);
+                            aimPoint.y += distance / 3f;
+                            spawned.LookAt(aimPoint);
+                            Physics.IgnoreCollision((Collider)spawned.GetComponent(typeof(Collider)), (Collider)GetComponent(typeof(Collider)));
                         }
-                        projectile.lanceur = ((Component)this).transform;
+                        projectile.lanceur = transform;
                         projectile.armeLanceur = objet;
                         projectile.lethal = true;
                         projectile.forwardVelcocityAndAcceleration.x = objet.spell[0].vitesseFwd;
@@ -1565,11 +1547,11 @@ public partial class Inventory : MonoBehaviour
                 if (!objet.sInstantiate)
                 {
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
                     yield return new WaitForSeconds(0.3f);
                 }
-                bool flag2 = default(bool);
+                bool used = default(bool);
                 // Healing only counts as a use when health is below max. Using it at full health
                 // does nothing.
                 if (objet.heal.y > 0f)
@@ -1577,26 +1559,26 @@ public partial class Inventory : MonoBehaviour
                     if (sStats.vie.cur < sStats.vie.max)
                     {
                         sStats.OverTimeHealing((int)objet.heal.y, false);
-                        flag2 = true;
+                        used = true;
                     }
                 }
                 if (objet.rendMana.y > 0f)
                 {
                     // Mana restored is a random integer from x to y inclusive. For example, (2,5)
                     // gives 2 to 5.
-                    int num13 = (int)UnityEngine.Random.Range(objet.rendMana.x, objet.rendMana.y + 1f);
+                    int manaRestored = (int)UnityEngine.Random.Range(objet.rendMana.x, objet.rendMana.y + 1f);
                     // A zero roll with a minimum of 0 still counts as a use.
-                    if ((objet.rendMana.x == 0f && num13 == 0) || sStats.mana.Recup(num13))
+                    if ((objet.rendMana.x == 0f && manaRestored == 0) || sStats.mana.Recup(manaRestored))
                     {
-                        flag2 = true;
+                        used = true;
                     }
                 }
                 if (objet.poison.x != 0 || objet.poison.y != 0)
                 {
-                    int num14 = (int)UnityEngine.Random.Range(objet.poison.x, objet.poison.y + 1);
-                    if (num14 != 0)
-                        sStats.GetPoisoned(num14);
-                    flag2 = true;
+                    int poisonAmount = (int)UnityEngine.Random.Range(objet.poison.x, objet.poison.y + 1);
+                    if (poisonAmount != 0)
+                        sStats.GetPoisoned(poisonAmount);
+                    used = true;
                 }
                 if ((bool)objet.sInstantiate && !objet.instantiateOnlyIfUsed)
                 {
@@ -1608,13 +1590,13 @@ public partial class Inventory : MonoBehaviour
                         objet.sInstantiate.DoThemAllAndDestroy();
                         if (objet.drugFor > 0)
                             sStats.GetDruggedFor(objet.drugFor);
-                        if (array.Length > 0)
-                            sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                        if (sounds.Length > 0)
+                            sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                         UnityEngine.Object.Destroy(objet);
                         itemSlot.Remove();
                         SelectSlot(caseSelected);
                         Timers.Reset("UseItem");
-                        lastTimerCD = num;
+                        lastTimerCD = cooldown;
                         cooldownPercent = 0;
                         yield break;
                     }
@@ -1625,12 +1607,12 @@ public partial class Inventory : MonoBehaviour
                 }
                 // The item is consumed only if at least one effect applied. Otherwise it stays and
                 // the negative sound plays.
-                if (flag2)
+                if (used)
                 {
                     if (objet.drugFor > 0)
                         sStats.GetDruggedFor(objet.drugFor);
-                    if (array.Length > 0)
-                        sAudioPlayer.PlaySound(array[UnityEngine.Random.Range(0, array.Length)]);
+                    if (sounds.Length > 0)
+                        sAudioPlayer.PlaySound(sounds[UnityEngine.Random.Range(0, sounds.Length)]);
                     if ((bool)objet.sInstantiate && objet.instantiateOnlyIfUsed)
                     {
                         objet.sInstantiate.CreateAllNoWait(false);
@@ -1638,7 +1620,7 @@ public partial class Inventory : MonoBehaviour
                     itemSlot.RemoveAndDestroy(1);
                     SelectSlot(caseSelected);
                     Timers.Reset("UseItem");
-                    lastTimerCD = num;
+                    lastTimerCD = cooldown;
                     cooldownPercent = 0;
                     yield break;
                 }
@@ -1649,41 +1631,40 @@ public partial class Inventory : MonoBehaviour
             }
         }
         Timers.Reset("UseItem");
-        lastTimerCD = num;
+        lastTimerCD = cooldown;
         cooldownPercent = 0;
         AttackAnim(0);
         RaycastHit raycastHit = default(RaycastHit);
         // Raycast layer mask. The player and NPCs use different masks.
-        int num15 = -167173;
+        int layerMask = -167173;
         if (!onPlayer)
-            num15 = -166917;
-        bool flag3 = default(bool);
+            layerMask = -166917;
+        bool canHit = default(bool);
         // Only bare hands and weapons can hit creatures or break objects.
         if (!objet || objet.objetType == ObjetType.Weapon)
-            flag3 = true;
+            canHit = true;
         if ((bool)trailTr)
             trailTr.gameObject.SetActive(true);
         // The hit lands 0.3 s after the swing starts.
         yield return new WaitForSeconds(0.3f);
         if (onPlayer)
-            Physics.Raycast(camTrans.position, camTrans.TransformDirection(Vector3.forward), out raycastHit, sStats.porteeCac, num15);
+            Physics.Raycast(camTrans.position, camTrans.TransformDirection(Vector3.forward), out raycastHit, sStats.porteeCac, layerMask);
         else if ((bool)sNPC.targetOfCurrentAttackStats)
         {
             sStats.Attack(sNPC.targetOfCurrentAttackStats, true, itemSlot.objet, string.Empty);
             sNPC.targetOfCurrentAttackStats = null;
         }
-        Transform transform2 = raycastHit.transform;
-        if ((bool)transform2)
+        Transform hitTransform = raycastHit.transform;
+        if ((bool)hitTransform)
         {
-            BreakModel breakModel = (BreakModel)((Component)transform2).GetComponent(typeof(BreakModel));
-            if (((Component)transform2).CompareTag("Creature") && flag3)
+            BreakModel breakModel = (BreakModel)hitTransform.GetComponent(typeof(BreakModel));
+            if (hitTransform.CompareTag("Creature") && canHit)
             {
                 // Items with no power do not attack.
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
-                bool flag4 = default(bool);
-                flag4 = sStats.Attack((Stats)((Component)transform2).GetComponent(typeof(Stats)), true, inventaire[caseSelected].objet, string.Empty, raycastHit.point);
-                if (flag4)
+                bool hit = sStats.Attack((Stats)hitTransform.GetComponent(typeof(Stats)), true, inventaire[caseSelected].objet, string.Empty, raycastHit.point);
+                if (hit)
                 {
                     if ((bool)objet && useDurability)
                     {
@@ -1693,10 +1674,10 @@ public partial class Inventory : MonoBehaviour
                 else
                 {
                     // A missed attack plays the swing sound.
-                    flag = true;
+                    playSwingSound = true;
                 }
             }
-            else if ((bool)breakModel && breakModel.attacksBreaks && flag3)
+            else if ((bool)breakModel && breakModel.attacksBreaks && canHit)
             {
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
@@ -1706,20 +1687,20 @@ public partial class Inventory : MonoBehaviour
                 }
                 else
                 {
-                    bool flag5 = false;
+                    bool broken = false;
                     // Breakable objects that need a particular weapon only break for it. Each
                     // entry that fails to match plays a hit effect.
                     for (int i = 0; i < breakModel.weaponNeeded.Length; i++)
                     {
-                        if (!flag5 && (bool)inventaire[caseSelected].objet && breakModel.weaponNeeded[i] == inventaire[caseSelected].objet.nameSystem)
+                        if (!broken && (bool)inventaire[caseSelected].objet && breakModel.weaponNeeded[i] == inventaire[caseSelected].objet.nameSystem)
                         {
                             breakModel.Break();
-                            flag5 = true;
+                            broken = true;
                             break;
                         }
                         else
                         {
-                            MaterialBehavior materialBehavior = (MaterialBehavior)((Component)transform2.root).GetComponent(typeof(MaterialBehavior));
+                            MaterialBehavior materialBehavior = (MaterialBehavior)hitTransform.root.GetComponent(typeof(MaterialBehavior));
                             if ((bool)materialBehavior)
                                 materialBehavior.Hit(raycastHit.point);
                         }
@@ -1728,26 +1709,26 @@ public partial class Inventory : MonoBehaviour
             }
             else if (reparation > 0)
             {
-                Objet objet2 = (Objet)((Component)transform2).GetComponent(typeof(Objet));
-                if ((bool)objet2)
+                Objet repairedObjet = (Objet)hitTransform.GetComponent(typeof(Objet));
+                if ((bool)repairedObjet)
                 {
                     // Sewing tools only repair leather and cloth, and other tools only repair
                     // everything else.
-                    if ((objet2.matiere == Matiere.Cuir || objet2.matiere == Matiere.Tissu) && objet.nameSystem != "outilsCouture" || (objet2.matiere != Matiere.Cuir && objet2.matiere != Matiere.Tissu && objet.nameSystem == "outilsCouture"))
+                    if ((repairedObjet.matiere == Matiere.Cuir || repairedObjet.matiere == Matiere.Tissu) && objet.nameSystem != "outilsCouture" || (repairedObjet.matiere != Matiere.Cuir && repairedObjet.matiere != Matiere.Tissu && objet.nameSystem == "outilsCouture"))
                     {
                         if (language == 1)
                             ((OnScreenMessage)GetComponent(typeof(OnScreenMessage))).DisplayTips("Ce n'est pas le bon outil pour réparer ça");
                         else
                             ((OnScreenMessage)GetComponent(typeof(OnScreenMessage))).DisplayTips("It's not the good tool to repair that");
-                        flag = true;
+                        playSwingSound = true;
                     }
-                    else if (objet2.Repair(reparation, sStats.reparation.total))
+                    else if (repairedObjet.Repair(reparation, sStats.reparation.total))
                     {
                         // Sound slot 2 plays for wood and bone, slot 3 for leather and cloth, and
                         // slot 1 for anything else.
-                        if (objet2.matiere == Matiere.Bois || objet2.matiere == Matiere.Ossements)
+                        if (repairedObjet.matiere == Matiere.Bois || repairedObjet.matiere == Matiere.Ossements)
                             sAudioPlayer.PlaySound(objet.sound[2]);
-                        else if (objet2.matiere == Matiere.Cuir || objet2.matiere == Matiere.Tissu)
+                        else if (repairedObjet.matiere == Matiere.Cuir || repairedObjet.matiere == Matiere.Tissu)
                             sAudioPlayer.PlaySound(objet.sound[3]);
                         else
                             sAudioPlayer.PlaySound(objet.sound[1]);
@@ -1761,32 +1742,32 @@ public partial class Inventory : MonoBehaviour
             {
                 if ((bool)objet && objet.puissance == Vector2.zero)
                     yield break;
-                MaterialBehavior materialBehavior2 = (MaterialBehavior)((Component)transform2.root).GetComponent(typeof(MaterialBehavior));
+                MaterialBehavior materialBehavior2 = (MaterialBehavior)hitTransform.root.GetComponent(typeof(MaterialBehavior));
                 if ((bool)materialBehavior2)
                     materialBehavior2.Hit(raycastHit.point);
                 else
                 {
                     // Hit sound fallback chosen from the root object's name.
-                    float num16 = PlayerPrefs.GetInt("VolumeSound", 5) / 10f;
+                    float volume = PlayerPrefs.GetInt("VolumeSound", 5) / 10f;
                     AudioClip audioClip = null;
-                    string text = ((UnityEngine.Object)transform2.root).name.ToLower();
-                    if (text.Contains("pierre"))
+                    string rootName = hitTransform.root.name.ToLower();
+                    if (rootName.Contains("pierre"))
                         audioClip = Resources.Load("res_stone") as AudioClip;
-                    else if (text.Contains("bois"))
+                    else if (rootName.Contains("bois"))
                         audioClip = Resources.Load("res_wood") as AudioClip;
                     else
                         audioClip = Resources.Load("res_leather") as AudioClip;
-                    AudioSource.PlayClipAtPoint(audioClip, raycastHit.point, num16);
+                    AudioSource.PlayClipAtPoint(audioClip, raycastHit.point, volume);
                 }
             }
         }
-        else if (flag3)
+        else if (canHit)
         {
-            flag = true;
+            playSwingSound = true;
             if ((bool)objet && objet.puissance == Vector2.zero)
                 yield break;
         }
-        if (flag)
+        if (playSwingSound)
         {
             if ((bool)objet && objet.soundAttackStr != string.Empty)
                 sAudioPlayer.PlaySound(objet.soundAttackStr);
@@ -1840,13 +1821,13 @@ public partial class Inventory : MonoBehaviour
             objet = inventaire[i].objet;
         else
             objet = equipement[i].objet;
-        float num = objet.durability.x * 1f;
+        float amount = objet.durability.x * 1f;
         // The result is truncated to an int, so small amounts round down to 0.
-        num = num / 100f * (percent * 1f);
+        amount = amount / 100f * (percent * 1f);
         if (equip)
-            LoseDurability(equipement[i], false, (int)num);
+            LoseDurability(equipement[i], false, (int)amount);
         else
-            LoseDurability(inventaire[i], false, (int)num);
+            LoseDurability(inventaire[i], false, (int)amount);
     }
 
     public virtual void RepairAll()
@@ -1955,23 +1936,23 @@ public partial class Inventory : MonoBehaviour
         }
         else
         {
-            GameObject obj = inventaire[num].go;
+            GameObject dropped = inventaire[num].go;
             if (respawned)
             {
                 inventaire[num].objet.durability.x = 1;
                 inventaire[num].objet.durability.y = inventaire[num].objet.durability.y / 2;
             }
             inventaire[num].objet.Eject(true);
-            obj.name = inventaire[num].Remove();
+            dropped.name = inventaire[num].Remove();
             if (changeName)
             {
-                obj.name = obj.name.Replace("(Clone)", string.Empty) + "_R_" + StaticVariables.GetCompteurInstances();
+                dropped.name = dropped.name.Replace("(Clone)", string.Empty) + "_R_" + StaticVariables.GetCompteurInstances();
             }
             InventoryUpdated();
             RefreshSlot();
             yield return new WaitForSeconds(0.1f);
-            if ((bool)obj)
-                obj.layer = 0;
+            if ((bool)dropped)
+                dropped.layer = 0;
         }
     }
 
@@ -2002,16 +1983,16 @@ public partial class Inventory : MonoBehaviour
     {
         if (equipement.Length == 0)
         {
-            UnityEngine.MonoBehaviour.print(((UnityEngine.Object)this).name);
+            UnityEngine.MonoBehaviour.print(name);
             return false;
         }
         Objet objet = equipement[4].objet;
         if ((bool)objet)
         {
             // For example, 20% block with parry 30 gives a 35% chance, rolled against 0 to 100.
-            int num = (int)(objet.percentChanceBlock + sStats.parade.total / 2f);
-            int num2 = UnityEngine.Random.Range(0, 101);
-            if (num2 <= num && num != 0)
+            int chance = (int)(objet.percentChanceBlock + sStats.parade.total / 2f);
+            int roll = UnityEngine.Random.Range(0, 101);
+            if (roll <= chance && chance != 0)
             {
                 AttackAnim(3);
                 LoseDurability(equipement[4], true);
@@ -2038,8 +2019,7 @@ public partial class Inventory : MonoBehaviour
     public virtual IEnumerator AttackAnim(int num, int part)
     {
         animatorManager.SetBool("cooldownOver", false);
-        int num2 = num;
-        if (num2 == 0)
+        if (num == 0)
         {
             if (part == 0 || part == 2)
             {
@@ -2051,13 +2031,13 @@ public partial class Inventory : MonoBehaviour
                 animatorManager.SetBool("isAttacking", false);
             }
         }
-        else if (num2 == 1)
+        else if (num == 1)
         {
             animatorManager.SetTrigger("isShooting");
         }
         else
         {
-            if (num2 == 2)
+            if (num == 2)
             {
                 if (part == 0 || part == 2)
                 {
@@ -2069,7 +2049,7 @@ public partial class Inventory : MonoBehaviour
                     animatorManager.SetBool("isSpellCasting", false);
                 }
             }
-            else if (num2 == 3)
+            else if (num == 3)
             {
                 if (part == 0 || part == 2)
                 {
@@ -2091,23 +2071,23 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void ImproveArmor(Vector2 damageArmor)
     {
-        int num = UnityEngine.Random.Range(0, 3);
-        SkillEnum skillEnum = default(SkillEnum);
-        if (num == 0)
+        int roll = UnityEngine.Random.Range(0, 3);
+        SkillEnum skillTrained = default(SkillEnum);
+        if (roll == 0)
         {
             if ((bool)equipement[1].objet)
             {
-                skillEnum = equipement[1].objet.skillLinked;
+                skillTrained = equipement[1].objet.skillLinked;
                 LoseDurability(equipement[1], true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
             }
             else
             {
-                skillEnum = SkillEnum.SansArmure;
+                skillTrained = SkillEnum.SansArmure;
             }
         }
         else
         {
-            UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+            UnityScript.Lang.Array pieces = new UnityScript.Lang.Array();
             length = equipement.Length;
             for (int i = 0; i < length; i++)
             {
@@ -2120,22 +2100,21 @@ public partial class Inventory : MonoBehaviour
                     case 7:
                         continue;
                 }
-                array.push(equipement[i]);
+                pieces.push(equipement[i]);
             }
-            num = UnityEngine.Random.Range(0, array.length);
+            roll = UnityEngine.Random.Range(0, pieces.length);
             // Only pieces above 1 durability take damage. Otherwise the no-armor skill trains.
-            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(array[num], "objet")) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "durability"), Vector2.zero) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "durability"), "x"), 1)))
+            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(pieces[roll], "objet")) && !RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "durability"), Vector2.zero) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "durability"), "x"), 1)))
             {
-                skillEnum = (SkillEnum)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[num], "objet"), "skillLinked");
-                object obj = array[num];
-                LoseDurability((InvSlot)RuntimeServices.Coerce(obj, typeof(InvSlot)), true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
+                skillTrained = (SkillEnum)UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(pieces[roll], "objet"), "skillLinked");
+                LoseDurability((InvSlot)RuntimeServices.Coerce(pieces[roll], typeof(InvSlot)), true, (int)UnityEngine.Random.Range(damageArmor.x, damageArmor.y + 1));
             }
             else
             {
-                skillEnum = SkillEnum.SansArmure;
+                skillTrained = SkillEnum.SansArmure;
             }
         }
-        sStats.IncreaseSkill(skillEnum);
+        sStats.IncreaseSkill(skillTrained);
         CalculeArmorValue();
     }
 
@@ -2152,30 +2131,30 @@ public partial class Inventory : MonoBehaviour
     public virtual void SaveInventory()
     {
         string path = null;
-        object obj = null;
+        object writer = null;
         string profileName = sStats.profileName;
         Directory.CreateDirectory("Saves/" + profileName + "/");
         path = "Saves/" + profileName + "/inv.byd";
-        obj = File.CreateText(path);
+        writer = File.CreateText(path);
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
-            UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+            UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
             {
                 i
             }, typeof(MonoBehaviour));
             if (inventaire[i].quantity > 0)
-                UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+                UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
                 {
                     "QUANTITY: " + inventaire[i].quantity
                 }, typeof(MonoBehaviour));
-            ((SaveLoad)GetComponent(typeof(SaveLoad))).SaveObjet(obj, inventaire[i].objet);
-            UnityRuntimeServices.Invoke(obj, "WriteLine", (object[])new object[1]
+            ((SaveLoad)GetComponent(typeof(SaveLoad))).SaveObjet(writer, inventaire[i].objet);
+            UnityRuntimeServices.Invoke(writer, "WriteLine", new object[1]
             {
                 string.Empty
             }, typeof(MonoBehaviour));
         }
-        UnityRuntimeServices.Invoke(obj, "Close", new object[0], typeof(MonoBehaviour));
+        UnityRuntimeServices.Invoke(writer, "Close", new object[0], typeof(MonoBehaviour));
     }
 
     /// <summary>
@@ -2184,58 +2163,58 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void LoadInventory()
     {
-        int num = PlayerPrefs.GetInt("VolumeSound", 5);
+        int volumeSound = PlayerPrefs.GetInt("VolumeSound", 5);
         PlayerPrefs.SetInt("VolumeSound", 0);
         string profileName = sStats.profileName;
         string path = "Saves/" + profileName + "/inv.byd";
-        string[] array = null;
-        int num2 = -1;
+        string[] lines = null;
+        int slot = -1;
         if (!File.Exists(path))
         {
             UnityEngine.MonoBehaviour.print(profileName + " ne possède pas de fichier de sauvegarde");
-            PlayerPrefs.SetInt("VolumeSound", num);
+            PlayerPrefs.SetInt("VolumeSound", volumeSound);
             return;
         }
         length = inventaire.Length;
-        int num3 = 0;
-        while (num3 < length)
+        int index = 0;
+        while (index < length)
         {
-            inventaire[num3].RemoveAndDestroy(-1);
-            num3++;
+            inventaire[index].RemoveAndDestroy(-1);
+            index++;
         }
-        array = File.ReadAllLines(path);
-        length = array.Length;
-        num3 = 0;
+        lines = File.ReadAllLines(path);
+        length = lines.Length;
+        index = 0;
         // PickItem sets the length field to the slot count, so the lines bound the loop themselves.
-        while (num3 < array.Length)
+        while (index < lines.Length)
         {
-            if (array[num3].Contains("PREFAB: "))
+            if (lines[index].Contains("PREFAB: "))
             {
-                num2++;
+                slot++;
                 // QUANTITY is read from the line before PREFAB, and the index from two lines
                 // before.
-                int num4 = UnityBuiltins.parseInt(array[num3 - 1].Replace("QUANTITY: ", string.Empty));
-                for (int i = 0; i < num4; i++)
+                int quantity = UnityBuiltins.parseInt(lines[index - 1].Replace("QUANTITY: ", string.Empty));
+                for (int i = 0; i < quantity; i++)
                 {
-                    GameObject original = (GameObject)Resources.Load("Stuff/" + array[num3].Replace("PREFAB: ", string.Empty), typeof(GameObject));
-                    GameObject gameObject = (GameObject)Instantiate(original);
-                    gameObject.transform.position = ((Component)this).transform.position;
-                    PickItem(gameObject.transform, (Objet)gameObject.GetComponent(typeof(Objet)), true, num2);
+                    GameObject original = (GameObject)Resources.Load("Stuff/" + lines[index].Replace("PREFAB: ", string.Empty), typeof(GameObject));
+                    GameObject item = (GameObject)Instantiate(original);
+                    item.transform.position = transform.position;
+                    PickItem(item.transform, (Objet)item.GetComponent(typeof(Objet)), true, slot);
                 }
-                int num5 = UnityBuiltins.parseInt(array[num3 - 2]);
+                int savedSlot = UnityBuiltins.parseInt(lines[index - 2]);
                 // Items land through PickItem, then get swapped to their saved slot.
-                if (num5 != num2)
+                if (savedSlot != slot)
                 {
-                    InvSlot invSlot = inventaire[num2];
-                    inventaire[num2] = inventaire[num5];
-                    inventaire[num5] = invSlot;
-                    inventaire[num5].equipement = string.Empty;
-                    num2--;
+                    InvSlot invSlot = inventaire[slot];
+                    inventaire[slot] = inventaire[savedSlot];
+                    inventaire[savedSlot] = invSlot;
+                    inventaire[savedSlot].equipement = string.Empty;
+                    slot--;
                 }
             }
-            num3++;
+            index++;
         }
-        PlayerPrefs.SetInt("VolumeSound", num);
+        PlayerPrefs.SetInt("VolumeSound", volumeSound);
     }
 
     /// <summary>
@@ -2244,28 +2223,28 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void GetStats()
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        array2.push(sStats.vitality);
-        array2.push(sStats.force);
-        array2.push(sStats.dex);
-        array2.push(sStats.agi);
-        array2.push(sStats.magie);
-        stats = array2.ToBuiltin(typeof(Stats.Stat)) as Stats.Stat[];
-        array.push(sStats.mainsNues);
-        array.push(sStats.lame);
-        array.push(sStats.contondant);
-        array.push(sStats.piquant);
-        array.push(sStats.arc);
-        array.push(sStats.lancer);
-        array.push(sStats.arcane);
-        array.push(sStats.sansArmure);
-        array.push(sStats.armureLegere);
-        array.push(sStats.armureLourde);
-        array.push(sStats.parade);
-        array.push(sStats.reparation);
-        array.push(sStats.esquive);
-        skills = array.ToBuiltin(typeof(Stats.Skill)) as Stats.Skill[];
+        UnityScript.Lang.Array skillList = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array statList = new UnityScript.Lang.Array();
+        statList.push(sStats.vitality);
+        statList.push(sStats.force);
+        statList.push(sStats.dex);
+        statList.push(sStats.agi);
+        statList.push(sStats.magie);
+        stats = statList.ToBuiltin(typeof(Stats.Stat)) as Stats.Stat[];
+        skillList.push(sStats.mainsNues);
+        skillList.push(sStats.lame);
+        skillList.push(sStats.contondant);
+        skillList.push(sStats.piquant);
+        skillList.push(sStats.arc);
+        skillList.push(sStats.lancer);
+        skillList.push(sStats.arcane);
+        skillList.push(sStats.sansArmure);
+        skillList.push(sStats.armureLegere);
+        skillList.push(sStats.armureLourde);
+        skillList.push(sStats.parade);
+        skillList.push(sStats.reparation);
+        skillList.push(sStats.esquive);
+        skills = skillList.ToBuiltin(typeof(Stats.Skill)) as Stats.Skill[];
     }
 
     /// <summary>
@@ -2273,31 +2252,31 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void CharSheet()
     {
-        Vector2 vector = new Vector2(160f, 30f);
-        int num = (int)(sw / 2f - 529f);
-        if (!((float)num >= vector.y))
+        Vector2 cellSize = new Vector2(160f, 30f);
+        int left = (int)(sw / 2f - 529f);
+        if (!((float)left >= cellSize.y))
         {
-            num = (int)vector.y;
+            left = (int)cellSize.y;
         }
-        int num2 = 15;
-        int num3 = 5;
-        int num4 = (int)(vector.x + 100f);
-        Vector2 vector2 = new Vector2(sw, 500f);
-        int num5 = sStats.ptsStats;
-        if (num5 > 0)
+        int margin = 15;
+        int spacing = 5;
+        int columnWidth = (int)(cellSize.x + 100f);
+        Vector2 groupSize = new Vector2(sw, 500f);
+        int points = sStats.ptsStats;
+        if (points > 0)
         {
-            GUI.BeginGroup(new Rect(num - vector.y, 523f + (float)num2 - (vector.y + (float)num3) * 2f, vector2.x, vector2.y + 100f));
+            GUI.BeginGroup(new Rect(left - cellSize.y, 523f + (float)margin - (cellSize.y + (float)spacing) * 2f, groupSize.x, groupSize.y + 100f));
             for (int i = 0; i < 5; i++)
             {
-                Vector2 vector3 = new Vector2((float)(num2 / 2), 88f + (vector.y + (float)num3) * (float)i);
+                Vector2 buttonPos = new Vector2((float)(margin / 2), 88f + (cellSize.y + (float)spacing) * (float)i);
                 // Stats cap at a base of 100. Higher stats show no plus button.
                 if (stats[i].bBase < 100)
                 {
                     SetGuiAlpha(0.4f);
-                    GUI.DrawTexture(new Rect(vector3.x, vector3.y, vector.y, vector.y), squaresTransp[0]);
+                    GUI.DrawTexture(new Rect(buttonPos.x, buttonPos.y, cellSize.y, cellSize.y), squaresTransp[0]);
                     SetGuiAlpha(1f);
-                    GUI.Label(new Rect(vector3.x + 11f, vector3.y, vector.y, vector.y), "+");
-                    if (GUI.Button(new Rect(vector3.x, vector3.y, vector.y, vector.y), string.Empty))
+                    GUI.Label(new Rect(buttonPos.x + 11f, buttonPos.y, cellSize.y, cellSize.y), "+");
+                    if (GUI.Button(new Rect(buttonPos.x, buttonPos.y, cellSize.y, cellSize.y), string.Empty))
                     {
                         stats[i].Increase(1);
                         sStats.ptsStats--;
@@ -2307,29 +2286,28 @@ public partial class Inventory : MonoBehaviour
             }
             GUI.EndGroup();
         }
-        GUI.BeginGroup(new Rect(num, 490f, 1058f, vector2.y));
+        GUI.BeginGroup(new Rect(left, 490f, 1058f, groupSize.y));
         SetGuiAlpha(0.4f);
-        float num6 = transparenceBackgrounds;
-        SetGuiAlpha(num6);
-        GUI.DrawTexture(new Rect(num2, num2, vector.x + 30f, (vector.y + (float)num3) * 1f), backgroundSkillPerArraySize[0]);
+        SetGuiAlpha(transparenceBackgrounds);
+        GUI.DrawTexture(new Rect(margin, margin, cellSize.x + 30f, (cellSize.y + (float)spacing) * 1f), backgroundSkillPerArraySize[0]);
         for (int i = 0; i < 3; i++)
         {
-            GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + (float)i * ((float)num4 + (float)num2), num2 + (vector.y + (float)num3) * 0f, num4, (vector.y + (float)num3) * 1f), backgroundImages[1]);
+            GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + (float)i * ((float)columnWidth + (float)margin), margin + (cellSize.y + (float)spacing) * 0f, columnWidth, (cellSize.y + (float)spacing) * 1f), backgroundImages[1]);
         }
-        GUI.DrawTexture(new Rect(num2, num2 * 2 + (vector.y + (float)num3), vector.x + 30f, (vector.y + (float)num3) * 5f), backgroundImages[2]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 0f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 7f), backgroundSkillPerArraySize[6]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 1f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 4f), backgroundSkillPerArraySize[3]);
-        GUI.DrawTexture(new Rect((float)(num2 * 4) + vector.x + 2f * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3), num4, (vector.y + (float)num3) * 2f), backgroundSkillPerArraySize[1]);
+        GUI.DrawTexture(new Rect(margin, margin * 2 + (cellSize.y + (float)spacing), cellSize.x + 30f, (cellSize.y + (float)spacing) * 5f), backgroundImages[2]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 0f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 7f), backgroundSkillPerArraySize[6]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 1f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 4f), backgroundSkillPerArraySize[3]);
+        GUI.DrawTexture(new Rect((float)(margin * 4) + cellSize.x + 2f * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing), columnWidth, (cellSize.y + (float)spacing) * 2f), backgroundSkillPerArraySize[1]);
         SetGuiAlpha(1f);
         if (language == 1)
         {
-            GUI.Label(new Rect((float)(num2 * 2), (float)num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), "Niveau");
+            GUI.Label(new Rect((float)(margin * 2), (float)margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), "Niveau");
         }
         else
         {
-            GUI.Label(new Rect((float)(num2 * 2), (float)num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), "Level");
+            GUI.Label(new Rect((float)(margin * 2), (float)margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), "Level");
         }
-        string[] array = new string[6]
+        string[] columnTitles = new string[6]
         {
             "Weapons",
             "Armors",
@@ -2341,61 +2319,61 @@ public partial class Inventory : MonoBehaviour
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         for (int i = 0; i < 3; i++)
         {
-            GUI.Label(new Rect((float)(num2 * 4) + vector.x + (float)i * ((float)num4 + (float)num2), num2 + (vector.y + (float)num3) * 0f, num4, vector.y), array[i + language * array.Length / 2]);
+            GUI.Label(new Rect((float)(margin * 4) + cellSize.x + (float)i * ((float)columnWidth + (float)margin), margin + (cellSize.y + (float)spacing) * 0f, columnWidth, cellSize.y), columnTitles[i + language * columnTitles.Length / 2]);
         }
         GUI.skin.label.alignment = TextAnchor.MiddleLeft;
         GUI.skin.label.fontSize = 16;
-        int num7 = 0;
-        int num8 = 0;
+        int column = 0;
+        int row = 0;
         length = skills.Length;
         for (int i = 0; i < length; i++)
         {
             // Skills 7 and 11 start the next column: weapons, then armor, then other skills.
             if (i == 7 || i == 11)
             {
-                num7++;
-                num8 = 0;
+                column++;
+                row = 0;
             }
             string name = skills[i].GetName();
             int cur = skills[i].statLinked.cur;
             // A skill shown at or above its stat's value is drawn in dark red.
             if (skills[i].@base >= cur)
                 GUI.contentColor = new Color(0.4f, 0.1f, 0.1f);
-            GUI.Label(new Rect((float)(num2 * 5) + vector.x + (float)num7 * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3) * (float)(num8 + 1), vector.x, vector.y), new GUIContent(name, "Skill" + i));
-            GUI.Label(new Rect((float)(num2 * 5) + vector.x + 185f + (float)num7 * ((float)num4 + (float)num2), num2 * 2 + (vector.y + (float)num3) * (float)(num8 + 1), vector.x, vector.y), skills[i].@base + " / " + cur);
+            GUI.Label(new Rect((float)(margin * 5) + cellSize.x + (float)column * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing) * (float)(row + 1), cellSize.x, cellSize.y), new GUIContent(name, "Skill" + i));
+            GUI.Label(new Rect((float)(margin * 5) + cellSize.x + 185f + (float)column * ((float)columnWidth + (float)margin), margin * 2 + (cellSize.y + (float)spacing) * (float)(row + 1), cellSize.x, cellSize.y), skills[i].@base + " / " + cur);
             GUI.contentColor = Color.white;
-            num8++;
+            row++;
         }
         GUI.skin.label.fontSize = 17;
-        int num9 = -1;
-        string text = GUI.tooltip;
-        if (text.Contains("Skill"))
-            num9 = UnityBuiltins.parseInt(text.Replace("Skill", string.Empty));
-        if (num5 > 0)
+        int hoveredSkill = -1;
+        string tooltip = GUI.tooltip;
+        if (tooltip.Contains("Skill"))
+            hoveredSkill = UnityBuiltins.parseInt(tooltip.Replace("Skill", string.Empty));
+        if (points > 0)
         {
-            GUI.DrawTexture(new Rect(num2, (float)(num2 * 3) - 5f + (vector.y + (float)num3) * 6f, vector.x + 30f, vector.y * 2f), backgroundSkillPerArraySize[7]);
+            GUI.DrawTexture(new Rect(margin, (float)(margin * 3) - 5f + (cellSize.y + (float)spacing) * 6f, cellSize.x + 30f, cellSize.y * 2f), backgroundSkillPerArraySize[7]);
             if (language == 1)
             {
-                if (num5 > 1)
+                if (points > 1)
                 {
-                    GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Points à dépenser");
+                    GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Points à dépenser");
                 }
                 else
                 {
-                    GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Point à dépenser");
+                    GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Point à dépenser");
                 }
             }
-            else if (num5 > 1)
+            else if (points > 1)
             {
-                GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Points to spend");
+                GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Points to spend");
             }
             else
             {
-                GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 3) - 8f + (vector.y + (float)num3) * 6f, vector.x / 2f, vector.y * 2f), "Point to spend");
+                GUI.Label(new Rect((float)(margin * 2), (float)(margin * 3) - 8f + (cellSize.y + (float)spacing) * 6f, cellSize.x / 2f, cellSize.y * 2f), "Point to spend");
             }
-            GUI.Label(new Rect((float)(num2 * 2) + 120f, (float)(num2 * 3) - 2f + (vector.y + (float)num3) * 6f, vector.x, vector.y * 1.5f), string.Empty + num5);
+            GUI.Label(new Rect((float)(margin * 2) + 120f, (float)(margin * 3) - 2f + (cellSize.y + (float)spacing) * 6f, cellSize.x, cellSize.y * 1.5f), string.Empty + points);
         }
-        string[] array2 = new string[10]
+        string[] statNames = new string[10]
         {
             "Vitality",
             "Strength",
@@ -2411,30 +2389,30 @@ public partial class Inventory : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
             // The stat linked to the hovered skill is highlighted.
-            if (num9 != -1 && RuntimeServices.EqualityOperator(skills[num9].statLinked, stats[i]))
+            if (hoveredSkill != -1 && RuntimeServices.EqualityOperator(skills[hoveredSkill].statLinked, stats[i]))
             {
                 GUI.skin.label.fontSize = 20;
                 GUI.color = new Color32(76, 54, 43, 255);
             }
-            GUI.Label(new Rect((float)(num2 * 2), (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), new GUIContent(array2[i + language * array2.Length / 2], "Stat" + (i + 1)));
+            GUI.Label(new Rect((float)(margin * 2), (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), new GUIContent(statNames[i + language * statNames.Length / 2], "Stat" + (i + 1)));
             GUI.color = new Color(1f, 1f, 1f);
             GUI.skin.label.fontSize = 17;
         }
-        GUI.Label(new Rect((float)(num2 * 2) + 120f, num2 + (vector.y + (float)num3) * 0f, vector.x, vector.y), string.Empty + sStats.level);
+        GUI.Label(new Rect((float)(margin * 2) + 120f, margin + (cellSize.y + (float)spacing) * 0f, cellSize.x, cellSize.y), string.Empty + sStats.level);
         length = stats.Length;
         for (int i = 0; i < length; i++)
         {
             if (stats[i].bEquip > 0)
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + " (+" + stats[i].bEquip + ")");
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + " (+" + stats[i].bEquip + ")");
             }
             else if (stats[i].bEquip < 0)
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + " (" + stats[i].bEquip + ")");
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + " (" + stats[i].bEquip + ")");
             }
             else
             {
-                GUI.Label(new Rect((float)(num2 * 2) + 110f, (float)(num2 * 2) + (vector.y + (float)num3) * (float)(i + 1), vector.x, vector.y), stats[i].bBase + string.Empty);
+                GUI.Label(new Rect((float)(margin * 2) + 110f, (float)(margin * 2) + (cellSize.y + (float)spacing) * (float)(i + 1), cellSize.x, cellSize.y), stats[i].bBase + string.Empty);
             }
         }
         GUI.EndGroup();
@@ -2460,8 +2438,8 @@ public partial class Inventory : MonoBehaviour
         }
         else if (GUI.tooltip.Contains("Skill"))
         {
-            int num10 = UnityBuiltins.parseInt(GUI.tooltip.Replace("Skill", string.Empty));
-            Tooltip(new UnityScript.Lang.Array(), skills[num10].progress, skills[num10].palierProgress, Vector2.zero);
+            int skillIndex = UnityBuiltins.parseInt(GUI.tooltip.Replace("Skill", string.Empty));
+            Tooltip(new UnityScript.Lang.Array(), skills[skillIndex].progress, skills[skillIndex].palierProgress, Vector2.zero);
         }
     }
 
@@ -2530,12 +2508,12 @@ public partial class Inventory : MonoBehaviour
         {
             return;
         }
-        int num = 12;
-        int num2 = 4;
+        int padding = 12;
+        int gap = 4;
         // Hotbar width. For example, 68 x 10 - 4 + 24 = 700.
-        int num3 = (sizeCase + num2) * nombreSlotsHotbar - num2 + num * 2;
-        float num4 = default(float);
-        Vector2 vector = default(Vector2);
+        int hotbarWidth = (sizeCase + gap) * nombreSlotsHotbar - gap + padding * 2;
+        float durabilityPercent = default(float);
+        Vector2 durability = default(Vector2);
         if ((bool)lookAtObjet)
         {
             GUI.skin = skinStats;
@@ -2549,13 +2527,13 @@ public partial class Inventory : MonoBehaviour
         Objet objet = inventaire[caseSelected].objet;
         if ((bool)objet)
         {
-            vector = objet.durability;
+            durability = objet.durability;
             // The held item's icon is drawn red when it drops below 10% durability or 2 points.
-            if (!(vector.y <= 0) && vector.x != vector.y)
+            if (!(durability.y <= 0) && durability.x != durability.y)
             {
                 GUI.color = new Color(1f, 0.3f, 0.3f);
-                num4 = vector.x / vector.y * 100f;
-                if (num4 < 10 || !(vector.x > 2))
+                durabilityPercent = durability.x / durability.y * 100f;
+                if (durabilityPercent < 10 || !(durability.x > 2))
                 {
                     GUI.DrawTexture(new Rect(15f, 15f, 64f, 64f), objet.image);
                 }
@@ -2564,39 +2542,39 @@ public partial class Inventory : MonoBehaviour
         }
         GUI.skin = skinSlotsInventaire;
         TextAnchor alignment = GUI.skin.label.alignment;
-        int num5 = default(int);
-        int num6 = default(int);
+        int column = default(int);
+        int row = default(int);
         length = inventaire.Length;
         for (int i = 0; i < length; i++)
         {
-            Vector2 posSlot = new Vector2(sw / 2f - (float)num3 / 2f + (float)num + ((float)num2 + (float)sizeCase) * (float)num5, num2 + num6 * (sizeCase + num2));
+            Vector2 posSlot = new Vector2(sw / 2f - (float)hotbarWidth / 2f + (float)padding + ((float)gap + (float)sizeCase) * (float)column, gap + row * (sizeCase + gap));
             if (i < nombreSlotsHotbar || displayed)
             {
                 DrawCase(i, posSlot, sizeCase, inventaire[i]);
             }
-            num5++;
+            column++;
             // Bag rows hold 10 slots. The hotbar always gets its own row.
-            if (i == nombreSlotsHotbar - 1 || num5 % 10 == 0)
+            if (i == nombreSlotsHotbar - 1 || column % 10 == 0)
             {
-                num6++;
-                num5 = 0;
+                row++;
+                column = 0;
             }
         }
         // Equipment slot positions are rebuilt when the screen width changes the anchor.
-        if (posSlotEquip == null || !RuntimeServices.EqualityOperator(sw / 2f - (float)num3 / 2f + (float)num - 3f * ((float)num2 + (float)sizeCase) - 15f, UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")))
+        if (posSlotEquip == null || !RuntimeServices.EqualityOperator(sw / 2f - (float)hotbarWidth / 2f + (float)padding - 3f * ((float)gap + (float)sizeCase) - 15f, UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")))
         {
             sh = Screen.height;
             sw = Screen.width;
             posSlotEquip = new UnityScript.Lang.Array();
             int YPos = 15;
-            posSlotEquip.push(new Vector2(sw / 2f - (float)num3 / 2f + (float)num - 2f * ((float)num2 + (float)sizeCase) - 15f, YPos + num2 + 1f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")), YPos + num2 + 2f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (num2 + sizeCase) / 2)), YPos + num2 + 3f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (num2 + sizeCase) / 2)), YPos + num2 + 3f * ((float)sizeCase + (float)num2)));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[2], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)num2) * 4.5f))));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), num2 + sizeCase)), YPos + num2 + 2f * ((float)sizeCase + (float)num2) - (float)sizeCase / 2f));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), num2 + sizeCase)), YPos + num2 + 2f * ((float)sizeCase + (float)num2) - (float)sizeCase / 2f));
-            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[3], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)num2) * 4.5f))));
+            posSlotEquip.push(new Vector2(sw / 2f - (float)hotbarWidth / 2f + (float)padding - 2f * ((float)gap + (float)sizeCase) - 15f, YPos + gap + 1f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[0], "x")), YPos + gap + 2f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (gap + sizeCase) / 2)), YPos + gap + 3f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), (gap + sizeCase) / 2)), YPos + gap + 3f * ((float)sizeCase + (float)gap)));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[2], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)gap) * 4.5f))));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), gap + sizeCase)), YPos + gap + 2f * ((float)sizeCase + (float)gap) - (float)sizeCase / 2f));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[1], "x"), gap + sizeCase)), YPos + gap + 2f * ((float)sizeCase + (float)gap) - (float)sizeCase / 2f));
+            posSlotEquip.push(new Vector2(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(posSlotEquip[3], "x")), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[0], "y"), ((float)sizeCase + (float)gap) * 4.5f))));
         }
         if (displayed)
         {
@@ -2607,26 +2585,26 @@ public partial class Inventory : MonoBehaviour
             SetGuiAlpha(1f);
             GUI.skin = skinStats;
             GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-            int num8 = ((!craftWindowOpened) ? 0 : 1);
+            int activeTab = ((!craftWindowOpened) ? 0 : 1);
             for (int j = 0; j < 2; j++)
             {
-                Rect rect2 = new Rect(rect.x + (float)(96 * j), rect.y - 48f, 96f, 48f);
-                if (j == num8)
+                Rect tabRect = new Rect(rect.x + (float)(96 * j), rect.y - 48f, 96f, 48f);
+                if (j == activeTab)
                 {
                     SetGuiAlpha(transparenceBackgrounds);
-                    rect2.y += 5f;
+                    tabRect.y += 5f;
                 }
                 else
                 {
                     SetGuiAlpha(0.5f);
                 }
-                if (GUI.Button(rect2, string.Empty))
+                if (GUI.Button(tabRect, string.Empty))
                 {
                     OpenCraftWindow(j == 1);
                     hasToRevertToCraftwindow = false;
                 }
-                GUI.DrawTexture(rect2, backgroundImages[5 + j]);
-                GUI.DrawTexture(rect2, diversesIcones[j]);
+                GUI.DrawTexture(tabRect, backgroundImages[5 + j]);
+                GUI.DrawTexture(tabRect, diversesIcones[j]);
             }
             SetGuiAlpha(1f);
             if (!craftWindowOpened)
@@ -2639,79 +2617,79 @@ public partial class Inventory : MonoBehaviour
                         DrawCase(j, (Vector2)posSlotEquip[j], sizeCase, equipement[j]);
                     }
                 }
-                Vector2 vector2 = new Vector2((float)posEquipWindowX, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[2], "y"), sizeCase), num)));
-                Vector2 vector3 = new Vector2(vector2.x + 10f, vector2.y + 40f + (float)num2);
-                GUI.Label(new Rect(vector2.x, vector2.y, sizeCase * 3 + num2, 40f), new GUIContent(string.Empty, "VASurvol"));
+                Vector2 armorPos = new Vector2((float)posEquipWindowX, RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(posSlotEquip[2], "y"), sizeCase), padding)));
+                Vector2 weightPos = new Vector2(armorPos.x + 10f, armorPos.y + 40f + (float)gap);
+                GUI.Label(new Rect(armorPos.x, armorPos.y, sizeCase * 3 + gap, 40f), new GUIContent(string.Empty, "VASurvol"));
                 SetGuiAlpha(0.5f);
-                GUI.DrawTexture(new Rect(vector2.x, vector2.y, sizeCase * 3 + num2, 40f), squaresTransp[0]);
-                GUI.DrawTexture(new Rect(vector3.x, vector3.y, sizeCase * 3 + num2 - 20, 40f), squaresTransp[0]);
+                GUI.DrawTexture(new Rect(armorPos.x, armorPos.y, sizeCase * 3 + gap, 40f), squaresTransp[0]);
+                GUI.DrawTexture(new Rect(weightPos.x, weightPos.y, sizeCase * 3 + gap - 20, 40f), squaresTransp[0]);
                 SetGuiAlpha(1f);
                 if (language == 1)
                 {
-                    GUI.Label(new Rect(vector2.x + 7f, vector2.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Valeur d'armure");
-                    GUI.Label(new Rect(vector3.x, vector3.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Poids");
+                    GUI.Label(new Rect(armorPos.x + 7f, armorPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Valeur d'armure");
+                    GUI.Label(new Rect(weightPos.x, weightPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Poids");
                 }
                 else
                 {
-                    GUI.Label(new Rect(vector2.x, vector2.y - 3f, sizeCase * 3 + num2 - 70, 40f), "Armor value");
-                    GUI.Label(new Rect(vector3.x, vector3.y - 3f, sizeCase * 3 + num2 - 70 - 20, 40f), "Weight");
+                    GUI.Label(new Rect(armorPos.x, armorPos.y - 3f, sizeCase * 3 + gap - 70, 40f), "Armor value");
+                    GUI.Label(new Rect(weightPos.x, weightPos.y - 3f, sizeCase * 3 + gap - 70 - 20, 40f), "Weight");
                 }
                 if (valeurArmure.x != valeurArmure.y)
-                    GUI.Label(new Rect(vector2.x + (float)sizeCase * 3f + (float)num2 - 70f, vector2.y - 3f, 70f, 40f), valeurArmure.x + "-" + valeurArmure.y);
+                    GUI.Label(new Rect(armorPos.x + (float)sizeCase * 3f + (float)gap - 70f, armorPos.y - 3f, 70f, 40f), valeurArmure.x + "-" + valeurArmure.y);
                 else
-                    GUI.Label(new Rect(vector2.x + (float)sizeCase * 3f + (float)num2 - 70f, vector2.y - 3f, 70f, 40f), valeurArmure.x + string.Empty);
-                GUI.Label(new Rect(vector3.x + (float)sizeCase * 3f + (float)num2 - 70f - 20f, vector3.y - 3f, 70f, 40f), poidsEquipement + "/" + poidsEquipementMax);
+                    GUI.Label(new Rect(armorPos.x + (float)sizeCase * 3f + (float)gap - 70f, armorPos.y - 3f, 70f, 40f), valeurArmure.x + string.Empty);
+                GUI.Label(new Rect(weightPos.x + (float)sizeCase * 3f + (float)gap - 70f - 20f, weightPos.y - 3f, 70f, 40f), poidsEquipement + "/" + poidsEquipementMax);
                 if (GUI.tooltip == "VASurvol")
                     TooltipLanguage("Influenced by your skills with light, heavy or without armor and the equipment you're wearing", "Influencé par vos compétences en armures légère, lourde ou sans armure et par l'équipement porté");
             }
             else
             {
-                int num9 = 11;
-                int num10 = (int)(((float)rect.width - (float)num9 * 2f) / 3f - 64f);
+                int craftMargin = 11;
+                int craftGap = (int)((rect.width - (float)craftMargin * 2f) / 3f - 64f);
                 GUI.BeginGroup(rect);
-                int num11 = default(int);
-                int num12 = default(int);
+                int craftColumn = default(int);
+                int craftRow = default(int);
                 for (int j = 0; j < craftReceipesPerPage; j++)
                 {
                     // Global recipe index for this page.
-                    int num13 = pageCraft * (int)craftReceipesPerPage + j;
-                    if (num13 >= craftReceipes.Length)
+                    int receipeIndex = pageCraft * craftReceipesPerPage + j;
+                    if (receipeIndex >= craftReceipes.Length)
                     {
                         break;
                     }
-                    DrawCaseCraft(num13, "gained", new Vector2((float)num9 + (float)(64 + num10) * (float)num11, (float)num9 + (float)(64 + num10) * (float)num12), 64, craftReceipes[num13]);
-                    num11++;
-                    if (num11 == 3)
+                    DrawCaseCraft(receipeIndex, "gained", new Vector2((float)craftMargin + (float)(64 + craftGap) * (float)craftColumn, (float)craftMargin + (float)(64 + craftGap) * (float)craftRow), 64, craftReceipes[receipeIndex]);
+                    craftColumn++;
+                    if (craftColumn == 3)
                     {
-                        num11 = 0;
-                        num12++;
+                        craftColumn = 0;
+                        craftRow++;
                     }
                 }
-                GUI.Label(new Rect(0f, (float)((float)rect.height - (float)num9 * 2f) - 174f, rect.width, 40f), (pageCraft + 1) + "/" + nbPagesCraft);
-                if (pageCraft < nbPagesCraft - 1 && GUI.Button(new Rect((float)((float)rect.width - 40f - 30f), (float)((float)rect.height - (float)num9 * 2f) - 172f, 40f, 40f), ">"))
+                GUI.Label(new Rect(0f, rect.height - (float)craftMargin * 2f - 174f, rect.width, 40f), (pageCraft + 1) + "/" + nbPagesCraft);
+                if (pageCraft < nbPagesCraft - 1 && GUI.Button(new Rect(rect.width - 40f - 30f, rect.height - (float)craftMargin * 2f - 172f, 40f, 40f), ">"))
                     pageCraft++;
-                if (pageCraft > 0 && GUI.Button(new Rect(30f, (float)((float)rect.height - (float)num9 * 2f) - 172f, 40f, 40f), "<"))
+                if (pageCraft > 0 && GUI.Button(new Rect(30f, rect.height - (float)craftMargin * 2f - 172f, 40f, 40f), "<"))
                     pageCraft--;
                 SetGuiAlpha(0.4f);
-                GUI.DrawTexture(new Rect(35f, (float)((float)rect.height - (float)num9 * 2f) - 135f, (float)rect.width - 70f, 3f), squaresTransp[7]);
+                GUI.DrawTexture(new Rect(35f, rect.height - (float)craftMargin * 2f - 135f, rect.width - 70f, 3f), squaresTransp[7]);
                 SetGuiAlpha(1f);
                 if (craftSelected != -1)
                 {
-                    GUI.Label(new Rect(num9, (float)rect.height - (float)num9 * 2f - 133f, (float)rect.width - (float)num9 * 2f, 32f), "Cost :");
+                    GUI.Label(new Rect(craftMargin, rect.height - (float)craftMargin * 2f - 133f, rect.width - (float)craftMargin * 2f, 32f), "Cost :");
                     for (int j = 0; j < craftReceipes[craftSelected].needed.Length; j++)
                     {
-                        int num15 = default(int);
+                        int neededX = default(int);
                         if (j == 1)
-                            num15 = num9;
+                            neededX = craftMargin;
                         else if (j == 0)
-                            num15 = num9 + (64 + num10);
+                            neededX = craftMargin + (64 + craftGap);
                         else if (j == 2)
-                            num15 = num9 + (int)((float)j * (float)(64 + num10));
-                        DrawCaseCraft(j, "needed", new Vector2((float)num15, (float)rect.height - (float)num9 * 2f - 96f - 5f), 64, craftReceipes[craftSelected]);
+                            neededX = craftMargin + (int)((float)j * (float)(64 + craftGap));
+                        DrawCaseCraft(j, "needed", new Vector2((float)neededX, rect.height - (float)craftMargin * 2f - 96f - 5f), 64, craftReceipes[craftSelected]);
                     }
                     if (craftReceipes[craftSelected].canBeCrafted)
                     {
-                        GUI.Label(new Rect(num9, (float)rect.height - (float)num9 - 32f, (float)rect.width - (float)num9 * 2f, 32f), new GUIContent(string.Empty, "ttipCraft"));
+                        GUI.Label(new Rect(craftMargin, rect.height - (float)craftMargin - 32f, rect.width - (float)craftMargin * 2f, 32f), new GUIContent(string.Empty, "ttipCraft"));
                         if (GUI.tooltip != "ttipCraft")
                         {
                             SetGuiAlpha(0.8f);
@@ -2720,13 +2698,13 @@ public partial class Inventory : MonoBehaviour
                         {
                             SetGuiAlpha(0.9f);
                         }
-                        GUI.DrawTexture(new Rect(num9, (float)rect.height - (float)num9 - 32f - 5f, (float)rect.width - (float)num9 * 2f, 32f), squaresTransp[0]);
+                        GUI.DrawTexture(new Rect(craftMargin, rect.height - (float)craftMargin - 32f - 5f, rect.width - (float)craftMargin * 2f, 32f), squaresTransp[0]);
                         SetGuiAlpha(1f);
-                        GUI.DrawTexture(new Rect(num9, (float)rect.height - (float)num9 - 5f, (float)rect.width - (float)num9 * 2f, 5f), squaresTransp[0]);
-                        string text = "Craft!";
+                        GUI.DrawTexture(new Rect(craftMargin, rect.height - (float)craftMargin - 5f, rect.width - (float)craftMargin * 2f, 5f), squaresTransp[0]);
+                        string craftLabel = "Craft!";
                         if (language == 1)
-                            text = "Fabriquer !";
-                        if (GUI.Button(new Rect(num9, (float)rect.height - (float)num9 - 32f - 5f, (float)rect.width - (float)num9 * 2f, 32f), text))
+                            craftLabel = "Fabriquer !";
+                        if (GUI.Button(new Rect(craftMargin, rect.height - (float)craftMargin - 32f - 5f, rect.width - (float)craftMargin * 2f, 32f), craftLabel))
                         {
                             // Crafting removes the ingredients, then creates the products one by
                             // one.
@@ -2747,51 +2725,51 @@ public partial class Inventory : MonoBehaviour
                 GUI.EndGroup();
                 SetGuiAlpha(1f);
             }
-            rectCamChar = new Rect((float)(sw / 2f) - (float)num3 / 2f + (float)num3 + (float)num2, 79f, 222f, 222f);
+            rectCamChar = new Rect(sw / 2f - (float)hotbarWidth / 2f + (float)hotbarWidth + (float)gap, 79f, 222f, 222f);
             GUI.DrawTexture(new Rect(rectCamChar.x - 5f, rectCamChar.y - 5f, rectCamChar.width + 10f, rectCamChar.height + 10f), squaresTransp[0]);
             GUI.DrawTexture(rectCamChar, cameraEquipementTexture);
-            Rect rect3 = new Rect(rectCamChar.x, rectCamChar.y + rectCamChar.height + num, rectCamChar.width / 2f, 30f);
-            Rect rect4 = new Rect(rect3.x + 10f + rect3.width, rect3.y, rect3.width, rect3.height);
-            GUI.DrawTexture(rect3, backgroundImages[7]);
-            GUI.DrawTexture(rect4, backgroundImages[7]);
+            Rect questRect = new Rect(rectCamChar.x, rectCamChar.y + rectCamChar.height + padding, rectCamChar.width / 2f, 30f);
+            Rect mapRect = new Rect(questRect.x + 10f + questRect.width, questRect.y, questRect.width, questRect.height);
+            GUI.DrawTexture(questRect, backgroundImages[7]);
+            GUI.DrawTexture(mapRect, backgroundImages[7]);
             SetGuiAlpha(1f);
             if (language == 1)
             {
-                GUI.Label(new Rect(rect3.x, rect3.y - 3f, rect3.width, rect3.height), "Quêtes");
-                GUI.Label(new Rect(rect4.x, rect4.y - 3f, rect4.width, rect4.height), "Carte");
+                GUI.Label(new Rect(questRect.x, questRect.y - 3f, questRect.width, questRect.height), "Quêtes");
+                GUI.Label(new Rect(mapRect.x, mapRect.y - 3f, mapRect.width, mapRect.height), "Carte");
             }
             else
             {
-                GUI.Label(new Rect(rect3.x, rect3.y - 3f, rect3.width, rect3.height), "Quest log");
-                GUI.Label(new Rect(rect4.x, rect4.y - 3f, rect4.width, rect4.height), "Map");
+                GUI.Label(new Rect(questRect.x, questRect.y - 3f, questRect.width, questRect.height), "Quest log");
+                GUI.Label(new Rect(mapRect.x, mapRect.y - 3f, mapRect.width, mapRect.height), "Map");
             }
             GUI.skin.label.alignment = TextAnchor.MiddleLeft;
             GUI.skin = skinSlotsInventaire;
-            DrawCase(1000, new Vector2(rect3.x + rect3.width / 2f - (float)sizeCase / 2f, rect3.y + rect3.height + (float)num), sizeCase, questLogCase);
-            DrawCase(1001, new Vector2(rect4.x + rect4.width / 2f - (float)sizeCase / 2f, rect4.y + rect4.height + (float)num), sizeCase, mapCase);
-            if (GUI.Button(new Rect(rectCamChar.x, rect3.y + (float)(sizeCase * 2) + (float)num2 + 1f, sizeCase / 2, sizeCase / 2), new GUIContent(string.Empty, "autosort")))
+            DrawCase(1000, new Vector2(questRect.x + questRect.width / 2f - (float)sizeCase / 2f, questRect.y + questRect.height + (float)padding), sizeCase, questLogCase);
+            DrawCase(1001, new Vector2(mapRect.x + mapRect.width / 2f - (float)sizeCase / 2f, mapRect.y + mapRect.height + (float)padding), sizeCase, mapCase);
+            if (GUI.Button(new Rect(rectCamChar.x, questRect.y + (float)(sizeCase * 2) + (float)gap + 1f, sizeCase / 2, sizeCase / 2), new GUIContent(string.Empty, "autosort")))
             {
                 Autosort();
             }
-            GUI.DrawTexture(new Rect(rectCamChar.x, rect3.y + (float)(sizeCase * 2) + (float)num2 + 1f, sizeCase / 2, sizeCase / 2), autosortIcon);
+            GUI.DrawTexture(new Rect(rectCamChar.x, questRect.y + (float)(sizeCase * 2) + (float)gap + 1f, sizeCase / 2, sizeCase / 2), autosortIcon);
             if (GUI.tooltip == "autosort")
                 TooltipLanguage("Sort inventory", "Trier l'inventaire", new Vector2(-30f, -18f));
         }
         GUI.skin.label.alignment = TextAnchor.LowerLeft;
         if (caseEnMain != -1)
         {
-            Texture2D texture2D = null;
+            Texture2D draggedImage = null;
             if (typeMain == 0)
             {
-                texture2D = inventaire[caseEnMain].objet.image;
+                draggedImage = inventaire[caseEnMain].objet.image;
             }
             else
             {
-                texture2D = equipement[caseEnMain].objet.image;
+                draggedImage = equipement[caseEnMain].objet.image;
             }
-            if ((bool)texture2D)
+            if ((bool)draggedImage)
             {
-                GUI.DrawTexture(new Rect(mousePosition.x, sh - mousePosition.y, sizeCase, sizeCase), texture2D);
+                GUI.DrawTexture(new Rect(mousePosition.x, sh - mousePosition.y, sizeCase, sizeCase), draggedImage);
             }
         }
         if (caseSurvol != -1)
@@ -2819,45 +2797,42 @@ public partial class Inventory : MonoBehaviour
         TextAnchor alignment2 = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         int width = 64;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array3 = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array icons = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array counts = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array descriptions = new UnityScript.Lang.Array();
         if (iconSorts != null)
         {
             length = iconSorts.length;
             for (int i = 0; i < length; i++)
             {
-                array.push(iconSorts[i]);
-                array2.push(nombresSorts[i]);
-                array3.push(descriptionSorts[i]);
+                icons.push(iconSorts[i]);
+                counts.push(nombresSorts[i]);
+                descriptions.push(descriptionSorts[i]);
             }
         }
-        Objet objet2 = inventaire[caseSelected].objet;
-        if ((bool)objet2)
+        Objet heldObjet = inventaire[caseSelected].objet;
+        if ((bool)heldObjet)
         {
-            Objet.Ammo[] ammo = objet2.ammo;
-            if (ammo.Length > 0 && inventaire[caseSelected].objet.ammo[0].tailleChargeur == 1)
+            if (heldObjet.ammo.Length > 0 && inventaire[caseSelected].objet.ammo[0].tailleChargeur == 1)
             {
-                array.push(inventaire[caseSelected].objet.ammo[0].icon);
-                array2.push(ammoCount);
-                array3.push(string.Empty);
+                icons.push(inventaire[caseSelected].objet.ammo[0].icon);
+                counts.push(ammoCount);
+                descriptions.push(string.Empty);
             }
         }
         GUI.tooltip = string.Empty;
-        length = array.length;
+        length = icons.length;
         for (int i = 0; i < length; i++)
         {
-            Rect position = new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width);
-            object obj = array[i];
-            GUI.DrawTexture(position, (Texture)RuntimeServices.Coerce(obj, typeof(Texture)));
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            GUI.DrawTexture(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width), (Texture)RuntimeServices.Coerce(icons[i], typeof(Texture)));
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
                 new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width + 25f, width, width),
-                string.Empty + array2[i]
+                string.Empty + counts[i]
             }, typeof(MonoBehaviour));
-            // array3 may have fewer entries than the icons.
-            if (array3 != null && array3.length >= i - 1)
-                GUI.Label(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width + 35), new GUIContent(string.Empty, array3[i] as string));
+            // descriptions may have fewer entries than the icons.
+            if (descriptions != null && descriptions.length >= i - 1)
+                GUI.Label(new Rect((float)(3 + (4 + width) * i), sh - 94f - (float)width - 10f, width, width + 35), new GUIContent(string.Empty, descriptions[i] as string));
         }
         GUI.skin.label.alignment = alignment2;
         TooltipLanguage(GUI.tooltip, GUI.tooltip);
@@ -2868,10 +2843,10 @@ public partial class Inventory : MonoBehaviour
     public virtual void DrawCaseCraft(int i, string type, Vector2 posSlot, int sizeCaseR, CraftingReceipe receipe)
     {
         float alpha = 76.5f;
-        bool flag = default(bool);
+        bool unavailable = default(bool);
         if (type == "gained" && !receipe.canBeCrafted || type == "needed" && receipe.needed[i].quantityInInventory < receipe.needed[i].quantity)
-            flag = true;
-        if (flag)
+            unavailable = true;
+        if (unavailable)
         {
             SetGuiAlpha(0.2f);
         }
@@ -2921,7 +2896,7 @@ public partial class Inventory : MonoBehaviour
         Texture2D image = objet.image;
         if ((bool)image)
         {
-            if (flag)
+            if (unavailable)
                 GUI.color = new Color32(240, 100, 100, (byte)alpha);
             GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), image);
             GUI.color = Color.white;
@@ -2945,12 +2920,12 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void DrawCase(int i, Vector2 posSlot, int sizeCaseR, InvSlot caseRecue)
     {
-        bool flag = default(bool);
+        bool isEquipSlot = default(bool);
         if (caseRecue.equipement != string.Empty)
-            flag = true;
+            isEquipSlot = true;
         if (caseRecue != null)
         {
-            if (flag || (!flag && i < nombreSlotsHotbar))
+            if (isEquipSlot || (!isEquipSlot && i < nombreSlotsHotbar))
             {
                 SetGuiAlpha(0.4f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[0]);
@@ -2958,7 +2933,7 @@ public partial class Inventory : MonoBehaviour
             SetGuiAlpha(0.4f);
             if (!RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[1]);
-            if (cooldownPercent != 100 && !flag && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
+            if (cooldownPercent != 100 && !isEquipSlot && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
             {
                 SetGuiAlpha(0.5f);
                 if (i < nombreSlotsHotbar)
@@ -2988,12 +2963,12 @@ public partial class Inventory : MonoBehaviour
         }
         if (caseSelected == i || caseSurvol == i)
         {
-            if (!flag && caseSelected == i && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
+            if (!isEquipSlot && caseSelected == i && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
             {
                 SetGuiAlpha(0.15f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[2]);
             }
-            if (caseSurvol == i && ((!flag && (typeSurvol == 0 || typeSurvol == 3)) || (flag && typeSurvol == 1)))
+            if (caseSurvol == i && ((!isEquipSlot && (typeSurvol == 0 || typeSurvol == 3)) || (isEquipSlot && typeSurvol == 1)))
             {
                 SetGuiAlpha(0.1f);
                 GUI.DrawTexture(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR), squaresTransp[2]);
@@ -3003,7 +2978,7 @@ public partial class Inventory : MonoBehaviour
         if (caseRecue != null)
         {
             SetGuiAlpha(0.5f);
-            if (flag && !equipement[i].go)
+            if (isEquipSlot && !equipement[i].go)
             {
                 if (typeSurvol == 0 && caseSurvol != -1 && (bool)inventaire[caseSurvol].objet && EquipementTypeEstEnSurvol(inventaire[caseSurvol].objet.objetType, i))
                 {
@@ -3018,12 +2993,12 @@ public partial class Inventory : MonoBehaviour
             Objet objet = caseRecue.objet;
             if ((bool)objet)
             {
-                float num4 = objet.durability.x / objet.durability.y * 100f;
+                float durabilityPercent = objet.durability.x / objet.durability.y * 100f;
                 Texture2D image = objet.image;
                 // The new-item badge shows only in bag slots.
                 if (i < 1000 && isNewlyAdded[i] && i >= nombreSlotsHotbar)
                 {
-                    if (!(num4 >= 100) && !(objet.durability.y <= 0))
+                    if (!(durabilityPercent >= 100) && !(objet.durability.y <= 0))
                         GUI.BeginGroup(new Rect(posSlot.x, posSlot.y, sizeCaseR - sizeCaseR / 16, sizeCaseR));
                     else
                         GUI.BeginGroup(new Rect(posSlot.x, posSlot.y, sizeCaseR, sizeCaseR));
@@ -3032,7 +3007,7 @@ public partial class Inventory : MonoBehaviour
                 }
                 if ((bool)image)
                 {
-                    if ((num4 <= 10 || !(objet.durability.x > 2)) && objet.durability.y != 0 && objet.durability.x != objet.durability.y)
+                    if ((durabilityPercent <= 10 || !(objet.durability.x > 2)) && objet.durability.y != 0 && objet.durability.x != objet.durability.y)
                     {
                         GUI.color = new Color(1f, 0.3f, 0.3f);
                     }
@@ -3049,7 +3024,7 @@ public partial class Inventory : MonoBehaviour
                     int width = 5;
                     GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, sizeCaseR), squares[0]);
                     SetGuiAlpha(0.7f);
-                    GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, (float)sizeCaseR / 100f * num4), squares[1]);
+                    GUI.DrawTexture(new Rect(posSlot.x + (float)sizeCaseR - (float)width, posSlot.y, width, (float)sizeCaseR / 100f * durabilityPercent), squares[1]);
                     SetGuiAlpha(1f);
                 }
                 if (caseRecue.quantity > 1)
@@ -3060,7 +3035,7 @@ public partial class Inventory : MonoBehaviour
                 }
             }
         }
-        if (!flag)
+        if (!isEquipSlot)
         {
             SetGuiAlpha(0.2f);
             if (i < nombreSlotsHotbar && !RuntimeServices.EqualityOperator(caseRecue, questLogCase) && !RuntimeServices.EqualityOperator(caseRecue, mapCase))
@@ -3081,7 +3056,7 @@ public partial class Inventory : MonoBehaviour
     public virtual void Autosort()
     {
         sAudioPlayer.PlaySound("PickUp");
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array sorted = new UnityScript.Lang.Array();
         UnityScript.Lang.Array golds = new UnityScript.Lang.Array();
         int[] presetOrder = new int[10]
         {
@@ -3096,19 +3071,19 @@ public partial class Inventory : MonoBehaviour
             7,
             0
         };
-        int num = Enum.GetValues(typeof(ObjetType)).Length;
+        int typeCount = Enum.GetValues(typeof(ObjetType)).Length;
         // If the ObjetType count changes, the order falls back to the enum's values.
-        if (presetOrder.Length != num)
+        if (presetOrder.Length != typeCount)
         {
             Debug.LogError("Autosort (Inventory) uses an outdated order list to sort inventory");
-            presetOrder = (int[])(object)Enum.GetValues(typeof(ObjetType));
+            presetOrder = (int[])Enum.GetValues(typeof(ObjetType));
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < typeCount; i++)
         {
-            UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
+            UnityScript.Lang.Array ofType = new UnityScript.Lang.Array();
             for (int j = nombreSlotsHotbar; j < inventaire.Length; j++)
             {
-                int num2 = -1;
+                int itemType = -1;
                 if ((bool)inventaire[j].objet)
                 {
                     if (inventaire[j].objet.nameSystem == "gold")
@@ -3117,23 +3092,20 @@ public partial class Inventory : MonoBehaviour
                             golds.push(inventaire[j]);
                         continue;
                     }
-                    num2 = (int)inventaire[j].objet.objetType;
-                    if (num2 == presetOrder[i])
-                        array2.push(inventaire[j]);
+                    itemType = (int)inventaire[j].objet.objetType;
+                    if (itemType == presetOrder[i])
+                        ofType.push(inventaire[j]);
                 }
             }
             for (int k = 0; k < 3; k++)
-                array2 = SortArray(array2, "ByName");
-            array = array.Concat(array2);
+                ofType = SortArray(ofType, "ByName");
+            sorted = sorted.Concat(ofType);
         }
-        for (int i = 0; i < array.length; i++)
+        for (int i = 0; i < sorted.length; i++)
         {
-            InvSlot[] invSlot2 = inventaire;
-            int num3 = nombreSlotsHotbar + i;
-            object obj = array[i];
-            invSlot2[num3] = (InvSlot)RuntimeServices.Coerce(obj, typeof(InvSlot));
+            inventaire[nombreSlotsHotbar + i] = (InvSlot)RuntimeServices.Coerce(sorted[i], typeof(InvSlot));
         }
-        for (int i = nombreSlotsHotbar + array.length; i < inventaire.Length; i++)
+        for (int i = nombreSlotsHotbar + sorted.length; i < inventaire.Length; i++)
         {
             inventaire[i] = new InvSlot();
         }
@@ -3148,25 +3120,25 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual UnityScript.Lang.Array SortArray(UnityScript.Lang.Array arr, string by)
     {
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        bool[] array2 = new bool[arr.length];
+        UnityScript.Lang.Array grouped = new UnityScript.Lang.Array();
+        bool[] taken = new bool[arr.length];
         for (int i = 0; i < arr.length; i++)
         {
-            if (!array2[i])
+            if (!taken[i])
             {
-                array.push(arr[i]);
-                array2[i] = true;
+                grouped.push(arr[i]);
+                taken[i] = true;
                 for (int j = 0; j < arr.length; j++)
                 {
-                    if (!array2[j] && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "objet"), "nameSystem"), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(arr[j], "objet"), "nameSystem")))
+                    if (!taken[j] && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(grouped[i], "objet"), "nameSystem"), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(arr[j], "objet"), "nameSystem")))
                     {
-                        array.push(arr[j]);
-                        array2[j] = true;
+                        grouped.push(arr[j]);
+                        taken[j] = true;
                     }
                 }
             }
         }
-        return array;
+        return grouped;
     }
 
     public virtual bool IsEquipment(Objet obj)
@@ -3209,457 +3181,454 @@ public partial class Inventory : MonoBehaviour
         Color textColor = GUI.skin.label.normal.textColor;
         int fontSize = GUI.skin.label.fontSize;
         TextAnchor alignment = GUI.skin.label.alignment;
-        Vector2 vector = default(Vector2);
+        Vector2 anchor = default(Vector2);
         if (mode == 3)
-            vector = new Vector2((float)(posEquipWindowX + 220), (float)Screen.height - 68f);
+            anchor = new Vector2((float)(posEquipWindowX + 220), (float)Screen.height - 68f);
         else
-            vector = new Vector2((float)Input.mousePosition.x, (float)Input.mousePosition.y);
-        Texture2D[] array = new Texture2D[3];
+            anchor = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
+        Texture2D[] backgrounds = new Texture2D[3];
         if (sObj.enVente)
         {
-            array[0] = squaresVente[0];
-            array[1] = backgroundImages[4];
-            array[2] = squaresVente[1];
+            backgrounds[0] = squaresVente[0];
+            backgrounds[1] = backgroundImages[4];
+            backgrounds[2] = squaresVente[1];
         }
         else
         {
-            array[0] = squaresTransp[6];
-            array[1] = backgroundImages[3];
-            array[2] = squaresTransp[8];
+            backgrounds[0] = squaresTransp[6];
+            backgrounds[1] = backgroundImages[3];
+            backgrounds[2] = squaresTransp[8];
         }
-        UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array3 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array4 = new UnityScript.Lang.Array();
-        UnityScript.Lang.Array array5 = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array values = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array icons = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array labelsFr = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array labelsEn = new UnityScript.Lang.Array();
         if (sObj.puissance != sObj.puissanceWithDurability)
         {
             if (sObj.puissanceWithDurability.x == sObj.puissanceWithDurability.y)
-                array2.push(sObj.puissanceWithDurability.x + string.Empty);
+                values.push(sObj.puissanceWithDurability.x + string.Empty);
             else
-                array2.push(sObj.puissanceWithDurability.x + " <> " + sObj.puissanceWithDurability.y);
-            array3.push(infosIcon[12]);
-            array4.push("Dégâts (abîmée)");
-            array5.push("Damages (damaged)");
+                values.push(sObj.puissanceWithDurability.x + " <> " + sObj.puissanceWithDurability.y);
+            icons.push(infosIcon[12]);
+            labelsFr.push("Dégâts (abîmée)");
+            labelsEn.push("Damages (damaged)");
         }
         if (sObj.puissance.x != 0 || sObj.puissance.y != 0 || sObj.multiplicateurDamagesFromProjectile > 1)
         {
             if (sObj.puissance.x == sObj.puissance.y)
             {
-                int num = (int)sObj.puissance.x;
-                if (num == 0)
-                    num = 1;
+                int damage = (int)sObj.puissance.x;
+                if (damage == 0)
+                    damage = 1;
                 if (sObj.multiplicateurDamagesFromProjectile != 0)
-                    array2.push(num * sObj.multiplicateurDamagesFromProjectile + string.Empty);
+                    values.push(damage * sObj.multiplicateurDamagesFromProjectile + string.Empty);
                 else
-                    array2.push(num + string.Empty);
+                    values.push(damage + string.Empty);
             }
             else
-                array2.push(sObj.puissance.x + " <> " + sObj.puissance.y);
-            array3.push(infosIcon[0]);
+                values.push(sObj.puissance.x + " <> " + sObj.puissance.y);
+            icons.push(infosIcon[0]);
             if (sObj.puissance == sObj.puissanceWithDurability)
             {
-                array4.push("Dégâts");
-                array5.push("Damages");
+                labelsFr.push("Dégâts");
+                labelsEn.push("Damages");
             }
             else
             {
-                array4.push("Dégâts (base)");
-                array5.push("Damages (base)");
+                labelsFr.push("Dégâts (base)");
+                labelsEn.push("Damages (base)");
             }
             if (sObj.puissance.x != 0 || sObj.puissance.y != 0)
             {
-                array2.push(sObj.criticalChance + "% / x" + sObj.criticalBonus);
-                array3.push(infosIcon[19]);
-                array4.push("Critique (chance / bonus)");
-                array5.push("Critical (chance / bonus)");
+                values.push(sObj.criticalChance + "% / x" + sObj.criticalBonus);
+                icons.push(infosIcon[19]);
+                labelsFr.push("Critique (chance / bonus)");
+                labelsEn.push("Critical (chance / bonus)");
             }
         }
         if (sObj.valeurArmure != sObj.valeurArmureWithDurability)
         {
             if (sObj.valeurArmureWithDurability.x == sObj.valeurArmureWithDurability.y)
-                array2.push(sObj.valeurArmureWithDurability.x + string.Empty);
+                values.push(sObj.valeurArmureWithDurability.x + string.Empty);
             else
-                array2.push(sObj.valeurArmureWithDurability.x + " <> " + sObj.valeurArmureWithDurability.y);
-            array3.push(infosIcon[17]);
-            array4.push("Protection (abîmée)");
-            array5.push("Protection (damaged)");
+                values.push(sObj.valeurArmureWithDurability.x + " <> " + sObj.valeurArmureWithDurability.y);
+            icons.push(infosIcon[17]);
+            labelsFr.push("Protection (abîmée)");
+            labelsEn.push("Protection (damaged)");
         }
         if (sObj.stunChance > 0)
         {
-            array2.push(sObj.stunChance + "%");
-            array3.push(infosIcon[20]);
-            array4.push("Chance d'étourdissement");
-            array5.push("Stun chance");
+            values.push(sObj.stunChance + "%");
+            icons.push(infosIcon[20]);
+            labelsFr.push("Chance d'étourdissement");
+            labelsEn.push("Stun chance");
         }
         if (sObj.valeurArmure.x != 0 || sObj.valeurArmure.y != 0)
         {
             if (sObj.valeurArmure.x == sObj.valeurArmure.y)
-                array2.push(sObj.valeurArmure.x + string.Empty);
+                values.push(sObj.valeurArmure.x + string.Empty);
             else
-                array2.push(sObj.valeurArmure.x + " <> " + sObj.valeurArmure.y);
-            array3.push(infosIcon[7]);
+                values.push(sObj.valeurArmure.x + " <> " + sObj.valeurArmure.y);
+            icons.push(infosIcon[7]);
             if (sObj.valeurArmure == sObj.valeurArmureWithDurability)
             {
-                array4.push("Protection");
-                array5.push("Protection");
+                labelsFr.push("Protection");
+                labelsEn.push("Protection");
             }
             else
             {
-                array4.push("Protection (base)");
-                array5.push("Protection (base)");
+                labelsFr.push("Protection (base)");
+                labelsEn.push("Protection (base)");
             }
         }
         if (sObj.percentChanceBlock != 0)
         {
-            array2.push(sObj.percentChanceBlock + "%");
-            array3.push(infosIcon[11]);
-            array4.push("Chance de parade");
-            array5.push("Parry chance");
+            values.push(sObj.percentChanceBlock + "%");
+            icons.push(infosIcon[11]);
+            labelsFr.push("Chance de parade");
+            labelsEn.push("Parry chance");
         }
         if (sObj.ammo.Length > 0)
         {
             if (sObj.ammo[0].mustBeReloaded)
-                array2.push(sObj.ammo[0].cur + " / " + sObj.ammo[0].tailleChargeur);
+                values.push(sObj.ammo[0].cur + " / " + sObj.ammo[0].tailleChargeur);
             else
-                array2.push("1");
-            array3.push(sObj.ammo[0].icon);
-            array4.push("Munitions");
-            array5.push("Ammunitions");
+                values.push("1");
+            icons.push(sObj.ammo[0].icon);
+            labelsFr.push("Munitions");
+            labelsEn.push("Ammunitions");
         }
         if (sObj.heal.y > 0)
         {
             if (sObj.heal.x == sObj.heal.y)
-                array2.push(sObj.heal.x + string.Empty);
+                values.push(sObj.heal.x + string.Empty);
             else
-                array2.push(sObj.heal.x + " <> " + sObj.heal.y);
-            array3.push(infosIcon[3]);
-            array4.push("Vie récupérée");
-            array5.push("Health recovered");
+                values.push(sObj.heal.x + " <> " + sObj.heal.y);
+            icons.push(infosIcon[3]);
+            labelsFr.push("Vie récupérée");
+            labelsEn.push("Health recovered");
         }
         if (sObj.damageArmor.y > 0)
         {
             if (sObj.damageArmor.x == sObj.damageArmor.y)
-                array2.push(sObj.damageArmor.x + string.Empty);
+                values.push(sObj.damageArmor.x + string.Empty);
             else
-                array2.push(sObj.damageArmor.x + " <> " + sObj.damageArmor.y);
-            array3.push(infosIcon[15]);
-            array4.push("Dégats d'armure");
-            array5.push("Armor damages");
+                values.push(sObj.damageArmor.x + " <> " + sObj.damageArmor.y);
+            icons.push(infosIcon[15]);
+            labelsFr.push("Dégats d'armure");
+            labelsEn.push("Armor damages");
         }
         if (sObj.armorPenetration.y > 0)
         {
             if (sObj.armorPenetration.x == sObj.armorPenetration.y)
-                array2.push(sObj.armorPenetration.x + string.Empty);
+                values.push(sObj.armorPenetration.x + string.Empty);
             else
-                array2.push(sObj.armorPenetration.x + " <> " + sObj.armorPenetration.y);
-            array3.push(infosIcon[16]);
-            array4.push("Pénétration d'armure");
-            array5.push("Armor penetration");
+                values.push(sObj.armorPenetration.x + " <> " + sObj.armorPenetration.y);
+            icons.push(infosIcon[16]);
+            labelsFr.push("Pénétration d'armure");
+            labelsEn.push("Armor penetration");
         }
         if (sObj.rendMana.y > 0)
         {
             if (sObj.rendMana.x == sObj.rendMana.y)
-                array2.push(sObj.rendMana.x + string.Empty);
+                values.push(sObj.rendMana.x + string.Empty);
             else
-                array2.push(sObj.rendMana.x + " <> " + sObj.rendMana.y);
-            array3.push(infosIcon[4]);
-            array4.push("Mana récupérée");
-            array5.push("Mana recovered");
+                values.push(sObj.rendMana.x + " <> " + sObj.rendMana.y);
+            icons.push(infosIcon[4]);
+            labelsFr.push("Mana récupérée");
+            labelsEn.push("Mana recovered");
         }
         if (sObj.poison.x != 0 || sObj.poison.y != 0)
         {
             if (sObj.poison.x == sObj.poison.y)
-                array2.push(sObj.poison.x + string.Empty);
+                values.push(sObj.poison.x + string.Empty);
             else
-                array2.push(sObj.poison.x + " <> " + sObj.poison.y);
-            array3.push(infosIcon[18]);
-            array4.push("Poison");
-            array5.push("Poison");
+                values.push(sObj.poison.x + " <> " + sObj.poison.y);
+            icons.push(infosIcon[18]);
+            labelsFr.push("Poison");
+            labelsEn.push("Poison");
         }
         if (sObj.spell.Length > 0)
         {
-            array2.push(sObj.spell[0].costMana + string.Empty);
-            array3.push(infosIcon[6]);
-            array4.push("Mana consommée");
-            array5.push("Mana consumed");
+            values.push(sObj.spell[0].costMana + string.Empty);
+            icons.push(infosIcon[6]);
+            labelsFr.push("Mana consommée");
+            labelsEn.push("Mana consumed");
         }
         if (sObj.porteeCac > 0)
         {
             if (sObj.porteeCac != 1.5f || sObj.objetType == ObjetType.Weapon)
             {
-                array2.push("+ " + Mathf.RoundToInt((sObj.porteeCac - 1) * 100) + "cm");
-                array3.push(infosIcon[9]);
-                array4.push("Portée de l'arme");
-                array5.push("Weapon range");
+                values.push("+ " + Mathf.RoundToInt((sObj.porteeCac - 1) * 100) + "cm");
+                icons.push(infosIcon[9]);
+                labelsFr.push("Portée de l'arme");
+                labelsEn.push("Weapon range");
             }
         }
         if (sObj.objetType == ObjetType.Conso || sObj.objetType == ObjetType.Weapon)
         {
-            array2.push(sObj.cooldown + "s");
-            array3.push(infosIcon[10]);
-            array4.push("Temps entre utilisations");
-            array5.push("Cooldown between uses");
+            values.push(sObj.cooldown + "s");
+            icons.push(infosIcon[10]);
+            labelsFr.push("Temps entre utilisations");
+            labelsEn.push("Cooldown between uses");
         }
         if (sObj.poids > 0 && sObj.objetType != ObjetType.Weapon)
         {
-            array2.push(sObj.poids + " kg");
-            array3.push(infosIcon[8]);
-            array4.push("Poids");
-            array5.push("Weight");
+            values.push(sObj.poids + " kg");
+            icons.push(infosIcon[8]);
+            labelsFr.push("Poids");
+            labelsEn.push("Weight");
         }
         if (sObj.reparation > 0)
         {
-            array2.push(string.Empty + sObj.reparation);
-            array3.push(infosIcon[13]);
-            array4.push("Capacité de réparation");
-            array5.push("Repair ability");
+            values.push(string.Empty + sObj.reparation);
+            icons.push(infosIcon[13]);
+            labelsFr.push("Capacité de réparation");
+            labelsEn.push("Repair ability");
         }
         if (sObj.durability.y > 0)
         {
-            array2.push(sObj.durability.x + " / " + sObj.durability.y);
-            array3.push(infosIcon[1]);
-            array4.push("Durabilité");
-            array5.push("Durability");
+            values.push(sObj.durability.x + " / " + sObj.durability.y);
+            icons.push(infosIcon[1]);
+            labelsFr.push("Durabilité");
+            labelsEn.push("Durability");
         }
         if (sObj.scrap.Length > 0)
         {
             if (language == 1)
-                array2.push(sObj.quantityScrap + " débris");
+                values.push(sObj.quantityScrap + " débris");
             else if (sObj.quantityScrap > 1)
-                array2.push(sObj.quantityScrap + " scraps");
+                values.push(sObj.quantityScrap + " scraps");
             else
-                array2.push(sObj.quantityScrap + " scrap");
-            array3.push(infosIcon[14]);
-            array4.push("Possibilité de récup'");
-            array5.push("Can be scrapped for :");
+                values.push(sObj.quantityScrap + " scrap");
+            icons.push(infosIcon[14]);
+            labelsFr.push("Possibilité de récup'");
+            labelsEn.push("Can be scrapped for :");
         }
         if (sObj.statImproved != null)
         {
             length = sObj.statImproved.Length;
             for (int i = 0; i < length; i++)
             {
-                string empty = "Bonus";
+                string bonusLabel = "Bonus";
                 if (sObj.statImproved[i].bonus < 0)
-                    empty = "Malus";
-                array2.push(string.Concat(string.Empty, sObj.statImproved[i].bonus));
+                    bonusLabel = "Malus";
+                values.push(string.Concat(string.Empty, sObj.statImproved[i].bonus));
                 string nameStat = sObj.statImproved[i].nameStat;
                 if (nameStat == "VIT")
                 {
-                    array3.push(infosIconStat[5]);
-                    array4.push(empty + ": vitalité");
-                    array5.push(empty + ": vitality");
+                    icons.push(infosIconStat[5]);
+                    labelsFr.push(bonusLabel + ": vitalité");
+                    labelsEn.push(bonusLabel + ": vitality");
                 }
                 else if (nameStat == "FOR")
                 {
                     if (language == 1)
-                        array3.push(infosIconStat[0]);
+                        icons.push(infosIconStat[0]);
                     else
-                        array3.push(infosIconStat[4]);
-                    array4.push(empty + ": force");
-                    array5.push(empty + ": strength");
+                        icons.push(infosIconStat[4]);
+                    labelsFr.push(bonusLabel + ": force");
+                    labelsEn.push(bonusLabel + ": strength");
                 }
                 else if (nameStat == "DEX")
                 {
-                    array3.push(infosIconStat[1]);
-                    array4.push(empty + ": dextérité");
-                    array5.push(empty + ": dexterity");
+                    icons.push(infosIconStat[1]);
+                    labelsFr.push(bonusLabel + ": dextérité");
+                    labelsEn.push(bonusLabel + ": dexterity");
                 }
                 else if (nameStat == "AGI")
                 {
-                    array3.push(infosIconStat[2]);
-                    array4.push(empty + ": agilité");
-                    array5.push(empty + ": agility");
+                    icons.push(infosIconStat[2]);
+                    labelsFr.push(bonusLabel + ": agilité");
+                    labelsEn.push(bonusLabel + ": agility");
                 }
                 else if (nameStat == "MAGIC")
                 {
-                    array3.push(infosIconStat[3]);
-                    array4.push(empty + ": magie");
-                    array5.push(empty + ": magic");
+                    icons.push(infosIconStat[3]);
+                    labelsFr.push(bonusLabel + ": magie");
+                    labelsEn.push(bonusLabel + ": magic");
                 }
             }
         }
         if (sObj.skillLinked != SkillEnum.MainsNues && sObj.skillLinkedName[language] != string.Empty)
         {
-            array2.push(sObj.skillLinkedName[language]);
-            array3.push(null);
-            array4.push("Compétence liée");
-            array5.push("Linked skill");
+            values.push(sObj.skillLinkedName[language]);
+            icons.push(null);
+            labelsFr.push("Compétence liée");
+            labelsEn.push("Linked skill");
         }
         // Durability color: red below 5% or 2 points, light red below 10%.
-        float num2 = sObj.durability.x / sObj.durability.y * 100f;
-        int num3 = -1;
+        float durabilityPercent = sObj.durability.x / sObj.durability.y * 100f;
+        int durabilityWarning = -1;
         if (sObj.durability.x != sObj.durability.y)
         {
-            if (num2 < 5 || !(sObj.durability.x > 2))
+            if (durabilityPercent < 5 || !(sObj.durability.x > 2))
             {
-                num3 = 1;
+                durabilityWarning = 1;
             }
-            else if (!(num2 >= 10))
-                num3 = 0;
+            else if (!(durabilityPercent >= 10))
+                durabilityWarning = 0;
         }
-        bool flag = !sEquipement.CheckWeight(sObj);
-        if (mode != 3 && array2.length > 0 && !(vector.x >= 512))
-            vector.x = 220f;
+        bool tooHeavy = !sEquipement.CheckWeight(sObj);
+        if (mode != 3 && values.length > 0 && !(anchor.x >= 512))
+            anchor.x = 220f;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-        int num4 = 50;
-        int num5 = 50;
-        string text = sObj.description[language];
-        text = text.Replace("[CInput: Grab items]", "<color=#8ea926>" + cInput.GetText("Grab items") + "</color>");
-        text = text.Replace("[CInput: Use item]", "<color=#8ea926>" + cInput.GetText("Use item") + "</color>");
-        text = text.Replace("[CInput: Use]", "<color=#8ea926>" + cInput.GetText("Use") + "</color>");
-        int num6 = text.Length;
-        if (num6 > 82)
-            num5 = 65;
-        Vector2 vector2 = new Vector2(270f, num4 + num5 + 32 * array2.length);
-        Vector2 vector3 = new Vector2(sw / 2f - vector2.x - 70f, (float)sh / 2f - vector2.y / 2f);
+        int titleHeight = 50;
+        int descriptionHeight = 50;
+        string description = sObj.description[language];
+        description = description.Replace("[CInput: Grab items]", "<color=#8ea926>" + cInput.GetText("Grab items") + "</color>");
+        description = description.Replace("[CInput: Use item]", "<color=#8ea926>" + cInput.GetText("Use item") + "</color>");
+        description = description.Replace("[CInput: Use]", "<color=#8ea926>" + cInput.GetText("Use") + "</color>");
+        if (description.Length > 82)
+            descriptionHeight = 65;
+        Vector2 size = new Vector2(270f, titleHeight + descriptionHeight + 32 * values.length);
+        Vector2 lookAtPos = new Vector2(sw / 2f - size.x - 70f, sh / 2f - size.y / 2f);
         if (displayed)
-            vector3 = new Vector2(sw - vector2.x, (float)sh - vector2.y);
+            lookAtPos = new Vector2(sw - size.x, sh - size.y);
         else if (textToDisplay != null)
-            vector3 = new Vector2(sw / 2f - vector2.x / 2f, (float)sh - vector2.y - 15f);
-        if (!(vector3.x >= 0))
-            vector3.x = 0f;
-        int num7 = 0;
-        Rect rect = new Rect(vector.x, (float)sh - vector.y, vector2.x, vector2.y);
-        if (!((float)sw - (rect.x + rect.width) >= 0f))
-            num7 += (int)((float)sw - (rect.x + rect.width));
+            lookAtPos = new Vector2(sw / 2f - size.x / 2f, sh - size.y - 15f);
+        if (!(lookAtPos.x >= 0))
+            lookAtPos.x = 0f;
+        int shiftX = 0;
+        Rect rect = new Rect(anchor.x, sh - anchor.y, size.x, size.y);
+        if (!(sw - (rect.x + rect.width) >= 0f))
+            shiftX += (int)(sw - (rect.x + rect.width));
         if (mode == 1)
-            GUI.BeginGroup(new Rect(vector3.x - vector2.x + 15f, vector3.y + (float)num4, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(lookAtPos.x - size.x + 15f, lookAtPos.y + (float)titleHeight, size.x, size.y));
         else if (mode == 3)
-            GUI.BeginGroup(new Rect(num7 + vector.x + vector2.x - 15f, (float)sh - vector.y + (float)num4, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(shiftX + anchor.x + size.x - 15f, sh - anchor.y + (float)titleHeight, size.x, size.y));
         else
-            GUI.BeginGroup(new Rect(num7 + vector.x - vector2.x + 15f, (float)sh - vector.y + (float)num4, vector2.x, vector2.y));
-        length = array2.length;
+            GUI.BeginGroup(new Rect(shiftX + anchor.x - size.x + 15f, sh - anchor.y + (float)titleHeight, size.x, size.y));
+        length = values.length;
         for (int i = 0; i < length; i++)
         {
             SetGuiAlpha(0.8f);
-            GUI.DrawTexture(new Rect(37f, 2 + i * 32, vector2.x - 64f, 30f), array[0]);
+            GUI.DrawTexture(new Rect(37f, 2 + i * 32, size.x - 64f, 30f), backgrounds[0]);
             SetGuiAlpha(1f);
             GUI.skin.label.fontSize = 15;
             if (language == 1)
-                UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+                UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
                 {
-                    new Rect(37f, i * 32, vector2.x - 64f, 32f),
-                    array4[i]
+                    new Rect(37f, i * 32, size.x - 64f, 32f),
+                    labelsFr[i]
                 }, typeof(MonoBehaviour));
             else
-                UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+                UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
                 {
-                    new Rect(37f, i * 32, vector2.x - 64f, 32f),
-                    array5[i]
+                    new Rect(37f, i * 32, size.x - 64f, 32f),
+                    labelsEn[i]
                 }, typeof(MonoBehaviour));
         }
         GUI.skin.label.fontSize = 18;
         GUI.EndGroup();
         if (mode == 0 || mode == 2 || mode == 3)
-            GUI.BeginGroup(new Rect(num7 + vector.x, (float)sh - vector.y, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(shiftX + anchor.x, sh - anchor.y, size.x, size.y));
         else
-            GUI.BeginGroup(new Rect(vector3.x, vector3.y, vector2.x, vector2.y));
+            GUI.BeginGroup(new Rect(lookAtPos.x, lookAtPos.y, size.x, size.y));
         SetGuiAlpha(0.8f);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, vector2.y), array[0]);
-        int num11 = array2.length;
-        if (num11 == 0)
-            array[2] = array[0];
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, size.y), backgrounds[0]);
+        int lineCount = values.length;
+        if (lineCount == 0)
+            backgrounds[2] = backgrounds[0];
         SetGuiAlpha(0.7f);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, num4), array[1]);
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, titleHeight), backgrounds[1]);
         SetGuiAlpha(0.3f);
-        GUI.DrawTexture(new Rect(0f, vector2.y - (float)num5, vector2.x, num5), array[2]);
+        GUI.DrawTexture(new Rect(0f, size.y - (float)descriptionHeight, size.x, descriptionHeight), backgrounds[2]);
         SetGuiAlpha(1f);
-        GUI.Label(new Rect(5f, -3f, vector2.x - 10f, num4), sObj.names[language]);
+        GUI.Label(new Rect(5f, -3f, size.x - 10f, titleHeight), sObj.names[language]);
         GUI.skin.label.fontSize = 16;
         GUI.skin.label.normal.textColor = textColor;
-        for (int i = 0; i < num11; i++)
+        for (int i = 0; i < lineCount; i++)
         {
             GUI.skin.label.normal.textColor = new Color(0.8f, 0.8f, 0.8f);
-            GUI.BeginGroup(new Rect(0f, (float)(i * 32 + num4), vector2.x, 32f));
-            if (RuntimeServices.ToBool(array3[i]))
+            GUI.BeginGroup(new Rect(0f, (float)(i * 32 + titleHeight), size.x, 32f));
+            if (RuntimeServices.ToBool(icons[i]))
             {
-                Rect position = new Rect(5f, 0f, 32f, 32f);
-                object obj = array3[i];
-                GUI.DrawTexture(position, (Texture)RuntimeServices.Coerce(obj, typeof(Texture)));
+                GUI.DrawTexture(new Rect(5f, 0f, 32f, 32f), (Texture)RuntimeServices.Coerce(icons[i], typeof(Texture)));
             }
             else
             {
                 SetGuiAlpha(0.05f);
-                GUI.DrawTexture(new Rect(0f, 0f, vector2.x, 32f), squares[2]);
+                GUI.DrawTexture(new Rect(0f, 0f, size.x, 32f), squares[2]);
                 SetGuiAlpha(1f);
             }
-            if (RuntimeServices.EqualityOperator(array3[i], infosIcon[1]))
+            if (RuntimeServices.EqualityOperator(icons[i], infosIcon[1]))
             {
-                if (num3 == 1)
+                if (durabilityWarning == 1)
                     GUI.skin.label.normal.textColor = new Color(1f, 0.1f, 0.1f);
-                else if (num3 == 0)
+                else if (durabilityWarning == 0)
                     GUI.skin.label.normal.textColor = new Color(1f, 0.3f, 0.3f);
             }
-            if ((flag && RuntimeServices.EqualityOperator(array3[i], infosIcon[8])) || RuntimeServices.EqualityOperator(array3[i], infosIcon[12]) || RuntimeServices.EqualityOperator(array3[i], infosIcon[17]))
+            if ((tooHeavy && RuntimeServices.EqualityOperator(icons[i], infosIcon[8])) || RuntimeServices.EqualityOperator(icons[i], infosIcon[12]) || RuntimeServices.EqualityOperator(icons[i], infosIcon[17]))
                 GUI.skin.label.normal.textColor = new Color(1f, 0.15f, 0.15f);
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
-                new Rect(37f, -3f, vector2.x - 64f, 32f),
-                array2[i]
+                new Rect(37f, -3f, size.x - 64f, 32f),
+                values[i]
             }, typeof(MonoBehaviour));
             GUI.EndGroup();
         }
         GUI.skin.label.fontSize = 15;
         GUI.skin.label.normal.textColor = textColor;
-        GUI.Label(new Rect(5f, vector2.y - (float)num5 - 3f, vector2.x - 10f, num5), text);
+        GUI.Label(new Rect(5f, size.y - (float)descriptionHeight - 3f, size.x - 10f, descriptionHeight), description);
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
         GUI.EndGroup();
         if (sObj.enVente && !displayed && textToDisplay == null && sObj.quantityGiven > 0)
         {
-            bool flag2 = CountItems("gold") >= sObj.valeurMarchande;
-            int num15 = 30;
-            Vector2 vector4 = new Vector2(74f, 64f + 2f * (float)num15);
-            Vector2 vector5 = new Vector2((float)sw / 2f + vector4.x + 70f, (float)sh / 2f - vector4.y / 2f);
+            bool canAfford = CountItems("gold") >= sObj.valeurMarchande;
+            int rowHeight = 30;
+            Vector2 buySize = new Vector2(74f, 64f + 2f * (float)rowHeight);
+            Vector2 buyPos = new Vector2(sw / 2f + buySize.x + 70f, sh / 2f - buySize.y / 2f);
             SetGuiAlpha(0.8f);
-            if (flag2)
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, vector4.y), array[0]);
+            if (canAfford)
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, buySize.y), backgrounds[0]);
             else
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, vector4.y), squaresVente[2]);
-            GUI.DrawTexture(new Rect(vector5.x + 5f, vector5.y + (float)num15, 64f, 64f), goldIcon);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, buySize.y), squaresVente[2]);
+            GUI.DrawTexture(new Rect(buyPos.x + 5f, buyPos.y + (float)rowHeight, 64f, 64f), goldIcon);
             SetGuiAlpha(0.3f);
-            if (flag2)
+            if (canAfford)
             {
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, num15), array[2]);
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), array[2]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), backgrounds[2]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), backgrounds[2]);
             }
             else
             {
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y, vector4.x, num15), squaresVente[3]);
-                GUI.DrawTexture(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), squaresVente[3]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), squaresVente[3]);
+                GUI.DrawTexture(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), squaresVente[3]);
             }
             SetGuiAlpha(1f);
             if (language == 1)
-                GUI.Label(new Rect(vector5.x, vector5.y, vector4.x, num15), "Achat");
+                GUI.Label(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), "Achat");
             else
-                GUI.Label(new Rect(vector5.x, vector5.y, vector4.x, num15), "Buy");
-            if (!flag2)
+                GUI.Label(new Rect(buyPos.x, buyPos.y, buySize.x, rowHeight), "Buy");
+            if (!canAfford)
                 GUI.skin.label.normal.textColor = new Color(1f, 0.1f, 0.1f);
-            GUI.Label(new Rect(vector5.x, vector5.y + vector4.y - (float)num15, vector4.x, num15), string.Empty + sObj.valeurMarchande);
+            GUI.Label(new Rect(buyPos.x, buyPos.y + buySize.y - (float)rowHeight, buySize.x, rowHeight), string.Empty + sObj.valeurMarchande);
             GUI.skin.label.normal.textColor = textColor;
         }
         if (mode == 0)
         {
-            Vector2 vector6 = new Vector2(vector.x + num7, (float)sh - vector.y + vector2.y);
-            float num18 = vector2.x / 2f;
+            Vector2 hintPos = new Vector2(anchor.x + shiftX, sh - anchor.y + size.y);
+            float hintWidth = size.x / 2f;
             SetGuiAlpha(0.7f);
-            GUI.DrawTexture(new Rect(vector6.x, vector6.y, num18, 30f), squaresTransp[7]);
+            GUI.DrawTexture(new Rect(hintPos.x, hintPos.y, hintWidth, 30f), squaresTransp[7]);
             if (sObj.objetType == ObjetType.Conso)
             {
-                GUI.DrawTexture(new Rect(vector6.x + num18 - 2f, vector6.y, 4f, 30f), squaresTransp[8]);
-                GUI.DrawTexture(new Rect(vector6.x + num18, vector6.y, num18, 30f), squaresTransp[7]);
+                GUI.DrawTexture(new Rect(hintPos.x + hintWidth - 2f, hintPos.y, 4f, 30f), squaresTransp[8]);
+                GUI.DrawTexture(new Rect(hintPos.x + hintWidth, hintPos.y, hintWidth, 30f), squaresTransp[7]);
             }
             SetGuiAlpha(1f);
             if (language == 1)
             {
-                GUI.Label(new Rect(vector6.x, vector6.y - 3f, num18, 30f), cInput.GetText("Drop items") + " : Lâcher");
+                GUI.Label(new Rect(hintPos.x, hintPos.y - 3f, hintWidth, 30f), cInput.GetText("Drop items") + " : Lâcher");
                 if (sObj.objetType == ObjetType.Conso)
-                    GUI.Label(new Rect(vector6.x + num18, vector6.y - 3f, num18, 32f), cInput.GetText("Use") + " : Utiliser");
+                    GUI.Label(new Rect(hintPos.x + hintWidth, hintPos.y - 3f, hintWidth, 32f), cInput.GetText("Use") + " : Utiliser");
             }
             else
             {
-                GUI.Label(new Rect(vector6.x, vector6.y - 3f, num18, 30f), cInput.GetText("Drop items") + " : Drop");
+                GUI.Label(new Rect(hintPos.x, hintPos.y - 3f, hintWidth, 30f), cInput.GetText("Drop items") + " : Drop");
                 if (sObj.objetType == ObjetType.Conso)
-                    GUI.Label(new Rect(vector6.x + num18, vector6.y - 3f, num18, 32f), cInput.GetText("Use") + " : Use");
+                    GUI.Label(new Rect(hintPos.x + hintWidth, hintPos.y - 3f, hintWidth, 32f), cInput.GetText("Use") + " : Use");
             }
         }
         GUI.skin.label.alignment = alignment;
@@ -3672,109 +3641,108 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void Text()
     {
-        float alpha = textDisplayAlpha;
-        SetGuiAlpha(alpha);
+        SetGuiAlpha(textDisplayAlpha);
         GUISkin skin = GUI.skin;
         if ((bool)textToDisplay.skin)
             GUI.skin = textToDisplay.skin;
         int fontSize = GUI.skin.label.fontSize;
         GUI.skin.label.fontSize = textToDisplay.fontSize;
-        string[] array = textToDisplay.textEn;
+        string[] pages = textToDisplay.textEn;
         if (language == 1)
-            array = textToDisplay.textFr;
-        if (array == null)
+            pages = textToDisplay.textFr;
+        if (pages == null)
             return;
-        Vector2 vector = textToDisplay.sizePages;
-        if (vector == Vector2.zero)
-            vector = new Vector2(600f, 600f);
-        Vector2 vector2 = textToDisplay.padding;
-        Vector2 vector3 = new Vector2(15f, (float)sh / 2f - vector.y / 2f);
-        Vector2 vector4 = new Vector2(vector.x - 2f * vector2.x, vector.y - 2f * vector2.y);
-        bool flag = default(bool);
-        length = array.Length;
-        GUI.BeginGroup(new Rect(vector3.x, vector3.y, vector.x, vector.y));
+        Vector2 pageSize = textToDisplay.sizePages;
+        if (pageSize == Vector2.zero)
+            pageSize = new Vector2(600f, 600f);
+        Vector2 padding = textToDisplay.padding;
+        Vector2 bookPos = new Vector2(15f, sh / 2f - pageSize.y / 2f);
+        Vector2 textSize = new Vector2(pageSize.x - 2f * padding.x, pageSize.y - 2f * padding.y);
+        bool hasTitle = default(bool);
+        length = pages.Length;
+        GUI.BeginGroup(new Rect(bookPos.x, bookPos.y, pageSize.x, pageSize.y));
         if (textToDisplay.texturesPages.Length >= textPageNum && (bool)textToDisplay.texturesPages[textPageNum - 1])
-            GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.texturesPages[textPageNum - 1]);
+            GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.texturesPages[textPageNum - 1]);
         else if ((bool)textToDisplay.texture)
             if (language == 1 && (bool)textToDisplay.textureFr)
-                GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.textureFr);
+                GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.textureFr);
             else
-                GUI.DrawTexture(new Rect(0f, 0f, vector.x, vector.y), textToDisplay.texture);
-        if ((length > 2 && flag) || (length > 1 && !flag))
-            GUI.Label(new Rect(vector2.x, 6f, vector4.x, 40f), string.Empty + textPageNum + " / " + length, new GUIStyle("NbPage"));
-        int num = 0;
-        while (num < length)
+                GUI.DrawTexture(new Rect(0f, 0f, pageSize.x, pageSize.y), textToDisplay.texture);
+        if ((length > 2 && hasTitle) || (length > 1 && !hasTitle))
+            GUI.Label(new Rect(padding.x, 6f, textSize.x, 40f), string.Empty + textPageNum + " / " + length, new GUIStyle("NbPage"));
+        int pageIndex = 0;
+        while (pageIndex < length)
         {
             TextAnchor alignment;
-            if (textPageNum == num + 1)
+            if (textPageNum == pageIndex + 1)
             {
-                flag = false;
+                hasTitle = false;
                 alignment = GUI.skin.label.alignment;
                 Color normal = GUI.skin.label.normal.textColor;
-                string text = array[num];
-                string[] array2 = text.Split("\n"[0]);
-                text = string.Empty;
-                for (int i = 0; i < array2.Length; i++)
+                string pageText = pages[pageIndex];
+                string[] lines = pageText.Split("\n"[0]);
+                pageText = string.Empty;
+                for (int i = 0; i < lines.Length; i++)
                 {
-                    if (array2[i].Contains("[Title] "))
+                    if (lines[i].Contains("[Title] "))
                     {
-                        flag = true;
+                        hasTitle = true;
                         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-                        GUI.Label(new Rect(vector2.x, vector2.y, vector4.x, vector4.y / 5f), array2[i].Replace("[Title] ", string.Empty));
+                        GUI.Label(new Rect(padding.x, padding.y, textSize.x, textSize.y / 5f), lines[i].Replace("[Title] ", string.Empty));
                         GUI.skin.label.alignment = alignment;
                         GUI.skin.label.normal.textColor = normal;
                     }
-                    else if (i < array2.Length - 1)
-                        text = text + array2[i] + "\n";
+                    else if (i < lines.Length - 1)
+                        pageText = pageText + lines[i] + "\n";
                     else
-                        text += array2[i];
+                        pageText += lines[i];
                 }
-                if (text.Contains("[Center] "))
+                if (pageText.Contains("[Center] "))
                 {
-                    text = text.Replace("[Center] ", string.Empty);
+                    pageText = pageText.Replace("[Center] ", string.Empty);
                     GUI.skin.label.alignment = TextAnchor.MiddleCenter;
                 }
-                if (flag)
-                    GUI.Label(new Rect(vector2.x, vector2.y + vector4.y / 5f, vector4.x, vector4.y - vector4.y / 5f), text);
+                if (hasTitle)
+                    GUI.Label(new Rect(padding.x, padding.y + textSize.y / 5f, textSize.x, textSize.y - textSize.y / 5f), pageText);
                 else
-                    GUI.Label(new Rect(vector2.x, vector2.y, vector4.x, vector4.y), text);
+                    GUI.Label(new Rect(padding.x, padding.y, textSize.x, textSize.y), pageText);
                 GUI.skin.label.alignment = alignment;
                 GUI.skin.label.normal.textColor = normal;
             }
-            num++;
+            pageIndex++;
         }
         GUI.EndGroup();
         SetGuiAlpha(0.5f);
         GUI.skin.label.fontSize = fontSize;
         GUI.skin = skinStats;
-        vector3.x += 15f;
-        Vector2 vector5 = new Vector2(vector.x / 2f - 15f, 45f);
-        int num2 = (int)(vector3.y + vector.y);
+        bookPos.x += 15f;
+        Vector2 hintSize = new Vector2(pageSize.x / 2f - 15f, 45f);
+        int hintY = (int)(bookPos.y + pageSize.y);
         if (length > 1)
         {
-            string text2 = cInput.GetText("Next item");
-            string text3 = cInput.GetText("Previous item");
-            int num3 = 32;
+            string nextHint = cInput.GetText("Next item");
+            string previousHint = cInput.GetText("Previous item");
+            int arrowSize = 32;
             if (language == 1)
             {
-                text2 += " : Page suivante";
-                text3 += " : Page précédente";
+                nextHint += " : Page suivante";
+                previousHint += " : Page précédente";
             }
             else
             {
-                text2 += " : Next page";
-                text3 += " : Previous page";
+                nextHint += " : Next page";
+                previousHint += " : Previous page";
             }
             if (textPageNum > 1)
             {
-                GUI.Label(new Rect(vector3.x, (float)num2, vector5.x, vector5.y), text3);
-                GUI.DrawTexture(new Rect(vector3.x + 15f, num2 - num3 - 25, num3, num3), flechesLivre[0]);
+                GUI.Label(new Rect(bookPos.x, (float)hintY, hintSize.x, hintSize.y), previousHint);
+                GUI.DrawTexture(new Rect(bookPos.x + 15f, hintY - arrowSize - 25, arrowSize, arrowSize), flechesLivre[0]);
             }
             if (textPageNum < length)
             {
                 GUI.skin.label.alignment = TextAnchor.MiddleRight;
-                GUI.Label(new Rect(vector3.x + vector5.x, (float)num2, vector5.x, vector5.y), text2);
-                GUI.DrawTexture(new Rect((float)(vector3.x + vector.x - (float)num3 - 48f), num2 - num3 - 25, num3, num3), flechesLivre[1]);
+                GUI.Label(new Rect(bookPos.x + hintSize.x, (float)hintY, hintSize.x, hintSize.y), nextHint);
+                GUI.DrawTexture(new Rect(bookPos.x + pageSize.x - (float)arrowSize - 48f, hintY - arrowSize - 25, arrowSize, arrowSize), flechesLivre[1]);
             }
             GUI.skin.label.alignment = TextAnchor.MiddleLeft;
         }
@@ -3800,9 +3768,9 @@ public partial class Inventory : MonoBehaviour
             return;
         if (text.Contains("\n"))
             sizeAdded.y += 14f;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
-        array.push(text);
-        Tooltip(array, -1, -1, sizeAdded);
+        UnityScript.Lang.Array lines = new UnityScript.Lang.Array();
+        lines.push(text);
+        Tooltip(lines, -1, -1, sizeAdded);
     }
 
     /// <summary>
@@ -3810,43 +3778,41 @@ public partial class Inventory : MonoBehaviour
     /// </summary>
     public virtual void Tooltip(UnityScript.Lang.Array text, int progressionStats, int maxStat, Vector2 sizeAdded)
     {
-        float x = Input.mousePosition.x;
-        Vector3 mousePosition = Input.mousePosition;
-        Vector2 vector = new Vector2(x, mousePosition.y);
+        Vector2 mouse = new Vector2(Input.mousePosition.x, Input.mousePosition.y);
         int fontSize = GUI.skin.label.fontSize;
         int length = text.length;
-        int num = (int)(70f + sizeAdded.y / (float)length);
+        int lineHeight = (int)(70f + sizeAdded.y / (float)length);
         Color textColor = GUI.skin.label.normal.textColor;
         TextAnchor alignment = GUI.skin.label.alignment;
         GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-        Vector2 vector2 = new Vector2(250f + sizeAdded.x, (float)(num * text.length));
+        Vector2 size = new Vector2(250f + sizeAdded.x, (float)(lineHeight * text.length));
         if (progressionStats > -1)
-            vector2.y += 50f;
-        Rect rect = new Rect(vector.x + 32f, (float)sh - vector.y, vector2.x, vector2.y);
+            size.y += 50f;
+        Rect rect = new Rect(mouse.x + 32f, sh - mouse.y, size.x, size.y);
         if (!(rect.x + rect.width <= (float)Screen.width))
             rect.x = Screen.width - rect.width;
         GUI.DrawTexture(new Rect(rect.x - 5f, rect.y - 5f, rect.width + 10f, rect.height + 10f), squaresTransp[11]);
         GUI.BeginGroup(rect);
-        GUI.DrawTexture(new Rect(0f, 0f, vector2.x, vector2.y), squaresTransp[12]);
+        GUI.DrawTexture(new Rect(0f, 0f, size.x, size.y), squaresTransp[12]);
         GUI.skin.label.fontSize = 16;
         GUI.skin.label.normal.textColor = textColor;
-        int num2;
-        for (num2 = 0; num2 < length; num2++)
+        int line;
+        for (line = 0; line < length; line++)
         {
             GUI.skin.label.normal.textColor = new Color(0.8f, 0.8f, 0.8f);
-            GUI.BeginGroup(new Rect(0f, (float)(num2 * num), vector2.x, (float)num));
-            UnityRuntimeServices.Invoke(typeof(GUI), "Label", (object[])new object[2]
+            GUI.BeginGroup(new Rect(0f, (float)(line * lineHeight), size.x, (float)lineHeight));
+            UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2]
             {
-                new Rect(5f, -3f, vector2.x - 10f, num),
-                text[num2]
+                new Rect(5f, -3f, size.x - 10f, lineHeight),
+                text[line]
             }, typeof(MonoBehaviour));
             GUI.EndGroup();
         }
         if (progressionStats > -1)
         {
-            GUI.DrawTexture(new Rect(10f, num2 * num + 15, vector2.x - 20f, 25f), squaresTransp[7]);
-            GUI.DrawTexture(new Rect(10f, num2 * num + 15, (vector2.x - 20f) / (float)maxStat * (float)progressionStats, 25f), squaresTransp[9]);
-            GUI.Label(new Rect(5f, num2 * num, vector2.x - 10f, 50f), string.Empty + progressionStats + " / " + maxStat);
+            GUI.DrawTexture(new Rect(10f, line * lineHeight + 15, size.x - 20f, 25f), squaresTransp[7]);
+            GUI.DrawTexture(new Rect(10f, line * lineHeight + 15, (size.x - 20f) / (float)maxStat * (float)progressionStats, 25f), squaresTransp[9]);
+            GUI.Label(new Rect(5f, line * lineHeight, size.x - 10f, 50f), string.Empty + progressionStats + " / " + maxStat);
         }
         GUI.EndGroup();
         GUI.skin.label.alignment = alignment;
@@ -3921,13 +3887,13 @@ public partial class Inventory : MonoBehaviour
     public virtual void DisplayBook(Text book)
     {
         textToDisplay = book;
-        int num = textToDisplay.textFr.Length;
-        for (int i = 0; i < num; i++)
+        int pageCount = textToDisplay.textFr.Length;
+        for (int i = 0; i < pageCount; i++)
         {
             textToDisplay.textFr[i] = textToDisplay.textFr[i].Replace("[PlayerName]", sStats.profileName);
         }
-        num = textToDisplay.textEn.Length;
-        for (int i = 0; i < num; i++)
+        pageCount = textToDisplay.textEn.Length;
+        for (int i = 0; i < pageCount; i++)
         {
             textToDisplay.textEn[i] = textToDisplay.textEn[i].Replace("[PlayerName]", sStats.profileName);
         }
