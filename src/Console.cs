@@ -119,28 +119,28 @@ public class Console : MonoBehaviour
 		}
 		if (!disabled)
 		{
-			int num = Screen.width;
-			int num2 = Screen.height;
+			int width = Screen.width;
+			int height = Screen.height;
 			// Integer division: a height of 1080 gives a box of 1080 / 3 * 2 = 720.
-			Vector2 vector = new Vector2(num, num2 / 3 * 2);
-			Rect position = new Rect(0f, 0f, vector.x, vector.y);
+			Vector2 boxSize = new Vector2(width, height / 3 * 2);
+			Rect position = new Rect(0f, 0f, boxSize.x, boxSize.y);
 			if (displayed)
 			{
 				GUI.Box(position, string.Empty);
-				int num3 = 0;
+				int switchY = 0;
 				// Shows the newest 8 log entries, drawn upward from the bottom edge with the
 				// newest lowest.
 				for (int i = 0; i < 8; i++)
 				{
 					if (output.length > i)
 					{
-						GUI.Label(new Rect(position.x, position.y + vector.y - (float)(20 * (i + 1)), position.width, 20f), (string)output[output.length - (i + 1)]);
+						GUI.Label(new Rect(position.x, position.y + boxSize.y - (float)(20 * (i + 1)), position.width, 20f), (string)output[output.length - (i + 1)]);
 					}
 				}
 				for (int j = 0; j < sSwitches.switches.length; j++)
 				{
-					GUI.Label(new Rect(num - 150, num3, 150f, 25f), (string)sSwitches.switches[j]);
-					num3 += 25;
+					GUI.Label(new Rect(width - 150, switchY, 150f, 25f), (string)sSwitches.switches[j]);
+					switchY += 25;
 				}
 			}
 			if (control)
@@ -158,7 +158,7 @@ public class Console : MonoBehaviour
 					return;
 				}
 				GUI.SetNextControlName("commandField");
-				command = GUI.TextField(new Rect(position.x, position.y + vector.y, vector.x, 40f), command);
+				command = GUI.TextField(new Rect(position.x, position.y + boxSize.y, boxSize.x, 40f), command);
 				GUI.FocusControl("commandField");
 			}
 		}
@@ -170,12 +170,12 @@ public class Console : MonoBehaviour
 	/// </summary>
 	public virtual void Send()
 	{
-		string text = "</color>";
-		string text2 = "<color=#afb11c>";
-		string text3 = "<color=#6c75b6>";
+		string colorEnd = "</color>";
+		string commandColor = "<color=#afb11c>";
+		string frameColor = "<color=#6c75b6>";
 		Stats stats = (Stats)GetComponent(typeof(Stats));
 		command = command.Trim();
-		string value = command;
+		string input = command;
 		if (command != string.Empty)
 		{
 			output.push(command);
@@ -187,19 +187,19 @@ public class Console : MonoBehaviour
 			return;
 		}
 		command = string.Empty;
-		if (value != "/?" && value != "?")
+		if (input != "/?" && input != "?")
 		{
 			// The substring test comes before the exact matches, so any input containing "add
 			// switch " is treated as a switch name, whatever else it holds.
-			if (!value.Contains("add switch "))
+			if (!input.Contains("add switch "))
 			{
-				int value2;
-				if (value == "unlock doors" || value == "unlock")
+				int amount;
+				if (input == "unlock doors" || input == "unlock")
 				{
-					GameObject[] array = GameObject.FindGameObjectsWithTag("Door");
-					for (int num = 0; num < array.Length; num++)
+					GameObject[] doors = GameObject.FindGameObjectsWithTag("Door");
+					for (int i = 0; i < doors.Length; i++)
 					{
-						Trigger trigger = (Trigger)array[num].GetComponent(typeof(Trigger));
+						Trigger trigger = (Trigger)doors[i].GetComponent(typeof(Trigger));
 						if ((bool)trigger)
 						{
 							// Clearing the switch requirements before Unlock means quest
@@ -211,91 +211,91 @@ public class Console : MonoBehaviour
 						}
 					}
 				}
-				else if (value == "heal")
+				else if (input == "heal")
 				{
 					stats.vie.Max();
 				}
-				else if (value == "mana")
+				else if (input == "mana")
 				{
 					stats.mana.Max();
 				}
-				else if (value == "noclip")
+				else if (input == "noclip")
 				{
 					((Deplacement)GetComponent(typeof(Deplacement))).NoClip();
 				}
-				else if (value.Contains("heal "))
+				else if (input.Contains("heal "))
 				{
-					value2 = UnityBuiltins.parseInt(value.Replace("heal ", string.Empty));
+					amount = UnityBuiltins.parseInt(input.Replace("heal ", string.Empty));
 					// A value above the current maximum becomes the new base and the stat is
 					// filled. Otherwise the value is added and capped at the maximum.
-					if (value2 > stats.vie.max)
+					if (amount > stats.vie.max)
 					{
-						stats.vie.bBase = value2;
+						stats.vie.bBase = amount;
 						stats.vie.Max();
 					}
 					else
 					{
-						stats.vie.cur += value2;
+						stats.vie.cur += amount;
 						if (stats.vie.cur > stats.vie.max)
 						{
 							stats.vie.Max();
 						}
 					}
 				}
-				else if (value.Contains("mana "))
+				else if (input.Contains("mana "))
 				{
-					value2 = UnityBuiltins.parseInt(value.Replace("mana ", string.Empty));
-					if (value2 > stats.mana.max)
+					amount = UnityBuiltins.parseInt(input.Replace("mana ", string.Empty));
+					if (amount > stats.mana.max)
 					{
-						stats.mana.bBase = value2;
+						stats.mana.bBase = amount;
 						stats.mana.Max();
 					}
 					else
 					{
-						stats.mana.cur += value2;
+						stats.mana.cur += amount;
 						if (stats.mana.cur > stats.mana.max)
 						{
 							stats.mana.Max();
 						}
 					}
 				}
-				else if (value == "suicide")
+				else if (input == "suicide")
 				{
 					stats.TakeDamage(9999, string.Empty, string.Empty, null, Vector2.zero, Vector2.zero);
 				}
-				else if (value == "get creatures list" || value == "list creatures")
+				else if (input == "get creatures list" || input == "list creatures")
 				{
 					UnityScript.Lang.Array creatures = StaticVariables.GetCreatures();
-					for (int num2 = 0; num2 < creatures.length; num2++)
+					for (int i = 0; i < creatures.length; i++)
 					{
-						output.push("<color=#82769c>" + UnityRuntimeServices.GetProperty(creatures[num2], "name") + text);
+						output.push("<color=#82769c>" + UnityRuntimeServices.GetProperty(creatures[i], "name") + colorEnd);
 					}
 				}
 				else
 				{
-					output.push("<color=#b12424>Command unrecognized" + text);
+					output.push("<color=#b12424>Command unrecognized" + colorEnd);
 				}
 			}
 			else
 			{
-				value = value.Replace("add switch ", string.Empty);
-				((Switches)GetComponent(typeof(Switches))).AddSwitch(value);
+				input = input.Replace("add switch ", string.Empty);
+				((Switches)GetComponent(typeof(Switches))).AddSwitch(input);
 				((InfoQuest)GetComponent(typeof(InfoQuest))).RebuildQuestList();
 			}
 		}
 		else
 		{
-			output.push(text3 + "##############################################" + text);
-			output.push(text3 + "#                          " + text + " COMMANDS");
-			output.push(text3 + "##############################################" + text);
-			output.push(text3 + "# " + text + text2 + "?" + text + " OR " + text2 + "/?" + text + " -> Help");
-			output.push(text3 + "# " + text + text2 + "add switch <switchToAdd> " + text + "-> Adds a switch");
-			output.push(text3 + "# " + text + text2 + "unlock doors " + text + "OR " + text2 + "unlock " + text + "-> Unlock all doors");
-			output.push(text3 + "# " + text + text2 + "get creatures list " + text + "OR " + text2 + "list creatures " + text);
-			output.push(text3 + "# " + text + text2 + "heal <value>)" + text + ", " + text2 + " mana <value>" + text);
-			output.push(text3 + "# " + text + text2 + "noclip" + text);
-			output.push(text3 + "# " + text + text2 + "suicide" + text);
-			output.push(text3 + "##############################################" + text);
+			output.push(frameColor + "##############################################" + colorEnd);
+			output.push(frameColor + "#                          " + colorEnd + " COMMANDS");
+			output.push(frameColor + "##############################################" + colorEnd);
+			output.push(frameColor + "# " + colorEnd + commandColor + "?" + colorEnd + " OR " + commandColor + "/?" + colorEnd + " -> Help");
+			output.push(frameColor + "# " + colorEnd + commandColor + "add switch <switchToAdd> " + colorEnd + "-> Adds a switch");
+			output.push(frameColor + "# " + colorEnd + commandColor + "unlock doors " + colorEnd + "OR " + commandColor + "unlock " + colorEnd + "-> Unlock all doors");
+			output.push(frameColor + "# " + colorEnd + commandColor + "get creatures list " + colorEnd + "OR " + commandColor + "list creatures " + colorEnd);
+			output.push(frameColor + "# " + colorEnd + commandColor + "heal <value>)" + colorEnd + ", " + commandColor + " mana <value>" + colorEnd);
+			output.push(frameColor + "# " + colorEnd + commandColor + "noclip" + colorEnd);
+			output.push(frameColor + "# " + colorEnd + commandColor + "suicide" + colorEnd);
+			output.push(frameColor + "##############################################" + colorEnd);
 			output.push("  ");
 		}
 	}
