@@ -118,14 +118,14 @@ public class Crochetage : MonoBehaviour
 		{
 			// Horizontal pick speed in pixels per frame, never below 1.5. For example, vitesse 1
 			// with a skill total of 4 (reduction 1) gives 4 + 2 - 1 = 5.
-			float num = 4f + 2f * vitesse - vitesseReducSkill;
-			if (!(num >= 1.5f))
+			float pickSpeed = 4f + 2f * vitesse - vitesseReducSkill;
+			if (!(pickSpeed >= 1.5f))
 			{
-				num = 1.5f;
+				pickSpeed = 1.5f;
 			}
 			if (pickMovesToRight)
 			{
-				posPick.x = Mathf.MoveTowards(posPick.x, 288f, num);
+				posPick.x = Mathf.MoveTowards(posPick.x, 288f, pickSpeed);
 				if (!(posPick.x < 288f))
 				{
 					pickMovesToRight = false;
@@ -133,7 +133,7 @@ public class Crochetage : MonoBehaviour
 			}
 			else
 			{
-				posPick.x = Mathf.MoveTowards(posPick.x, 0f, num);
+				posPick.x = Mathf.MoveTowards(posPick.x, 0f, pickSpeed);
 				if (!(posPick.x > 0f))
 				{
 					pickMovesToRight = true;
@@ -207,9 +207,9 @@ public class Crochetage : MonoBehaviour
 		{
 			((cb)GetComponent(typeof(cb))).enabled = true;
 			((Deplacement)GetComponent(typeof(Deplacement))).enabled = true;
-			for (int num = 0; num < alsActivated.Length; num++)
+			for (int i = 0; i < alsActivated.Length; i++)
 			{
-				alsActivated[num] = false;
+				alsActivated[i] = false;
 			}
 			enabled = false;
 		}
@@ -249,9 +249,8 @@ public class Crochetage : MonoBehaviour
 
 	public virtual void CalculeSkillReduc()
 	{
-		int num = sStats.crochetage.total - 1;
 		// A skill total of 1 gives no reduction. A total of 7 gives 2 px per frame less speed.
-		vitesseReducSkill = (float)num / 3f;
+		vitesseReducSkill = (float)(sStats.crochetage.total - 1) / 3f;
 	}
 
 	public virtual bool TryToPick()
@@ -314,38 +313,38 @@ public class Crochetage : MonoBehaviour
 			UnityEngine.MonoBehaviour.print("Erreur: trop de spikes ou de locks dans la serrure");
 			return;
 		}
-		int num = nombreLocks;
-		int num2 = nombreSpikes;
-		int num3;
-		while (num > 0)
+		int locksToPlace = nombreLocks;
+		int spikesToPlace = nombreSpikes;
+		int slot;
+		while (locksToPlace > 0)
 		{
-			num3 = UnityEngine.Random.Range(0, airLockSpike.Length);
-			if (airLockSpike[num3] == 0)
+			slot = UnityEngine.Random.Range(0, airLockSpike.Length);
+			if (airLockSpike[slot] == 0)
 			{
-				num--;
-				airLockSpike[num3] = 1;
+				locksToPlace--;
+				airLockSpike[slot] = 1;
 			}
 		}
-		while (num2 > 0)
+		while (spikesToPlace > 0)
 		{
-			num3 = UnityEngine.Random.Range(0, airLockSpike.Length);
-			if (airLockSpike[num3] == 0)
+			slot = UnityEngine.Random.Range(0, airLockSpike.Length);
+			if (airLockSpike[slot] == 0)
 			{
-				num2--;
-				airLockSpike[num3] = 2;
+				spikesToPlace--;
+				airLockSpike[slot] = 2;
 			}
 		}
 	}
 
 	public virtual void PickDown()
 	{
-		int num = (int)posPick.x;
+		int pickX = (int)posPick.x;
 		for (int i = 0; i < alsActivated.Length; i++)
 		{
 			// Slot i takes pick x values strictly between 8 + 56i and 56(i + 1); slot 2, for
 			// example, covers 121 to 167. The 56 spacing matches the pins drawn in OnGUI. A press
 			// between slots or past the last slot falls through and costs one life.
-			if (!alsActivated[i] && num > 8 + i * 56 && num < (i + 1) * 56)
+			if (!alsActivated[i] && pickX > 8 + i * 56 && pickX < (i + 1) * 56)
 			{
 				switch (airLockSpike[i])
 				{
@@ -362,8 +361,8 @@ public class Crochetage : MonoBehaviour
 				{
 					nombreLocksActivated++;
 					sAudioPlayer.PlaySound("Crochetage0");
-					var array = sStats.IncreaseSkill(SkillEnum.Crochetage);
-					if (array[0])
+					var skillResult = sStats.IncreaseSkill(SkillEnum.Crochetage);
+					if (skillResult[0])
 					{
 						CalculeSkillReduc();
 					}
@@ -386,8 +385,8 @@ public class Crochetage : MonoBehaviour
 		{
 			sAudioPlayer.PlaySound("Crochetage1");
 			pickRestants--;
-			int num = Inventaire.HasItem("lockpick");
-			Inventaire.inventaire[num].RemoveBreakAndDestroy(1);
+			int lockpickIndex = Inventaire.HasItem("lockpick");
+			Inventaire.inventaire[lockpickIndex].RemoveBreakAndDestroy(1);
 		}
 		else
 		{
@@ -397,9 +396,9 @@ public class Crochetage : MonoBehaviour
 
 	public virtual void Retry()
 	{
-		for (int num = 0; num < alsActivated.Length; num++)
+		for (int i = 0; i < alsActivated.Length; i++)
 		{
-			alsActivated[num] = false;
+			alsActivated[i] = false;
 		}
 		pickLife = 2;
 		nombreLocksActivated = 0;
@@ -412,10 +411,10 @@ public class Crochetage : MonoBehaviour
 			return;
 		}
 		GUI.skin = crochetageSkin;
-		Vector2 vector = new Vector2(320f, 168f);
-		Rect rect = new Rect(Screen.width / 2 - vector.x / 2f, Screen.height / 2 - vector.y / 2f, vector.x, vector.y);
-		Vector2 vector2 = new Vector2(387f, 45f);
-		Vector2 vector3 = new Vector2(40f, 80f);
+		Vector2 lockSize = new Vector2(320f, 168f);
+		Rect rect = new Rect(Screen.width / 2 - lockSize.x / 2f, Screen.height / 2 - lockSize.y / 2f, lockSize.x, lockSize.y);
+		Vector2 pickSize = new Vector2(387f, 45f);
+		Vector2 pinSize = new Vector2(40f, 80f);
 		GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, rect.height), tSerrure);
 		if (pickLife > 0 && pickRestants > 0)
 		{
@@ -423,68 +422,68 @@ public class Crochetage : MonoBehaviour
 			{
 				GUI.color = new Color(1f, 0.5f, 0.5f);
 			}
-			GUI.DrawTexture(new Rect(rect.x + 8f + posPick.x, rect.y + 20f + posPick.y, vector2.x, vector2.y), tPick);
+			GUI.DrawTexture(new Rect(rect.x + 8f + posPick.x, rect.y + 20f + posPick.y, pickSize.x, pickSize.y), tPick);
 		}
 		GUI.color = new Color(1f, 1f, 1f);
 		for (int i = 0; i < airLockSpike.Length; i++)
 		{
 			// Each pin is drawn inside a clipping group of its own height, offset by its current
 			// position.
-			int num = (int)(rect.y + vector.y - vector3.y - 16f);
-			GUI.BeginGroup(new Rect(0f, num, Screen.width, vector3.y));
-			GUI.DrawTexture(new Rect(rect.x + 24f + (float)i * (16f + vector3.x), alsPosition[i], vector3.x, vector3.y), tAirPistonPiques[airLockSpike[i]]);
+			int pinGroupY = (int)(rect.y + lockSize.y - pinSize.y - 16f);
+			GUI.BeginGroup(new Rect(0f, pinGroupY, Screen.width, pinSize.y));
+			GUI.DrawTexture(new Rect(rect.x + 24f + (float)i * (16f + pinSize.x), alsPosition[i], pinSize.x, pinSize.y), tAirPistonPiques[airLockSpike[i]]);
 			GUI.EndGroup();
-			GUI.DrawTexture(new Rect(rect.x + 24f + (float)i * (16f + vector3.x), rect.y + vector.y - 16f, vector3.x, 8f), tPlateauBas);
+			GUI.DrawTexture(new Rect(rect.x + 24f + (float)i * (16f + pinSize.x), rect.y + lockSize.y - 16f, pinSize.x, 8f), tPlateauBas);
 		}
 		Color color = GUI.color;
 		color.a = 0.3f;
 		GUI.color = color;
 		GUI.DrawTexture(new Rect(rect.x, rect.y, rect.width, rect.height), tSerrureOmbre);
-		Vector2 vector4 = new Vector2(rect.x - 64f - 15f, rect.y + 32f);
+		Vector2 lockpicksPos = new Vector2(rect.x - 64f - 15f, rect.y + 32f);
 		Color color2 = GUI.color;
 		color2.a = 0.8f;
 		GUI.color = color2;
-		GUI.DrawTexture(new Rect(vector4.x, vector4.y, 64f, 64f), squares[1]);
-		GUI.DrawTexture(new Rect(vector4.x, vector4.y + 64f, 64f, 32f), squares[0]);
+		GUI.DrawTexture(new Rect(lockpicksPos.x, lockpicksPos.y, 64f, 64f), squares[1]);
+		GUI.DrawTexture(new Rect(lockpicksPos.x, lockpicksPos.y + 64f, 64f, 32f), squares[0]);
 		Color color3 = GUI.color;
 		color3.a = 1f;
 		GUI.color = color3;
-		GUI.DrawTexture(new Rect(vector4.x, vector4.y, 64f, 64f), tCrochets);
-		GUI.Label(new Rect(vector4.x, vector4.y + 64f, 64f, 32f), string.Empty + pickRestants);
-		Vector2 vector5 = new Vector2(rect.width, 40f);
+		GUI.DrawTexture(new Rect(lockpicksPos.x, lockpicksPos.y, 64f, 64f), tCrochets);
+		GUI.Label(new Rect(lockpicksPos.x, lockpicksPos.y + 64f, 64f, 32f), string.Empty + pickRestants);
+		Vector2 hintSize = new Vector2(rect.width, 40f);
 		Color color4 = GUI.color;
 		color4.a = 0.8f;
 		GUI.color = color4;
-		GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height + 15f, vector5.x, vector5.y), squares[2]);
-		GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height + 20f + vector5.y, vector5.x, vector5.y), squares[0]);
+		GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height + 15f, hintSize.x, hintSize.y), squares[2]);
+		GUI.DrawTexture(new Rect(rect.x, rect.y + rect.height + 20f + hintSize.y, hintSize.x, hintSize.y), squares[0]);
 		Color color5 = GUI.color;
 		color5.a = 1f;
 		GUI.color = color5;
-		Rect[] array = new Rect[2];
-		array[0] = new Rect(rect.x, rect.y + rect.height + 12f, vector5.x, vector5.y);
-		array[1] = new Rect(rect.x, rect.y + rect.height + 20f + vector5.y, vector5.x, vector5.y);
+		Rect[] hintRects = new Rect[2];
+		hintRects[0] = new Rect(rect.x, rect.y + rect.height + 12f, hintSize.x, hintSize.y);
+		hintRects[1] = new Rect(rect.x, rect.y + rect.height + 20f + hintSize.y, hintSize.x, hintSize.y);
 		if (language == 1)
 		{
-			GUI.Label(array[1], cInput.GetText("Use", 1) + ": Annuler");
+			GUI.Label(hintRects[1], cInput.GetText("Use", 1) + ": Annuler");
 			if (pickLife <= 0 && pickRestants > 0)
 			{
-				GUI.Label(array[0], cInput.GetText("Use item", 1) + ": Re-tenter");
+				GUI.Label(hintRects[0], cInput.GetText("Use item", 1) + ": Re-tenter");
 			}
 			else
 			{
-				GUI.Label(array[0], cInput.GetText("Use item", 1) + ": Baisser l'outil");
+				GUI.Label(hintRects[0], cInput.GetText("Use item", 1) + ": Baisser l'outil");
 			}
 		}
 		else
 		{
-			GUI.Label(array[1], cInput.GetText("Use", 1) + ": Cancel");
+			GUI.Label(hintRects[1], cInput.GetText("Use", 1) + ": Cancel");
 			if (pickLife <= 0 && pickRestants > 0)
 			{
-				GUI.Label(array[0], cInput.GetText("Use item", 1) + ": Retry");
+				GUI.Label(hintRects[0], cInput.GetText("Use item", 1) + ": Retry");
 			}
 			else
 			{
-				GUI.Label(array[0], cInput.GetText("Use item", 1) + ": Lower the pick");
+				GUI.Label(hintRects[0], cInput.GetText("Use item", 1) + ": Lower the pick");
 			}
 		}
 	}
