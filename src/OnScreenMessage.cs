@@ -54,7 +54,7 @@ public class OnScreenMessage : MonoBehaviour
 	{
 		// The tip lists are made here rather than in Start, so they are never null once Update has
 		// run. DisplayTips also makes them if it is called before the first Update.
-		if ((object)tipsDisplayed == null)
+		if (tipsDisplayed == null)
 		{
 			tipsDisplayed = new UnityScript.Lang.Array();
 			tipsAlpha = new UnityScript.Lang.Array();
@@ -205,7 +205,7 @@ public class OnScreenMessage : MonoBehaviour
 	/// </summary>
 	public virtual void DisplayTips(string texte, int linesToPass)
 	{
-		if ((object)tipsDisplayed == null)
+		if (tipsDisplayed == null)
 		{
 			tipsDisplayed = new UnityScript.Lang.Array();
 			tipsAlpha = new UnityScript.Lang.Array();
@@ -255,32 +255,32 @@ public class OnScreenMessage : MonoBehaviour
 		float baseFontSize = 50;
 		// Every box is as wide as the screen. Line 0 is moved 50px left and line 1 50px right, and
 		// the lines stack downward from one-sixth of the screen height.
-		Vector2 vector = new Vector2(Screen.width, 90);
-		Vector2 vector2 = new Vector2(Screen.width, 80);
-		Vector2 vector3 = new Vector2(Screen.width, 90);
-		Rect rect = new Rect(Screen.width / 2 - vector.x / 2 - 50, Screen.height / 6, vector.x, vector.y);
-		Rect rect2 = new Rect(Screen.width / 2 - vector2.x / 2 + 50, Screen.height / 6 + vector.y, vector2.x, vector2.y);
-		Rect rect3 = new Rect(Screen.width / 2 - vector3.x / 2, rect2.y + rect2.height, vector3.x, vector3.y);
+		Vector2 line0Size = new Vector2(Screen.width, 90);
+		Vector2 line1Size = new Vector2(Screen.width, 80);
+		Vector2 line2Size = new Vector2(Screen.width, 90);
+		Rect line0Rect = new Rect(Screen.width / 2 - line0Size.x / 2 - 50, Screen.height / 6, line0Size.x, line0Size.y);
+		Rect line1Rect = new Rect(Screen.width / 2 - line1Size.x / 2 + 50, Screen.height / 6 + line0Size.y, line1Size.x, line1Size.y);
+		Rect line2Rect = new Rect(Screen.width / 2 - line2Size.x / 2, line1Rect.y + line1Rect.height, line2Size.x, line2Size.y);
 		if (texteDisplayed[0] != string.Empty && texteDisplayed[0] != null)
 		{
-			GUI.BeginGroup(rect);
-			float a = texteAlpha[0];
+			GUI.BeginGroup(line0Rect);
+			float alpha = texteAlpha[0];
 			Color color = GUI.color;
-			color.a = a;
+			color.a = alpha;
 			GUI.color = color;
-			DrawOutline(new Rect(0f, 0f, vector.x, vector.y), texteDisplayed[0], Color.black, 3f, GUI.color.a);
-			GUI.Label(new Rect(0f, 0f, vector.x, vector.y), texteDisplayed[0]);
+			DrawOutline(new Rect(0f, 0f, line0Size.x, line0Size.y), texteDisplayed[0], Color.black, 3f, GUI.color.a);
+			GUI.Label(new Rect(0f, 0f, line0Size.x, line0Size.y), texteDisplayed[0]);
 			GUI.EndGroup();
 		}
 		if (texteDisplayed[2] != string.Empty && texteDisplayed[2] != null)
 		{
-			float a2 = texteAlpha[2];
-			Color color2 = GUI.color;
-			color2.a = a2;
-			GUI.color = color2;
-			GUI.BeginGroup(rect3);
-			DrawOutline(new Rect(0f, 0f, vector3.x, vector3.y), texteDisplayed[2], Color.black, 3f, GUI.color.a);
-			GUI.Label(new Rect(0f, 0f, vector3.x, vector3.y), texteDisplayed[2]);
+			float alpha = texteAlpha[2];
+			Color color = GUI.color;
+			color.a = alpha;
+			GUI.color = color;
+			GUI.BeginGroup(line2Rect);
+			DrawOutline(new Rect(0f, 0f, line2Size.x, line2Size.y), texteDisplayed[2], Color.black, 3f, GUI.color.a);
+			GUI.Label(new Rect(0f, 0f, line2Size.x, line2Size.y), texteDisplayed[2]);
 			GUI.EndGroup();
 		}
 		// Line 1 is drawn last at two-thirds of the base size, which is 33. Tips use size 20, and
@@ -288,13 +288,13 @@ public class OnScreenMessage : MonoBehaviour
 		GUI.skin.label.fontSize = (int)(baseFontSize / 3 * 2);
 		if (texteDisplayed[1] != string.Empty && texteDisplayed[1] != null)
 		{
-			GUI.BeginGroup(rect2);
-			float a3 = texteAlpha[1];
-			Color color3 = GUI.color;
-			color3.a = a3;
-			GUI.color = color3;
-			DrawOutline(new Rect(0f, 0f, vector2.x, vector2.y), texteDisplayed[1], Color.black, 3f, GUI.color.a);
-			GUI.Label(new Rect(0f, 0f, vector2.x, vector2.y), texteDisplayed[1]);
+			GUI.BeginGroup(line1Rect);
+			float alpha = texteAlpha[1];
+			Color color = GUI.color;
+			color.a = alpha;
+			GUI.color = color;
+			DrawOutline(new Rect(0f, 0f, line1Size.x, line1Size.y), texteDisplayed[1], Color.black, 3f, GUI.color.a);
+			GUI.Label(new Rect(0f, 0f, line1Size.x, line1Size.y), texteDisplayed[1]);
 			GUI.EndGroup();
 		}
 		GUI.skin.label.fontSize = 20;
@@ -304,9 +304,9 @@ public class OnScreenMessage : MonoBehaviour
 			while (tipIndex < tipsDisplayed.length)
 			{
 				object tipAlpha = tipsAlpha[tipIndex];
-				Color color4 = GUI.color;
-				color4.a = RuntimeServices.UnboxSingle(tipAlpha);
-				GUI.color = color4;
+				Color color = GUI.color;
+				color.a = RuntimeServices.UnboxSingle(tipAlpha);
+				GUI.color = color;
 				// Tips stack upward from 200px above the bottom edge, 80px apart per index.
 				Rect tipRect = new Rect(0f, Screen.height - 200 - tipIndex * 80, Screen.width, 80f);
 				object tipText = tipsDisplayed[tipIndex];
@@ -330,12 +330,11 @@ public class OnScreenMessage : MonoBehaviour
 	public virtual void DrawOutline(Rect rect, string text, Color outColor, float size, float alpha)
 	{
 		float halfSize = size * 0.5f;
-		Color color = GUI.color;
+		Color savedColor = GUI.color;
 		GUI.color = outColor;
-		float a = alpha;
-		Color color2 = GUI.color;
-		color2.a = a;
-		GUI.color = color2;
+		Color fadedColor = GUI.color;
+		fadedColor.a = alpha;
+		GUI.color = fadedColor;
 		rect.x -= halfSize;
 		GUI.Label(rect, text);
 		rect.x += size;
@@ -346,21 +345,20 @@ public class OnScreenMessage : MonoBehaviour
 		rect.y += size;
 		GUI.Label(rect, text);
 		rect.y -= halfSize;
-		GUI.color = color;
+		GUI.color = savedColor;
 	}
 
 	public virtual void DrawShadow(Rect rect, string text, Color shadowColor, Vector2 direction, float alpha)
 	{
-		Color color = GUI.color;
+		Color savedColor = GUI.color;
 		GUI.color = shadowColor;
-		float a = alpha;
-		Color color2 = GUI.color;
-		color2.a = a;
-		GUI.color = color2;
+		Color fadedColor = GUI.color;
+		fadedColor.a = alpha;
+		GUI.color = fadedColor;
 		rect.x += direction.x;
 		rect.y += direction.y;
 		GUI.Label(rect, text);
-		GUI.color = color;
+		GUI.color = savedColor;
 	}
 
 	public virtual void Main()
