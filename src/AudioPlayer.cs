@@ -113,15 +113,15 @@ public class AudioPlayer : MonoBehaviour {
 	public virtual void PlaySound (string nameSound) {
 		GameObject go = null;
 		if(!audioS) print("Erreur : " + name + " doit posseder une AudioSource"); else {
-			int tmp;
-			int tmp2;
+			int suffix;
+			int clipIndex;
 			audioS.volume = PlayerPrefs.GetInt("VolumeSound", 5)/10.0f;
 			// Prefixed names carry a numeric suffix, so "SonAttaque2" plays attaqueSon[2] and
 			// "SonAttaque-1" a random one; a non-numeric suffix makes int.Parse throw.
 			if(nameSound.Contains("SonAttaque") && attaqueSon.Length > 0)
 			{
-				tmp2 = int.Parse(nameSound.Replace("SonAttaque", string.Empty));
-				if(tmp2 != -1) audioS.PlayOneShot(attaqueSon[tmp2]); else audioS.PlayOneShot(attaqueSon[Random.Range(0, attaqueSon.Length)]);
+				clipIndex = int.Parse(nameSound.Replace("SonAttaque", string.Empty));
+				if(clipIndex != -1) audioS.PlayOneShot(attaqueSon[clipIndex]); else audioS.PlayOneShot(attaqueSon[Random.Range(0, attaqueSon.Length)]);
 			}
 			else if(nameSound.Contains("Hache"))
 			{
@@ -141,10 +141,10 @@ public class AudioPlayer : MonoBehaviour {
 			}
 			else if(nameSound.Contains("Magic"))
 			{
-				tmp2 = int.Parse(nameSound.Replace("Magic", string.Empty));
+				clipIndex = int.Parse(nameSound.Replace("Magic", string.Empty));
 				// PlayClipAtPoint plays on a temporary object, so the sound keeps going if this
 				// object is destroyed.
-				AudioSource.PlayClipAtPoint(magic[tmp2], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f);
+				AudioSource.PlayClipAtPoint(magic[clipIndex], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f);
 			}
 			else if(nameSound == "DrawBow" && diversArme.Length > 0)
 			{
@@ -160,8 +160,8 @@ public class AudioPlayer : MonoBehaviour {
 			}
 			else if(nameSound.Contains("Crochetage"))
 			{
-				tmp2 = int.Parse(nameSound.Replace("Crochetage", string.Empty));
-				AudioSource.PlayClipAtPoint(crochetage[tmp2], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f);
+				clipIndex = int.Parse(nameSound.Replace("Crochetage", string.Empty));
+				AudioSource.PlayClipAtPoint(crochetage[clipIndex], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f);
 			}
 			else if(nameSound.Contains("Speech"))
 			{
@@ -169,43 +169,43 @@ public class AudioPlayer : MonoBehaviour {
 				// needs at least 20 clips in groups of four per voice, the default taking 0 to 3.
 				go = Instantiate(soundGo, transform.position, Quaternion.identity) as GameObject;
 				go.name = "SoundSpeech";
-				Son tmpS = (Son)go.GetComponent(typeof(Son));
-				tmpS.volumeUsed = "VolumeVoice";
-				tmpS.timeBeforeDestroy = 1;
+				Son speechSon = (Son)go.GetComponent(typeof(Son));
+				speechSon.volumeUsed = "VolumeVoice";
+				speechSon.timeBeforeDestroy = 1;
 				string spk = nameSound.Replace("Speech", string.Empty);
 				if(spk == "Bold")
 				{
 					// Random.Range with ints excludes the upper bound, so this picks 4 to 7.
-					tmpS.son = speech[Random.Range(4, 8)];
+					speechSon.son = speech[Random.Range(4, 8)];
 				}
 				else if(spk == "Girl")
 				{
-					tmpS.son = speech[Random.Range(8, 12)];
+					speechSon.son = speech[Random.Range(8, 12)];
 				}
 				else if(spk == "Dark")
 				{
-					tmpS.son = speech[Random.Range(12, 16)];
+					speechSon.son = speech[Random.Range(12, 16)];
 				}
 				else if(spk == "Old")
 				{
-					tmpS.son = speech[Random.Range(16, 20)];
+					speechSon.son = speech[Random.Range(16, 20)];
 				}
 				else 
 				{
-					tmpS.son = speech[Random.Range(0, 4)];
+					speechSon.son = speech[Random.Range(0, 4)];
 				};
 			}
 			else if(nameSound.Contains("Paper"))
 			{
-				tmp = int.Parse(nameSound.Replace("Paper", string.Empty));
+				suffix = int.Parse(nameSound.Replace("Paper", string.Empty));
 				// Paper sounds start at UI[4], so "Paper0" plays UI[4].
-				audioS.PlayOneShot(UI[4+tmp]); 
+				audioS.PlayOneShot(UI[4+suffix]); 
 			}
 			else if(nameSound.Contains("Computer"))
 			{
-				tmp = int.Parse(nameSound.Replace("Computer", string.Empty));
+				suffix = int.Parse(nameSound.Replace("Computer", string.Empty));
 				// Suffixes 0 and 1 both pick randomly between the first two computer clips.
-				if(tmp == 0 || tmp == 1) audioS.PlayOneShot(computer[Random.Range(0, 2)]); else audioS.PlayOneShot(computer[tmp]);
+				if(suffix == 0 || suffix == 1) audioS.PlayOneShot(computer[Random.Range(0, 2)]); else audioS.PlayOneShot(computer[suffix]);
 			}
 			else if(nameSound == "Hurt_Crushed") if(crushed.Length > 0) if(soundGo) AudioSource.PlayClipAtPoint(crushed[Random.Range(0, crushed.Length)], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f); else audioS.PlayOneShot(crushed[Random.Range(0, crushed.Length)]); else PlaySound("Hurt"); 
 			else if(nameSound == "Hurt_Cut") if(cut.Length > 0) if(soundGo) AudioSource.PlayClipAtPoint(cut[Random.Range(0, cut.Length)], transform.position, PlayerPrefs.GetInt("VolumeSound", 5)/10.0f); else audioS.PlayOneShot(cut[Random.Range(0, cut.Length)]); else PlaySound("Hurt"); 
@@ -445,13 +445,13 @@ public class AudioPlayer : MonoBehaviour {
 					}
 				};
 					
-				string tmp = tS.defaultTo;
+				string soundName = tS.defaultTo;
 
-				if(tS.son.Length > strongestIndex) tmp = tS.son[strongestIndex];
+				if(tS.son.Length > strongestIndex) soundName = tS.son[strongestIndex];
 
-				if(tmp != string.Empty)
+				if(soundName != string.Empty)
 				{
-					PlaySound(tmp);
+					PlaySound(soundName);
 					return true;
 				}
 				else
@@ -484,15 +484,15 @@ public class AudioPlayer : MonoBehaviour {
 
 			// The texture u coordinate in tenths selects the sound, so u 0.37 gives 3; a zero
 			// coordinate, as on non-mesh colliders, counts as no hit.
-			int tmpInt = (int)(hit.textureCoord.x *10);
+			int textureIndex = (int)(hit.textureCoord.x *10);
 			if(hit.textureCoord == Vector2.zero) return false;
 
-			string tmp = tS.GetSound(tmpInt);
+			string soundName = tS.GetSound(textureIndex);
 
-			if(tmp != string.Empty)
+			if(soundName != string.Empty)
 			{
-				print(tmp);
-				PlaySound(tmp);
+				print(soundName);
+				PlaySound(soundName);
 				return true;
 			}
 			else
