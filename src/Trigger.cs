@@ -102,66 +102,66 @@ public partial class Trigger : MonoBehaviour
 
         /// <summary>
         /// Returns "Success" when the current value is at least amountNeeded, otherwise the
-        /// localised stat name for the message. An unknown nameStat leaves num at 0, so it passes
+        /// localised stat name for the message. An unknown nameStat leaves statValue at 0, so it passes
         /// only when amountNeeded &lt;= 0, and otherwise returns null.
         /// </summary>
         public virtual string Test(Stats sStatsTested, int language)
         {
-            int num = 0;
-            string text = null;
+            int statValue = 0;
+            string statName = null;
             if (nameStat == "FOR")
             {
-                num = sStatsTested.force.cur;
+                statValue = sStatsTested.force.cur;
                 if (language == 1)
                 {
-                    text = "Force";
+                    statName = "Force";
                 }
                 else
                 {
-                    text = "Strength";
+                    statName = "Strength";
                 }
             }
             else if (nameStat == "DEX")
             {
-                num = sStatsTested.dex.cur;
+                statValue = sStatsTested.dex.cur;
                 if (language == 1)
                 {
-                    text = "Dextérité";
+                    statName = "Dextérité";
                 }
                 else
                 {
-                    text = "Dexterity";
+                    statName = "Dexterity";
                 }
             }
             else if (nameStat == "AGI")
             {
-                num = sStatsTested.agi.cur;
+                statValue = sStatsTested.agi.cur;
                 if (language == 1)
                 {
-                    text = "Agilité";
+                    statName = "Agilité";
                 }
                 else
                 {
-                    text = "Agility";
+                    statName = "Agility";
                 }
             }
             else if (nameStat == "MAGIC")
             {
-                num = sStatsTested.magie.cur;
+                statValue = sStatsTested.magie.cur;
                 if (language == 1)
                 {
-                    text = "Magie";
+                    statName = "Magie";
                 }
                 else
                 {
-                    text = "Magic";
+                    statName = "Magic";
                 }
             }
-            if (num >= amountNeeded)
+            if (statValue >= amountNeeded)
             {
                 return "Success";
             }
-            return text;
+            return statName;
         }
     }
 
@@ -550,20 +550,20 @@ public partial class Trigger : MonoBehaviour
             {
                 // Renderer and Collider are pushed even when absent. ToBool filters the missing
                 // ones before "enabled" is set by name.
-                global::UnityScript.Lang.Array array = new global::UnityScript.Lang.Array();
-                array.push((object)(Renderer)((Component)this).GetComponent(typeof(Renderer)));
-                array.push((object)(Collider)((Component)this).GetComponent(typeof(Collider)));
+                global::UnityScript.Lang.Array components = new global::UnityScript.Lang.Array();
+                components.push((object)(Renderer)((Component)this).GetComponent(typeof(Renderer)));
+                components.push((object)(Collider)((Component)this).GetComponent(typeof(Collider)));
                 // Making the body kinematic stops physics from moving the object while its
                 // collider is disabled.
                 if ((bool)(Rigidbody)((Component)this).GetComponent(typeof(Rigidbody)))
                 {
                     ((Rigidbody)((Component)this).GetComponent(typeof(Rigidbody))).isKinematic = true;
                 }
-                for (int i = 0; i < array.length; i++)
+                for (int i = 0; i < components.length; i++)
                 {
-                    if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(array[i]))
+                    if (global::Boo.Lang.Runtime.RuntimeServices.ToBool(components[i]))
                     {
-                        global::Boo.Lang.Runtime.RuntimeServices.SetProperty(array[i], "enabled", false);
+                        global::Boo.Lang.Runtime.RuntimeServices.SetProperty(components[i], "enabled", false);
                     }
                 }
             }
@@ -604,22 +604,22 @@ public partial class Trigger : MonoBehaviour
                 player = StaticVariables.playerTr.gameObject;
                 return;
             }
-            Vector3[] array = new Vector3[2]
+            Vector3[] ends = new Vector3[2]
             {
             base.transform.position,
             player.transform.position
             };
             // Both ends are raised 0.5 units so the line of sight is not cut by the ground at the
             // pivots.
-            array[0].y += 0.5f;
-            array[1].y += 0.5f;
-            if (!(Vector3.Distance(array[0], array[1]) >= triggeredByPlayerDistance))
+            ends[0].y += 0.5f;
+            ends[1].y += 0.5f;
+            if (!(Vector3.Distance(ends[0], ends[1]) >= triggeredByPlayerDistance))
             {
                 RaycastHit hitInfo = default(RaycastHit);
                 int layerMask = -39173;
                 // With ignoreObstacles the distance alone is enough. Otherwise any hit on the
                 // masked layers between the two points blocks use.
-                if (ignoreObstacles || !Physics.Linecast(array[0], array[1], out hitInfo, layerMask))
+                if (ignoreObstacles || !Physics.Linecast(ends[0], ends[1], out hitInfo, layerMask))
                 {
                     Use(byNpc: false);
                     triggeredByPlayerDistance = 0f;
@@ -652,7 +652,7 @@ public partial class Trigger : MonoBehaviour
         {
             return;
         }
-        GameObject[] array = new GameObject[2]
+        GameObject[] sunAndMoon = new GameObject[2]
         {
             GameObject.Find("Sun_Light"),
             GameObject.Find("Moon_Light")
@@ -662,24 +662,24 @@ public partial class Trigger : MonoBehaviour
         // them off.
         if (newAmbientIntensity == 1f)
         {
-            if ((bool)array[0])
+            if ((bool)sunAndMoon[0])
             {
-                ((Light)array[0].GetComponent(typeof(Light))).enabled = true;
+                ((Light)sunAndMoon[0].GetComponent(typeof(Light))).enabled = true;
             }
-            if ((bool)array[1])
+            if ((bool)sunAndMoon[1])
             {
-                ((Light)array[1].GetComponent(typeof(Light))).enabled = true;
+                ((Light)sunAndMoon[1].GetComponent(typeof(Light))).enabled = true;
             }
         }
         else
         {
-            if ((bool)array[0])
+            if ((bool)sunAndMoon[0])
             {
-                ((Light)array[0].GetComponent(typeof(Light))).enabled = false;
+                ((Light)sunAndMoon[0].GetComponent(typeof(Light))).enabled = false;
             }
-            if ((bool)array[1])
+            if ((bool)sunAndMoon[1])
             {
-                ((Light)array[1].GetComponent(typeof(Light))).enabled = false;
+                ((Light)sunAndMoon[1].GetComponent(typeof(Light))).enabled = false;
             }
         }
     }
@@ -709,12 +709,12 @@ public partial class Trigger : MonoBehaviour
         {
             // HasItem gives -1 when the key is absent. A found key unlocks the trigger, yet this
             // call still returns false, so the player must use it again.
-            int num = -1;
+            int keySlot = -1;
             if (keySystemName != string.Empty)
             {
-                num = Inventaire.HasItem(keySystemName);
+                keySlot = Inventaire.HasItem(keySystemName);
             }
-            if (num != -1)
+            if (keySlot != -1)
             {
                 Unlock(true);
                 return false;
@@ -758,16 +758,16 @@ public partial class Trigger : MonoBehaviour
             {
                 // Tests run in order and stop at the first failure. Only that stat's requirement
                 // is shown to the player.
-                string text = attributeTests[l].Test(pStats, language);
-                if (text != "Success")
+                string testResult = attributeTests[l].Test(pStats, language);
+                if (testResult != "Success")
                 {
                     if (language == 1)
                     {
-                        OSMessage.DisplayTips("Necessite " + attributeTests[l].amountNeeded + " de " + text);
+                        OSMessage.DisplayTips("Necessite " + attributeTests[l].amountNeeded + " de " + testResult);
                     }
                     else
                     {
-                        OSMessage.DisplayTips("Requires " + attributeTests[l].amountNeeded + " in " + text);
+                        OSMessage.DisplayTips("Requires " + attributeTests[l].amountNeeded + " in " + testResult);
                     }
                     return false;
                 }
@@ -778,10 +778,10 @@ public partial class Trigger : MonoBehaviour
 
     public virtual void UnlockFromSave()
     {
-        Transform transform = base.transform.Find("Cadenas");
-        if ((bool)transform)
+        Transform padlock = base.transform.Find("Cadenas");
+        if ((bool)padlock)
         {
-            UnityEngine.Object.Destroy(transform.gameObject);
+            UnityEngine.Object.Destroy(padlock.gameObject);
         }
     }
 
@@ -896,13 +896,13 @@ public partial class Trigger : MonoBehaviour
     {
         if ((bool)newDoor)
         {
-            Door[] array = doors;
-            doors = new Door[array.Length + 1];
-            for (int i = 0; i < array.Length; i++)
+            Door[] oldDoors = doors;
+            doors = new Door[oldDoors.Length + 1];
+            for (int i = 0; i < oldDoors.Length; i++)
             {
-                doors[i] = array[i];
+                doors[i] = oldDoors[i];
             }
-            doors[array.Length] = newDoor;
+            doors[oldDoors.Length] = newDoor;
         }
     }
 
@@ -910,13 +910,13 @@ public partial class Trigger : MonoBehaviour
     {
         if ((bool)newInst)
         {
-            InstantiateItem[] array = instantiateItem;
-            instantiateItem = new InstantiateItem[array.Length + 1];
-            for (int i = 0; i < array.Length; i++)
+            InstantiateItem[] oldItems = instantiateItem;
+            instantiateItem = new InstantiateItem[oldItems.Length + 1];
+            for (int i = 0; i < oldItems.Length; i++)
             {
-                instantiateItem[i] = array[i];
+                instantiateItem[i] = oldItems[i];
             }
-            instantiateItem[array.Length] = newInst;
+            instantiateItem[oldItems.Length] = newInst;
         }
     }
 
@@ -969,16 +969,16 @@ public partial class Trigger : MonoBehaviour
     /// </summary>
     public virtual void AddSequenceur(Sequenceur sequenceur)
     {
-        Sequenceur[] array = sequenceurs;
+        Sequenceur[] oldSequenceurs = sequenceurs;
         if (sequenceurs == null)
         {
             sequenceurs = new Sequenceur[1] { sequenceur };
             return;
         }
         sequenceurs = new Sequenceur[sequenceurs.Length + 1];
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < oldSequenceurs.Length; i++)
         {
-            sequenceurs[i] = array[i];
+            sequenceurs[i] = oldSequenceurs[i];
         }
         sequenceurs[sequenceurs.Length - 1] = sequenceur;
     }
