@@ -429,9 +429,9 @@ public partial class Trigger : MonoBehaviour
         {
             UnityEngine.Object.Destroy(base.gameObject);
         }
-        audioS = (AudioSource)(object)GetComponent(typeof(AudioSource));
-        sShop = (Shop)(object)GetComponent(typeof(Shop));
-        sExplosif = (Explosif)(object)GetComponent(typeof(Explosif));
+        audioS = (AudioSource)GetComponent(typeof(AudioSource));
+        sShop = (Shop)GetComponent(typeof(Shop));
+        sExplosif = (Explosif)GetComponent(typeof(Explosif));
     }
 
     public virtual IEnumerator Start()
@@ -451,21 +451,21 @@ public partial class Trigger : MonoBehaviour
             }
             else if (disableRendererAtStart)
             {
-                ((Renderer)((Component)base.transform).GetComponent(typeof(Renderer))).enabled = false;
+                ((Renderer)base.transform.GetComponent(typeof(Renderer))).enabled = false;
             }
         }
         else
         {
             // Editor-only notice: an interactable object may be hidden at start when conditions
             // fail.
-            if (Application.isEditor && disableAtStart && canBeInterractedWith && !(Shop)((Component)this).GetComponent(typeof(Shop)) && !(NPCDialog)((Component)this).GetComponent(typeof(NPCDialog)) && !(BreakModel)((Component)this).GetComponent(typeof(BreakModel)) && !(InstantiateItem)((Component)this).GetComponent(typeof(InstantiateItem)) && !(Objet)((Component)this).GetComponent(typeof(Objet)))
+            if (Application.isEditor && disableAtStart && canBeInterractedWith && !(Shop)GetComponent(typeof(Shop)) && !(NPCDialog)GetComponent(typeof(NPCDialog)) && !(BreakModel)GetComponent(typeof(BreakModel)) && !(InstantiateItem)GetComponent(typeof(InstantiateItem)) && !(Objet)GetComponent(typeof(Objet)))
             {
                 print(base.name + " (Trigger) est il bien censé etre interractible sachant qu'il peut etre despawn lors du Start()\n C'est tout à fait possible que oui donc bien vérifier");
             }
             if (!anim)
             {
-                anim = (Animator)((Component)this).GetComponent(typeof(Animator));
-                animManager = (AnimatorManager)((Component)this).GetComponent(typeof(AnimatorManager));
+                anim = (Animator)GetComponent(typeof(Animator));
+                animManager = (AnimatorManager)GetComponent(typeof(AnimatorManager));
             }
             butTrans = base.transform.Find("Trigger_but");
             handleTrans = base.transform.Find("Trigger_handle");
@@ -479,20 +479,20 @@ public partial class Trigger : MonoBehaviour
             }
             if ((bool)butTrans)
             {
-                butRend = (Renderer)((Component)butTrans).GetComponent(typeof(Renderer));
+                butRend = (Renderer)butTrans.GetComponent(typeof(Renderer));
                 butPos = butTrans.localPosition;
             }
             // triggerAll replaces the doors and instantiateItem lists with this object's own
             // component when present.
             if (triggerAll)
             {
-                if ((bool)(Door)((Component)this).GetComponent(typeof(Door)))
+                if ((bool)(Door)GetComponent(typeof(Door)))
                 {
-                    doors = new Door[1] { (Door)((Component)this).GetComponent(typeof(Door)) };
+                    doors = new Door[1] { (Door)GetComponent(typeof(Door)) };
                 }
-                if ((bool)(InstantiateItem)((Component)this).GetComponent(typeof(InstantiateItem)))
+                if ((bool)(InstantiateItem)GetComponent(typeof(InstantiateItem)))
                 {
-                    instantiateItem = new InstantiateItem[1] { (InstantiateItem)((Component)this).GetComponent(typeof(InstantiateItem)) };
+                    instantiateItem = new InstantiateItem[1] { (InstantiateItem)GetComponent(typeof(InstantiateItem)) };
                 }
             }
             // Flipping locked first is needed because Lock() returns early when the state already
@@ -529,14 +529,14 @@ public partial class Trigger : MonoBehaviour
         }
         if ((bool)player)
         {
-            Inventaire = (Inventory)(object)player.GetComponent(typeof(Inventory));
-            pStats = (Stats)(object)player.GetComponent(typeof(Stats));
-            Switches = (Switches)(object)player.GetComponent("Switches");
-            OSMessage = (OnScreenMessage)(object)player.GetComponent(typeof(OnScreenMessage));
+            Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
+            pStats = (Stats)player.GetComponent(typeof(Stats));
+            Switches = (Switches)player.GetComponent("Switches");
+            OSMessage = (OnScreenMessage)player.GetComponent(typeof(OnScreenMessage));
         }
         if (soundFromPlayer)
         {
-            audioS = (AudioSource)(object)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(AudioSource));
+            audioS = (AudioSource)GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(AudioSource));
         }
         // Returns when neither start-disable option is set, or when the conditions already pass.
         // Only a failing check hides the object.
@@ -551,13 +551,13 @@ public partial class Trigger : MonoBehaviour
                 // Renderer and Collider are pushed even when absent. ToBool filters the missing
                 // ones before "enabled" is set by name.
                 global::UnityScript.Lang.Array components = new global::UnityScript.Lang.Array();
-                components.push((object)(Renderer)((Component)this).GetComponent(typeof(Renderer)));
-                components.push((object)(Collider)((Component)this).GetComponent(typeof(Collider)));
+                components.push((Renderer)GetComponent(typeof(Renderer)));
+                components.push((Collider)GetComponent(typeof(Collider)));
                 // Making the body kinematic stops physics from moving the object while its
                 // collider is disabled.
-                if ((bool)(Rigidbody)((Component)this).GetComponent(typeof(Rigidbody)))
+                if ((bool)(Rigidbody)GetComponent(typeof(Rigidbody)))
                 {
-                    ((Rigidbody)((Component)this).GetComponent(typeof(Rigidbody))).isKinematic = true;
+                    ((Rigidbody)GetComponent(typeof(Rigidbody))).isKinematic = true;
                 }
                 for (int i = 0; i < components.length; i++)
                 {
@@ -569,12 +569,12 @@ public partial class Trigger : MonoBehaviour
             }
             else
             {
-                ((Component)this).gameObject.SetActive(false);
+                base.gameObject.SetActive(false);
             }
         }
         else if (disableRendererAtStart)
         {
-            ((Renderer)((Component)((Component)this).transform).GetComponent(typeof(Renderer))).enabled = false;
+            ((Renderer)base.transform.GetComponent(typeof(Renderer))).enabled = false;
         }
     }
 
@@ -825,7 +825,7 @@ public partial class Trigger : MonoBehaviour
     /// </summary>
     public virtual void Quests(string mode)
     {
-        Switches switches = (Switches)(object)player.GetComponent("Switches");
+        Switches switches = (Switches)player.GetComponent("Switches");
         if (mode == "Add")
         {
             for (int i = 0; i < questToAdd.Length; i++)
@@ -844,7 +844,7 @@ public partial class Trigger : MonoBehaviour
 
     public virtual void AddSwitches()
     {
-        Switches switches = (Switches)(object)player.GetComponent("Switches");
+        Switches switches = (Switches)player.GetComponent("Switches");
         for (int i = 0; i < switchToAdd.Length; i++)
         {
             switches.AddSwitch(switchToAdd[i]);
@@ -932,11 +932,11 @@ public partial class Trigger : MonoBehaviour
     {
         // "Projectile" needs a Projectile component on the collider. Otherwise a matching enter
         // tag fires use.
-        if (onCollisionTrigger == "Projectile" && (bool)(Projectile)((Component)((Component)col).transform).GetComponent(typeof(Projectile)))
+        if (onCollisionTrigger == "Projectile" && (bool)(Projectile)col.transform.GetComponent(typeof(Projectile)))
         {
             Use();
         }
-        else if (onTriggerEnterTag != string.Empty && onTriggerEnterTag == ((Component)((Component)col).transform).tag)
+        else if (onTriggerEnterTag != string.Empty && onTriggerEnterTag == col.transform.tag)
         {
             Use();
         }
@@ -945,7 +945,7 @@ public partial class Trigger : MonoBehaviour
     public virtual void OnTriggerStay(Collider col)
     {
         // Fires use on every physics step while a matching collider stays inside.
-        if (onTriggerStayTag != string.Empty && onTriggerStayTag == ((Component)((Component)col).transform).tag)
+        if (onTriggerStayTag != string.Empty && onTriggerStayTag == col.transform.tag)
         {
             Use();
         }
@@ -954,11 +954,11 @@ public partial class Trigger : MonoBehaviour
     public virtual void OnCollisionEnter(Collision colli)
     {
         Collider collider = colli.collider;
-        if (onCollisionTrigger == "Projectile" && (bool)(Projectile)((Component)((Component)collider).transform).GetComponent(typeof(Projectile)))
+        if (onCollisionTrigger == "Projectile" && (bool)(Projectile)collider.transform.GetComponent(typeof(Projectile)))
         {
             Use();
         }
-        else if ((onCollisionTrigger == "Player" && ((Component)((Component)collider).transform).CompareTag("Player")) || onCollisionTrigger == "Any")
+        else if ((onCollisionTrigger == "Player" && collider.transform.CompareTag("Player")) || onCollisionTrigger == "Any")
         {
             Use();
         }
