@@ -60,7 +60,7 @@ public partial class Trigger
                 PlaySound(1);
                 // A lock that can be picked starts the lockpicking game; it shows its own texts
                 // when the player has no lockpick.
-                Crochetage crochetage = (Crochetage)((Component)this).GetComponent(typeof(Crochetage));
+                Crochetage crochetage = (Crochetage)GetComponent(typeof(Crochetage));
                 if ((bool)crochetage)
                 {
                     if (!atStart)
@@ -182,11 +182,11 @@ public partial class Trigger
         }
         if (breakModel != null)
         {
-            for (int num = 0; num < breakModel.Length; num++)
+            for (int i = 0; i < breakModel.Length; i++)
             {
-                if ((bool)breakModel[num])
+                if ((bool)breakModel[i])
                 {
-                    breakModel[num].Break();
+                    breakModel[i].Break();
                 }
             }
         }
@@ -203,9 +203,9 @@ public partial class Trigger
         {
             pStats.mana.Recup((int)mana.x, (int)mana.y);
         }
-        for (int num2 = 0; num2 < damages.Length; num2++)
+        for (int i = 0; i < damages.Length; i++)
         {
-            StartCoroutine(WaitAndDamage(damages[num2]));
+            StartCoroutine(WaitAndDamage(damages[i]));
         }
         if (questToAdd != null && questToAdd.Length > 0 && !addQuestOnlyIfLocked)
         {
@@ -232,11 +232,11 @@ public partial class Trigger
         }
         if (npcNeedingAttention != null)
         {
-            for (int num3 = 0; num3 < npcNeedingAttention.Length; num3++)
+            for (int i = 0; i < npcNeedingAttention.Length; i++)
             {
-                if ((bool)npcNeedingAttention[num3])
+                if ((bool)npcNeedingAttention[i])
                 {
-                    npcNeedingAttention[num3].NeedAttention(true);
+                    npcNeedingAttention[i].NeedAttention(true);
                 }
             }
         }
@@ -244,40 +244,40 @@ public partial class Trigger
         {
             openDialog.Display(true);
         }
-        for (int num4 = 0; num4 < sendNPCTo.Length; num4++)
+        for (int i = 0; i < sendNPCTo.Length; i++)
         {
-            sendNPCTo[num4].Send();
+            sendNPCTo[i].Send();
         }
-        for (int num5 = 0; num5 < goTo.Length; num5++)
+        for (int i = 0; i < goTo.Length; i++)
         {
             // The GoTo component eases its object to the new position from its next Update.
-            goTo[num5].sGoTo.targetPos = goTo[num5].targetPos;
-            goTo[num5].sGoTo.enabled = true;
+            goTo[i].sGoTo.targetPos = goTo[i].targetPos;
+            goTo[i].sGoTo.enabled = true;
         }
-        for (int num6 = 0; num6 < moveTo.Length; num6++)
+        for (int i = 0; i < moveTo.Length; i++)
         {
-            if ((bool)moveTo[num6].trans)
+            if ((bool)moveTo[i].trans)
             {
-                moveTo[num6].trans.position += moveTo[num6].addPosition;
+                moveTo[i].trans.position += moveTo[i].addPosition;
             }
         }
         if (setActive != null)
         {
-            for (int num7 = 0; num7 < setActive.Length; num7++)
+            for (int i = 0; i < setActive.Length; i++)
             {
-                if ((bool)setActive[num7])
+                if ((bool)setActive[i])
                 {
-                    setActive[num7].SetActive(true);
+                    setActive[i].SetActive(true);
                 }
             }
         }
         if (setInactive != null)
         {
-            for (int num8 = 0; num8 < setInactive.Length; num8++)
+            for (int i = 0; i < setInactive.Length; i++)
             {
-                if ((bool)setInactive[num8])
+                if ((bool)setInactive[i])
                 {
-                    setInactive[num8].SetActive(false);
+                    setInactive[i].SetActive(false);
                 }
             }
         }
@@ -289,9 +289,9 @@ public partial class Trigger
         SetAmbient();
         if (sequenceurs != null)
         {
-            for (int num9 = 0; num9 < sequenceurs.Length; num9++)
+            for (int i = 0; i < sequenceurs.Length; i++)
             {
-                sequenceurs[num9].TriggerActivated(base.gameObject, true);
+                sequenceurs[i].TriggerActivated(base.gameObject, true);
             }
         }
         // Remove gives false and changes nothing when the key is no longer in the inventory.
@@ -322,12 +322,12 @@ public partial class Trigger
         }
         Lock(false);
         PlaySound(2);
-        Transform transform = base.transform.Find("Cadenas");
-        if (withKey && (bool)transform)
+        Transform padlock = base.transform.Find("Cadenas");
+        if (withKey && (bool)padlock)
         {
-            transform.parent = null;
-            ((Collider)transform.GetComponent(typeof(Collider))).enabled = true;
-            transform.gameObject.AddComponent(typeof(Rigidbody));
+            padlock.parent = null;
+            ((Collider)padlock.GetComponent(typeof(Collider))).enabled = true;
+            padlock.gameObject.AddComponent(typeof(Rigidbody));
         }
         if (setActiveWhenUnlocked)
         {
@@ -374,13 +374,13 @@ public partial class Trigger
         AnimatorManager animatorManager = animManager;
         if (applyOnRoot)
         {
-            animator = (Animator)((Component)base.transform.root).GetComponent(typeof(Animator));
-            animatorManager = (AnimatorManager)((Component)base.transform.root).GetComponent(typeof(AnimatorManager));
+            animator = (Animator)base.transform.root.GetComponent(typeof(Animator));
+            animatorManager = (AnimatorManager)base.transform.root.GetComponent(typeof(AnimatorManager));
         }
-        string text = animTrigger;
+        string triggerName = animTrigger;
         if (!opened && animTriggerIfNotOpen != string.Empty)
         {
-            text = animTriggerIfNotOpen;
+            triggerName = animTriggerIfNotOpen;
         }
         if (openCloseFurniture)
         {
@@ -390,17 +390,17 @@ public partial class Trigger
         {
             opened = true;
         }
-        if (text == string.Empty)
+        if (triggerName == string.Empty)
         {
             return;
         }
         if ((bool)animatorManager)
         {
-            animatorManager.SetTrigger(text);
+            animatorManager.SetTrigger(triggerName);
         }
         else if ((bool)animator)
         {
-            animator.SetTrigger(text);
+            animator.SetTrigger(triggerName);
         }
     }
 
@@ -410,24 +410,24 @@ public partial class Trigger
     /// </summary>
     public virtual void DisplayTextIfLocked(int language)
     {
-        string[] array = textIfLockedEn;
+        string[] lines = textIfLockedEn;
         if (language == 1)
         {
-            array = textIfLockedFr;
+            lines = textIfLockedFr;
         }
-        if (array == null || array.Length == 0)
+        if (lines == null || lines.Length == 0)
         {
             return;
         }
         if (textOSPosition == -1)
         {
-            OSMessage.DisplayTips(array);
+            OSMessage.DisplayTips(lines);
         }
         else
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < lines.Length; i++)
             {
-                OSMessage.StartCoroutine(OSMessage.DisplayText(array[i], textOSPosition + i));
+                OSMessage.StartCoroutine(OSMessage.DisplayText(lines[i], textOSPosition + i));
             }
         }
     }
