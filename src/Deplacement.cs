@@ -361,10 +361,10 @@ public class Deplacement : MonoBehaviour
 				hbRange = 0.025f * headbobForce;
 				hbSpeed = 0.1f;
 
-				var temp2 = Time.timeSinceLevelLoad / hbSpeed;
-				var temp = hbRange * Mathf.Sin(temp2);
+				var phase = Time.timeSinceLevelLoad / hbSpeed;
+				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * temp)).y;
+				var newValue = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				var vect = cameraTrans.localPosition;
 
 				vect.y = newValue;
@@ -384,10 +384,10 @@ public class Deplacement : MonoBehaviour
 				// 3.1 s.
 				hbRange = 0.01f;
 				hbSpeed = 0.5f;
-				var temp2 = Time.timeSinceLevelLoad / hbSpeed;
-				var temp = hbRange * Mathf.Sin(temp2);
+				var phase = Time.timeSinceLevelLoad / hbSpeed;
+				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * temp)).y;
+				var newValue = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				var vect = cameraTrans.localPosition;
 
 				vect.y = newValue;
@@ -577,14 +577,14 @@ public class Deplacement : MonoBehaviour
 		if (!isEditor)
 			return;
 
-		((Behaviour)sStats).enabled = !state;
-		((Behaviour)Inventaire).enabled = !state;
-		((Behaviour)sLookAtMiddle).enabled = !state;
+		sStats.enabled = !state;
+		Inventaire.enabled = !state;
+		sLookAtMiddle.enabled = !state;
 		transform.Find("BrasDroit").gameObject.SetActive(!state);
 		transform.Find("BrasGauche").gameObject.SetActive(!state);
 		rigidB.velocity = Vector3.zero;
 		rigidB.useGravity = !state;
-		((Collider)((CapsuleCollider)GetComponent(typeof(CapsuleCollider)))).isTrigger = state;
+		((CapsuleCollider)GetComponent(typeof(CapsuleCollider))).isTrigger = state;
 		modeScreenshot = state;
 
 		// Free-fly multiplies base speed by 5, and turning it off divides by 5. Toggling must stay
@@ -597,7 +597,7 @@ public class Deplacement : MonoBehaviour
 
 	public void DisableCamAlwaysDrawn()
 	{
-		((Behaviour)((Camera)cameraAlwaysDrawn.GetComponent(typeof(Camera)))).enabled = false;
+		((Camera)cameraAlwaysDrawn.GetComponent(typeof(Camera))).enabled = false;
 	}
 
 	public void MouseLook()
@@ -618,11 +618,11 @@ public class Deplacement : MonoBehaviour
 			{
 				// When seated in third person, the body yaw is pinned to the seat's angle, stored
 				// as whole degrees in seated.
-				int x = seated;
+				int seatYaw = seated;
 
 				var vect = transform.eulerAngles;
 
-				vect.y = x;
+				vect.y = seatYaw;
 				transform.eulerAngles = vect;
 			}
 
@@ -664,12 +664,11 @@ public class Deplacement : MonoBehaviour
 				idleSince = Time.timeSinceLevelLoad;
 			else
 			{
-				float xx = Time.timeSinceLevelLoad;
-				float jj = xx - idleSince;
+				float idleTime = Time.timeSinceLevelLoad - idleSince;
 
 				// After 8 s without mouse input in third person, the camera slowly orbits the
 				// player at 0.5 degrees per frame.
-				if (jj >= 8)
+				if (idleTime >= 8)
 				{
 					float cDL = cameraThird.localEulerAngles.y + 0.5f;
 					var vect = cameraThird.localEulerAngles;
@@ -699,11 +698,11 @@ public class Deplacement : MonoBehaviour
 		// down at 90.
 		if (euler.x < 90 && euler.y >= 170)
 		{
-			int aVal = 90;
+			int downPitch = 90;
 
 			var vect = cameraTrans.localEulerAngles;
 
-			vect.x = aVal;
+			vect.x = downPitch;
 			cameraTrans.localEulerAngles = vect;
 		}
 	}
@@ -755,9 +754,9 @@ public class Deplacement : MonoBehaviour
 	{
 		if (view == "TPS")
 		{
-			((Component)cameraTrans).gameObject.SetActive(false);
-			((Behaviour)cameras[1]).enabled = false;
-			((Component)cameraThird).gameObject.SetActive(true);
+			cameraTrans.gameObject.SetActive(false);
+			cameras[1].enabled = false;
+			cameraThird.gameObject.SetActive(true);
 			cameraThirdFaceCamera = false;
 			sLookAtMiddle.thirdPerson = false;
 			ReinitCheckCamera();
@@ -765,11 +764,11 @@ public class Deplacement : MonoBehaviour
 		else if (view == "FPS")
 		{
 			cameraDezoom = 0;
-			((Component)cameraTrans).gameObject.SetActive(true);
-			((Component)cameraThird).gameObject.SetActive(false);
+			cameraTrans.gameObject.SetActive(true);
+			cameraThird.gameObject.SetActive(false);
 			cameraThirdFaceCamera = false;
 			sLookAtMiddle.thirdPerson = false;
-			((Behaviour)cameras[1]).enabled = true;
+			cameras[1].enabled = true;
 			ReinitCheckCamera();
 		}
 		else
@@ -807,7 +806,7 @@ public class Deplacement : MonoBehaviour
 		Transform third = cameraThird.GetChild(0);
 		// These layers do not count as obstructions for the camera.
 		int mask = ~(1 << 2 | 1 << 8 | 1 << 9 | 1 << 10 | 1 << 11 | 1 << 12 | 1 << 14 | 1 << 19 | 1 << 21);
-		Vector3 vector3 = Vector3.zero;
+		Vector3 probePoint = Vector3.zero;
 
 		if (tempZoom > 0)
 		{
@@ -819,7 +818,7 @@ public class Deplacement : MonoBehaviour
 			vect.z = newValue0;
 			third.localPosition = vect;
 
-			vector3 = third.position;
+			probePoint = third.position;
 
 			var newValue1 = third.localPosition.z + zoom * 2;
 
@@ -840,7 +839,7 @@ public class Deplacement : MonoBehaviour
 
 			tempZoom = tempZoom + tZoom;
 		}
-		else if (tempZoom > 0 && !Physics.Linecast(transform.position, vector3, out hitt, mask, QueryTriggerInteraction.Ignore))
+		else if (tempZoom > 0 && !Physics.Linecast(transform.position, probePoint, out hitt, mask, QueryTriggerInteraction.Ignore))
 		{
 			var newValue = third.localPosition.z - zoom;
 			var vect = third.localPosition;
@@ -879,12 +878,12 @@ public class Deplacement : MonoBehaviour
 			// refresh.
 			if (cameraAlwaysDrawn.parent != teteTrans)
 			{
-				((Transform)cameraAlwaysDrawn).parent = teteTrans;
+				cameraAlwaysDrawn.parent = teteTrans;
 				cameraAlwaysDrawn.localEulerAngles = Vector3.zero;
 			}
 		}
 		else if (!fixe)
-			((Transform)cameraAlwaysDrawn).parent = cameraTrans;
+			cameraAlwaysDrawn.parent = cameraTrans;
 	}
 
 	public void ResetView()
@@ -1038,7 +1037,7 @@ public class Deplacement : MonoBehaviour
 	/// </summary>
 	public void IsGrounded(bool complete, bool force)
 	{
-		bool valeurTemp = isGrounded;
+		bool wasGrounded = isGrounded;
 		complete = true;
 
 		// Just after a jump or knockback, grounding is suppressed for 0.6 s unless forced.
@@ -1046,7 +1045,7 @@ public class Deplacement : MonoBehaviour
 			return;
 
 		isGrounded = false;
-		RaycastHit[] temp = null;
+		RaycastHit[] hits = null;
 		Vector3 down = transform.TransformDirection(Vector3.down);
 		int mask = ~(1 << 2 | 1 << 8);
 		Vector3[] points = new Vector3[5];
@@ -1067,13 +1066,13 @@ public class Deplacement : MonoBehaviour
 
 			Debug.DrawRay(transform.position + points[i], down * rayLength, Color.yellow);
 
-			temp = Physics.RaycastAll(transform.position + points[i], down, rayLength, mask);
+			hits = Physics.RaycastAll(transform.position + points[i], down, rayLength, mask);
 
-			for (int j = 0; j < temp.Length; j++)
+			for (int j = 0; j < hits.Length; j++)
 			{
-				if (!temp[j].collider.isTrigger)
+				if (!hits[j].collider.isTrigger)
 				{
-					if (!valeurTemp)
+					if (!wasGrounded)
 					{
 						// A drop of 8 deals (8 - 3.5) * 3 = 13 damage. On sand the limit is 4 with
 						// a divisor of 2, so the same drop deals 8.
@@ -1081,7 +1080,7 @@ public class Deplacement : MonoBehaviour
 						float dLim = 3.5f;
 						float dDiv = 3;
 
-						if (temp[j].collider.name.Contains("sable") || temp[j].collider.name.Contains("Sable"))
+						if (hits[j].collider.name.Contains("sable") || hits[j].collider.name.Contains("Sable"))
 						{
 							dLim = 4;
 							dDiv = dDiv / 3 * 2;
@@ -1098,7 +1097,7 @@ public class Deplacement : MonoBehaviour
 
 						// No fall damage when swimming, when landing on trap blocks, or when
 						// landing on anything with a rigidbody.
-						if (damages > 0 && !swimming && !temp[j].transform.name.Contains("BlocsPiege") && !(Rigidbody)temp[j].transform.GetComponent(typeof(Rigidbody)))
+						if (damages > 0 && !swimming && !hits[j].transform.name.Contains("BlocsPiege") && !(Rigidbody)hits[j].transform.GetComponent(typeof(Rigidbody)))
 						{
 							sStats.TakeDamage(Mathf.RoundToInt(damages), String.Empty, "Crushed", null, Vector2.zero, Vector2.zero);
 							ReinitHauteurChute();
@@ -1106,13 +1105,13 @@ public class Deplacement : MonoBehaviour
 					}
 					// Standing on the object being dragged never counts as ground, which prevents
 					// lifting yourself with it.
-					if (temp[j].transform.gameObject != sDragRigibody.draggedGo)
+					if (hits[j].transform.gameObject != sDragRigibody.draggedGo)
 					{
-						if (temp[j].transform.root.tag != "Creature")
+						if (hits[j].transform.root.tag != "Creature")
 						{
 							isGrounded = true;
 
-							if (!valeurTemp)
+							if (!wasGrounded)
 								sAudioPlayer.DetectFootstep();
 
 							return;
@@ -1206,32 +1205,32 @@ public class Deplacement : MonoBehaviour
 			if (!cameraInverse)
 			{
 				float cCamThirdEliYPlayer = transform.localEulerAngles.y + cameraThird.localEulerAngles.y;
-				var somthing = transform.localEulerAngles;
+				var bodyAngles = transform.localEulerAngles;
 
-				somthing.y = cCamThirdEliYPlayer;
-				transform.localEulerAngles = somthing;
+				bodyAngles.y = cCamThirdEliYPlayer;
+				transform.localEulerAngles = bodyAngles;
 
 				float offset = 0;
-				var somthing2 = cameraThird.localEulerAngles;
+				var cameraAngles = cameraThird.localEulerAngles;
 
-				somthing2.y = offset;
-				cameraThird.localEulerAngles = somthing2;
+				cameraAngles.y = offset;
+				cameraThird.localEulerAngles = cameraAngles;
 			}
 			else
 			{
 				// When reversed, the body faces away from the camera. The camera is set to 180
 				// locally to keep looking at the back.
 				float cCamThirdEliYPlayer = (cameraThird.eulerAngles.y + 180);
-				var somthing = transform.localEulerAngles;
+				var bodyAngles = transform.localEulerAngles;
 
-				somthing.y = cCamThirdEliYPlayer;
-				transform.localEulerAngles = somthing;
+				bodyAngles.y = cCamThirdEliYPlayer;
+				transform.localEulerAngles = bodyAngles;
 
 				float offset = 180;
-				var somthing2 = cameraThird.localEulerAngles;
+				var cameraAngles = cameraThird.localEulerAngles;
 
-				somthing2.y = offset;
-				cameraThird.localEulerAngles = somthing2;
+				cameraAngles.y = offset;
+				cameraThird.localEulerAngles = cameraAngles;
 			}
 		}
 
