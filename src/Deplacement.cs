@@ -364,10 +364,9 @@ public class Deplacement : MonoBehaviour
 				var phase = Time.timeSinceLevelLoad / hbSpeed;
 				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				cameraTrans.localPosition = vect;
 
 				// Each threshold lies near the bottom of the bob for its force level, which ties
@@ -387,20 +386,18 @@ public class Deplacement : MonoBehaviour
 				var phase = Time.timeSinceLevelLoad / hbSpeed;
 				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				cameraTrans.localPosition = vect;
 			}
 			else
 			{
 				// After movement stops, the camera eases back 5% per frame. Breathing resumes only
 				// once it is within 0.01 of its rest position.
-				var newValue = Vector3.Lerp(cameraTrans.localPosition, cameraBasePos, 0.05f).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = Vector3.Lerp(cameraTrans.localPosition, cameraBasePos, 0.05f).y;
 				cameraTrans.localPosition = vect;
 
 				if (Vector3.Distance(cameraTrans.localPosition, cameraBasePos) <= 0.01f)
@@ -438,18 +435,16 @@ public class Deplacement : MonoBehaviour
 		{
 			if (Input.GetKey(KeyCode.LeftControl))
 			{
-				var newValue = transform.position.y - 0.05f;
 				var vect = transform.position;
 
-				vect.y = newValue;
+				vect.y -= 0.05f;
 				transform.position = vect;
 			}
 			else if (Input.GetKey(KeyCode.Space))
 			{
-				var newValue = transform.position.y + 0.05f;
 				var vect = transform.position;
 
-				vect.y = newValue;
+				vect.y += 0.05f;
 				transform.position = vect;
 			}
 		}
