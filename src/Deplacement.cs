@@ -613,45 +613,39 @@ public class Deplacement : MonoBehaviour
 			{
 				// When seated in third person, the body yaw is pinned to the seat's angle, stored
 				// as whole degrees in seated.
-				int seatYaw = seated;
-
 				var vect = transform.eulerAngles;
 
-				vect.y = seatYaw;
+				vect.y = seated;
 				transform.eulerAngles = vect;
 			}
 
 			if (YRot > 0)
 			{
-				float cDL = cameraThird.localEulerAngles.y + YRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.y = cDL;
+				vect.y += YRot;
 				cameraThird.localEulerAngles = vect;
 			}
 			else if (YRot < 0)
 			{
-				float cDL = cameraThird.localEulerAngles.y + YRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.y = cDL;
+				vect.y += YRot;
 				cameraThird.localEulerAngles = vect;
 			}
 
 			if (XRot > 0)
 			{
-				float cDL = cameraThird.localEulerAngles.x - XRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.x = cDL;
+				vect.x -= XRot;
 				cameraThird.localEulerAngles = vect;
 			}
 			else
 			{
-				float cDL = cameraThird.localEulerAngles.x - XRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.x = cDL;
+				vect.x -= XRot;
 				cameraThird.localEulerAngles = vect;
 			}
 
@@ -665,10 +659,9 @@ public class Deplacement : MonoBehaviour
 				// player at 0.5 degrees per frame.
 				if (idleTime >= 8)
 				{
-					float cDL = cameraThird.localEulerAngles.y + 0.5f;
 					var vect = cameraThird.localEulerAngles;
 
-					vect.y = cDL;
+					vect.y += 0.5f;
 					cameraThird.localEulerAngles = vect;
 				}
 			}
@@ -693,11 +686,9 @@ public class Deplacement : MonoBehaviour
 		// down at 90.
 		if (euler.x < 90 && euler.y >= 170)
 		{
-			int downPitch = 90;
-
 			var vect = cameraTrans.localEulerAngles;
 
-			vect.x = downPitch;
+			vect.x = 90;
 			cameraTrans.localEulerAngles = vect;
 		}
 	}
