@@ -708,10 +708,9 @@ public class Deplacement : MonoBehaviour
 				if (cameraDezoom == 0)
 					ChangeView("FPS");
 
-				var newValue = cameraThird.GetChild(0).localPosition.z + 0.8f;
 				var vect = cameraThird.GetChild(0).localPosition;
 
-				vect.z = newValue;
+				vect.z += 0.8f;
 				cameraThird.GetChild(0).localPosition = vect;
 			}
 		}
@@ -723,10 +722,9 @@ public class Deplacement : MonoBehaviour
 			// At the maximum level 5 the camera sits 4 units behind its start.
 			if (cameraDezoom < 5)
 			{
-				var newValue = cameraThird.GetChild(0).localPosition.z - 0.8f;
 				var vect = cameraThird.GetChild(0).localPosition;
 
-				vect.z = newValue;
+				vect.z -= 0.8f;
 				cameraThird.GetChild(0).localPosition = vect;
 
 				idleSince = Time.timeSinceLevelLoad;
@@ -769,10 +767,9 @@ public class Deplacement : MonoBehaviour
 	{
 		if (tempZoom > 0)
 		{
-			var newValue = cameraThird.GetChild(0).localPosition.z - tempZoom;
 			var vect = cameraThird.GetChild(0).localPosition;
 
-			vect.z = newValue;
+			vect.z -= tempZoom;
 			cameraThird.GetChild(0).localPosition = vect;
 
 			tempZoom = 0;
@@ -798,39 +795,34 @@ public class Deplacement : MonoBehaviour
 		{
 			// Probes a point 0.02 farther back than the camera. Easing out only starts if that
 			// farther spot is also clear, which avoids jitter at a wall edge.
-			var newValue0 = third.localPosition.z - zoom * 2;
 			var vect = third.localPosition;
 
-			vect.z = newValue0;
+			vect.z -= zoom * 2;
 			third.localPosition = vect;
 
 			probePoint = third.position;
 
-			var newValue1 = third.localPosition.z + zoom * 2;
-
 			vect = third.localPosition;
 
-			vect.z = newValue1;
+			vect.z += zoom * 2;
 			third.localPosition = vect;
 		}
 
 		// Closer than -0.6 the camera is never pulled in further.
 		if (third.localPosition.z < -0.6f && Physics.Linecast(transform.position, third.position, out hitt, mask, QueryTriggerInteraction.Ignore))
 		{
-			var newValue = third.localPosition.z + tZoom;
 			var vect = third.localPosition;
 
-			vect.z = newValue;
+			vect.z += tZoom;
 			third.localPosition = vect;
 
 			tempZoom = tempZoom + tZoom;
 		}
 		else if (tempZoom > 0 && !Physics.Linecast(transform.position, probePoint, out hitt, mask, QueryTriggerInteraction.Ignore))
 		{
-			var newValue = third.localPosition.z - zoom;
 			var vect = third.localPosition;
 
-			vect.z = newValue;
+			vect.z -= zoom;
 			third.localPosition = vect;
 			tempZoom = tempZoom - zoom;
 		}
@@ -874,10 +866,9 @@ public class Deplacement : MonoBehaviour
 
 	public void ResetView()
 	{
-		var newValue = 0;
 		var vect = cameras[0].transform.localEulerAngles;
 
-		vect.x = newValue;
+		vect.x = 0;
 		cameras[0].transform.localEulerAngles = vect;
 	}
 
