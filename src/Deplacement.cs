@@ -959,19 +959,16 @@ public class Deplacement : MonoBehaviour
 			// 0.2 and its top stays put.
 			cCollider.height = cCollider.height - 0.2f;
 
-			var newValue = cCollider.center.y + 0.1f;
 			var vect = cCollider.center;
 
-			vect.y = newValue;
+			vect.y += 0.1f;
 			cCollider.center = vect;
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[i].position.y + 1;
-
 				vect = jambes[i].position;
 
-				vect.y = newValue01;
+				vect.y += 1;
 				jambes[i].position = vect;
 			}
 		}
@@ -979,19 +976,16 @@ public class Deplacement : MonoBehaviour
 		{
 			cCollider.height = cCollider.height + 0.2f;
 
-			var newValue0 = cCollider.center.y - 0.1f;
 			var vect = cCollider.center;
 
-			vect.y = newValue0;
+			vect.y -= 0.1f;
 			cCollider.center = vect;
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[i].position.y - 1;
-
 				vect = jambes[i].position;
 
-				vect.y = newValue01;
+				vect.y -= 1;
 				jambes[i].position = vect;
 			}
 		}
@@ -1181,32 +1175,28 @@ public class Deplacement : MonoBehaviour
 			// zeroed so the view itself does not swing.
 			if (!cameraInverse)
 			{
-				float cCamThirdEliYPlayer = transform.localEulerAngles.y + cameraThird.localEulerAngles.y;
 				var bodyAngles = transform.localEulerAngles;
 
-				bodyAngles.y = cCamThirdEliYPlayer;
+				bodyAngles.y += cameraThird.localEulerAngles.y;
 				transform.localEulerAngles = bodyAngles;
 
-				float offset = 0;
 				var cameraAngles = cameraThird.localEulerAngles;
 
-				cameraAngles.y = offset;
+				cameraAngles.y = 0;
 				cameraThird.localEulerAngles = cameraAngles;
 			}
 			else
 			{
 				// When reversed, the body faces away from the camera. The camera is set to 180
 				// locally to keep looking at the back.
-				float cCamThirdEliYPlayer = (cameraThird.eulerAngles.y + 180);
 				var bodyAngles = transform.localEulerAngles;
 
-				bodyAngles.y = cCamThirdEliYPlayer;
+				bodyAngles.y = cameraThird.eulerAngles.y + 180;
 				transform.localEulerAngles = bodyAngles;
 
-				float offset = 180;
 				var cameraAngles = cameraThird.localEulerAngles;
 
-				cameraAngles.y = offset;
+				cameraAngles.y = 180;
 				cameraThird.localEulerAngles = cameraAngles;
 			}
 		}
@@ -1352,18 +1342,16 @@ public class Deplacement : MonoBehaviour
 
 			// The camera drops 0.3 on death and is raised by the same amount on revive. Calls must
 			// alternate.
-			var newValue0 = cameraTrans.position.y - 0.3f;
 			var vect = cameraTrans.position;
 
-			vect.y = newValue0;
+			vect.y -= 0.3f;
 			cameraTrans.position = vect;
 		}
 		else
 		{
-			var newValue0 = cameraTrans.position.y + 0.3f;
 			var vect = cameraTrans.position;
 
-			vect.y = newValue0;
+			vect.y += 0.3f;
 			cameraTrans.position = vect;
 		}
 
