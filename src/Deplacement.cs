@@ -1028,7 +1028,7 @@ public class Deplacement : MonoBehaviour
 		points[3] = new Vector3(-ecart, 0.1f, ecart);
 		points[4] = new Vector3(-ecart, 0.1f, -ecart);
 
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < points.Length; i++)
 		{
 			if (!complete && i > 0)
 				return;
