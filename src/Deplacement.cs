@@ -361,13 +361,12 @@ public class Deplacement : MonoBehaviour
 				hbRange = 0.025f * headbobForce;
 				hbSpeed = 0.1f;
 
-				var temp2 = Time.timeSinceLevelLoad / hbSpeed;
-				var temp = hbRange * Mathf.Sin(temp2);
+				var phase = Time.timeSinceLevelLoad / hbSpeed;
+				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * temp)).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				cameraTrans.localPosition = vect;
 
 				// Each threshold lies near the bottom of the bob for its force level, which ties
@@ -384,23 +383,21 @@ public class Deplacement : MonoBehaviour
 				// 3.1 s.
 				hbRange = 0.01f;
 				hbSpeed = 0.5f;
-				var temp2 = Time.timeSinceLevelLoad / hbSpeed;
-				var temp = hbRange * Mathf.Sin(temp2);
+				var phase = Time.timeSinceLevelLoad / hbSpeed;
+				var bobOffset = hbRange * Mathf.Sin(phase);
 
-				var newValue = (cameraBasePos + (Vector3.up * temp)).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = (cameraBasePos + (Vector3.up * bobOffset)).y;
 				cameraTrans.localPosition = vect;
 			}
 			else
 			{
 				// After movement stops, the camera eases back 5% per frame. Breathing resumes only
 				// once it is within 0.01 of its rest position.
-				var newValue = Vector3.Lerp(cameraTrans.localPosition, cameraBasePos, 0.05f).y;
 				var vect = cameraTrans.localPosition;
 
-				vect.y = newValue;
+				vect.y = Vector3.Lerp(cameraTrans.localPosition, cameraBasePos, 0.05f).y;
 				cameraTrans.localPosition = vect;
 
 				if (Vector3.Distance(cameraTrans.localPosition, cameraBasePos) <= 0.01f)
@@ -438,18 +435,16 @@ public class Deplacement : MonoBehaviour
 		{
 			if (Input.GetKey(KeyCode.LeftControl))
 			{
-				var newValue = transform.position.y - 0.05f;
 				var vect = transform.position;
 
-				vect.y = newValue;
+				vect.y -= 0.05f;
 				transform.position = vect;
 			}
 			else if (Input.GetKey(KeyCode.Space))
 			{
-				var newValue = transform.position.y + 0.05f;
 				var vect = transform.position;
 
-				vect.y = newValue;
+				vect.y += 0.05f;
 				transform.position = vect;
 			}
 		}
@@ -577,14 +572,14 @@ public class Deplacement : MonoBehaviour
 		if (!isEditor)
 			return;
 
-		((Behaviour)sStats).enabled = !state;
-		((Behaviour)Inventaire).enabled = !state;
-		((Behaviour)sLookAtMiddle).enabled = !state;
+		sStats.enabled = !state;
+		Inventaire.enabled = !state;
+		sLookAtMiddle.enabled = !state;
 		transform.Find("BrasDroit").gameObject.SetActive(!state);
 		transform.Find("BrasGauche").gameObject.SetActive(!state);
 		rigidB.velocity = Vector3.zero;
 		rigidB.useGravity = !state;
-		((Collider)((CapsuleCollider)GetComponent(typeof(CapsuleCollider)))).isTrigger = state;
+		((CapsuleCollider)GetComponent(typeof(CapsuleCollider))).isTrigger = state;
 		modeScreenshot = state;
 
 		// Free-fly multiplies base speed by 5, and turning it off divides by 5. Toggling must stay
@@ -597,7 +592,7 @@ public class Deplacement : MonoBehaviour
 
 	public void DisableCamAlwaysDrawn()
 	{
-		((Behaviour)((Camera)cameraAlwaysDrawn.GetComponent(typeof(Camera)))).enabled = false;
+		((Camera)cameraAlwaysDrawn.GetComponent(typeof(Camera))).enabled = false;
 	}
 
 	public void MouseLook()
@@ -618,45 +613,39 @@ public class Deplacement : MonoBehaviour
 			{
 				// When seated in third person, the body yaw is pinned to the seat's angle, stored
 				// as whole degrees in seated.
-				int x = seated;
-
 				var vect = transform.eulerAngles;
 
-				vect.y = x;
+				vect.y = seated;
 				transform.eulerAngles = vect;
 			}
 
 			if (YRot > 0)
 			{
-				float cDL = cameraThird.localEulerAngles.y + YRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.y = cDL;
+				vect.y += YRot;
 				cameraThird.localEulerAngles = vect;
 			}
 			else if (YRot < 0)
 			{
-				float cDL = cameraThird.localEulerAngles.y + YRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.y = cDL;
+				vect.y += YRot;
 				cameraThird.localEulerAngles = vect;
 			}
 
 			if (XRot > 0)
 			{
-				float cDL = cameraThird.localEulerAngles.x - XRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.x = cDL;
+				vect.x -= XRot;
 				cameraThird.localEulerAngles = vect;
 			}
 			else
 			{
-				float cDL = cameraThird.localEulerAngles.x - XRot;
 				var vect = cameraThird.localEulerAngles;
 
-				vect.x = cDL;
+				vect.x -= XRot;
 				cameraThird.localEulerAngles = vect;
 			}
 
@@ -664,17 +653,15 @@ public class Deplacement : MonoBehaviour
 				idleSince = Time.timeSinceLevelLoad;
 			else
 			{
-				float xx = Time.timeSinceLevelLoad;
-				float jj = xx - idleSince;
+				float idleTime = Time.timeSinceLevelLoad - idleSince;
 
 				// After 8 s without mouse input in third person, the camera slowly orbits the
 				// player at 0.5 degrees per frame.
-				if (jj >= 8)
+				if (idleTime >= 8)
 				{
-					float cDL = cameraThird.localEulerAngles.y + 0.5f;
 					var vect = cameraThird.localEulerAngles;
 
-					vect.y = cDL;
+					vect.y += 0.5f;
 					cameraThird.localEulerAngles = vect;
 				}
 			}
@@ -699,11 +686,9 @@ public class Deplacement : MonoBehaviour
 		// down at 90.
 		if (euler.x < 90 && euler.y >= 170)
 		{
-			int aVal = 90;
-
 			var vect = cameraTrans.localEulerAngles;
 
-			vect.x = aVal;
+			vect.x = 90;
 			cameraTrans.localEulerAngles = vect;
 		}
 	}
@@ -723,10 +708,9 @@ public class Deplacement : MonoBehaviour
 				if (cameraDezoom == 0)
 					ChangeView("FPS");
 
-				var newValue = cameraThird.GetChild(0).localPosition.z + 0.8f;
 				var vect = cameraThird.GetChild(0).localPosition;
 
-				vect.z = newValue;
+				vect.z += 0.8f;
 				cameraThird.GetChild(0).localPosition = vect;
 			}
 		}
@@ -738,10 +722,9 @@ public class Deplacement : MonoBehaviour
 			// At the maximum level 5 the camera sits 4 units behind its start.
 			if (cameraDezoom < 5)
 			{
-				var newValue = cameraThird.GetChild(0).localPosition.z - 0.8f;
 				var vect = cameraThird.GetChild(0).localPosition;
 
-				vect.z = newValue;
+				vect.z -= 0.8f;
 				cameraThird.GetChild(0).localPosition = vect;
 
 				idleSince = Time.timeSinceLevelLoad;
@@ -755,9 +738,9 @@ public class Deplacement : MonoBehaviour
 	{
 		if (view == "TPS")
 		{
-			((Component)cameraTrans).gameObject.SetActive(false);
-			((Behaviour)cameras[1]).enabled = false;
-			((Component)cameraThird).gameObject.SetActive(true);
+			cameraTrans.gameObject.SetActive(false);
+			cameras[1].enabled = false;
+			cameraThird.gameObject.SetActive(true);
 			cameraThirdFaceCamera = false;
 			sLookAtMiddle.thirdPerson = false;
 			ReinitCheckCamera();
@@ -765,11 +748,11 @@ public class Deplacement : MonoBehaviour
 		else if (view == "FPS")
 		{
 			cameraDezoom = 0;
-			((Component)cameraTrans).gameObject.SetActive(true);
-			((Component)cameraThird).gameObject.SetActive(false);
+			cameraTrans.gameObject.SetActive(true);
+			cameraThird.gameObject.SetActive(false);
 			cameraThirdFaceCamera = false;
 			sLookAtMiddle.thirdPerson = false;
-			((Behaviour)cameras[1]).enabled = true;
+			cameras[1].enabled = true;
 			ReinitCheckCamera();
 		}
 		else
@@ -784,10 +767,9 @@ public class Deplacement : MonoBehaviour
 	{
 		if (tempZoom > 0)
 		{
-			var newValue = cameraThird.GetChild(0).localPosition.z - tempZoom;
 			var vect = cameraThird.GetChild(0).localPosition;
 
-			vect.z = newValue;
+			vect.z -= tempZoom;
 			cameraThird.GetChild(0).localPosition = vect;
 
 			tempZoom = 0;
@@ -807,45 +789,40 @@ public class Deplacement : MonoBehaviour
 		Transform third = cameraThird.GetChild(0);
 		// These layers do not count as obstructions for the camera.
 		int mask = ~(1 << 2 | 1 << 8 | 1 << 9 | 1 << 10 | 1 << 11 | 1 << 12 | 1 << 14 | 1 << 19 | 1 << 21);
-		Vector3 vector3 = Vector3.zero;
+		Vector3 probePoint = Vector3.zero;
 
 		if (tempZoom > 0)
 		{
 			// Probes a point 0.02 farther back than the camera. Easing out only starts if that
 			// farther spot is also clear, which avoids jitter at a wall edge.
-			var newValue0 = third.localPosition.z - zoom * 2;
 			var vect = third.localPosition;
 
-			vect.z = newValue0;
+			vect.z -= zoom * 2;
 			third.localPosition = vect;
 
-			vector3 = third.position;
-
-			var newValue1 = third.localPosition.z + zoom * 2;
+			probePoint = third.position;
 
 			vect = third.localPosition;
 
-			vect.z = newValue1;
+			vect.z += zoom * 2;
 			third.localPosition = vect;
 		}
 
 		// Closer than -0.6 the camera is never pulled in further.
 		if (third.localPosition.z < -0.6f && Physics.Linecast(transform.position, third.position, out hitt, mask, QueryTriggerInteraction.Ignore))
 		{
-			var newValue = third.localPosition.z + tZoom;
 			var vect = third.localPosition;
 
-			vect.z = newValue;
+			vect.z += tZoom;
 			third.localPosition = vect;
 
 			tempZoom = tempZoom + tZoom;
 		}
-		else if (tempZoom > 0 && !Physics.Linecast(transform.position, vector3, out hitt, mask, QueryTriggerInteraction.Ignore))
+		else if (tempZoom > 0 && !Physics.Linecast(transform.position, probePoint, out hitt, mask, QueryTriggerInteraction.Ignore))
 		{
-			var newValue = third.localPosition.z - zoom;
 			var vect = third.localPosition;
 
-			vect.z = newValue;
+			vect.z -= zoom;
 			third.localPosition = vect;
 			tempZoom = tempZoom - zoom;
 		}
@@ -879,20 +856,19 @@ public class Deplacement : MonoBehaviour
 			// refresh.
 			if (cameraAlwaysDrawn.parent != teteTrans)
 			{
-				((Transform)cameraAlwaysDrawn).parent = teteTrans;
+				cameraAlwaysDrawn.parent = teteTrans;
 				cameraAlwaysDrawn.localEulerAngles = Vector3.zero;
 			}
 		}
 		else if (!fixe)
-			((Transform)cameraAlwaysDrawn).parent = cameraTrans;
+			cameraAlwaysDrawn.parent = cameraTrans;
 	}
 
 	public void ResetView()
 	{
-		var newValue = 0;
 		var vect = cameras[0].transform.localEulerAngles;
 
-		vect.x = newValue;
+		vect.x = 0;
 		cameras[0].transform.localEulerAngles = vect;
 	}
 
@@ -983,19 +959,16 @@ public class Deplacement : MonoBehaviour
 			// 0.2 and its top stays put.
 			cCollider.height = cCollider.height - 0.2f;
 
-			var newValue = cCollider.center.y + 0.1f;
 			var vect = cCollider.center;
 
-			vect.y = newValue;
+			vect.y += 0.1f;
 			cCollider.center = vect;
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[i].position.y + 1;
-
 				vect = jambes[i].position;
 
-				vect.y = newValue01;
+				vect.y += 1;
 				jambes[i].position = vect;
 			}
 		}
@@ -1003,19 +976,16 @@ public class Deplacement : MonoBehaviour
 		{
 			cCollider.height = cCollider.height + 0.2f;
 
-			var newValue0 = cCollider.center.y - 0.1f;
 			var vect = cCollider.center;
 
-			vect.y = newValue0;
+			vect.y -= 0.1f;
 			cCollider.center = vect;
 
 			for (int i = 0; i < jambes.Length; i++)
 			{
-				var newValue01 = jambes[i].position.y - 1;
-
 				vect = jambes[i].position;
 
-				vect.y = newValue01;
+				vect.y -= 1;
 				jambes[i].position = vect;
 			}
 		}
@@ -1038,7 +1008,7 @@ public class Deplacement : MonoBehaviour
 	/// </summary>
 	public void IsGrounded(bool complete, bool force)
 	{
-		bool valeurTemp = isGrounded;
+		bool wasGrounded = isGrounded;
 		complete = true;
 
 		// Just after a jump or knockback, grounding is suppressed for 0.6 s unless forced.
@@ -1046,7 +1016,7 @@ public class Deplacement : MonoBehaviour
 			return;
 
 		isGrounded = false;
-		RaycastHit[] temp = null;
+		RaycastHit[] hits = null;
 		Vector3 down = transform.TransformDirection(Vector3.down);
 		int mask = ~(1 << 2 | 1 << 8);
 		Vector3[] points = new Vector3[5];
@@ -1058,7 +1028,7 @@ public class Deplacement : MonoBehaviour
 		points[3] = new Vector3(-ecart, 0.1f, ecart);
 		points[4] = new Vector3(-ecart, 0.1f, -ecart);
 
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < points.Length; i++)
 		{
 			if (!complete && i > 0)
 				return;
@@ -1067,13 +1037,13 @@ public class Deplacement : MonoBehaviour
 
 			Debug.DrawRay(transform.position + points[i], down * rayLength, Color.yellow);
 
-			temp = Physics.RaycastAll(transform.position + points[i], down, rayLength, mask);
+			hits = Physics.RaycastAll(transform.position + points[i], down, rayLength, mask);
 
-			for (int j = 0; j < temp.Length; j++)
+			for (int j = 0; j < hits.Length; j++)
 			{
-				if (!temp[j].collider.isTrigger)
+				if (!hits[j].collider.isTrigger)
 				{
-					if (!valeurTemp)
+					if (!wasGrounded)
 					{
 						// A drop of 8 deals (8 - 3.5) * 3 = 13 damage. On sand the limit is 4 with
 						// a divisor of 2, so the same drop deals 8.
@@ -1081,7 +1051,7 @@ public class Deplacement : MonoBehaviour
 						float dLim = 3.5f;
 						float dDiv = 3;
 
-						if (temp[j].collider.name.Contains("sable") || temp[j].collider.name.Contains("Sable"))
+						if (hits[j].collider.name.Contains("sable") || hits[j].collider.name.Contains("Sable"))
 						{
 							dLim = 4;
 							dDiv = dDiv / 3 * 2;
@@ -1098,7 +1068,7 @@ public class Deplacement : MonoBehaviour
 
 						// No fall damage when swimming, when landing on trap blocks, or when
 						// landing on anything with a rigidbody.
-						if (damages > 0 && !swimming && !temp[j].transform.name.Contains("BlocsPiege") && !(Rigidbody)temp[j].transform.GetComponent(typeof(Rigidbody)))
+						if (damages > 0 && !swimming && !hits[j].transform.name.Contains("BlocsPiege") && !(Rigidbody)hits[j].transform.GetComponent(typeof(Rigidbody)))
 						{
 							sStats.TakeDamage(Mathf.RoundToInt(damages), String.Empty, "Crushed", null, Vector2.zero, Vector2.zero);
 							ReinitHauteurChute();
@@ -1106,13 +1076,13 @@ public class Deplacement : MonoBehaviour
 					}
 					// Standing on the object being dragged never counts as ground, which prevents
 					// lifting yourself with it.
-					if (temp[j].transform.gameObject != sDragRigibody.draggedGo)
+					if (hits[j].transform.gameObject != sDragRigibody.draggedGo)
 					{
-						if (temp[j].transform.root.tag != "Creature")
+						if (hits[j].transform.root.tag != "Creature")
 						{
 							isGrounded = true;
 
-							if (!valeurTemp)
+							if (!wasGrounded)
 								sAudioPlayer.DetectFootstep();
 
 							return;
@@ -1205,33 +1175,29 @@ public class Deplacement : MonoBehaviour
 			// zeroed so the view itself does not swing.
 			if (!cameraInverse)
 			{
-				float cCamThirdEliYPlayer = transform.localEulerAngles.y + cameraThird.localEulerAngles.y;
-				var somthing = transform.localEulerAngles;
+				var bodyAngles = transform.localEulerAngles;
 
-				somthing.y = cCamThirdEliYPlayer;
-				transform.localEulerAngles = somthing;
+				bodyAngles.y += cameraThird.localEulerAngles.y;
+				transform.localEulerAngles = bodyAngles;
 
-				float offset = 0;
-				var somthing2 = cameraThird.localEulerAngles;
+				var cameraAngles = cameraThird.localEulerAngles;
 
-				somthing2.y = offset;
-				cameraThird.localEulerAngles = somthing2;
+				cameraAngles.y = 0;
+				cameraThird.localEulerAngles = cameraAngles;
 			}
 			else
 			{
 				// When reversed, the body faces away from the camera. The camera is set to 180
 				// locally to keep looking at the back.
-				float cCamThirdEliYPlayer = (cameraThird.eulerAngles.y + 180);
-				var somthing = transform.localEulerAngles;
+				var bodyAngles = transform.localEulerAngles;
 
-				somthing.y = cCamThirdEliYPlayer;
-				transform.localEulerAngles = somthing;
+				bodyAngles.y = cameraThird.eulerAngles.y + 180;
+				transform.localEulerAngles = bodyAngles;
 
-				float offset = 180;
-				var somthing2 = cameraThird.localEulerAngles;
+				var cameraAngles = cameraThird.localEulerAngles;
 
-				somthing2.y = offset;
-				cameraThird.localEulerAngles = somthing2;
+				cameraAngles.y = 180;
+				cameraThird.localEulerAngles = cameraAngles;
 			}
 		}
 
@@ -1376,18 +1342,16 @@ public class Deplacement : MonoBehaviour
 
 			// The camera drops 0.3 on death and is raised by the same amount on revive. Calls must
 			// alternate.
-			var newValue0 = cameraTrans.position.y - 0.3f;
 			var vect = cameraTrans.position;
 
-			vect.y = newValue0;
+			vect.y -= 0.3f;
 			cameraTrans.position = vect;
 		}
 		else
 		{
-			var newValue0 = cameraTrans.position.y + 0.3f;
 			var vect = cameraTrans.position;
 
-			vect.y = newValue0;
+			vect.y += 0.3f;
 			cameraTrans.position = vect;
 		}
 
