@@ -47,11 +47,11 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scriptNPCDial = (NPCDialog)(object)GetComponent(typeof(NPCDialog));
-		sEmotions = (Emotions)(object)GetComponent(typeof(Emotions));
+		scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
+		sEmotions = (Emotions)GetComponent(typeof(Emotions));
 		scriptNPCDial.sDialogue = this;
-		scriptNPC = (NPC)(object)GetComponent(typeof(NPC));
-		sStats = (Stats)(object)GetComponent(typeof(Stats));
+		scriptNPC = (NPC)GetComponent(typeof(NPC));
+		sStats = (Stats)GetComponent(typeof(Stats));
 		if (Application.isEditor)
 		{
 			arrRefresh = new Array();
@@ -92,9 +92,9 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 
 	public virtual void GetPlayer()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches)(object)gameObject.GetComponent("Switches");
-		Inventaire = (Inventory)(object)gameObject.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches)player.GetComponent("Switches");
+		Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void GetText()
@@ -103,8 +103,8 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 		{
 			GetPlayer();
 		}
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Les mages raffolent de petits gateaux.");
@@ -116,7 +116,7 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			// The single choice here is flagged true, because GetReply ends the dialogue from it.
 			endOrJump.Push(true);
@@ -138,8 +138,8 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 	/// </summary>
 	public virtual void GetReply(int choixFait)
 	{
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -147,7 +147,7 @@ public class SORCERER_villageoisDivers : MonoBehaviour
 				Jump(1);
 			}
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			ClearArrays();
 			if (choixFait == 0)
