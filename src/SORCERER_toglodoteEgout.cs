@@ -52,13 +52,13 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scriptNPCDial = (NPCDialog)(object)GetComponent(typeof(NPCDialog));
-		sEmotions = (Emotions)(object)GetComponent(typeof(Emotions));
+		scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
+		sEmotions = (Emotions)GetComponent(typeof(Emotions));
 		// Registers this script as the dialogue source on NPCDialog, so it must run before any
 		// GetText or GetReply call reaches this component.
 		scriptNPCDial.sDialogue = this;
-		scriptNPC = (NPC)(object)GetComponent(typeof(NPC));
-		sStats = (Stats)(object)GetComponent(typeof(Stats));
+		scriptNPC = (NPC)GetComponent(typeof(NPC));
+		sStats = (Stats)GetComponent(typeof(Stats));
 		if (Application.isEditor)
 		{
 			arrRefresh = new Array();
@@ -101,9 +101,9 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 
 	public virtual void GetPlayer()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches)(object)gameObject.GetComponent("Switches");
-		Inventaire = (Inventory)(object)gameObject.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches)player.GetComponent("Switches");
+		Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
 	}
 
 	/// <summary>
@@ -118,8 +118,8 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 		{
 			GetPlayer();
 		}
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			endOrJump.Push(false);
 			textLine.Push("*En face de vous se trouve une petite créature, c'est un Toglodote*");
@@ -131,7 +131,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Bonjouûûr ! *Sa voix est insuportable, le Myrne soit loué, ce jeu n'est pas doublé*");
@@ -143,7 +143,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Vendre chapeaux ?");
@@ -155,7 +155,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Toi échanger brillantes contre chapeau ?!");
@@ -167,7 +167,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			// Block 4 has one choice, flagged true; GetReply ends the dialogue from it.
 			endOrJump.Push(true);
@@ -180,7 +180,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Polox vend trucs. Chouettes trucs !");
@@ -192,7 +192,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Plein de dodus venir ici. Dodus toujours chercher quelque chose...");
@@ -204,7 +204,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			// Three choices, so three flags: only the second ("see you") ends the dialogue.
 			endOrJump.Push(false);
@@ -223,7 +223,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 8)
+		else if (blocDisplayed == 8)
 		{
 			// Here the first choice, "take a look", is the one that ends; the order differs from
 			// block 7.
@@ -243,7 +243,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 9)
+		else if (blocDisplayed == 9)
 		{
 			endOrJump.Push(true);
 			textLine.Push("Le dodu doit regarder.");
@@ -265,8 +265,8 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 	/// </summary>
 	public virtual void GetReply(int choixFait)
 	{
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -274,7 +274,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(1);
 			}
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -282,7 +282,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(2);
 			}
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -290,7 +290,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(3);
 			}
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -301,7 +301,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(5);
 			}
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -312,7 +312,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				End(8);
 			}
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -320,7 +320,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(6);
 			}
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -328,7 +328,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(7);
 			}
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -344,7 +344,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(9);
 			}
 		}
-		else if (num == 8)
+		else if (blocDisplayed == 8)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -360,7 +360,7 @@ public class SORCERER_toglodoteEgout : MonoBehaviour
 				Jump(9);
 			}
 		}
-		else if (num == 9)
+		else if (blocDisplayed == 9)
 		{
 			ClearArrays();
 			if (choixFait == 0)

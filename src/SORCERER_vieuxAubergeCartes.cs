@@ -49,11 +49,11 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scriptNPCDial = (NPCDialog)(object)GetComponent(typeof(NPCDialog));
-		sEmotions = (Emotions)(object)GetComponent(typeof(Emotions));
+		scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
+		sEmotions = (Emotions)GetComponent(typeof(Emotions));
 		scriptNPCDial.sDialogue = this;
-		scriptNPC = (NPC)(object)GetComponent(typeof(NPC));
-		sStats = (Stats)(object)GetComponent(typeof(Stats));
+		scriptNPC = (NPC)GetComponent(typeof(NPC));
+		sStats = (Stats)GetComponent(typeof(Stats));
 		if (Application.isEditor)
 		{
 			arrRefresh = new Array();
@@ -94,9 +94,9 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 
 	public virtual void GetPlayer()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches)(object)gameObject.GetComponent("Switches");
-		Inventaire = (Inventory)(object)gameObject.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches)player.GetComponent("Switches");
+		Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void GetText()
@@ -105,8 +105,8 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 		{
 			GetPlayer();
 		}
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			endOrJump.Push(false);
 			// Two choices with two flags, both false: each leads to its own block (1 or 2), which
@@ -123,7 +123,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Les cartes de collections. Pas mal de gens en font la collection par ici.");
@@ -135,7 +135,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Mais non, j'te parle des cartes de collection !");
@@ -147,7 +147,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Oui, j'en ai donné une à mon petit fils pour qu'il commence sa propre collection.");
@@ -159,7 +159,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			endOrJump.Push(true);
 			textLine.Push("Tiens, puisque tu ne connais pas, je t'en offre une à toi aussi.");
@@ -171,7 +171,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			endOrJump.Push(true);
 			textLine.Push("Alors ?");
@@ -183,7 +183,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			endOrJump.Push(true);
 			textLine.Push("Vas-y, assieds-toi.");
@@ -197,7 +197,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			// Two choice slots are always pushed so the indices stay fixed at 0 and 1; depending
 			// on whether the player sits on the "TabouretVieuxCartes" stool, one slot holds the
@@ -253,8 +253,8 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 
 	public virtual void GetReply(int choixFait)
 	{
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -266,7 +266,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				Jump(2);
 			}
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -274,7 +274,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				Jump(3);
 			}
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -282,7 +282,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				Jump(3);
 			}
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -290,7 +290,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				Jump(4);
 			}
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -300,7 +300,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				End(5);
 			}
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -308,7 +308,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				End(5);
 			}
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -317,7 +317,7 @@ public class SORCERER_vieuxAubergeCartes : MonoBehaviour
 				End(7);
 			}
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			ClearArrays();
 			// Picking slot 0 while seated starts the card talk at block 0; picking it unseated
