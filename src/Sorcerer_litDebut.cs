@@ -69,9 +69,9 @@ public class Sorcerer_litDebut : MonoBehaviour
 
     public virtual void GetPlayer()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-        this.Switches = (Switches)gameObject.GetComponent("Switches");
-        this.Inventaire = (Inventory)gameObject.GetComponent(typeof(Inventory));
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
+        this.Switches = (Switches)player.GetComponent("Switches");
+        this.Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
     }
 
     public virtual void GetText()
@@ -90,17 +90,17 @@ public class Sorcerer_litDebut : MonoBehaviour
                 if (this.Switches.HasSwitch("canLeaveStartZone"))
                     this.choices.Push("[Dormir] -> Cette zone ne sera plus accessible du jeu");
                 else
-                    this.choices.Push((object)" ");
+                    this.choices.Push(" ");
                 // Choice 0 is always pushed, as a single space when leaving is not yet allowed, so
                 // the second choice always keeps index 1 and GetReply can match on it.
-                this.choices.Push((object)"J\'ai encore des choses à faire");
-                this.textLineEn.Push((object)"*My bed*");
-                this.textLineEn.Push((object)"*Looks very comfy*");
+                this.choices.Push("J\'ai encore des choses à faire");
+                this.textLineEn.Push("*My bed*");
+                this.textLineEn.Push("*Looks very comfy*");
                 if (this.Switches.HasSwitch("canLeaveStartZone"))
-                    this.choicesEn.Push((object)"[Go to sleep] -> You\'ll never go back to this zone");
+                    this.choicesEn.Push("[Go to sleep] -> You\'ll never go back to this zone");
                 else
-                    this.choicesEn.Push((object)" ");
-                this.choicesEn.Push((object)"I still have things to do");
+                    this.choicesEn.Push(" ");
+                this.choicesEn.Push("I still have things to do");
                 this.scriptNPCDial.GetText(this.textLine, this.textLineEn);
                 this.scriptNPCDial.GetChoices(this.choices, this.choicesEn, this.endOrJump);
                 break;
