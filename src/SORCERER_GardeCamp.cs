@@ -60,7 +60,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
         {
             // Only in the editor: if arrRefresh has been reset to null, Start runs again to
             // rebuild the cached references. In a build this check is always false.
-            if (Application.isEditor && ((object)arrRefresh) == null)
+            if (Application.isEditor && arrRefresh == null)
             {
                 Start();
             }
@@ -307,7 +307,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 choices.Push("[Le laisser]");
                 // The French and English branches below must test the same switches, or the two
                 // languages would show different slot layouts.
-                if (!((bool)Switches.HasSwitch("preuveGarde0")))
+                if (!Switches.HasSwitch("preuveGarde0"))
                 {
                     choices.Push("A propos de Timmy...");
                 }
@@ -315,7 +315,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choices.Push(" ");
                 }
-                if (!((bool)Switches.HasSwitch("preuveGarde1")))
+                if (!Switches.HasSwitch("preuveGarde1"))
                 {
                     choices.Push("A propos des buissons...");
                 }
@@ -323,7 +323,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choices.Push(" ");
                 }
-                if (!((bool)Switches.HasSwitch("preuveGarde2")))
+                if (!Switches.HasSwitch("preuveGarde2"))
                 {
                     choices.Push("A propos de la preuve matérielle...");
                 }
@@ -334,7 +334,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 textLineEn.Push("*He looks around him, nervously*");
                 textLineEn.Push("Damned ninjas...");
                 choicesEn.Push("[Leave him]");
-                if (!((bool)Switches.HasSwitch("preuveGarde0")))
+                if (!Switches.HasSwitch("preuveGarde0"))
                 {
                     choicesEn.Push("About Timmy...");
                 }
@@ -342,7 +342,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choicesEn.Push(" ");
                 }
-                if (!((bool)Switches.HasSwitch("preuveGarde1")))
+                if (!Switches.HasSwitch("preuveGarde1"))
                 {
                     choicesEn.Push("About the bushes...");
                 }
@@ -350,7 +350,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choicesEn.Push(" ");
                 }
-                if (!((bool)Switches.HasSwitch("preuveGarde2")))
+                if (!Switches.HasSwitch("preuveGarde2"))
                 {
                     choicesEn.Push("About that physical evidence...");
                 }
@@ -419,7 +419,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 // Exactly one of the two slots is real. Slot 0 shows while any proof is still
                 // missing, and slot 1 shows only when all three are set. GetReply repeats the same
                 // conditions per index.
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Hé oui");
                 }
@@ -427,7 +427,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choices.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Il n'y pas de ninjas, Walt");
                 }
@@ -437,7 +437,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 }
                 textLineEn.Push("*He takes a look at the chef* Damn!");
                 textLineEn.Push("Well, okay. Timmy wasn't killed by the ninjas.");
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("Yep");
                 }
@@ -445,7 +445,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choicesEn.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("There are no ninjas, Walt");
                 }
@@ -513,7 +513,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 endOrJump.Push(false);
                 textLine.Push("Ah ! Et moi qui accusais les ninjas !");
                 textLine.Push("Non, ils sont bien plus discrets que ça...");
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Moui...");
                 }
@@ -521,7 +521,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choices.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Il n'y pas de ninjas, Walt");
                 }
@@ -531,7 +531,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 }
                 textLineEn.Push("Ah! And I'm here, blaming ninjas...");
                 textLineEn.Push("No, they're way more stealthy than that!");
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("Meh");
                 }
@@ -539,7 +539,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choicesEn.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("There are no ninjas, Walt");
                 }
@@ -608,7 +608,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 textLine.Push("Les ninjas boivent plutot du saké.");
                 // Same two-slot rule as in blocs 14 and 17: one slot for when proof is still
                 // missing and one for when all three proofs are set.
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Effectivement");
                 }
@@ -616,7 +616,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choices.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choices.Push("Il n'y pas de ninjas, Walt");
                 }
@@ -626,7 +626,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 }
                 textLineEn.Push("Oh! That's why it smells like rum!");
                 textLineEn.Push("Ninjas usually drink sake.");
-                if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("Obviously");
                 }
@@ -634,7 +634,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                 {
                     choicesEn.Push(" ");
                 }
-                if ((((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                if ((Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                 {
                     choicesEn.Push("There are no ninjas, Walt");
                 }
@@ -870,29 +870,29 @@ public class SORCERER_GardeCamp : MonoBehaviour
                     }
                     // Each clue slot has a paired else branch. If the clue is already proven, the
                     // slot was blank, so the hub is shown again instead of reopening that clue.
-                    if ((choixFait == 1) && (!((bool)Switches.HasSwitch("preuveGarde0"))))
+                    if ((choixFait == 1) && (!Switches.HasSwitch("preuveGarde0")))
                     {
                         Jump(12);
                     }
-                    else if ((choixFait == 1) && (((bool)Switches.HasSwitch("preuveGarde0"))))
+                    else if ((choixFait == 1) && (Switches.HasSwitch("preuveGarde0")))
                     {
                         Jump(11);
                     }
-                    if ((choixFait == 2) && (!((bool)Switches.HasSwitch("preuveGarde1"))))
+                    if ((choixFait == 2) && (!Switches.HasSwitch("preuveGarde1")))
                     {
                         Switches.AddSwitch("buissonPeuventEtreEtudies");
 
                         Jump(15);
                     }
-                    else if ((choixFait == 2) && (((bool)Switches.HasSwitch("preuveGarde1"))))
+                    else if ((choixFait == 2) && (Switches.HasSwitch("preuveGarde1")))
                     {
                         Jump(11);
                     }
-                    if ((choixFait == 3) && (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 3) && (!Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(18);
                     }
-                    else if ((choixFait == 3) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    else if ((choixFait == 3) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(11);
                     }
@@ -917,7 +917,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
                     {
                         Jump(13);
                     }
-                    else if ((choixFait == 2) && (!((bool)Switches.HasSwitch("cuistotCasquette"))))
+                    else if ((choixFait == 2) && (!Switches.HasSwitch("cuistotCasquette")))
                     {
                         Jump(12);
                     }
@@ -946,25 +946,25 @@ public class SORCERER_GardeCamp : MonoBehaviour
                         // Slot 0 was the real answer only while proof was still missing, so the
                         // talk ends. Once all three proofs exist, slot 0 is blank and the bloc is
                         // just shown again.
-                        if (!((bool)Switches.HasSwitch("preuveGarde0")) || !((bool)Switches.HasSwitch("preuveGarde1")) || !((bool)Switches.HasSwitch("preuveGarde2")))
+                        if (!Switches.HasSwitch("preuveGarde0") || !Switches.HasSwitch("preuveGarde1") || !Switches.HasSwitch("preuveGarde2"))
                         {
                             End(11);
                         }
                     }
-                    if ((choixFait == 0) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 0) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(14);
                     }
 
                     // Slot 1 leads to the finale only when all three proofs are set. Otherwise it
                     // was blank and the bloc repeats. Blocs 17 and 20 use the same pattern.
-                    if ((choixFait == 1) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 1) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(21);
                     }
                     else if (choixFait == 1)
                     {
-                        if (!((bool)Switches.HasSwitch("preuveGarde0")) || !((bool)Switches.HasSwitch("preuveGarde1")) || !((bool)Switches.HasSwitch("preuveGarde2")))
+                        if (!Switches.HasSwitch("preuveGarde0") || !Switches.HasSwitch("preuveGarde1") || !Switches.HasSwitch("preuveGarde2"))
                         {
                             Jump(14);
                         }
@@ -989,7 +989,7 @@ public class SORCERER_GardeCamp : MonoBehaviour
 
                         Jump(16);
                     }
-                    else if ((choixFait == 2) && (!((bool)Switches.HasSwitch("amoureuxBuissonTrouve"))))
+                    else if ((choixFait == 2) && (!Switches.HasSwitch("amoureuxBuissonTrouve")))
                     {
                         Jump(15);
                     }
@@ -1011,23 +1011,23 @@ public class SORCERER_GardeCamp : MonoBehaviour
                     ClearArrays();
                     if (choixFait == 0)
                     {
-                        if ((!((bool)Switches.HasSwitch("preuveGarde0"))) || (!((bool)Switches.HasSwitch("preuveGarde1"))) || (!((bool)Switches.HasSwitch("preuveGarde2"))))
+                        if ((!Switches.HasSwitch("preuveGarde0")) || (!Switches.HasSwitch("preuveGarde1")) || (!Switches.HasSwitch("preuveGarde2")))
                         {
                             End(11);
                         }
                     }
-                    if ((choixFait == 0) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 0) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(17);
                     }
 
-                    if ((choixFait == 1) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 1) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(21);
                     }
                     else if (choixFait == 1)
                     {
-                        if (!((bool)Switches.HasSwitch("preuveGarde0")) || !((bool)Switches.HasSwitch("preuveGarde1")) || !((bool)Switches.HasSwitch("preuveGarde2")))
+                        if (!Switches.HasSwitch("preuveGarde0") || !Switches.HasSwitch("preuveGarde1") || !Switches.HasSwitch("preuveGarde2"))
                         {
                             Jump(17);
                         }
@@ -1077,23 +1077,23 @@ public class SORCERER_GardeCamp : MonoBehaviour
                     ClearArrays();
                     if (choixFait == 0)
                     {
-                        if (!((bool)Switches.HasSwitch("preuveGarde0")) || !((bool)Switches.HasSwitch("preuveGarde1")) || !((bool)Switches.HasSwitch("preuveGarde2")))
+                        if (!Switches.HasSwitch("preuveGarde0") || !Switches.HasSwitch("preuveGarde1") || !Switches.HasSwitch("preuveGarde2"))
                         {
                             End(11);
                         }
                     }
-                    if ((choixFait == 0) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 0) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(20);
                     }
 
-                    if ((choixFait == 1) && (((bool)Switches.HasSwitch("preuveGarde0"))) && (((bool)Switches.HasSwitch("preuveGarde1"))) && (((bool)Switches.HasSwitch("preuveGarde2"))))
+                    if ((choixFait == 1) && (Switches.HasSwitch("preuveGarde0")) && (Switches.HasSwitch("preuveGarde1")) && (Switches.HasSwitch("preuveGarde2")))
                     {
                         Jump(21);
                     }
                     else if (choixFait == 1)
                     {
-                        if (!((bool)Switches.HasSwitch("preuveGarde0")) || !((bool)Switches.HasSwitch("preuveGarde1")) || !((bool)Switches.HasSwitch("preuveGarde2")))
+                        if (!Switches.HasSwitch("preuveGarde0") || !Switches.HasSwitch("preuveGarde1") || !Switches.HasSwitch("preuveGarde2"))
                         {
                             Jump(20);
                         }
