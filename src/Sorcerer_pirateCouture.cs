@@ -54,13 +54,13 @@ public class Sorcerer_pirateCouture : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scriptNPCDial = (NPCDialog)((Component)this).GetComponent(typeof(NPCDialog));
-		sEmotions = (Emotions)((Component)this).GetComponent(typeof(Emotions));
+		scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
+		sEmotions = (Emotions)GetComponent(typeof(Emotions));
 		// NPCDialog calls back into this component through sDialogue, so it must be set before any
 		// text is requested.
 		scriptNPCDial.sDialogue = this;
-		scriptNPC = (NPC)((Component)this).GetComponent(typeof(NPC));
-		sStats = (Stats)((Component)this).GetComponent(typeof(Stats));
+		scriptNPC = (NPC)GetComponent(typeof(NPC));
+		sStats = (Stats)GetComponent(typeof(Stats));
 		// arrRefresh is only a marker: it is null after a script reload in the editor, which makes
 		// Update run Start again to restore the references.
 		if (Application.isEditor)
@@ -85,8 +85,7 @@ public class Sorcerer_pirateCouture : MonoBehaviour
 	{
 		if (!(bool)sEmotions)
 		{
-			object obj = name + " n'a pas de script Emotions.js";
-			print(obj);
+			print(name + " n'a pas de script Emotions.js");
 		}
 		else
 		{
@@ -98,8 +97,7 @@ public class Sorcerer_pirateCouture : MonoBehaviour
 	{
 		if (!(bool)sEmotions)
 		{
-			object obj = name + " n'a pas de script Emotions.js";
-			print(obj);
+			print(name + " n'a pas de script Emotions.js");
 		}
 		else
 		{
@@ -112,9 +110,9 @@ public class Sorcerer_pirateCouture : MonoBehaviour
 	/// </summary>
 	public virtual void GetPlayer()
 	{
-		GameObject val = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches)val.GetComponent("Switches");
-		Inventaire = (Inventory)val.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches)player.GetComponent("Switches");
+		Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void GetText()

@@ -45,11 +45,11 @@ public class Sorcerer_pirateLivre : MonoBehaviour
 
 	public virtual void Start()
 	{
-		scriptNPCDial = (NPCDialog)((Component)this).GetComponent(typeof(NPCDialog));
-		sEmotions = (Emotions)((Component)this).GetComponent(typeof(Emotions));
+		scriptNPCDial = (NPCDialog)GetComponent(typeof(NPCDialog));
+		sEmotions = (Emotions)GetComponent(typeof(Emotions));
 		scriptNPCDial.sDialogue = this;
-		scriptNPC = (NPC)((Component)this).GetComponent(typeof(NPC));
-		sStats = (Stats)((Component)this).GetComponent(typeof(Stats));
+		scriptNPC = (NPC)GetComponent(typeof(NPC));
+		sStats = (Stats)GetComponent(typeof(Stats));
 		if (Application.isEditor)
 		{
 			arrRefresh = new UnityScript.Lang.Array();
@@ -68,8 +68,7 @@ public class Sorcerer_pirateLivre : MonoBehaviour
 	{
 		if (!(bool)sEmotions)
 		{
-			object obj = name + " n'a pas de script Emotions.js";
-			print(obj);
+			print(name + " n'a pas de script Emotions.js");
 		}
 		else
 		{
@@ -81,8 +80,7 @@ public class Sorcerer_pirateLivre : MonoBehaviour
 	{
 		if (!(bool)sEmotions)
 		{
-			object obj = name + " n'a pas de script Emotions.js";
-			print(obj);
+			print(name + " n'a pas de script Emotions.js");
 		}
 		else
 		{
@@ -92,9 +90,9 @@ public class Sorcerer_pirateLivre : MonoBehaviour
 
 	public virtual void GetPlayer()
 	{
-		GameObject val = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches)val.GetComponent("Switches");
-		Inventaire = (Inventory)val.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches)player.GetComponent("Switches");
+		Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void GetText()
@@ -384,7 +382,7 @@ public class Sorcerer_pirateLivre : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				((InstantiateItem)((Component)this).GetComponent(typeof(InstantiateItem))).CreateChoice(0);
+				((InstantiateItem)GetComponent(typeof(InstantiateItem))).CreateChoice(0);
 				End(10);
 			}
 		}
