@@ -121,9 +121,9 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 	/// </summary>
 	public virtual void GetPlayer()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-		Switches = (Switches) gameObject.GetComponent("Switches");
-		Inventaire = (Inventory) gameObject.GetComponent(typeof(Inventory));
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		Switches = (Switches) player.GetComponent("Switches");
+		Inventaire = (Inventory) player.GetComponent(typeof(Inventory));
 	}
 
 	public virtual void GetText()
@@ -137,8 +137,8 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 		}
 		// A block number not listed below pushes nothing and never calls NPCDialog. Only the final
 		// ClearArrays runs for it.
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			// The single choice here continues the conversation, so its entry is false. The blocks
 			// that close the window push true instead.
@@ -152,7 +152,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			endOrJump.Push(false);
 			textLine.Push("En même temps ils me lançaient tout le temps des cailloux.");
@@ -164,7 +164,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Avec les trois artefacts, on devrait pouvoir leur donner la leçon qu\u0027ils méritent.");
@@ -176,7 +176,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			endOrJump.Push(false);
 			textLine.Push("* Il soupire * Ce n\u0027est clairement pas la pièce du Bâton Assemblé la plus puissante.");
@@ -188,7 +188,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Mais... Non ! Je te parle du Pommeau du Bâton Assemblé.");
@@ -200,7 +200,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Ben... C\u0027est pour la vengeance.");
@@ -212,7 +212,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Peut-être-même que le Bâton Assemblé pourra ramener Flufinette.");
@@ -224,7 +224,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			// This block's reply sets the "InfosMageDebut" switch and ends on 7. Talking to the
 			// mage again replays this same block.
@@ -238,7 +238,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 8)
+		else if (blocDisplayed == 8)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Ah ! Te v\u0027là enfin !");
@@ -250,7 +250,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 9)
+		else if (blocDisplayed == 9)
 		{
 			endOrJump.Push(false);
 			textLine.Push("...Je profite de l\u0027humidité ambiante...");
@@ -262,7 +262,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 10)
+		else if (blocDisplayed == 10)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Non ! Le Fossoyeur, il nous a utilisé !");
@@ -274,7 +274,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 11)
+		else if (blocDisplayed == 11)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Il faut absolument qu\u0027on l\u0027empêche de mettre la main sur l\u0027Oeil.");
@@ -286,7 +286,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 12)
+		else if (blocDisplayed == 12)
 		{
 			endOrJump.Push(false);
 			textLine.Push("QUOI ?! C\u0027est pas possible !");
@@ -298,7 +298,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 13)
+		else if (blocDisplayed == 13)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Pas besoin, je vais lancer un sort de téléportation.");
@@ -310,7 +310,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 14)
+		else if (blocDisplayed == 14)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Hein ?! Oh, mince !");
@@ -322,7 +322,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 15)
+		else if (blocDisplayed == 15)
 		{
 			// This is the end of the cage scene. The reply starts a quest and closes the window,
 			// leaving block 15 as the one shown next time.
@@ -336,7 +336,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 16)
+		else if (blocDisplayed == 16)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Aïe aïe aïe...");
@@ -348,7 +348,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 17)
+		else if (blocDisplayed == 17)
 		{
 			endOrJump.Push(false);
 			textLine.Push("T\u0027occupe pas de ça.");
@@ -360,7 +360,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 18)
+		else if (blocDisplayed == 18)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Toi, tu vas vite vérifier s\u0027il n\u0027est pas à l\u0027auberge et l\u0027attendre là-bas si c\u0027est pas encore le cas.");
@@ -372,7 +372,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 19)
+		else if (blocDisplayed == 19)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Arg...");
@@ -384,7 +384,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 20)
+		else if (blocDisplayed == 20)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Le Fossoyeur... arhh... il était déjà là quand je suis arrivé.");
@@ -396,7 +396,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 21)
+		else if (blocDisplayed == 21)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Non... non... Il faut rattraper le Fossoyeur.");
@@ -408,7 +408,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 22)
+		else if (blocDisplayed == 22)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Chuuut, chuut, pas le temps pour les adieux...");
@@ -420,7 +420,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 23)
+		else if (blocDisplayed == 23)
 		{
 			endOrJump.Push(false);
 			textLine.Push("..!");
@@ -432,7 +432,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 24)
+		else if (blocDisplayed == 24)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Oh non ! C\u0027est le système de sécurité du Temple qui se met en marche !");
@@ -444,7 +444,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 25)
+		else if (blocDisplayed == 25)
 		{
 			// The reply ends on block 28. Talking again opens block 28, which sets off the trap
 			// again and loops back into 23.
@@ -458,7 +458,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 26)
+		else if (blocDisplayed == 26)
 		{
 			endOrJump.Push(false);
 			textLine.Push("Super ! Tu as réussi !");
@@ -470,7 +470,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 27)
+		else if (blocDisplayed == 27)
 		{
 			endOrJump.Push(true);
 			textLine.Push("Vite ! Va à la plage, près du Campement.");
@@ -482,7 +482,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 			scriptNPCDial.GetText(textLine, textLineEn);
 			scriptNPCDial.GetChoices(choices, choicesEn, endOrJump);
 		}
-		else if (num == 28)
+		else if (blocDisplayed == 28)
 		{
 			// Block 28 is only reached after block 25 ends. Its reply repeats the shake and
 			// security trigger of block 22 and then rejoins block 23.
@@ -513,8 +513,8 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 		Trigger trigger = default(Trigger);
 		Deplacement deplacement = default(Deplacement);
 		Door door = default(Door);
-		int num = scriptNPCDial.blocDisplayed;
-		if (num == 0)
+		int blocDisplayed = scriptNPCDial.blocDisplayed;
+		if (blocDisplayed == 0)
 		{
 			// Arrays are cleared before Jump because Jump calls GetText right away, which pushes
 			// the next block's entries with Push.
@@ -524,7 +524,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(1);
 			}
 		}
-		else if (num == 1)
+		else if (blocDisplayed == 1)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -532,7 +532,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(2);
 			}
 		}
-		else if (num == 2)
+		else if (blocDisplayed == 2)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -540,7 +540,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(3);
 			}
 		}
-		else if (num == 3)
+		else if (blocDisplayed == 3)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -548,7 +548,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(4);
 			}
 		}
-		else if (num == 4)
+		else if (blocDisplayed == 4)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -556,7 +556,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(5);
 			}
 		}
-		else if (num == 5)
+		else if (blocDisplayed == 5)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -564,7 +564,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(6);
 			}
 		}
-		else if (num == 6)
+		else if (blocDisplayed == 6)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -572,7 +572,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(7);
 			}
 		}
-		else if (num == 7)
+		else if (blocDisplayed == 7)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -581,7 +581,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				End(7);
 			}
 		}
-		else if (num == 8)
+		else if (blocDisplayed == 8)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -592,7 +592,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(9);
 			}
 		}
-		else if (num == 9)
+		else if (blocDisplayed == 9)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -600,7 +600,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(10);
 			}
 		}
-		else if (num == 10)
+		else if (blocDisplayed == 10)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -608,7 +608,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(11);
 			}
 		}
-		else if (num == 11)
+		else if (blocDisplayed == 11)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -619,7 +619,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(12);
 			}
 		}
-		else if (num == 12)
+		else if (blocDisplayed == 12)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -629,7 +629,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(16);
 			}
 		}
-		else if (num == 13)
+		else if (blocDisplayed == 13)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -637,7 +637,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(14);
 			}
 		}
-		else if (num == 14)
+		else if (blocDisplayed == 14)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -646,13 +646,12 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				// with false. Both lookups assume that object exists and carries a Trigger, and
 				// they fail with an exception otherwise.
 				Switches.AddSwitch("mageCageSauve");
-				GameObject gameObject = GameObject.Find("MageBox_ON");
-				trigger = (Trigger) gameObject.GetComponent(typeof(Trigger));
+				trigger = (Trigger) GameObject.Find("MageBox_ON").GetComponent(typeof(Trigger));
 				trigger.Use(false);
 				Jump(15);
 			}
 		}
-		else if (num == 15)
+		else if (blocDisplayed == 15)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -660,18 +659,16 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				// The next quest is added before the blink and before "MageBox_OFF" is triggered.
 				// End(15) then closes the window.
 				Switches.Quest("Add", "[Quest]etEnsuite");
-				GameObject gameObject2 = GameObject.FindGameObjectWithTag("Player");
 				// This reads the Stats component from the player object, not the sStats cached
 				// from this NPC.
-				Stats stats = (Stats) gameObject2.GetComponent(typeof(Stats));
+				Stats stats = (Stats) GameObject.FindGameObjectWithTag("Player").GetComponent(typeof(Stats));
 				stats.Blink();
-				GameObject gameObject3 = GameObject.Find("MageBox_OFF");
-				trigger = (Trigger) gameObject3.GetComponent(typeof(Trigger));
+				trigger = (Trigger) GameObject.Find("MageBox_OFF").GetComponent(typeof(Trigger));
 				trigger.Use(false);
 				End(15);
 			}
 		}
-		else if (num == 16)
+		else if (blocDisplayed == 16)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -679,7 +676,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(17);
 			}
 		}
-		else if (num == 17)
+		else if (blocDisplayed == 17)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -687,7 +684,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(18);
 			}
 		}
-		else if (num == 18)
+		else if (blocDisplayed == 18)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -695,7 +692,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(13);
 			}
 		}
-		else if (num == 19)
+		else if (blocDisplayed == 19)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -703,7 +700,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(20);
 			}
 		}
-		else if (num == 20)
+		else if (blocDisplayed == 20)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -711,7 +708,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(21);
 			}
 		}
-		else if (num == 21)
+		else if (blocDisplayed == 21)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -719,7 +716,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(22);
 			}
 		}
-		else if (num == 22)
+		else if (blocDisplayed == 22)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -728,14 +725,13 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				// taken from StaticVariables.playerTr, not from the object found in GetPlayer.
 				deplacement = (Deplacement) StaticVariables.playerTr.GetComponent(typeof(Deplacement));
 				deplacement.ShakeScreen(1f, 1.5f);
-				GameObject gameObject4 = GameObject.Find("TriggerBox_ActiveSecurity");
-				trigger = (Trigger) gameObject4.GetComponent(typeof(Trigger));
+				trigger = (Trigger) GameObject.Find("TriggerBox_ActiveSecurity").GetComponent(typeof(Trigger));
 				// Unlike the cage triggers, Use is called with no argument here.
 				trigger.Use();
 				Jump(23);
 			}
 		}
-		else if (num == 23)
+		else if (blocDisplayed == 23)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -743,7 +739,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(24);
 			}
 		}
-		else if (num == 24)
+		else if (blocDisplayed == 24)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -754,7 +750,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(25);
 			}
 		}
-		else if (num == 25)
+		else if (blocDisplayed == 25)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -764,7 +760,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				End(28);
 			}
 		}
-		else if (num == 26)
+		else if (blocDisplayed == 26)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -772,7 +768,7 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				Jump(27);
 			}
 		}
-		else if (num == 27)
+		else if (blocDisplayed == 27)
 		{
 			ClearArrays();
 			if (choixFait == 0)
@@ -780,21 +776,19 @@ public class Sorcerer_mageDebutJeu : MonoBehaviour
 				// "bossTempleFinBattu" is recorded before the portcullis is forced open and the
 				// dialogue ends on 27. Talking again repeats block 27 and opens the door again.
 				Switches.AddSwitch("bossTempleFinBattu");
-				GameObject gameObject5 = GameObject.Find("PORTE_HerseSalleFinale");
-				door = (Door) gameObject5.GetComponent(typeof(Door));
+				door = (Door) GameObject.Find("PORTE_HerseSalleFinale").GetComponent(typeof(Door));
 				door.StrictlyOpen(true);
 				End(27);
 			}
 		}
-		else if (num == 28)
+		else if (blocDisplayed == 28)
 		{
 			ClearArrays();
 			if (choixFait == 0)
 			{
 				deplacement = (Deplacement) StaticVariables.playerTr.GetComponent(typeof(Deplacement));
 				deplacement.ShakeScreen(1f, 1.5f);
-				GameObject gameObject6 = GameObject.Find("TriggerBox_ActiveSecurity");
-				trigger = (Trigger) gameObject6.GetComponent(typeof(Trigger));
+				trigger = (Trigger) GameObject.Find("TriggerBox_ActiveSecurity").GetComponent(typeof(Trigger));
 				trigger.Use();
 				Jump(23);
 			}
