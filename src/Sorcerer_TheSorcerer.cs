@@ -103,11 +103,11 @@ public class Sorcerer_TheSorcerer : MonoBehaviour
     {
         // FindGameObjectWithTag returns null when nothing is tagged "Player", and the GetComponent
         // call on the next line then throws.
-        GameObject obj = GameObject.FindGameObjectWithTag("Player");
+        GameObject player = GameObject.FindGameObjectWithTag("Player");
         // Switches is looked up by type name as a string, Inventory by type. Both must be on the
         // object tagged "Player".
-        this.Switches = (Switches) obj.GetComponent("Switches");
-        this.Inventaire = (Inventory) obj.GetComponent(typeof(Inventory));
+        this.Switches = (Switches) player.GetComponent("Switches");
+        this.Inventaire = (Inventory) player.GetComponent(typeof(Inventory));
     }
 
     public virtual void GetText()
@@ -119,8 +119,7 @@ public class Sorcerer_TheSorcerer : MonoBehaviour
         {
             this.GetPlayer();
         }
-        int binSwitch = this.scriptNPCDial.blocDisplayed;
-        switch (binSwitch)
+        switch (this.scriptNPCDial.blocDisplayed)
         {
             case 0:
                 // Each block pushes one endOrJump entry per choice, in the same order as the
@@ -407,8 +406,7 @@ public class Sorcerer_TheSorcerer : MonoBehaviour
     /// </summary>
     public virtual void GetReply(int choixFait)
     {
-        int binSwitch = this.scriptNPCDial.blocDisplayed;
-        switch (binSwitch)
+        switch (this.scriptNPCDial.blocDisplayed)
         {
             case 0:
                 // The arrays are emptied before Jump, because Jump calls GetText, which pushes
