@@ -276,7 +276,7 @@ public class MainMenu : MonoBehaviour {
 				// Loading instantiates a fresh player and gives it the profile name before running
 				// SaveLoad's own Start coroutine. LoadSavedGame is called only after that Start
 				// has been launched.
-				GameObject player = (GameObject)Instantiate(this.playerToInst, ((UnityEngine.Component)this).transform.position, Quaternion.identity);
+				GameObject player = Instantiate(this.playerToInst, this.transform.position, Quaternion.identity);
 				((Stats)player.GetComponent(typeof(Stats))).profileName = this.playerName;
 				this.StartCoroutine(((SaveLoad)player.GetComponent(typeof(SaveLoad))).Start());
 				((SaveLoad)player.GetComponent(typeof(SaveLoad))).LoadSavedGame();
@@ -328,7 +328,7 @@ public class MainMenu : MonoBehaviour {
 		int h = PlayerPrefs.GetInt("ScreenResolutionY", Screen.currentResolution.height);
 		int count;
 		count = (int)default;
-		if (show) MonoBehaviour.print((object)"################################################");
+		if (show) MonoBehaviour.print("################################################");
 		Resolution minResolution = default(Resolution);
 		minResolution.width = 1152;
 		minResolution.height = 864;
@@ -344,11 +344,11 @@ public class MainMenu : MonoBehaviour {
 			{
 				resolutions = CPush.Push(Screen.resolutions[i], resolutions, false);
 				count++;
-				if (show) MonoBehaviour.print((object)("ACCEPTED Resolution -> " + Screen.resolutions[i]));
+				if (show) MonoBehaviour.print("ACCEPTED Resolution -> " + Screen.resolutions[i]);
 			}
-			else if (show) MonoBehaviour.print((object)("REFUSED Resolution -> " + Screen.resolutions[i]));
+			else if (show) MonoBehaviour.print("REFUSED Resolution -> " + Screen.resolutions[i]);
 		}
-		if (show) MonoBehaviour.print((object)"Listing resolution\n_______________");
+		if (show) MonoBehaviour.print("Listing resolution\n_______________");
 		// If the saved resolution is not in the list, the selection falls back to entry 0, the
 		// minimum. The saved size is still applied below.
 		this.resoElemSelected = 0;
@@ -367,7 +367,7 @@ public class MainMenu : MonoBehaviour {
 				}
 			}
 		}
-		if (show) MonoBehaviour.print((object)"################################################");
+		if (show) MonoBehaviour.print("################################################");
 		// The stored size, or the current desktop size when nothing is stored, is applied at
 		// startup while keeping the present fullscreen flag.
 		Screen.SetResolution(w, h, Screen.fullScreen);
@@ -857,7 +857,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	public virtual void BackToMainMenu()
 	{
-		GameObject[] games = (GameObject[])(object)UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+		GameObject[] games = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 		for (int g = 0; g < games.Length; g++)
 		{
 			games[g].gameObject.BroadcastMessage("OnGameExit", SendMessageOptions.DontRequireReceiver);
@@ -876,7 +876,7 @@ public class MainMenu : MonoBehaviour {
 		SceneManager.LoadScene("MainMenu");
 		if (this.inGame)
 		{
-			UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject);
+			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}
 
@@ -2714,7 +2714,7 @@ public class MainMenu : MonoBehaviour {
 	public virtual void LanguageChanged()
 	{
 		PlayerPrefs.SetInt("Language", this.language);
-		GameObject[] games = (GameObject[])(object)UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
+		GameObject[] games = (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject));
 		for (int g = 0; g < games.Length; g++)
 		{
 			games[g].gameObject.BroadcastMessage("OnLanguageChanged", SendMessageOptions.DontRequireReceiver);
@@ -2756,7 +2756,7 @@ public class MainMenu : MonoBehaviour {
 	/// </summary>
 	public virtual void DeleteProfile(string nameProfile)
 	{
-		UnityRuntimeServices.Invoke(((Component)this).GetComponent("SaveLoad"), "DeleteSave", new object[1] { nameProfile }, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(this.GetComponent("SaveLoad"), "DeleteSave", new object[1] { nameProfile }, typeof(MonoBehaviour));
 		if (nameProfile == this.playerName)
 		{
 			this.canContinue = false;
