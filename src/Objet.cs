@@ -139,7 +139,7 @@ public partial class Objet : MonoBehaviour
             StartCoroutine(WaitAndRestoreLayer(0));
         
         if (name.Contains("OBSOLETE"))
-            print((object)(RuntimeServices.op_Addition(name, " is obsolete. Please replace/remove it")));
+            print(RuntimeServices.op_Addition(name, " is obsolete. Please replace/remove it"));
         
         cooldown *= StaticVariables.combatCooldownMultiply;
         // Only items that cannot break get the durability multiplier, so breakable items keep
@@ -205,12 +205,12 @@ public partial class Objet : MonoBehaviour
         // lookup below.
         if (skillLinked == SkillEnum.ArmureIntermediaire)
         {
-            print((object)(RuntimeServices.op_Addition(name, " est de type ArmureIntermediaire, ce type n'existe plus")));
-            print((object)("Changing to ArmureLegere"));
+            print(RuntimeServices.op_Addition(name, " est de type ArmureIntermediaire, ce type n'existe plus"));
+            print("Changing to ArmureLegere");
             skillLinked = SkillEnum.ArmureLegere;
         }
 
-        skillLinkedName = StaticVariables.GetSkillName(skillLinked, (string)(RuntimeServices.op_Addition("Item: ", nameSystem)));
+        skillLinkedName = StaticVariables.GetSkillName(skillLinked, RuntimeServices.op_Addition("Item: ", nameSystem));
         CalculePuissanceWithDurability();
 
         int f;
@@ -291,7 +291,7 @@ public partial class Objet : MonoBehaviour
         if (rigidB && GetComponent(typeof(Collider)) && tag != "Idole" && !GetComponent(typeof(Projectile))
             && ((Collider) GetComponent(typeof(Collider))).material.ToString().Contains("Default") &&
             !name.Contains("boiteFleches"))
-            print((object)(RuntimeServices.op_Addition(name, " ne possède pas de physic material")));
+            print(RuntimeServices.op_Addition(name, " ne possède pas de physic material"));
 
         // Torso pieces that keep the default size of 1 are shrunk to 0.8 when worn.
         if (sizeOnPlayer == 1 && objetType == ObjetType.Torso)
@@ -323,7 +323,7 @@ public partial class Objet : MonoBehaviour
         {
             if (valeurMarchande <= 0)
             {
-                Debug.Log((object)RuntimeServices.op_Addition(name, " n'a pas de valeur marchande bien qu'il soit en vente"));
+                Debug.Log(RuntimeServices.op_Addition(name, " n'a pas de valeur marchande bien qu'il soit en vente"));
                 enVente = false;
             }
             else
@@ -358,7 +358,7 @@ public partial class Objet : MonoBehaviour
         if (transform.position.y < -400)
         {
             if (isEditor)
-                print((object)(RuntimeServices.op_Addition(name, " semble etre tombé dans le sol")));
+                print(RuntimeServices.op_Addition(name, " semble etre tombé dans le sol"));
             
             // fallCount keeps counting across falls and sets the height offset used when an item
             // is put back near its starting point.
