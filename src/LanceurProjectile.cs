@@ -20,10 +20,10 @@ public class LanceurProjectile : MonoBehaviour
         // The projectile is yawed 90 degrees from the launcher and pushed 0.1 units forward before
         // the force is applied along that same direction.
         Transform go = UnityEngine.Object.Instantiate<Transform>(projectileToInst, transform.position, Quaternion.identity).transform;
-        var temp = transform.eulerAngles.y + 90;
-        var temp2 = go.eulerAngles;
-        temp2.y = temp;
-        go.eulerAngles = temp2;
+        var yaw = transform.eulerAngles.y + 90;
+        var angles = go.eulerAngles;
+        angles.y = yaw;
+        go.eulerAngles = angles;
         go.position = (go.position + go.forward * 0.1f);
         go.GetComponent<Rigidbody>().AddForce(go.forward * forceLaunched);
         Projectile sProjectile = go.GetComponent<Projectile>();

@@ -17,8 +17,8 @@ public class MaterialBehavior : MonoBehaviour
     public virtual void HitSplat(Vector3 pos)
     {
 	    GameObject splinter = Resources.Load("Effect_WoodSplinter") as GameObject;
-	    GameObject obj = Instantiate(splinter, pos, Quaternion.identity);
-	    obj.transform.eulerAngles = new Vector3(-90, 0, 0);
+	    GameObject effect = Instantiate(splinter, pos, Quaternion.identity);
+	    effect.transform.eulerAngles = new Vector3(-90, 0, 0);
     }
 
     public virtual void HitSound(Vector3 pos)

@@ -19,7 +19,7 @@ public class SmoothLookAt : MonoBehaviour
       if (target != null)
       {
          // The angles are saved before turning so that locked axes can be restored afterwards.
-         Vector3 temp = transform.localEulerAngles;
+         Vector3 savedAngles = transform.localEulerAngles;
          if (smooth)
          {
             var rotation = Quaternion.LookRotation(target.position - transform.position);
@@ -31,18 +31,15 @@ public class SmoothLookAt : MonoBehaviour
             transform.LookAt(target);
          if (xLocked)
          {
-            var x = temp.x;
-            transform.localEulerAngles = new Vector3(x, transform.localEulerAngles.y, transform.localEulerAngles.z);
+            transform.localEulerAngles = new Vector3(savedAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z);
          }
          if (yLocked)
          {
-            var y = temp.y;
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, y, transform.localEulerAngles.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, savedAngles.y, transform.localEulerAngles.z);
          }
          if (zLocked)
          {
-            var z = temp.z;
-            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, savedAngles.z);
          }
       }
    }
