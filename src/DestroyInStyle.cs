@@ -81,24 +81,24 @@ public class DestroyInStyle : MonoBehaviour
     {
         // Children are collected first because reparenting them below would change childCount and
         // the indices while looping.
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        UnityScript.Lang.Array parts = new UnityScript.Lang.Array();
         for (int i = 0; i < tr.childCount; i++)
         {
-            array.push(tr.GetChild(i));
+            parts.push(tr.GetChild(i));
         }
 
         if (demembreTransformAvec && tr == transform)
         {
             // Adding the root itself makes it physical too; its GoTo is removed so it does not
             // keep steering the falling body.
-            array.push(transform);
+            parts.push(transform);
             if ((bool)GetComponent(typeof(GoTo)))
-                Destroy((UnityEngine.Object)GetComponent(typeof(GoTo)));
+                Destroy(GetComponent(typeof(GoTo)));
         }
 
-        for (int j = 0; j < array.length; j++)
+        for (int j = 0; j < parts.length; j++)
         {
-            Transform part = (Transform)array[j];
+            Transform part = (Transform)parts[j];
             if (part.gameObject.name.Contains("Effect_"))
                 part.gameObject.SetActive(false);
             else

@@ -84,13 +84,13 @@ public partial class Inventory
                     quantity = 0;
                 else
                     quantity -= num;
-                GameObject gameObject = go;
+                GameObject itemGo = go;
                 if (quantity <= 0)
                 {
                     objet = null;
                     go = null;
                     quantity = 0;
-                    UnityEngine.Object.Destroy(gameObject);
+                    UnityEngine.Object.Destroy(itemGo);
                 }
                 for (int i = 0; i < removed && stackNames != null && stackNames.Length > 0; i++)
                     stackNames = ArrayTable.RemoveLastElement(stackNames);
@@ -108,29 +108,29 @@ public partial class Inventory
             }
             int removed = Math.Min(num, quantity);
             quantity -= num;
-            GameObject gameObject = go;
+            GameObject itemGo = go;
             if (quantity <= 0)
             {
                 objet.Eject(false);
                 objet.enabled = false;
-                if ((bool)gameObject)
+                if ((bool)itemGo)
                 {
-                    UnityEngine.Object.Destroy((Rigidbody)gameObject.GetComponent(typeof(Rigidbody)));
-                    UnityEngine.Object.Destroy((Collider)gameObject.GetComponent(typeof(Collider)));
+                    UnityEngine.Object.Destroy((Rigidbody)itemGo.GetComponent(typeof(Rigidbody)));
+                    UnityEngine.Object.Destroy((Collider)itemGo.GetComponent(typeof(Collider)));
                     go.tag = "Untagged";
-                    if (!(ExplodeInCubes)gameObject.GetComponent(typeof(ExplodeInCubes)))
+                    if (!(ExplodeInCubes)itemGo.GetComponent(typeof(ExplodeInCubes)))
                     {
-                        BreakModel breakModel = (BreakModel)gameObject.GetComponent(typeof(BreakModel));
+                        BreakModel breakModel = (BreakModel)itemGo.GetComponent(typeof(BreakModel));
                         if ((bool)breakModel)
                         {
                             breakModel.Start();
                             breakModel.Break();
                         }
                         else
-                            ((ExplodeInCubes)gameObject.AddComponent(typeof(ExplodeInCubes))).SplitMesh(true, 0f);
+                            ((ExplodeInCubes)itemGo.AddComponent(typeof(ExplodeInCubes))).SplitMesh(true, 0f);
                     }
                     else
-                        ((ExplodeInCubes)gameObject.GetComponent(typeof(ExplodeInCubes))).SplitMesh(true, 0f);
+                        ((ExplodeInCubes)itemGo.GetComponent(typeof(ExplodeInCubes))).SplitMesh(true, 0f);
                 }
                 objet = null;
                 go = null;

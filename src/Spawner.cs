@@ -51,9 +51,9 @@ public class Spawner : MonoBehaviour
 
 		if(!eventuelPlayer){
 			Transform player = Instantiate(playerPrefab, transform.position, transform.rotation).transform;
-			Stats sStats = player.GetComponent<Stats>() as Stats;
-			Switches sSwitches = player.GetComponent<Switches>() as Switches;
-			Equipement sEquipement = player.GetComponent<Equipement>() as Equipement;
+			Stats sStats = player.GetComponent<Stats>();
+			Switches sSwitches = player.GetComponent<Switches>();
+			Equipement sEquipement = player.GetComponent<Equipement>();
 
 			if(changeHairColor){
 				sEquipement.coiffureColor = hairColor;
@@ -66,7 +66,7 @@ public class Spawner : MonoBehaviour
 			if(barbe)
 				sEquipement.barbe = barbe;
 
-			sInventory = player.GetComponent<Inventory>() as Inventory;
+			sInventory = player.GetComponent<Inventory>();
 			sStats.profileName = StaticVariables.playerName;
 
 			// Replies index 0 picks the base stats, 1 and 2 each add one starting switch; any
@@ -113,8 +113,8 @@ public class Spawner : MonoBehaviour
 			yield return new WaitForSeconds(0.5f);
 
 			StaticVariables.Loading(false);
-			(player.GetComponent<Deplacement>() as Deplacement).enabled = true;
-			(player.GetComponent<cb>() as cb).enabled = true;
+			player.GetComponent<Deplacement>().enabled = true;
+			player.GetComponent<cb>().enabled = true;
 			sStats.mana.Max();
 
 
