@@ -133,17 +133,17 @@ public partial class Door : MonoBehaviour
         // starts.
         if (!player)
         {
-            GameObject gameObject = GameObject.FindGameObjectWithTag("Player");
-            if (gameObject)
+            GameObject playerGo = GameObject.FindGameObjectWithTag("Player");
+            if (playerGo)
             {
-                player = gameObject.transform;
+                player = playerGo.transform;
                 sSaveLoad = (SaveLoad)player.GetComponent(typeof(SaveLoad));
             }
         }
         if (!linkedDoor && newMap == string.Empty)
         {
-            float single;
-            single = 0f;
+            float deltaAngle;
+            deltaAngle = 0f;
             if (ouverture != Ouverture.Trappe)
             {
                 if (ouverture != Ouverture.CoulissanteVert)
@@ -151,21 +151,21 @@ public partial class Door : MonoBehaviour
                     if (ouverture != Ouverture.CoulissanteHorDouble)
                     {
                         // Swing speed in degrees per second; 90 degrees takes about half a second.
-                        int num = 180;
-                        float single1 = transform.rotation.eulerAngles.y;
+                        int swingSpeed = 180;
+                        float yaw = transform.rotation.eulerAngles.y;
                         // totalRotation tracks the swing made so far; once it reaches 90 the
                         // rotation is snapped to startingRot + 90 to remove frame overshoot.
                         if (open && Mathf.Abs(totalRotation) < 90f)
                         {
                             // Building from AngleAxis around world up resets any x or z tilt of
                             // the door.
-                            transform.rotation = Quaternion.AngleAxis(single1 + Time.deltaTime * (float)num, Vector3.up);
-                            totalRotation = totalRotation + Time.deltaTime * (float)num;
+                            transform.rotation = Quaternion.AngleAxis(yaw + Time.deltaTime * (float)swingSpeed, Vector3.up);
+                            totalRotation = totalRotation + Time.deltaTime * (float)swingSpeed;
                         }
                         else if (!open && totalRotation > 0f)
                         {
-                            transform.rotation = Quaternion.AngleAxis(single1 - Time.deltaTime * (float)num, Vector3.up);
-                            totalRotation = totalRotation - Time.deltaTime * (float)num;
+                            transform.rotation = Quaternion.AngleAxis(yaw - Time.deltaTime * (float)swingSpeed, Vector3.up);
+                            totalRotation = totalRotation - Time.deltaTime * (float)swingSpeed;
                         }
                         else if (open)
                         {
@@ -254,8 +254,8 @@ public partial class Door : MonoBehaviour
                     // localEulerAngles.x is returned in 0..360, so it is compared and interpolated
                     // by angle difference to reach targets such as -90.
                     transform.localEulerAngles = new Vector3(Mathf.LerpAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
-                    single = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture);
-                    if (Mathf.Abs(single) < 0.5f)
+                    deltaAngle = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot + 90 * sensOuverture);
+                    if (Mathf.Abs(deltaAngle) < 0.5f)
                     {
                         transform.localEulerAngles = new Vector3((float)startingRot + 90 * sensOuverture, transform.localEulerAngles.y, transform.localEulerAngles.z);
                         cCollider.enabled = true;
@@ -264,8 +264,8 @@ public partial class Door : MonoBehaviour
                 else if (!open && transform.localEulerAngles.x != (float)startingRot)
                 {
                     transform.localEulerAngles = new Vector3(Mathf.LerpAngle(transform.localEulerAngles.x, (float)startingRot, vitesseOuverture), transform.localEulerAngles.y, transform.localEulerAngles.z);
-                    single = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot);
-                    if (Mathf.Abs(single) < 0.5f)
+                    deltaAngle = Mathf.DeltaAngle(transform.localEulerAngles.x, (float)startingRot);
+                    if (Mathf.Abs(deltaAngle) < 0.5f)
                     {
                         transform.localEulerAngles = new Vector3((float)startingRot, transform.localEulerAngles.y, transform.localEulerAngles.z);
                         cCollider.enabled = true;

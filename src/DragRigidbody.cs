@@ -115,10 +115,10 @@ public class DragRigidbody : MonoBehaviour
                     {
                         // The helper object is created once and reused; DropItem destroys only the
                         // joint, so the next grab adds another helper.
-                        GameObject gameObject = new GameObject("Rigidbody dragger");
-                        Rigidbody rigidbody = gameObject.AddComponent<Rigidbody>();
-                        springJoint = gameObject.AddComponent<SpringJoint>();
-                        rigidbody.isKinematic = true;
+                        GameObject dragger = new GameObject("Rigidbody dragger");
+                        Rigidbody draggerRB = dragger.AddComponent<Rigidbody>();
+                        springJoint = dragger.AddComponent<SpringJoint>();
+                        draggerRB.isKinematic = true;
                     }
                     springJoint.transform.position = raycastHit.point;
                     if (!attachToCenterOfMass)
@@ -127,9 +127,9 @@ public class DragRigidbody : MonoBehaviour
                     }
                     else
                     {
-                        Vector3 vector3 = transform.TransformDirection(raycastHit.rigidbody.centerOfMass) + raycastHit.rigidbody.transform.position;
-                        vector3 = springJoint.transform.InverseTransformPoint(vector3);
-                        springJoint.anchor = vector3;
+                        Vector3 anchor = transform.TransformDirection(raycastHit.rigidbody.centerOfMass) + raycastHit.rigidbody.transform.position;
+                        anchor = springJoint.transform.InverseTransformPoint(anchor);
+                        springJoint.anchor = anchor;
                     }
                     springJoint.spring = spring;
                     springJoint.damper = damper;
