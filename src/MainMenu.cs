@@ -471,7 +471,7 @@ public class MainMenu : MonoBehaviour {
 				// in from outside the screen by that fraction of their height.
 				GUI.BeginGroup(new Rect((float)0, -bannerHeight + bannerHeight / 100f * this.animBarresHorizontalesProgress, this.sw, (float)bannerHeight));
 			}
-			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - backgroundSize / 2), (float)(Screen.height / 2 - backgroundSize / 2), (float)backgroundSize, (float)backgroundSize), (Texture2D)this.fondMenuClair);
+			GUI.DrawTexture(new Rect((float)(Screen.width / 2 - backgroundSize / 2), (float)(Screen.height / 2 - backgroundSize / 2), (float)backgroundSize, (float)backgroundSize), this.fondMenuClair);
 		}
 		if (this.displayed)
 		{
@@ -479,7 +479,7 @@ public class MainMenu : MonoBehaviour {
 			{
 				GUI.EndGroup();
 				GUI.BeginGroup(new Rect((float)0, this.sh - bannerHeight / 100f * this.animBarresHorizontalesProgress, this.sw, (float)bannerHeight));
-				GUI.DrawTexture(new Rect((float)(Screen.width / 2 - backgroundSize / 2), (float)(Screen.height / 2 - backgroundSize / 2), (float)backgroundSize, (float)backgroundSize), (Texture2D)this.fondMenuClair);
+				GUI.DrawTexture(new Rect((float)(Screen.width / 2 - backgroundSize / 2), (float)(Screen.height / 2 - backgroundSize / 2), (float)backgroundSize, (float)backgroundSize), this.fondMenuClair);
 				GUI.EndGroup();
 			}
 			// The two banner groups slide in horizontally from opposite sides as the bars
@@ -502,7 +502,7 @@ public class MainMenu : MonoBehaviour {
 			// Enough 256 px tiles are drawn to cover the width, plus one to cover the remainder.
 			for (i = 0; i < this.sw / iBSquare.x + 1; i++)
 			{
-				GUI.DrawTexture(new Rect((i * iBSquare.x), (float)bannerPosY, (float)iBSquare.x, (float)iBSquare.y), (Texture2D)this.bandeauTexture);
+				GUI.DrawTexture(new Rect((i * iBSquare.x), (float)bannerPosY, (float)iBSquare.x, (float)iBSquare.y), this.bandeauTexture);
 			}
 			GUI.EndGroup();
 			GUI.BeginGroup(new Rect(-this.sw + this.sw / 100f * this.animBarresHorizontalesProgress, (float)0, this.sw, this.sh));
@@ -518,7 +518,7 @@ public class MainMenu : MonoBehaviour {
 			}
 			for (i = 0; i < this.sw / iBSquare.x + 1; i++)
 			{
-				GUI.DrawTexture(new Rect((i * iBSquare.x), this.sh - bannerPosY - iBSquare.y, (float)iBSquare.x, (float)iBSquare.y), (Texture2D)this.bandeauTexture);
+				GUI.DrawTexture(new Rect((i * iBSquare.x), this.sh - bannerPosY - iBSquare.y, (float)iBSquare.x, (float)iBSquare.y), this.bandeauTexture);
 			}
 			GUI.EndGroup();
 			if (this.hfDisplayed)
@@ -542,11 +542,11 @@ public class MainMenu : MonoBehaviour {
 					}
 					if (GUI.tooltip == "Steam")
 					{
-						GUI.DrawTexture(lP, (Texture2D)this.steamLogo[1]);
+						GUI.DrawTexture(lP, this.steamLogo[1]);
 					}
 					else
 					{
-						GUI.DrawTexture(lP, (Texture2D)this.steamLogo[0]);
+						GUI.DrawTexture(lP, this.steamLogo[0]);
 					}
 				}
 			}
@@ -561,7 +561,7 @@ public class MainMenu : MonoBehaviour {
 		{
 			if (this.cursorIsDisplayed || this.displayed)
 			{
-				GUI.DrawTexture(new Rect((float)Input.mousePosition.x, (float)(Screen.height - Input.mousePosition.y), (float)32, (float)32), (Texture2D)this.cursorTexture);
+				GUI.DrawTexture(new Rect((float)Input.mousePosition.x, (float)(Screen.height - Input.mousePosition.y), (float)32, (float)32), this.cursorTexture);
 			}
 		}
 	}
@@ -685,11 +685,11 @@ public class MainMenu : MonoBehaviour {
 		if (!this.optionsPannel && !this.loadPannel && !this.generique && !this.multiPannel && !this.arenaDisplayed && !this.hfDisplayed && !this.controlsDisplayed && !this.inGame)
 			if (this.demo)
 			{
-				GUI.DrawTexture(new Rect((float)(nX + ((Screen.width - nX) / 2 - deltaW / 2)), (float)(Screen.height / 2 - deltaW / 2), (float)deltaW, (float)deltaW), (Texture2D)this.imageTitre[1]);
+				GUI.DrawTexture(new Rect((float)(nX + ((Screen.width - nX) / 2 - deltaW / 2)), (float)(Screen.height / 2 - deltaW / 2), (float)deltaW, (float)deltaW), this.imageTitre[1]);
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect((float)(nX + ((Screen.width - nX) / 2 - deltaW / 2)), (float)(Screen.height / 2 - deltaW / 2), (float)deltaW, (float)deltaW), (Texture2D)this.imageTitre[0]);
+				GUI.DrawTexture(new Rect((float)(nX + ((Screen.width - nX) / 2 - deltaW / 2)), (float)(Screen.height / 2 - deltaW / 2), (float)deltaW, (float)deltaW), this.imageTitre[0]);
 			}
 		GUI.EndGroup();
 		GUI.BeginGroup(new Rect((float)0, (float)(-sh) + sh / 100f * this.animMenuVerticaleProgress, (float)sw, (float)(sh + 14)));
@@ -697,11 +697,11 @@ public class MainMenu : MonoBehaviour {
 		i = 0;
 		for (; i < Screen.height / vSquareMenu.y + 1; i++)
 		{
-			GUI.DrawTexture(new Rect((float)xC, (float)(i * h), (float)h, (float)h), (Texture2D)this.fondMenuPannel);
-			GUI.DrawTexture(new Rect(xC - vSquareMenu.x / 2, i * vSquareMenu.y, vSquareMenu.x, vSquareMenu.y), (Texture2D)this.colonneTexture);
-			GUI.DrawTexture(new Rect(xC + h - vSquareMenu.x / 2, i * vSquareMenu.y, vSquareMenu.x, vSquareMenu.y), (Texture2D)this.colonneTexture);
+			GUI.DrawTexture(new Rect((float)xC, (float)(i * h), (float)h, (float)h), this.fondMenuPannel);
+			GUI.DrawTexture(new Rect(xC - vSquareMenu.x / 2, i * vSquareMenu.y, vSquareMenu.x, vSquareMenu.y), this.colonneTexture);
+			GUI.DrawTexture(new Rect(xC + h - vSquareMenu.x / 2, i * vSquareMenu.y, vSquareMenu.x, vSquareMenu.y), this.colonneTexture);
 		}
-		GUI.DrawTexture(new Rect((float)(xC - 24), (float)(Screen.height + 7), (float)348, (float)7), (Texture2D)this.basMenuVertical);
+		GUI.DrawTexture(new Rect((float)(xC - 24), (float)(Screen.height + 7), (float)348, (float)7), this.basMenuVertical);
 		GUI.BeginGroup(new Rect((float)xC, (float)(-1), (float)400, (float)(Screen.height + 10)));
 		GUI.skin = this.skinMenu;
 		// Continue is offered only on the title screen, when a last player exists. It loads
@@ -1050,8 +1050,8 @@ public class MainMenu : MonoBehaviour {
 		int iX = 170;
 		int posWindowImage = backgroundMargin * 2 + bannerHeight + imageSubWindowHeight + backgroundMargin;
 		string colorText = "<color=#cfaf41>";
-		GUI.DrawTexture(new Rect(screenCenter.x - 5, screenCenter.y - 5, screenCenter.width + 10, screenCenter.height + 10), (Texture2D)this.squares[6]);
-		GUI.DrawTexture(screenCenter, (Texture2D)this.squares[3]);
+		GUI.DrawTexture(new Rect(screenCenter.x - 5, screenCenter.y - 5, screenCenter.width + 10, screenCenter.height + 10), this.squares[6]);
+		GUI.DrawTexture(screenCenter, this.squares[3]);
 		GUI.BeginGroup(screenCenter);
 		int X;
 		Color guiColor = GUI.color;
@@ -1059,21 +1059,21 @@ public class MainMenu : MonoBehaviour {
 		GUI.color = guiColor;
 		if (this.IsAValidName(this.playerName) == 1)
 		{
-			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), this.squares[6]);
 		}
 		else
 		{
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), (Texture2D)this.squares[12]);
+			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), this.squares[12]);
 		}
 		guiColor = GUI.color;
 		guiColor.a = 0.3f;
 		GUI.color = guiColor;
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, screenCenter.width - backgroundMargin * 2, (float)bannerHeight), (Texture2D)this.squares[11]);
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)(backgroundMargin * 2 + bannerHeight), screenCenter.width - backgroundMargin * 2, (float)imageSubWindowHeight), (Texture2D)this.squares[11]);
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)posWindowImage, screenCenter.width - backgroundMargin * 2, (float)110), (Texture2D)this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, screenCenter.width - backgroundMargin * 2, (float)bannerHeight), this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)(backgroundMargin * 2 + bannerHeight), screenCenter.width - backgroundMargin * 2, (float)imageSubWindowHeight), this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)posWindowImage, screenCenter.width - backgroundMargin * 2, (float)110), this.squares[11]);
 		guiColor = GUI.color;
 		guiColor.a = 1f;
 		GUI.color = guiColor;
@@ -1094,11 +1094,11 @@ public class MainMenu : MonoBehaviour {
 		}
 		if (this.IsAValidName(this.playerName) != 1)
 		{
-			GUI.DrawTexture(new Rect((float)X, (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), (Texture2D)this.squares[12]);
+			GUI.DrawTexture(new Rect((float)X, (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), this.squares[12]);
 		}
 		else
 		{
-			GUI.DrawTexture(new Rect((float)X, (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), (Texture2D)this.squares[9]);
+			GUI.DrawTexture(new Rect((float)X, (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), this.squares[9]);
 		}
 		guiColor = GUI.color;
 		guiColor.a = 1f;
@@ -1194,8 +1194,8 @@ public class MainMenu : MonoBehaviour {
 		// The three answer buttons sit left, centre and right of the centre, half a margin apart.
 		int[] replyPos = { -(int)(bSize.x + backgroundMargin / 2), 0, (int)(bSize.x + backgroundMargin / 2) };
 		string colorText = "<color=#cfaf41>";
-		GUI.DrawTexture(new Rect(screenCenter.x - 5, screenCenter.y - 5, screenCenter.width + 10, screenCenter.height + 10), (Texture2D)this.squares[6]);
-		GUI.DrawTexture(screenCenter, (Texture2D)this.squares[3]);
+		GUI.DrawTexture(new Rect(screenCenter.x - 5, screenCenter.y - 5, screenCenter.width + 10, screenCenter.height + 10), this.squares[6]);
+		GUI.DrawTexture(screenCenter, this.squares[3]);
 		GUI.BeginGroup(screenCenter);
 		int X;
 		int i;
@@ -1204,21 +1204,21 @@ public class MainMenu : MonoBehaviour {
 		GUI.color = guiColor;
 		if (this.IsAValidName(this.playerName) == 1)
 		{
-			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), this.squares[6]);
 		}
 		else
 		{
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), (Texture2D)this.squares[12]);
+			GUI.DrawTexture(new Rect((float)(backgroundMargin + iX), (float)(backgroundMargin + 2), (float)250, (float)(bannerHeight - 4)), this.squares[12]);
 		}
 		guiColor = GUI.color;
 		guiColor.a = 0.3f;
 		GUI.color = guiColor;
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, screenCenter.width - backgroundMargin * 2, (float)bannerHeight), (Texture2D)this.squares[11]);
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)(backgroundMargin * 2 + bannerHeight), screenCenter.width - backgroundMargin * 2, (float)imageSubWindowHeight), (Texture2D)this.squares[11]);
-		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)posWindowImage, screenCenter.width - backgroundMargin * 2, (float)110), (Texture2D)this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, screenCenter.width - backgroundMargin * 2, (float)bannerHeight), this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)(backgroundMargin * 2 + bannerHeight), screenCenter.width - backgroundMargin * 2, (float)imageSubWindowHeight), this.squares[11]);
+		GUI.DrawTexture(new Rect((float)backgroundMargin, (float)posWindowImage, screenCenter.width - backgroundMargin * 2, (float)110), this.squares[11]);
 		guiColor = GUI.color;
 		guiColor.a = 1f;
 		GUI.color = guiColor;
@@ -1226,11 +1226,11 @@ public class MainMenu : MonoBehaviour {
 		// answers are set before the start step. -1 means unanswered.
 		if (this.selectedQuestion < Extensions.get_length(this.questionsReplies) && this.questionsReplies[this.selectedQuestion] != -1)
 		{
-			GUI.DrawTexture(new Rect(screenCenter.width - backgroundMargin - topMargin - 25, (float)(posWindowImage + bannerHeight + topMargin), (float)25, bSize.y), (Texture2D)this.squares[7]);
+			GUI.DrawTexture(new Rect(screenCenter.width - backgroundMargin - topMargin - 25, (float)(posWindowImage + bannerHeight + topMargin), (float)25, bSize.y), this.squares[7]);
 		}
 		if (this.selectedQuestion > 0)
 		{
-			GUI.DrawTexture(new Rect((float)(backgroundMargin + topMargin), (float)(posWindowImage + bannerHeight + topMargin), (float)25, bSize.y), (Texture2D)this.squares[7]);
+			GUI.DrawTexture(new Rect((float)(backgroundMargin + topMargin), (float)(posWindowImage + bannerHeight + topMargin), (float)25, bSize.y), this.squares[7]);
 		}
 		X = (int)(wSize.x / 2 - bSize.x / 2);
 		for (i = 0; i < 3; i++)
@@ -1270,11 +1270,11 @@ public class MainMenu : MonoBehaviour {
 				}
 				if (this.selectedQuestion == Extensions.get_length(this.questionsReplies) && this.IsAValidName(this.playerName) != 1)
 				{
-					GUI.DrawTexture(new Rect((float)(X + replyPos[i]), (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), (Texture2D)this.squares[12]);
+					GUI.DrawTexture(new Rect((float)(X + replyPos[i]), (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), this.squares[12]);
 				}
 				else
 				{
-					GUI.DrawTexture(new Rect((float)(X + replyPos[i]), (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), (Texture2D)this.squares[9]);
+					GUI.DrawTexture(new Rect((float)(X + replyPos[i]), (float)(posWindowImage + bannerHeight + topMargin), bSize.x, bSize.y), this.squares[9]);
 				}
 			}
 		}
@@ -1527,10 +1527,10 @@ public class MainMenu : MonoBehaviour {
 		{
 			wSize2.y = backgroundMargin * 2 + 2 * bSize.y + topMargin;
 		}
-		GUI.DrawTexture(new Rect(400 + (Screen.width - 400) / 2 - wSize2.x / 2 - 5, Screen.height / 2 - wSize2.y / 2 - 5, wSize2.x + 10, wSize2.y + 10), (Texture2D)this.squares[6]);
+		GUI.DrawTexture(new Rect(400 + (Screen.width - 400) / 2 - wSize2.x / 2 - 5, Screen.height / 2 - wSize2.y / 2 - 5, wSize2.x + 10, wSize2.y + 10), this.squares[6]);
 		GUI.BeginGroup(new Rect(400 + (Screen.width - 400) / 2 - wSize2.x / 2, Screen.height / 2 - wSize2.y / 2, wSize2.x, wSize2.y));
-		GUI.DrawTexture(new Rect((float)0, (float)0, wSize2.x, wSize2.y), (Texture2D)this.squares[3]);
-		GUI.DrawTexture(new Rect(bSize.x + backgroundMargin * 2, (float)0, (float)5, wSize2.y), (Texture2D)this.squares[6]);
+		GUI.DrawTexture(new Rect((float)0, (float)0, wSize2.x, wSize2.y), this.squares[3]);
+		GUI.DrawTexture(new Rect(bSize.x + backgroundMargin * 2, (float)0, (float)5, wSize2.y), this.squares[6]);
 		int i;
 		Vector2 dithicon;
 		string str;
@@ -1543,14 +1543,14 @@ public class MainMenu : MonoBehaviour {
 				guiColor = GUI.color;
 				guiColor.a = 0.55f;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect((float)backgroundMargin, (backgroundMargin + (bSize.y + topMargin) * i), (float)bSize.x, (float)bSize.y), (Texture2D)this.squares[9]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, (backgroundMargin + (bSize.y + topMargin) * i), (float)bSize.x, (float)bSize.y), this.squares[9]);
 			}
 			else
 			{
 				guiColor = GUI.color;
 				guiColor.a = 0.45f;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect((float)backgroundMargin, (backgroundMargin + (bSize.y + topMargin) * i), (float)bSize.x, (float)bSize.y), (Texture2D)this.squares[11]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, (backgroundMargin + (bSize.y + topMargin) * i), (float)bSize.x, (float)bSize.y), this.squares[11]);
 			}
 			if (this.loadProfileSelected == i)
 			{
@@ -1588,7 +1588,7 @@ public class MainMenu : MonoBehaviour {
 		{
 			dithicon = new Vector2(wSize2.x - (backgroundMargin * 4 + bSize.x + 3), bSize.y);
 			GUI.BeginGroup(new Rect(backgroundMargin * 2 + bSize.x + 5, (float)0, wSize2.x - (backgroundMargin * 2 + bSize.x + 3), wSize2.y));
-			GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, dithicon.x, bSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect((float)backgroundMargin, (float)backgroundMargin, dithicon.x, bSize.y), this.squares[6]);
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
@@ -1608,10 +1608,10 @@ public class MainMenu : MonoBehaviour {
 			guiColor = GUI.color;
 			guiColor.a = 0.8f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + bSize.y + topMargin, dithicon.x, bSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + bSize.y + topMargin, dithicon.x, bSize.y), this.squares[6]);
 			// The red fill grows with holdDeleteProfile, which counts 0..100, so the bar is a
 			// percentage of the button width.
-			GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + bSize.y + topMargin, dithicon.x / 100 * this.holdDeleteProfile, bSize.y), (Texture2D)this.squares[13]);
+			GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + bSize.y + topMargin, dithicon.x / 100 * this.holdDeleteProfile, bSize.y), this.squares[13]);
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
@@ -1693,8 +1693,8 @@ public class MainMenu : MonoBehaviour {
 		Rect optionsWindow = new Rect(this.subWindow.x + this.subWindow.width / 2 - wSize.x / 2, this.subWindow.height / 2 - maxHeight / 2, wSize.x, wSize.y);
 		TextAnchor oldAlignment = GUI.skin.label.alignment;
 		Vector2 sliderSize = new Vector2(valueSize.x - valueSize.y - 10, valueSize.y - 10);
-		GUI.DrawTexture(new Rect(optionsWindow.x - 5, optionsWindow.y - 5, optionsWindow.width + 10, optionsWindow.height + 10), (Texture2D)this.squares[6]);
-		GUI.DrawTexture(optionsWindow, (Texture2D)this.squares[3]);
+		GUI.DrawTexture(new Rect(optionsWindow.x - 5, optionsWindow.y - 5, optionsWindow.width + 10, optionsWindow.height + 10), this.squares[6]);
+		GUI.DrawTexture(optionsWindow, this.squares[3]);
 		Vector2 tabSize = new Vector2((float)150, (float)35);
 		string[] tabs = new string[3] { "Game", "Audio", "Graphics" };
 		if (this.language == 1)
@@ -1729,14 +1729,14 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.55f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect(optionsWindow.x + (tabSize.x + topMargin) * i, optionsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y), (Texture2D)this.squares[3]);
+				GUI.DrawTexture(new Rect(optionsWindow.x + (tabSize.x + topMargin) * i, optionsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y), this.squares[3]);
 			}
 			else
 			{
 				guiColor = GUI.color;
 				guiColor.a = 1f;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect(optionsWindow.x + (tabSize.x + topMargin) * i, optionsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y + 5), (Texture2D)this.squares[3]);
+				GUI.DrawTexture(new Rect(optionsWindow.x + (tabSize.x + topMargin) * i, optionsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y + 5), this.squares[3]);
 			}
 			GUI.Label(new Rect(optionsWindow.x + (tabSize.x + topMargin) * i, optionsWindow.y - tabSize.y - 3, tabSize.x, tabSize.y), tabs[i]);
 		}
@@ -1812,12 +1812,12 @@ public class MainMenu : MonoBehaviour {
 			// in its right part.
 			if (this.ongletSettings == 2 && i == 1)
 			{
-				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * i, labelSize.x - backgroundMargin - valueSize.x, labelSize.y), (Texture2D)this.squares[11]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * i, labelSize.x - backgroundMargin - valueSize.x, labelSize.y), this.squares[11]);
 				float brighterAlpha = GUI.color.a + 0.2f;
 				guiColor = GUI.color;
 				guiColor.a = brighterAlpha;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect(backgroundMargin + labelSize.x - valueSize.x, backgroundMargin + labelSize.y * i, valueSize.x, labelSize.y), (Texture2D)this.squares[9]);
+				GUI.DrawTexture(new Rect(backgroundMargin + labelSize.x - valueSize.x, backgroundMargin + labelSize.y * i, valueSize.x, labelSize.y), this.squares[9]);
 				float darkerAlpha = GUI.color.a - 0.2f;
 				guiColor = GUI.color;
 				guiColor.a = darkerAlpha;
@@ -1825,9 +1825,9 @@ public class MainMenu : MonoBehaviour {
 			}
 			else
 			{
-				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * i, labelSize.x, labelSize.y), (Texture2D)this.squares[11]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * i, labelSize.x, labelSize.y), this.squares[11]);
 			}
-			GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * i, valueSize.x, valueSize.y), (Texture2D)this.squares[11]);
+			GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * i, valueSize.x, valueSize.y), this.squares[11]);
 			GUI.color = new Color((float)1, (float)1, (float)1);
 		}
 		if (this.ongletSettings == 0)
@@ -1901,26 +1901,26 @@ public class MainMenu : MonoBehaviour {
 			i = 0;
 			for (; i < 3; i++)
 			{
-				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * i + 5, sliderSize.x, sliderSize.y), (Texture2D)this.squares[6]);
+				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * i + 5, sliderSize.x, sliderSize.y), this.squares[6]);
 				tick = 0;
 				for (; tick < 9; tick++)
 				{
 					// Nine ticks split the slider into ten equal segments, one per volume step.
-					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * i + 5, (float)1, sliderSize.y), (Texture2D)this.squares[7]);
+					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * i + 5, (float)1, sliderSize.y), this.squares[7]);
 				}
 			}
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0 + 5, sliderSize.x / 10 * this.volumeSound, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0 + 5, sliderSize.x / 10 * this.volumeSound, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 0, valueSize.y, valueSize.y), string.Empty + this.volumeSound);
 			// The slider returns a float in 0..10. The int cast truncates, so the volume is one of
 			// 11 whole steps.
 			this.volumeSound = (int)GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0, sliderSize.x, valueSize.y), (float)this.volumeSound, (float)0, (float)10);
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1 + 5, sliderSize.x / 10 * this.volumeMusic, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1 + 5, sliderSize.x / 10 * this.volumeMusic, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 1, valueSize.y, valueSize.y), string.Empty + this.volumeMusic);
 			this.volumeMusic = (int)GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1, sliderSize.x, valueSize.y), (float)this.volumeMusic, (float)0, (float)10);
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 2 + 5, sliderSize.x / 10 * this.volumeVoice, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 2 + 5, sliderSize.x / 10 * this.volumeVoice, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 2, valueSize.y, valueSize.y), string.Empty + this.volumeVoice);
 			this.volumeVoice = (int)GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 2, sliderSize.x, valueSize.y), (float)this.volumeVoice, (float)0, (float)10);
 			if (this.volumeSound != oldVolumes[0])
@@ -2027,20 +2027,20 @@ public class MainMenu : MonoBehaviour {
 			i = 0;
 			for (; i < Extensions.get_length(oldImage); i++)
 			{
-				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * (i + 7) + 5, sliderSize.x, sliderSize.y), (Texture2D)this.squares[6]);
+				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * (i + 7) + 5, sliderSize.x, sliderSize.y), this.squares[6]);
 				tick = 0;
 				for (; tick < 9; tick++)
 				{
-					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * (i + 7) + 5, (float)1, sliderSize.y), (Texture2D)this.squares[7]);
+					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * (i + 7) + 5, (float)1, sliderSize.y), this.squares[7]);
 				}
 			}
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 7 + 5, sliderSize.x / 10 * this.contrast, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 7 + 5, sliderSize.x / 10 * this.contrast, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 7, valueSize.y, valueSize.y), string.Empty + this.contrast);
 			this.contrast = (int)GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 7, sliderSize.x, valueSize.y), (float)this.contrast, (float)0, (float)10);
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 8 + 5, sliderSize.x / 10 * this.luminosity, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 8 + 5, sliderSize.x / 10 * this.luminosity, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 8, valueSize.y, valueSize.y), string.Empty + this.luminosity);
 			this.luminosity = (int)GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 8, sliderSize.x, valueSize.y), (float)this.luminosity, (float)0, (float)10);
 			if (this.contrast != oldImage[0])
@@ -2302,8 +2302,8 @@ public class MainMenu : MonoBehaviour {
 		{
 			controlsWindow = new Rect(this.subWindow.x + this.subWindow.width / 2 - wSize.x / 2, this.subWindow.height / 2 - wSize.y / 2, wSize.x, labelSize.y * 6 + backgroundMargin * 3);
 		}
-		GUI.DrawTexture(new Rect(controlsWindow.x - 5, controlsWindow.y - 5, controlsWindow.width + 10, controlsWindow.height + 10), (Texture2D)this.squares[6]);
-		GUI.DrawTexture(controlsWindow, (Texture2D)this.squares[3]);
+		GUI.DrawTexture(new Rect(controlsWindow.x - 5, controlsWindow.y - 5, controlsWindow.width + 10, controlsWindow.height + 10), this.squares[6]);
+		GUI.DrawTexture(controlsWindow, this.squares[3]);
 		Vector2 tabSize = new Vector2((float)150, (float)35);
 		string[] tabs = new string[2] { "Keyboard", "Mouse" };
 		if (this.language == 1)
@@ -2339,14 +2339,14 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.55f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect(controlsWindow.x + tabSize.x * k, controlsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y), (Texture2D)this.squares[3]);
+				GUI.DrawTexture(new Rect(controlsWindow.x + tabSize.x * k, controlsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y), this.squares[3]);
 			}
 			else
 			{
 				guiColor = GUI.color;
 				guiColor.a = 1f;
 				GUI.color = guiColor;
-				GUI.DrawTexture(new Rect(controlsWindow.x + tabSize.x * k, controlsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y + 5), (Texture2D)this.squares[3]);
+				GUI.DrawTexture(new Rect(controlsWindow.x + tabSize.x * k, controlsWindow.y - tabSize.y - 5, tabSize.x, tabSize.y + 5), this.squares[3]);
 			}
 			GUI.Label(new Rect(controlsWindow.x + tabSize.x * k, controlsWindow.y - tabSize.y - 3, tabSize.x, tabSize.y), tabs[k]);
 		}
@@ -2373,7 +2373,7 @@ public class MainMenu : MonoBehaviour {
 				guiColor.a = 0.5f;
 				GUI.color = guiColor;
 			}
-			GUI.DrawTexture(new Rect((float)backgroundMargin, wSize.y - backgroundMargin - labelSize.y, (float)200, labelSize.y), (Texture2D)this.squares[9]);
+			GUI.DrawTexture(new Rect((float)backgroundMargin, wSize.y - backgroundMargin - labelSize.y, (float)200, labelSize.y), this.squares[9]);
 			GUI.color = new Color((float)1, (float)1, (float)1);
 			if (this.language == 1)
 			{
@@ -2416,7 +2416,7 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.55f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * line, labelSize.x, labelSize.y), (Texture2D)this.squares[11]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * line, labelSize.x, labelSize.y), this.squares[11]);
 				if (k % 2 == 0)
 				{
 					guiColor = GUI.color;
@@ -2436,7 +2436,7 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.5f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * line, keySize.x, keySize.y), (Texture2D)this.squares[9]);
+				GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * line, keySize.x, keySize.y), this.squares[9]);
 				GUI.color = new Color((float)1, (float)1, (float)1);
 				if (line % 2 == 0)
 				{
@@ -2457,7 +2457,7 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.5f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect(backgroundMargin * 3 + labelSize.x + keySize.x, backgroundMargin + labelSize.y * line, keySize.x, keySize.y), (Texture2D)this.squares[9]);
+				GUI.DrawTexture(new Rect(backgroundMargin * 3 + labelSize.x + keySize.x, backgroundMargin + labelSize.y * line, keySize.x, keySize.y), this.squares[9]);
 				GUI.color = new Color((float)1, (float)1, (float)1);
 				GUI.skin.label.alignment = TextAnchor.MiddleLeft;
 				GUI.Label(new Rect((float)(backgroundMargin + textMargin), backgroundMargin + labelSize.y * line, labelSize.x, labelSize.y), cInput.GetText(k, 0));
@@ -2524,8 +2524,8 @@ public class MainMenu : MonoBehaviour {
 					guiColor.a = 0.5f;
 					GUI.color = guiColor;
 				}
-				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * k, labelSize.x, labelSize.y), (Texture2D)this.squares[11]);
-				GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * k, labelSize.x, keySize.y), (Texture2D)this.squares[11]);
+				GUI.DrawTexture(new Rect((float)backgroundMargin, backgroundMargin + labelSize.y * k, labelSize.x, labelSize.y), this.squares[11]);
+				GUI.DrawTexture(new Rect(backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * k, labelSize.x, keySize.y), this.squares[11]);
 				GUI.color = new Color((float)1, (float)1, (float)1);
 			}
 			guiColor = GUI.color;
@@ -2548,7 +2548,7 @@ public class MainMenu : MonoBehaviour {
 				guiColor.a = 0.5f;
 				GUI.color = guiColor;
 			}
-			GUI.DrawTexture(new Rect((float)backgroundMargin, controlsWindow.height - backgroundMargin - labelSize.y, (float)200, labelSize.y), (Texture2D)this.squares[9]);
+			GUI.DrawTexture(new Rect((float)backgroundMargin, controlsWindow.height - backgroundMargin - labelSize.y, (float)200, labelSize.y), this.squares[9]);
 			GUI.color = new Color((float)1, (float)1, (float)1);
 			if (this.language == 1)
 			{
@@ -2658,19 +2658,19 @@ public class MainMenu : MonoBehaviour {
 			k = 0;
 			for (; k < 2; k++)
 			{
-				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * (0 + k) + 5, sliderSize.x, sliderSize.y), (Texture2D)this.squares[6]);
+				GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * (0 + k) + 5, sliderSize.x, sliderSize.y), this.squares[6]);
 				for (tick = 0; tick < 9; tick++)
 				{
-					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * (0 + k) + 5, (float)1, sliderSize.y), (Texture2D)this.squares[7]);
+					GUI.DrawTexture(new Rect(5 + backgroundMargin + labelSize.x + backgroundMargin + (tick + 1) * (sliderSize.x / 10), backgroundMargin + labelSize.y * (0 + k) + 5, (float)1, sliderSize.y), this.squares[7]);
 				}
 			}
 			guiColor = GUI.color;
 			guiColor.a = 1f;
 			GUI.color = guiColor;
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0 + 5, sliderSize.x / 10 * this.mouseSensitivityX, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0 + 5, sliderSize.x / 10 * this.mouseSensitivityX, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 0, keySize.y, labelSize.y), string.Empty + this.mouseSensitivityX);
 			this.mouseSensitivityX = GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 0, sliderSize.x, labelSize.y), this.mouseSensitivityX, 1f, 10f);
-			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1 + 5, sliderSize.x / 10 * this.mouseSensitivityY, sliderSize.y), (Texture2D)this.squares[6]);
+			GUI.DrawTexture(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1 + 5, sliderSize.x / 10 * this.mouseSensitivityY, sliderSize.y), this.squares[6]);
 			GUI.Label(new Rect(7 + backgroundMargin + labelSize.x + backgroundMargin + sliderSize.x, backgroundMargin + labelSize.y * 1, keySize.y, labelSize.y), string.Empty + this.mouseSensitivityY);
 			this.mouseSensitivityY = GUI.HorizontalSlider(new Rect(5 + backgroundMargin * 2 + labelSize.x, backgroundMargin + labelSize.y * 1, sliderSize.x, labelSize.y), this.mouseSensitivityY, 1f, 10f);
 			// Sensitivity is rounded to 0.1 after the slider. Preferences are then rewritten only
@@ -2884,11 +2884,11 @@ public class MainMenu : MonoBehaviour {
 		Rect subWindow = new Rect(sWidth + (Screen.width - sWidth) / 2 - subwindowSize.x / 2 + 25, Screen.height / 2 - subwindowSize.y / 2, subwindowSize.x, subwindowSize.y);
 		int h = 45;
 		GUI.DrawTexture(new Rect(subWindow.x - 203, subWindow.y - 256, (float)512, (float)512), this.achievementTexture);
-		GUI.DrawTexture(new Rect(subWindow.x - 5, subWindow.y - 5 - h - 5, subWindow.width + 10, subWindow.height + h + 15), (Texture2D)this.squares[6]);
-		GUI.DrawTexture(new Rect(subWindow.x, subWindow.y - h - 5, subWindow.width, (float)h), (Texture2D)this.squares[4]);
+		GUI.DrawTexture(new Rect(subWindow.x - 5, subWindow.y - 5 - h - 5, subWindow.width + 10, subWindow.height + h + 15), this.squares[6]);
+		GUI.DrawTexture(new Rect(subWindow.x, subWindow.y - h - 5, subWindow.width, (float)h), this.squares[4]);
 		UnityRuntimeServices.Invoke(typeof(GUI), "Label", new object[2] { new Rect(subWindow.x, subWindow.y - h - 5, subWindow.width, (float)h), this.sHF }, typeof(MonoBehaviour));
 		GUI.BeginGroup(subWindow);
-		GUI.DrawTexture(new Rect((float)0, (float)0, subWindow.width, subWindow.height), (Texture2D)this.squares[3]);
+		GUI.DrawTexture(new Rect((float)0, (float)0, subWindow.width, subWindow.height), this.squares[3]);
 		int lineBeginning;
 		lineBeginning = (int)default;
 		int i;
@@ -2919,11 +2919,11 @@ public class MainMenu : MonoBehaviour {
 			}
 			if (achievement.progress.x == achievement.progress.y)
 			{
-				GUI.DrawTexture(caseRect, (Texture2D)this.hfCaseTextures[1]);
+				GUI.DrawTexture(caseRect, this.hfCaseTextures[1]);
 			}
 			else
 			{
-				GUI.DrawTexture(caseRect, (Texture2D)this.hfCaseTextures[0]);
+				GUI.DrawTexture(caseRect, this.hfCaseTextures[0]);
 				guiColor = GUI.color;
 				guiColor.a = 0.5f;
 				GUI.color = guiColor;
@@ -2953,14 +2953,14 @@ public class MainMenu : MonoBehaviour {
 				mPos.x = Screen.width - mMY.x - border;
 			}
 			achievement = (MainMenu.Achievement)this.achievements[hoveredId];
-			GUI.DrawTexture(new Rect(mPos.x - border, mPos.y - border, mMY.x + border * 2, mMY.y + border * 2), (Texture2D)this.squares[6]);
-			GUI.DrawTexture(new Rect(mPos.x, mPos.y, mMY.x, (float)stupidMarginBordel), (Texture2D)this.squares[15]);
-			GUI.DrawTexture(new Rect(mPos.x, mPos.y + stupidMarginBordel, mMY.x, (float)stepsMarginBordel), (Texture2D)this.squares[14]);
+			GUI.DrawTexture(new Rect(mPos.x - border, mPos.y - border, mMY.x + border * 2, mMY.y + border * 2), this.squares[6]);
+			GUI.DrawTexture(new Rect(mPos.x, mPos.y, mMY.x, (float)stupidMarginBordel), this.squares[15]);
+			GUI.DrawTexture(new Rect(mPos.x, mPos.y + stupidMarginBordel, mMY.x, (float)stepsMarginBordel), this.squares[14]);
 			// A progress bar is shown only for multi-step achievements not yet complete. Its width
 			// is current/max of the panel. Example: 3 of 7 over 310 px gives about 133 px.
 			if (achievement.progress.y > 1 && achievement.progress.y != achievement.progress.x)
 			{
-				GUI.DrawTexture(new Rect(mPos.x, mPos.y + stupidMarginBordel, mMY.x / achievement.progress.y * achievement.progress.x, (float)3), (Texture2D)this.squares[13]);
+				GUI.DrawTexture(new Rect(mPos.x, mPos.y + stupidMarginBordel, mMY.x / achievement.progress.y * achievement.progress.x, (float)3), this.squares[13]);
 			}
 			GUI.Label(new Rect(mPos.x, mPos.y, mMY.x, (float)stupidMarginBordel), achievement.names[this.language]);
 			GUI.Label(new Rect(mPos.x, mPos.y + stupidMarginBordel, mMY.x, (float)stepsMarginBordel), achievement.descriptions[this.language]);
@@ -3101,11 +3101,11 @@ public class MainMenu : MonoBehaviour {
 		MainMenu.Achievement achievement = (MainMenu.Achievement)this.achievements[id];
 		if (achievement.progress.x == achievement.progress.y)
 		{
-			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2, Screen.height - truePositionX.y - 40 - this.displayedHFPosY, (float)64, (float)64), (Texture2D)this.hfCaseTextures[1]);
+			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2, Screen.height - truePositionX.y - 40 - this.displayedHFPosY, (float)64, (float)64), this.hfCaseTextures[1]);
 		}
 		else
 		{
-			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2, Screen.height - truePositionX.y - 40 - this.displayedHFPosY, (float)64, (float)64), (Texture2D)this.hfCaseTextures[0]);
+			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2, Screen.height - truePositionX.y - 40 - this.displayedHFPosY, (float)64, (float)64), this.hfCaseTextures[0]);
 		}
 		Rect caseRect = new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2, Screen.height - truePositionX.y - 40 - this.displayedHFPosY, (float)64, (float)64);
 		GUI.DrawTexture(caseRect, achievement.texture);
@@ -3114,7 +3114,7 @@ public class MainMenu : MonoBehaviour {
 		this.Tooltip(achievement.names[1], achievement.names[0], achievement.descriptions[1], achievement.descriptions[0], 40, new Vector2(truePositionX.x, truePositionX.y), "Fixe", new Vector2(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2 + 64 + 10, Screen.height - truePositionX.y - 40 - this.displayedHFPosY), this.squaresBlueHF);
 		if (achievement.progress.y > 1 && achievement.progress.y != achievement.progress.x)
 		{
-			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2 + 64 + 10, Screen.height - truePositionX.y - this.displayedHFPosY, truePositionX.x / achievement.progress.y * achievement.progress.x, (float)3), (Texture2D)this.squares[13]);
+			GUI.DrawTexture(new Rect(Screen.width / 2 - (truePositionX.x + 64 + 10) / 2 + 64 + 10, Screen.height - truePositionX.y - this.displayedHFPosY, truePositionX.x / achievement.progress.y * achievement.progress.x, (float)3), this.squares[13]);
 		}
 		guiColor = GUI.color;
 		guiColor.a = 1f;
