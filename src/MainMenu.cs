@@ -3144,18 +3144,8 @@ public class MainMenu : MonoBehaviour {
 		{
 			MainMenu.Achievement achievement = (MainMenu.Achievement)this.achievements[i];
 			achievement.SetTexture(Resources.Load("hf" + i) as Texture2D);
-			bool achieved;
 			achievement.progress.x = PlayerPrefs.GetInt("HF" + i, 0);
-			if (RuntimeServices.ToBool(this.steamManager) && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(this.steamManager, "Initialized")))
-			{
-				achieved = default;
-				Steamworks.SteamUserStats.GetAchievement("hf" + i, out achieved);
-				if (achieved)
-				{
-					achievement.progress.x = achievement.progress.y;
-					PlayerPrefs.SetInt("HF" + i, (int)achievement.progress.x);
-				}
-			}
 		}
+		this.SyncAchievementsWithSteam();
 	}
 }
