@@ -54,13 +54,7 @@ public class OnScreenMessage : MonoBehaviour
 	{
 		// The tip lists are made here rather than in Start, so they are never null once Update has
 		// run. DisplayTips also makes them if it is called before the first Update.
-		if (tipsDisplayed == null)
-		{
-			tipsDisplayed = new UnityScript.Lang.Array();
-			tipsAlpha = new UnityScript.Lang.Array();
-			tipsAlphaToBe = new UnityScript.Lang.Array();
-			tipsIds = new System.Collections.Generic.List<object>();
-		}
+		MakeTipLists();
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			HideAllTips();
@@ -198,12 +192,7 @@ public class OnScreenMessage : MonoBehaviour
 		DisplayTips(texte, 0);
 	}
 
-	/// <summary>
-	/// A tip whose text matches one already in the list is ignored. While a tip is still being
-	/// typed, its partial text will not match, so the same text can be added twice. linesToPass
-	/// adds blank " " entries after the tip to push later tips up the screen.
-	/// </summary>
-	public virtual void DisplayTips(string texte, int linesToPass)
+	void MakeTipLists()
 	{
 		if (tipsDisplayed == null)
 		{
@@ -212,6 +201,16 @@ public class OnScreenMessage : MonoBehaviour
 			tipsAlphaToBe = new UnityScript.Lang.Array();
 			tipsIds = new System.Collections.Generic.List<object>();
 		}
+	}
+
+	/// <summary>
+	/// A tip whose text matches one already in the list is ignored. While a tip is still being
+	/// typed, its partial text will not match, so the same text can be added twice. linesToPass
+	/// adds blank " " entries after the tip to push later tips up the screen.
+	/// </summary>
+	public virtual void DisplayTips(string texte, int linesToPass)
+	{
+		MakeTipLists();
 		for (int i = 0; i < tipsDisplayed.length; i++)
 		{
 			if (RuntimeServices.EqualityOperator(tipsDisplayed[i], texte))
