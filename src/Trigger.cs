@@ -523,16 +523,16 @@ public partial class Trigger : MonoBehaviour
         {
             player = GameObject.FindGameObjectWithTag("Player");
         }
-        if (!player)
-        {
-            return;
-        }
         if ((bool)player)
         {
             Inventaire = (Inventory)player.GetComponent(typeof(Inventory));
             pStats = (Stats)player.GetComponent(typeof(Stats));
             Switches = (Switches)player.GetComponent("Switches");
             OSMessage = (OnScreenMessage)player.GetComponent(typeof(OnScreenMessage));
+        }
+        else
+        {
+            return;
         }
         if (soundFromPlayer)
         {
