@@ -221,7 +221,7 @@ public class NPC : MonoBehaviour
 						this.TryToDodge();
 					}
 					// Aggro is lost only when the target is both out of sight long enough and
-					// farther than 5 away; LigneDeVue resets that timer while the view is blocked.
+					// farther than 5 away; LigneDeVue resets that timer while the target is in view.
 					if (this.loseAggroAfterSecondsOutOfSight > 0 && this.Timers.AutomaticCooldown("AggroOutOfSight", this.loseAggroAfterSecondsOutOfSight) && !(Vector3.Distance(this.transform.position, this.aggro.position) <= 5))
 					{
 						this.RemoveFromAggro(this.aggro);
@@ -745,12 +745,12 @@ public class NPC : MonoBehaviour
 				this.ia.ResetPath();
 			}
 			this.ligneDeVue = true;
+			this.Timers.Reset("AggroOutOfSight");
 		}
 		else
 		{
 			this.SetDestination(this.aggro.position);
 			this.ligneDeVue = false;
-			this.Timers.Reset("AggroOutOfSight");
 		}
 	}
 

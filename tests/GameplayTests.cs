@@ -1,8 +1,8 @@
 // The jobs of play as the player does them: talking to an NPC (cb's Use key, NPCDialog and a dialogue
 // script, the arrows and Return), the debug console (F6, keypad Enter, a command and Return), crafting in
 // the inventory and on a craft station, blows that kill a creature whose XP cubes fly to the player and whose
-// items drop, a creature that sees and bites the player, a trap's arrow, sorting the bag, and wearing or
-// dropping items.
+// items drop, a creature that sees and bites the player, an archer's sight of its target, a trap's arrow,
+// sorting the bag, and wearing or dropping items.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -371,6 +371,53 @@ public class GameplayTests
 			w.Do("wait 8");
 			Assert.Equal(player, go.GetComponent<NPC>().aggro);
 			Assert.True(stats.vie.cur < life);
+			World.NoErrors();
+		}
+	}
+
+	// NPC.LigneDeVue, checked by an archer before each shot: a target in view stays its target however far,
+	// one hidden behind a wall more than 5 away is forgotten after loseAggroAfterSecondsOutOfSight.
+	[Fact]
+	public void AnArcherKeepsATargetInViewAndForgetsAHiddenOne()
+	{
+		using (World w = World.NewGame())
+		{
+			Transform player = w.Player.transform;
+			GameObject arrow = World.Item("fleche");
+			arrow.AddComponent<Projectile>();
+			arrow.AddComponent<InstantiateItem>();
+			Resources.Register("Stuff/fleche", arrow);
+			GameObject bow = World.Item("arc", ObjetType.Weapon);
+			bow.GetComponent<Objet>().ammo = new[] { new Objet.Ammo { nameSystem = "fleche", projectile = arrow } };
+			GameObject go = Prefabs.Root("Archer");
+			go.tag = "Creature";
+			go.transform.position = player.position + player.forward * 8f;
+			go.AddComponent<Rigidbody>();
+			go.AddComponent<CapsuleCollider>();
+			go.AddComponent<Timer>();
+			go.AddComponent<UnityEngine.AI.NavMeshAgent>();
+			go.AddComponent<AudioSource>();
+			Art.Fill(go.AddComponent<AudioPlayer>(), 1).playThenDestroy = null;
+			Art.Fill(go.AddComponent<Stats>()).enemyName = new[] { "Archer", "Archer" };
+			NPC npc = go.AddComponent<NPC>();
+			npc.faction = Faction.Monster;
+			// It sees no farther than 5: the player at 8 is its target only as a hit would make it.
+			npc.porteeVision = 5f;
+			npc.modeDistance = true;
+			npc.distanceFromEnemy = new Vector2(3, 20);
+			npc.loseAggroAfterSecondsOutOfSight = 2;
+			go.AddComponent<Inventory>().beginWith = new[] { bow };
+			go.SetActive(true);
+			w.Do("wait 0.5");
+			npc.AddToAggro(player);
+			w.Do("wait 5");
+			Assert.Equal(player, npc.aggro);
+			GameObject wall = new GameObject("Mur");
+			wall.transform.position = player.position + player.forward * 4f;
+			wall.transform.rotation = player.rotation;
+			wall.AddComponent<BoxCollider>().size = new Vector3(6f, 6f, 0.2f);
+			w.Do("wait 5");
+			Assert.Null(npc.aggro);
 			World.NoErrors();
 		}
 	}
