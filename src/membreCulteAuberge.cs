@@ -393,8 +393,8 @@ public class membreCulteAuberge : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				// AddSwitch can be hit by several wrong answers. One wrong answer is enough, and
-				// the code gives no way to clear the flag again in this class.
+				// AddSwitch can be hit by several wrong answers. One wrong answer is enough; a
+				// failed test's flag is cleared when its verdict is read.
 				Switches.AddSwitch("testSecteFail");
 				Jump(10);
 			}
@@ -548,9 +548,9 @@ public class membreCulteAuberge : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				// After a failure, End(3) sends the next talk back to the test prompt.
-				// "testSecteFail" is still set from this attempt, so the result is failure again
-				// unless something outside this class clears it.
+				// After a failure, End(3) sends the next talk back to the test prompt, and the
+				// retake starts with no fail.
+				Switches.RemoveSwitch("testSecteFail");
 				End(3);
 			}
 			break;

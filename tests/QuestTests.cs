@@ -1,6 +1,6 @@
-// Buying from a table, the fisherman's basket, the quest log after a quest ends and the
-// Easter counters, each through the game's own path (the Use key, a dialogue reply, a quest
-// success, the pickup and the kill).
+// Buying from a table, the fisherman's basket, the tavern cultist's test, the quest log after a
+// quest ends and the Easter counters, each through the game's own path (the Use key, a dialogue
+// reply, a quest success, the pickup and the kill).
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -62,6 +62,55 @@ public class QuestTests
 			Assert.Equal(5, dialog.blocDisplayed);
 			World.NoErrors();
 		}
+	}
+
+	// The tavern cultist's test (membreCulteAuberge), from its "ready?" prompt: failed once, then
+	// retaken with every answer right, it is passed.
+	[Fact]
+	public void TheCultTestFailedOnceIsPassedOnARetakeWithTheRightAnswers()
+	{
+		using (World w = World.NewGame())
+		{
+			PlayerPrefs.SetInt("Language", 1);
+			GameObject npc = w.Ahead("Cultiste", "Dialogue", 1.5f, false);
+			NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
+			dialog.namesIfNoStats = new[] { "Cultist", "Cultiste" };
+			dialog.blocDisplayed = 3;
+			npc.AddComponent<Emotions>();
+			npc.AddComponent<membreCulteAuberge>();
+			npc.SetActive(true);
+			w.Settle();
+			TakeTheTest(w, 0);
+			Assert.True(w.Shows("Non... Pas terrible tout ça..."));
+			Reply(w, 0);
+			TakeTheTest(w, 1);
+			Assert.True(w.Shows("Oui ! Bravo !"));
+			World.NoErrors();
+		}
+	}
+
+	/// <summary>Talks to the cultist, says ready, answers the six questions (the first as given, the others
+	/// right) and asks for the verdict.</summary>
+	static void TakeTheTest(World w, int firstAnswer)
+	{
+		w.Do("key E");
+		w.Do("wait 3");
+		Reply(w, 1);
+		foreach (int answer in new[] { firstAnswer, 3, 2, 3, 0, 0 })
+		{
+			Reply(w, answer);
+		}
+		Reply(w, 0);
+	}
+
+	static void Reply(World w, int choice)
+	{
+		for (int i = 0; i < choice; i++)
+		{
+			w.Do("key DownArrow");
+		}
+		w.Do("key Return");
+		w.Do("wait 2");
 	}
 
 	// Two quests, the journal on page 1: the first succeeds and the journal shows the second.
