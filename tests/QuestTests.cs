@@ -29,21 +29,28 @@ public class QuestTests
 		}
 	}
 
+	/// <summary>An NPC in front, in French, whose dialogue script is T and opens at that block.</summary>
+	static NPCDialog FrenchSpeaker<T>(World w, string name, string[] names, int bloc) where T : Component
+	{
+		PlayerPrefs.SetInt("Language", 1);
+		GameObject npc = w.Ahead(name, "Dialogue", 1.5f, false);
+		NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
+		dialog.namesIfNoStats = names;
+		dialog.blocDisplayed = bloc;
+		npc.AddComponent<Emotions>();
+		npc.AddComponent<T>();
+		npc.SetActive(true);
+		w.Settle();
+		return dialog;
+	}
+
 	// The fisherman asking for his basket (block 4), in French: the "Oui..." reply only with the basket.
 	[Fact]
 	public void FishermanOffersTheBasketReplyOnlyWithTheBasket()
 	{
 		using (World w = World.NewGame())
 		{
-			PlayerPrefs.SetInt("Language", 1);
-			GameObject npc = w.Ahead("Pecheur", "Dialogue", 1.5f, false);
-			NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
-			dialog.namesIfNoStats = new[] { "Fisherman", "Pecheur" };
-			dialog.blocDisplayed = 4;
-			npc.AddComponent<Emotions>();
-			npc.AddComponent<pecheurJungle>();
-			npc.SetActive(true);
-			w.Settle();
+			NPCDialog dialog = FrenchSpeaker<pecheurJungle>(w, "Pecheur", new[] { "Fisherman", "Pecheur" }, 4);
 			w.Do("key E");
 			w.Do("wait 3");
 			Assert.True(w.Shows("Pas encore"));
@@ -71,15 +78,7 @@ public class QuestTests
 	{
 		using (World w = World.NewGame())
 		{
-			PlayerPrefs.SetInt("Language", 1);
-			GameObject npc = w.Ahead("Cultiste", "Dialogue", 1.5f, false);
-			NPCDialog dialog = Art.Fill(npc.AddComponent<NPCDialog>(), ("squares", 18));
-			dialog.namesIfNoStats = new[] { "Cultist", "Cultiste" };
-			dialog.blocDisplayed = 3;
-			npc.AddComponent<Emotions>();
-			npc.AddComponent<membreCulteAuberge>();
-			npc.SetActive(true);
-			w.Settle();
+			FrenchSpeaker<membreCulteAuberge>(w, "Cultiste", new[] { "Cultist", "Cultiste" }, 3);
 			TakeTheTest(w, 0);
 			Assert.True(w.Shows("Non... Pas terrible tout ça..."));
 			Reply(w, 0);
