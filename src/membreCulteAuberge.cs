@@ -393,8 +393,8 @@ public class membreCulteAuberge : MonoBehaviour
 			ClearArrays();
 			if (choixFait == 0)
 			{
-				// AddSwitch can be hit by several wrong answers. One wrong answer is enough; a
-				// failed test's flag is cleared when its verdict is read.
+				// AddSwitch can be hit by several wrong answers. One wrong answer is enough; the
+				// flag is cleared once the player accepts the failure (block 16).
 				Switches.AddSwitch("testSecteFail");
 				Jump(10);
 			}
